@@ -1,0 +1,10 @@
+// Stand-in for Android.OS.Bundle.
+using System.Collections.Generic;
+
+namespace Android.OS
+{
+    public class Bundle : Java.Lang.Object
+    {
+        public readonly Dictionary<string, object> Values = new Dictionary<string, object>();
+    }
+}
