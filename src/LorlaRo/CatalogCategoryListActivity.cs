@@ -24,7 +24,7 @@ using System.Globalization;
 using System.Net;
 using System.IO;
 
-namespace LorlaRo
+namespace TalraFen
 {
 	[Activity (Label = "CatalogCategoryListActivity")]			
 	public class CatalogCategoryListActivity : BaseActivity, Animation.IAnimationListener

@@ -17,7 +17,7 @@ using Android.Locations;
 using Android.Animation;
 using Newtonsoft.Json.Linq;
 
-namespace LorlaRo
+namespace TalraFen
 {
 		/// <summary>
 		/// Builds one CatalogModuleFragment per category, and FragmentStatePagerAdapter saves and

@@ -12,7 +12,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Android.Views.InputMethods;
 
-namespace LorlaRo
+namespace TalraFen
 {
     /// <summary>
     /// Pager over one subcategory's products: one page per element of productsArrayJToken, with

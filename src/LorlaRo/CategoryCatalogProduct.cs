@@ -1,4 +1,4 @@
-namespace LorlaRo
+namespace TalraFen
 {
     /// <summary>
     /// Plain data holder for a catalog product; the description label and value are shown as a

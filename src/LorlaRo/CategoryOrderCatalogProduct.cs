@@ -1,7 +1,7 @@
 using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
 
-namespace LorlaRo
+namespace TalraFen
 {
     /// <summary>
     /// One product of a category, built from the products JSON; PricesList keeps only entries that

@@ -2,7 +2,7 @@ using ProtoBuf;
 using System;
 using System.Collections.Generic;
 
-namespace LorlaRo
+namespace TalraFen
 {
 	/// <summary>
 	/// Persisted with protobuf; field numbers must stay stable.

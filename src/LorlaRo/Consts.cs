@@ -1,6 +1,6 @@
 using Android.OS;
 
-namespace LorlaRo
+namespace TalraFen
 {
     /// <summary>
     /// Static addresses and paths built once from CLIENT_ID and SITE_ADDRESS at type

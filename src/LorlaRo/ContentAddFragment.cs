@@ -1,4 +1,4 @@
-namespace LorlaRo
+namespace TalraFen
 {
 	using System;
 	using System.Collections.Generic;

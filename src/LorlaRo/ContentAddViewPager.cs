@@ -10,7 +10,7 @@ using Android.Widget;
 using System.Collections.Generic;
 using ProtoBuf;
 
-namespace LorlaRo
+namespace TalraFen
 {
 	/// <summary>
 	/// Pages show pictures three at a time for the given module type.

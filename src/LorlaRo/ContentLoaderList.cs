@@ -1,4 +1,4 @@
-namespace LorlaRo
+namespace TalraFen
 {
 	/// <summary>
 	/// Plain holder for one list row's display strings: day, month name, title and status text.

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 using Android.Support.V4.App;
 using Android.Support.V4.View;
 
-namespace LorlaRo
+namespace TalraFen
 {
 	/// <summary>
 	/// Always exposes four pages, whatever the length of the module list; each page index is used

@@ -2,7 +2,7 @@ using System;
 using Android.Support.V4.View;
 using Android.Views;
 
-namespace LorlaRo
+namespace TalraFen
 {
 	internal class DepthPageTransformer : Java.Lang.Object, ViewPager.IPageTransformer
 	{

@@ -6,7 +6,7 @@ using Android.Content;
 using Android.Views;
 using Android.Graphics;
 
-namespace LorlaRo
+namespace TalraFen
 {
     public class EventsListItem
     {

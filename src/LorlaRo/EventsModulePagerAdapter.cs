@@ -12,7 +12,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace LorlaRo
+namespace TalraFen
 {
     /// <summary>
     /// Pager adapter that builds one event page per element of the events array.

@@ -3,7 +3,7 @@ using Android.Views;
 using Android.Runtime;
 using Android.Widget;
 
-namespace LorlaRo
+namespace TalraFen
 {
 	/// <summary>
 	/// Keeps the parent ScrollView from stealing a gesture on the image until the finger is lifted.

@@ -14,7 +14,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 
-namespace LorlaRo
+namespace TalraFen
 {
     #region Invite_friend 
     /// <summary>

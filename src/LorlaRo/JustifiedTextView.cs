@@ -6,7 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace LorlaRo
+namespace TalraFen
 {
 	/// <summary>
 	/// Draws text justified to the view width. Each paragraph (split on '\n') is wrapped word by

@@ -5,7 +5,7 @@ using Android.Widget;
 using Android.Views;
 using System;
 
-namespace LorlaRo
+namespace TalraFen
 {
     /// <summary>
     /// Shows contacts with a checkbox each; the tick state lives in each item's CheckItem, not in

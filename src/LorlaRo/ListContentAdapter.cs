@@ -10,7 +10,7 @@ using System.Linq;
 using Android.Graphics;
 using System.Globalization;
 
-namespace LorlaRo
+namespace TalraFen
 {
 	public class ListContentAdapter :BaseAdapter<ContentLoadModule> 
 	{

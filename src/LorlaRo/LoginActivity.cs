@@ -16,7 +16,7 @@ using Android.Support.V4.App;
 using Fragment = Android.Support.V4.App.Fragment;
 using FragmentManager = Android.Support.V4.App.FragmentManager;
 
-namespace LorlaRo
+namespace TalraFen
 {
 	[Activity(Label = "Your Store", Theme = "@style/noAnimTheme", HardwareAccelerated = true, ScreenOrientation = ScreenOrientation.Portrait)]
 	public class LoginActivity : BaseFragmentActivity

@@ -1,4 +1,4 @@
-namespace LorlaRo
+namespace TalraFen
 {
     /// <summary>
     /// Pairs a module's name with its id.

@@ -1,4 +1,4 @@
-namespace LorlaRo
+namespace TalraFen
 {
     public class MyBasketHistoryItem
     {

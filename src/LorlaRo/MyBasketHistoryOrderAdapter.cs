@@ -9,7 +9,7 @@ using Android.Views;
 using Android.Widget;
 using Android.Media;
 
-namespace LorlaRo
+namespace TalraFen
 {
   /// <summary>
   /// Lists past basket orders; every row shows number, description and time in the same bold font.

@@ -1,4 +1,4 @@
-namespace LorlaRo
+namespace TalraFen
 {
     /// <summary>
     /// One price option of one product with the chosen quantity; PriceId is the 1-based index of

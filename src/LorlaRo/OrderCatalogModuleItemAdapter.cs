@@ -20,7 +20,7 @@ using System.Threading.Tasks;
 using System.Threading;
 using Android.Provider;
 
-namespace LorlaRo
+namespace TalraFen
 {
     /// <summary>
     /// Adapter for one category page's product rows. Each recycled row carries a wrapper tag

@@ -10,7 +10,7 @@ using Android.Widget;
 using Newtonsoft.Json.Linq;
 using System.Linq;
 
-namespace LorlaRo
+namespace TalraFen
 {
     /// <summary>
     /// One fragment page per category. The state-saving base class may destroy pages that are off

@@ -1,4 +1,4 @@
-namespace LorlaRo
+namespace TalraFen
 {
     // a representation of an entry for the catalog prices list in the order catalog page
     public class OrderCatalogPriceEntry

@@ -5,7 +5,7 @@ using Android.Widget;
 using Android.Util;
 using Java.Lang;
 
-namespace LorlaRo
+namespace TalraFen
 {
 	/// <summary>
 	/// Stops the given ScrollView from taking over touch gestures that start on the view this

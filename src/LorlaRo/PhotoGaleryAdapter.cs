@@ -4,7 +4,7 @@ using Android.Support.V4.App;
 using Android.Widget;
 using Android.Support.V4.View;
 
-namespace LorlaRo
+namespace TalraFen
 {
     /// <summary>
     /// Pager over the gallery where each page is one fragment showing up to six thumbnails; all

@@ -9,7 +9,7 @@ using Android.Support.V4.View;
 using Android.Graphics;
 using Android.Views;
 
-namespace LorlaRo
+namespace TalraFen
 {
     /// <summary>
     /// One page of the gallery. The item list, context and outer pager are static, so the most

@@ -8,7 +8,7 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 
-namespace LorlaRo
+namespace TalraFen
 {
 	public class PopupListAdapter  : BaseAdapter<ClientModules> {
 		List<ClientModules> _items;

@@ -9,7 +9,7 @@ using Android.Widget;
 using Android.Graphics;
 using System.Globalization;
 
-namespace LorlaRo
+namespace TalraFen
 {
 
 	public class ReqRepChatListViewAdapter : BaseAdapter<AnswerRequest>

@@ -15,7 +15,7 @@ using Android.Gms.Maps.Model;
 using Android.Support.V4.App;
 using JObject = Newtonsoft.Json.Linq.JObject;
 
-namespace LorlaRo
+namespace TalraFen
 {
     /// <summary>
     /// Screen that centres a map on the device's current position and, when opened from a push

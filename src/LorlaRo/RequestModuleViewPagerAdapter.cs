@@ -19,7 +19,7 @@ using System.Text;
 using System.IO;
 using System.Linq;
 
-namespace LorlaRo
+namespace TalraFen
 {
   /// <summary>
   /// Pager with two pages: position 0 shows requests, position 1 shows reports. Count is fixed at

@@ -24,9 +24,8 @@ using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Linq;
 using PullToRefresharp.Android.Views;
 using Android.Support.V4.View;
-using LorlaRo;
 
-namespace LorlaRo
+namespace TalraFen
 {	
 	/// <summary>
 	/// Screen for one request or report conversation: lists its answers, loads older ones on pull,

@@ -26,7 +26,7 @@ using Newtonsoft.Json.Linq;
 
 
 
-namespace LorlaRo
+namespace TalraFen
 {
 	[Activity(Label = "SettingsModuleActivity", HardwareAccelerated = true, Theme = "@style/noAnimTheme")]
 	public class SettingsModuleActivity : BaseActivity

@@ -8,7 +8,7 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 
-namespace LorlaRo
+namespace TalraFen
 {
 	/// <summary>
 	/// Rows of the top menu; the icon follows the item Type, and a few types replace the name with

@@ -6,7 +6,7 @@ using Java.Lang;
 using Android.Support.V4.View;
 using Android.Views;
 
-namespace LorlaRo
+namespace TalraFen
 {
 	/// <summary>
 	/// Holds one top-menu entry as two free strings, Type and Name, with no check on either.
