@@ -5,7 +5,7 @@ using Android.Views;
 
 namespace Android.App
 {
-    public class Activity : ContextThemeWrapper
+    public partial class Activity : ContextThemeWrapper
     {
         public Intent Intent { get; set; }
         /// <summary>The root of the content view, or null before SetContentView.</summary>
@@ -21,5 +21,5 @@ namespace Android.App
 
 namespace Android.Views
 {
-    public class ContextThemeWrapper : Android.Content.ContextWrapper { }
+    public partial class ContextThemeWrapper : Android.Content.ContextWrapper { }
 }

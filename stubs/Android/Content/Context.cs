@@ -4,16 +4,16 @@ using System.Collections.Generic;
 
 namespace Android.Content
 {
-    public abstract class Context : Java.Lang.Object
+    public abstract partial class Context : Java.Lang.Object
     {
         public virtual void StartActivity(Intent intent) { }
     }
 
-    public class ContextWrapper : Context
+    public partial class ContextWrapper : Context
     {
     }
 
-    public class Intent : Java.Lang.Object
+    public partial class Intent : Java.Lang.Object
     {
         public Intent() { }
         public Intent(Context context, Type type) { Type = type; }
