@@ -14,7 +14,6 @@ namespace Android.Runtime
         /// <summary>Open dialogs and popups, each drawn by its Describe.</summary>
         public static readonly List<IScreenPart> Overlays = new List<IScreenPart>();
         public static readonly List<string> Toasts = new List<string>();
-        public static readonly List<string> Notifications = new List<string>();
         /// <summary>Intents handed to other apps (calls, SMS, e-mail, browser, share), as text.</summary>
         public static readonly List<string> ExternalIntents = new List<string>();
     }
@@ -23,5 +22,9 @@ namespace Android.Runtime
     public interface IScreenPart
     {
         void Describe(System.Text.StringBuilder sb, int depth);
+        /// <summary>Presses the button or list entry with this text; false when there is none.</summary>
+        bool Press(string text) => false;
+        /// <summary>The custom view shown in it, or null.</summary>
+        Android.Views.View Content => null;
     }
 }

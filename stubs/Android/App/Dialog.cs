@@ -1,0 +1,246 @@
+// Stand-in for Android.App.Dialog, AlertDialog (with its Builder), ProgressDialog and the picker dialogs: while
+// shown they are in Host.Overlays, drawn on the screen and pressed by the launcher's `button TEXT`.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using Android.Content;
+using Android.OS;
+using Android.Runtime;
+using Android.Views;
+
+namespace Android.App
+{
+    public partial class Dialog : Java.Lang.Object, IDialogInterface, IScreenPart
+    {
+        internal View content;
+        bool created, cancelable = true;
+        IDialogInterfaceOnDismissListener dismissListener;
+        IDialogInterfaceOnCancelListener cancelListener;
+
+        public Dialog(Context context) { Context = context; }
+        public Dialog(Context context, int themeResId) : this(context) { }
+        protected Dialog(Context context, bool cancelable, EventHandler cancelHandler) : this(context) { this.cancelable = cancelable; if (cancelHandler != null) CancelEvent += cancelHandler; }
+
+        public Context Context { get; }
+        public bool IsShowing { get; private set; }
+        protected string title;
+        public event EventHandler DismissEvent, CancelEvent, ShowEvent;
+
+        public virtual void SetTitle(string title) { this.title = title; }
+        public void SetTitle(int titleId) { SetTitle(Context.Resources.GetString(titleId)); }
+        public virtual void SetContentView(int layoutResID) { content = LayoutInflater.From(Context).Inflate(layoutResID, null); }
+        public virtual void SetContentView(View view) { content = view; }
+        public T FindViewById<T>(int id) where T : View { return content?.FindViewById<T>(id); }
+        public View FindViewById(int id) { return content?.FindViewById(id); }
+        public void SetCancelable(bool flag) { cancelable = flag; }
+        public void SetCanceledOnTouchOutside(bool cancel) { }
+        public bool RequestWindowFeature(int featureId) { return true; }
+        public void SetOnDismissListener(IDialogInterfaceOnDismissListener listener) { dismissListener = listener; }
+        public void SetOnCancelListener(IDialogInterfaceOnCancelListener listener) { cancelListener = listener; }
+        public LayoutInflater LayoutInflater => LayoutInflater.From(Context);
+
+        protected virtual void OnCreate(Bundle savedInstanceState) { }
+        protected virtual void OnStart() { }
+        protected virtual void OnStop() { }
+
+        public virtual void Show()
+        {
+            if (IsShowing) return;
+            if (!created) { created = true; OnCreate(null); }
+            IsShowing = true;
+            lock (Host.Overlays) Host.Overlays.Add(this);
+            OnStart();
+            ShowEvent?.Invoke(this, EventArgs.Empty);
+        }
+
+        public virtual void Dismiss()
+        {
+            if (!IsShowing) return;
+            IsShowing = false;
+            lock (Host.Overlays) Host.Overlays.Remove(this);
+            OnStop();
+            DismissEvent?.Invoke(this, EventArgs.Empty);
+            dismissListener?.OnDismiss(this);
+        }
+
+        public virtual void Cancel()
+        {
+            if (!IsShowing) return;
+            CancelEvent?.Invoke(this, EventArgs.Empty);
+            cancelListener?.OnCancel(this);
+            Dismiss();
+        }
+
+        public void Hide() { lock (Host.Overlays) Host.Overlays.Remove(this); }
+
+        /// <summary>Back on a shown dialog cancels it, when it may be cancelled.</summary>
+        public virtual void OnBackPressed() { if (cancelable) Cancel(); }
+
+        protected static void Line(StringBuilder sb, int depth, string text) { sb.Append(' ', depth * 2).AppendLine(text); }
+
+        public virtual void Describe(StringBuilder sb, int depth)
+        {
+            Line(sb, depth, "[dialog]" + (string.IsNullOrEmpty(title) ? "" : " " + title));
+            content?.Describe(sb, depth + 1);
+        }
+
+        public virtual bool Press(string text) { return false; }
+        View IScreenPart.Content => content;
+    }
+
+    public partial class AlertDialog : Dialog
+    {
+        protected string message;
+        string[] items;
+        EventHandler<DialogClickEventArgs> itemsHandler;
+        int checkedItem = -1;
+        readonly SortedDictionary<int, Tuple<string, EventHandler<DialogClickEventArgs>>> buttons = new SortedDictionary<int, Tuple<string, EventHandler<DialogClickEventArgs>>>();
+        protected internal AlertDialog(Context context) : base(context) { }
+        protected AlertDialog(Context context, int themeResId) : base(context) { }
+
+        public void SetMessage(string message) { this.message = message; }
+        public void SetIcon(int resId) { }
+        public void SetView(View view) { content = view; }
+        public void SetView(View view, int viewSpacingLeft, int viewSpacingTop, int viewSpacingRight, int viewSpacingBottom) { content = view; }
+        public void SetButton(int whichButton, string text, EventHandler<DialogClickEventArgs> handler) { buttons[whichButton] = Tuple.Create(text, handler); }
+        public void SetButton(string text, EventHandler<DialogClickEventArgs> handler) { SetButton(DialogInterface.ButtonPositive, text, handler); }
+        public void SetButton2(string text, EventHandler<DialogClickEventArgs> handler) { SetButton(DialogInterface.ButtonNegative, text, handler); }
+        public void SetButton3(string text, EventHandler<DialogClickEventArgs> handler) { SetButton(DialogInterface.ButtonNeutral, text, handler); }
+        internal void SetItems(string[] items, int checkedItem, EventHandler<DialogClickEventArgs> handler) { this.items = items; this.checkedItem = checkedItem; itemsHandler = handler; }
+
+        public override void Describe(StringBuilder sb, int depth)
+        {
+            Line(sb, depth, "[dialog]" + (string.IsNullOrEmpty(title) ? "" : " " + title));
+            if (!string.IsNullOrEmpty(message)) Line(sb, depth + 1, message);
+            if (items != null) for (int i = 0; i < items.Length; i++) Line(sb, depth + 1, (checkedItem < 0 ? "- " : i == checkedItem ? "(*) " : "( ) ") + items[i]);
+            content?.Describe(sb, depth + 1);
+            // Negative, neutral, positive: the order Android lays them out in.
+            if (buttons.Count > 0) Line(sb, depth + 1, string.Join(" ", buttons.Select(b => "[" + b.Value.Item1 + "]")));
+        }
+
+        /// <summary>A button runs its handler and closes the dialog; a list entry runs the list's handler
+        /// (a single-choice list stays open).</summary>
+        public override bool Press(string text)
+        {
+            foreach (var b in buttons)
+                if (Same(b.Value.Item1, text)) { b.Value.Item2?.Invoke(this, new DialogClickEventArgs(b.Key)); Dismiss(); return true; }
+            int i = items == null ? -1 : Array.FindIndex(items, s => Same(s, text));
+            if (i < 0) return false;
+            if (checkedItem >= 0) checkedItem = i;
+            itemsHandler?.Invoke(this, new DialogClickEventArgs(i));
+            if (checkedItem < 0) Dismiss();
+            return true;
+        }
+
+        static bool Same(string a, string b) { return string.Equals(a?.Trim(), b?.Trim(), StringComparison.OrdinalIgnoreCase); }
+
+        public partial class Builder : Java.Lang.Object
+        {
+            readonly AlertDialog dialog;
+            public Builder(Context context) { Context = context; dialog = new AlertDialog(context); }
+            public Builder(Context context, int themeResId) : this(context) { }
+            public Context Context { get; }
+
+            string Text(int resId) { return Context.Resources.GetString(resId); }
+            public Builder SetTitle(string title) { dialog.SetTitle(title); return this; }
+            public Builder SetTitle(int titleId) { return SetTitle(Text(titleId)); }
+            public Builder SetMessage(string message) { dialog.SetMessage(message); return this; }
+            public Builder SetMessage(int messageId) { return SetMessage(Text(messageId)); }
+            public Builder SetIcon(int iconId) { return this; }
+            public Builder SetView(View view) { dialog.SetView(view); return this; }
+            public Builder SetView(int layoutResId) { dialog.SetView(LayoutInflater.From(Context).Inflate(layoutResId, null)); return this; }
+            public Builder SetCancelable(bool cancelable) { dialog.SetCancelable(cancelable); return this; }
+            public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) { dialog.SetButton(DialogInterface.ButtonPositive, text, handler); return this; }
+            public Builder SetPositiveButton(int textId, EventHandler<DialogClickEventArgs> handler) { return SetPositiveButton(Text(textId), handler); }
+            public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) { dialog.SetButton(DialogInterface.ButtonNegative, text, handler); return this; }
+            public Builder SetNegativeButton(int textId, EventHandler<DialogClickEventArgs> handler) { return SetNegativeButton(Text(textId), handler); }
+            public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) { dialog.SetButton(DialogInterface.ButtonNeutral, text, handler); return this; }
+            public Builder SetNeutralButton(int textId, EventHandler<DialogClickEventArgs> handler) { return SetNeutralButton(Text(textId), handler); }
+            public Builder SetItems(string[] items, EventHandler<DialogClickEventArgs> handler) { dialog.SetItems(items, -1, handler); return this; }
+            public Builder SetSingleChoiceItems(string[] items, int checkedItem, EventHandler<DialogClickEventArgs> handler) { dialog.SetItems(items, Math.Max(0, checkedItem), handler); return this; }
+            public Builder SetOnCancelListener(IDialogInterfaceOnCancelListener listener) { dialog.SetOnCancelListener(listener); return this; }
+            public Builder SetOnDismissListener(IDialogInterfaceOnDismissListener listener) { dialog.SetOnDismissListener(listener); return this; }
+            public AlertDialog Create() { return dialog; }
+            public AlertDialog Show() { dialog.Show(); return dialog; }
+        }
+    }
+
+    public enum ProgressDialogStyle { Spinner = 0, Horizontal = 1 }
+
+    public partial class ProgressDialog : AlertDialog
+    {
+        public ProgressDialog(Context context) : base(context) { }
+        public ProgressDialog(Context context, int theme) : base(context) { }
+
+        public static ProgressDialog Show(Context context, string title, string message) { return Show(context, title, message, false, false); }
+        public static ProgressDialog Show(Context context, string title, string message, bool indeterminate) { return Show(context, title, message, indeterminate, false); }
+        public static ProgressDialog Show(Context context, string title, string message, bool indeterminate, bool cancelable)
+        {
+            var d = new ProgressDialog(context) { Indeterminate = indeterminate };
+            d.SetTitle(title);
+            d.SetMessage(message);
+            d.SetCancelable(cancelable);
+            d.Show();
+            return d;
+        }
+
+        public bool Indeterminate { get; set; }
+        public int Max { get; set; } = 100;
+        public int Progress { get; set; }
+        public void SetProgressStyle(ProgressDialogStyle style) { Style = style; }
+        public void IncrementProgressBy(int diff) { Progress += diff; }
+        ProgressDialogStyle Style;
+
+        public override void Describe(StringBuilder sb, int depth)
+        {
+            Line(sb, depth, "[progress]" + (string.IsNullOrEmpty(title) ? "" : " " + title) + (string.IsNullOrEmpty(message) ? "" : " " + message)
+                + (Style == ProgressDialogStyle.Horizontal ? " " + Progress + "/" + Max : ""));
+        }
+    }
+
+    /// <summary>The date picker dialog: the date it shows; `button OK` sets it.</summary>
+    public partial class DatePickerDialog : AlertDialog
+    {
+        public DatePickerDialog(Context context, EventHandler<DateSetEventArgs> callBack, int year, int monthOfYear, int dayOfMonth) : base(context)
+        {
+            Date = new DateTime(year, monthOfYear + 1, dayOfMonth);
+            SetButton(DialogInterface.ButtonPositive, "OK", (s, e) => callBack?.Invoke(this, new DateSetEventArgs(Date)));
+            SetButton(DialogInterface.ButtonNegative, "Cancel", null);
+        }
+        public DateTime Date { get; set; }
+        public void UpdateDate(int year, int monthOfYear, int dayOfMonth) { Date = new DateTime(year, monthOfYear + 1, dayOfMonth); }
+        public override void Describe(StringBuilder sb, int depth) { Line(sb, depth, "[date] " + Date.ToString("yyyy-MM-dd") + " [Cancel] [OK]"); }
+
+        public partial class DateSetEventArgs : EventArgs
+        {
+            public DateSetEventArgs(DateTime date) { Date = date; }
+            public DateTime Date { get; }
+            public int Year => Date.Year;
+            public int MonthOfYear => Date.Month - 1;
+            public int DayOfMonth => Date.Day;
+        }
+    }
+
+    /// <summary>The time picker dialog: the time it shows; `button OK` sets it.</summary>
+    public partial class TimePickerDialog : AlertDialog
+    {
+        public TimePickerDialog(Context context, EventHandler<TimeSetEventArgs> callBack, int hourOfDay, int minute, bool is24HourView) : base(context)
+        {
+            HourOfDay = hourOfDay; Minute = minute;
+            SetButton(DialogInterface.ButtonPositive, "OK", (s, e) => callBack?.Invoke(this, new TimeSetEventArgs(HourOfDay, Minute)));
+            SetButton(DialogInterface.ButtonNegative, "Cancel", null);
+        }
+        public int HourOfDay { get; set; }
+        public int Minute { get; set; }
+        public void UpdateTime(int hourOfDay, int minuteOfHour) { HourOfDay = hourOfDay; Minute = minuteOfHour; }
+        public override void Describe(StringBuilder sb, int depth) { Line(sb, depth, "[time] " + HourOfDay + ":" + Minute.ToString("00") + " [Cancel] [OK]"); }
+
+        public partial class TimeSetEventArgs : EventArgs
+        {
+            public TimeSetEventArgs(int hourOfDay, int minute) { HourOfDay = hourOfDay; Minute = minute; }
+            public int HourOfDay { get; }
+            public int Minute { get; }
+        }
+    }
+}

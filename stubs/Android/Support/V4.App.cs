@@ -1,0 +1,305 @@
+// Stand-in for the Android support library v4 (Android.Support.V4.App): fragments, their manager and the
+// fragment pager adapters; a fragment's lifecycle follows its activity's (or parent fragment's).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Android.Runtime;
+using Android.Views;
+
+namespace Android.Support.V4.App
+{
+    public partial class FragmentActivity : Activity
+    {
+        public FragmentActivity() { SupportFragmentManager = new FragmentManager(this, null); }
+        protected FragmentActivity(IntPtr javaReference, JniHandleOwnership transfer) : this() { }
+
+        public FragmentManager SupportFragmentManager { get; }
+        readonly List<Fragment> requestFragments = new List<Fragment>();
+
+        protected override void OnCreate(Bundle savedInstanceState) { base.OnCreate(savedInstanceState); SupportFragmentManager.MoveTo(Fragment.Created); }
+        protected override void OnStart() { base.OnStart(); SupportFragmentManager.MoveTo(Fragment.Started); }
+        protected override void OnPostResume() { base.OnPostResume(); SupportFragmentManager.MoveTo(Fragment.Resumed); }
+        protected override void OnPause() { base.OnPause(); SupportFragmentManager.MoveTo(Fragment.Started); }
+        protected override void OnStop() { base.OnStop(); SupportFragmentManager.MoveTo(Fragment.ActivityCreated); }
+        protected override void OnDestroy() { base.OnDestroy(); SupportFragmentManager.MoveTo(Fragment.Initializing); }
+
+        /// <summary>Back pops the fragment back stack first.</summary>
+        public override void OnBackPressed() { if (!SupportFragmentManager.PopBackStackImmediate()) base.OnBackPressed(); }
+
+        /// <summary>The fragment's request code carries the fragment's number in its upper bits, as on Android.</summary>
+        public void StartActivityFromFragment(Fragment fragment, Intent intent, int requestCode)
+        {
+            if (requestCode == -1) { StartActivity(intent); return; }
+            if (!requestFragments.Contains(fragment)) requestFragments.Add(fragment);
+            StartActivityForResult(intent, ((requestFragments.IndexOf(fragment) + 1) << 16) + (requestCode & 0xffff));
+        }
+
+        protected override void OnActivityResult(int requestCode, [GeneratedEnum] Result resultCode, Intent data)
+        {
+            int index = (requestCode >> 16) - 1;
+            if (index >= 0 && index < requestFragments.Count) requestFragments[index].OnActivityResult(requestCode & 0xffff, (int)resultCode, data);
+            else base.OnActivityResult(requestCode, resultCode, data);
+        }
+    }
+
+    public partial class Fragment : Java.Lang.Object
+    {
+        internal const int Initializing = 0, Created = 1, ActivityCreated = 2, Started = 3, Resumed = 4;
+        internal int state;
+        internal int containerId;
+        internal ViewGroup container;
+        FragmentManager child;
+
+        public Fragment() { }
+        protected Fragment(IntPtr javaReference, JniHandleOwnership transfer) { }
+
+        public FragmentActivity Activity { get; internal set; }
+        public Context Context => Activity;
+        public View View { get; internal set; }
+        public Bundle Arguments { get; set; }
+        public FragmentManager FragmentManager { get; internal set; }
+        public FragmentManager ChildFragmentManager => child ?? (child = new FragmentManager(Activity, this));
+        public Fragment ParentFragment => FragmentManager?.parent;
+        public string Tag { get; internal set; }
+        public int Id => containerId;
+        public bool IsAdded { get; internal set; }
+        public bool IsHidden { get; internal set; }
+        public bool IsRemoving { get; internal set; }
+        public bool IsDetached { get; internal set; }
+        public bool IsResumed => state == Resumed;
+        public bool IsVisible => IsAdded && !IsHidden && View != null;
+        public bool RetainInstance { get; set; }
+        public bool UserVisibleHint { get; set; } = true;
+        public bool HasOptionsMenu { get; private set; }
+        public void SetHasOptionsMenu(bool hasMenu) { HasOptionsMenu = hasMenu; }
+        public virtual void SetMenuVisibility(bool menuVisible) { }
+        public Android.Content.Res.Resources Resources => Activity.Resources;
+        public string GetString(int resId) { return Resources.GetString(resId); }
+        public LayoutInflater LayoutInflater => LayoutInflater.From(Activity);
+
+        public void StartActivity(Intent intent) { Activity.StartActivity(intent); }
+        public void StartActivityForResult(Intent intent, int requestCode) { Activity.StartActivityFromFragment(this, intent, requestCode); }
+
+        public virtual void OnAttach(Android.App.Activity activity) { }
+        public virtual void OnAttach(Context context) { if (context is Android.App.Activity a) OnAttach(a); }
+        public virtual void OnCreate(Bundle savedInstanceState) { }
+        public virtual View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) { return null; }
+        public virtual void OnViewCreated(View view, Bundle savedInstanceState) { }
+        public virtual void OnActivityCreated(Bundle savedInstanceState) { }
+        public virtual void OnStart() { }
+        public virtual void OnResume() { }
+        public virtual void OnPause() { }
+        public virtual void OnStop() { }
+        public virtual void OnDestroyView() { }
+        public virtual void OnDestroy() { }
+        public virtual void OnDetach() { }
+        public virtual void OnSaveInstanceState(Bundle outState) { }
+        public virtual void OnHiddenChanged(bool hidden) { }
+        public virtual void OnActivityResult(int requestCode, int resultCode, Intent data) { }
+
+        /// <summary>Runs the callbacks from this fragment's state to the new one, one step at a time.</summary>
+        internal void MoveTo(int target)
+        {
+            while (state < target)
+            {
+                switch (state)
+                {
+                    case Initializing:
+                        Activity = FragmentManager.activity;
+                        OnAttach((Context)Activity);
+                        OnCreate(null);
+                        break;
+                    case Created:
+                        if (container == null && containerId != 0)
+                            container = (FragmentManager.parent != null ? FragmentManager.parent.View?.FindViewById(containerId) : Activity.FindViewById(containerId)) as ViewGroup;
+                        View = OnCreateView(LayoutInflater, container, null);
+                        if (View != null)
+                        {
+                            if (container != null && View.Parent == null) container.AddView(View);
+                            if (IsHidden) View.Visibility = ViewStates.Gone;
+                            OnViewCreated(View, null);
+                        }
+                        OnActivityCreated(null);
+                        break;
+                    case ActivityCreated: OnStart(); break;
+                    case Started: OnResume(); break;
+                }
+                state++;
+                child?.MoveTo(state);
+            }
+            while (state > target)
+            {
+                child?.MoveTo(state - 1);
+                switch (state)
+                {
+                    case Resumed: OnPause(); break;
+                    case Started: OnStop(); break;
+                    case ActivityCreated:
+                        OnDestroyView();
+                        if (View != null) container?.RemoveView(View);
+                        View = null;
+                        break;
+                    case Created: OnDestroy(); OnDetach(); break;
+                }
+                state--;
+            }
+        }
+    }
+
+    public partial class FragmentManager : Java.Lang.Object
+    {
+        internal readonly FragmentActivity activity;
+        internal readonly Fragment parent;
+        readonly List<Fragment> added = new List<Fragment>();
+        readonly Stack<FragmentTransaction> backStack = new Stack<FragmentTransaction>();
+        int state;
+
+        internal FragmentManager(FragmentActivity activity, Fragment parent) { this.activity = activity; this.parent = parent; state = parent?.state ?? 0; }
+
+        public IList<Fragment> Fragments => added.ToList();
+        public int BackStackEntryCount => backStack.Count;
+        public FragmentTransaction BeginTransaction() { return new FragmentTransaction(this); }
+        public Fragment FindFragmentByTag(string tag) { return added.LastOrDefault(f => f.Tag == tag); }
+        public Fragment FindFragmentById(int id) { return added.LastOrDefault(f => f.containerId == id); }
+        public bool ExecutePendingTransactions() { return false; }
+        public void PopBackStack() { Host.Post(() => PopBackStackImmediate()); }
+        public bool PopBackStackImmediate()
+        {
+            if (backStack.Count == 0) return false;
+            backStack.Pop().Undo();
+            return true;
+        }
+
+        internal void MoveTo(int newState)
+        {
+            state = newState;
+            foreach (var f in added.ToList()) f.MoveTo(newState);
+        }
+
+        internal void Add(Fragment f, int containerId, ViewGroup container, string tag)
+        {
+            f.FragmentManager = this;
+            f.containerId = containerId != 0 ? containerId : container?.Id ?? 0;
+            f.container = container;
+            f.Tag = tag ?? f.Tag;
+            f.IsAdded = true; f.IsRemoving = false;
+            added.Add(f);
+            f.MoveTo(state);
+        }
+
+        internal void Remove(Fragment f)
+        {
+            if (!added.Remove(f)) return;
+            f.IsRemoving = true;
+            f.MoveTo(Fragment.Initializing);
+            f.IsAdded = false;
+        }
+
+        internal void SetHidden(Fragment f, bool hidden)
+        {
+            if (f.IsHidden == hidden) return;
+            f.IsHidden = hidden;
+            if (f.View != null) f.View.Visibility = hidden ? ViewStates.Gone : ViewStates.Visible;
+            f.OnHiddenChanged(hidden);
+        }
+
+        internal void AddToBackStack(FragmentTransaction t) { backStack.Push(t); }
+        internal IEnumerable<Fragment> InContainer(int containerId) { return added.Where(f => f.containerId == containerId).ToList(); }
+    }
+
+    /// <summary>Commit runs the operations on the main thread after the current callback, as on Android.</summary>
+    public partial class FragmentTransaction : Java.Lang.Object
+    {
+        readonly FragmentManager manager;
+        readonly List<Action> doOps = new List<Action>(), undoOps = new List<Action>();
+        bool toBackStack;
+
+        internal FragmentTransaction(FragmentManager manager) { this.manager = manager; }
+
+        FragmentTransaction Op(Action run, Action undo) { doOps.Add(run); undoOps.Insert(0, undo); return this; }
+
+        public FragmentTransaction Add(int containerViewId, Fragment fragment) { return Add(containerViewId, fragment, null); }
+        public FragmentTransaction Add(Fragment fragment, string tag) { return Add(0, fragment, tag); }
+        public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag)
+        {
+            return Op(() => manager.Add(fragment, containerViewId, null, tag), () => manager.Remove(fragment));
+        }
+        public FragmentTransaction Replace(int containerViewId, Fragment fragment) { return Replace(containerViewId, fragment, null); }
+        public FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag)
+        {
+            List<Fragment> old = null;
+            return Op(() =>
+            {
+                old = manager.InContainer(containerViewId).ToList();
+                foreach (var f in old) manager.Remove(f);
+                manager.Add(fragment, containerViewId, null, tag);
+            }, () =>
+            {
+                manager.Remove(fragment);
+                foreach (var f in old) manager.Add(f, f.containerId, null, f.Tag);
+            });
+        }
+        public FragmentTransaction Remove(Fragment fragment) { return Op(() => manager.Remove(fragment), () => manager.Add(fragment, fragment.containerId, null, fragment.Tag)); }
+        public FragmentTransaction Show(Fragment fragment) { return Op(() => manager.SetHidden(fragment, false), () => manager.SetHidden(fragment, true)); }
+        public FragmentTransaction Hide(Fragment fragment) { return Op(() => manager.SetHidden(fragment, true), () => manager.SetHidden(fragment, false)); }
+        public FragmentTransaction AddToBackStack(string name) { toBackStack = true; return this; }
+        public FragmentTransaction SetTransition(int transit) { return this; }
+        public FragmentTransaction SetCustomAnimations(int enter, int exit) { return this; }
+        public FragmentTransaction SetCustomAnimations(int enter, int exit, int popEnter, int popExit) { return this; }
+
+        public int Commit() { Host.Post(Run); return 0; }
+        public int CommitAllowingStateLoss() { return Commit(); }
+        public void CommitNow() { Run(); }
+
+        void Run()
+        {
+            foreach (var op in doOps) op();
+            if (toBackStack) manager.AddToBackStack(this);
+        }
+
+        internal void Undo() { foreach (var op in undoOps) op(); }
+    }
+
+    /// <summary>Each page is the fragment GetItem gives; it's added to the manager (its view in the pager) when the
+    /// page is made and removed when it's destroyed.</summary>
+    public abstract partial class FragmentStatePagerAdapter : Android.Support.V4.View.PagerAdapter
+    {
+        readonly FragmentManager manager;
+        protected FragmentStatePagerAdapter(FragmentManager fm) { manager = fm; }
+        public abstract Fragment GetItem(int position);
+
+        public override Java.Lang.Object InstantiateItem(ViewGroup container, int position)
+        {
+            var fragment = GetItem(position);
+            manager.Add(fragment, 0, container, null);
+            return fragment;
+        }
+
+        public override void DestroyItem(ViewGroup container, int position, Java.Lang.Object @object) { manager.Remove((Fragment)@object); }
+        public override bool IsViewFromObject(View view, Java.Lang.Object @object) { return ((Fragment)@object).View == view; }
+    }
+
+    /// <summary>As FragmentStatePagerAdapter, but a page's fragment is kept (its view only is destroyed) and reused.</summary>
+    public abstract partial class FragmentPagerAdapter : Android.Support.V4.View.PagerAdapter
+    {
+        readonly FragmentManager manager;
+        readonly Dictionary<long, Fragment> made = new Dictionary<long, Fragment>();
+        protected FragmentPagerAdapter(FragmentManager fm) { manager = fm; }
+        public abstract Fragment GetItem(int position);
+        public virtual long GetItemId(int position) { return position; }
+
+        public override Java.Lang.Object InstantiateItem(ViewGroup container, int position)
+        {
+            Fragment fragment;
+            if (!made.TryGetValue(GetItemId(position), out fragment)) made[GetItemId(position)] = fragment = GetItem(position);
+            manager.Add(fragment, 0, container, null);
+            return fragment;
+        }
+
+        public override void DestroyItem(ViewGroup container, int position, Java.Lang.Object @object) { manager.Remove((Fragment)@object); }
+        public override bool IsViewFromObject(View view, Java.Lang.Object @object) { return ((Fragment)@object).View == view; }
+    }
+}
