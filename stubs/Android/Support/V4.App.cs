@@ -11,6 +11,8 @@ using Android.Views;
 
 namespace Android.Support.V4.App
 {
+    using View = Android.Views.View;
+
     public partial class FragmentActivity : Activity
     {
         public FragmentActivity() { SupportFragmentManager = new FragmentManager(this, null); }
