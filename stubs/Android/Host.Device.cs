@@ -17,6 +17,9 @@ namespace Android.Runtime
 
         static PackageManifest manifest;
 
+        /// <summary>The app's private folder: the home folder (what the app's Personal folder is on the device).</summary>
+        public static string PersonalFolder => System.Environment.GetFolderPath(System.Environment.SpecialFolder.UserProfile);
+
         /// <summary>Properties/AndroidManifest.xml beside the app's assembly: package, versionCode, versionName, label.</summary>
         public static PackageManifest Manifest
         {

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using Android.Runtime;
 
 namespace Android.Content
 {
@@ -51,7 +52,7 @@ namespace Android.Content
 
         SharedPreferences(string name)
         {
-            path = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), "shared_prefs", name);
+            path = Path.Combine(Host.PersonalFolder, "shared_prefs", name);
             if (!File.Exists(path)) return;
             foreach (var line in File.ReadAllLines(path))
             {

@@ -1,6 +1,7 @@
 // Stand-in for Android.OS.Build, Environment, Vibrator and SystemClock: the device the app runs on.
 using System;
 using System.IO;
+using Android.Runtime;
 
 namespace Android.OS
 {
@@ -35,7 +36,7 @@ namespace Android.OS
         {
             get
             {
-                var root = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), "sdcard");
+                var root = Path.Combine(Host.PersonalFolder, "sdcard");
                 Directory.CreateDirectory(root);
                 return root;
             }
@@ -44,7 +45,7 @@ namespace Android.OS
         public static Java.IO.File ExternalStorageDirectory => new Java.IO.File(Root);
         public static string ExternalStorageState => MediaMounted;
         public static Java.IO.File GetExternalStoragePublicDirectory(string type) { return new Java.IO.File(Path.Combine(Root, type)); }
-        public static Java.IO.File DataDirectory => new Java.IO.File(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal));
+        public static Java.IO.File DataDirectory => new Java.IO.File(Host.PersonalFolder);
     }
 
     public partial class Vibrator : Java.Lang.Object

@@ -1,4 +1,4 @@
-// Stand-in for Android.Runtime and Java.Interop of Xamarin.Android: the binding attributes and casts.
+// Stand-in for Android.Runtime of Xamarin.Android: the binding attributes and casts.
 using System;
 
 namespace Android.Runtime
@@ -40,25 +40,6 @@ namespace Android.Runtime
     public static partial class Extensions
     {
         public static TResult JavaCast<TResult>(this IJavaObject instance) where TResult : class
-        {
-            return (TResult)(object)instance;
-        }
-    }
-}
-
-namespace Java.Interop
-{
-    [AttributeUsage(AttributeTargets.Method | AttributeTargets.Constructor)]
-    public partial class ExportAttribute : Attribute
-    {
-        public ExportAttribute() { }
-        public ExportAttribute(string name) { Name = name; }
-        public string Name { get; }
-    }
-
-    public static partial class JavaObjectExtensions
-    {
-        public static TResult JavaCast<TResult>(Android.Runtime.IJavaObject instance) where TResult : class
         {
             return (TResult)(object)instance;
         }
