@@ -8,7 +8,7 @@ namespace Java.Lang
         public IntPtr Handle { get; protected set; }
         public Object() { }
         public Object(IntPtr handle, Android.Runtime.JniHandleOwnership transfer) { Handle = handle; }
-        public void Dispose() { Dispose(true); }
+        public virtual void Dispose() { Dispose(true); }
         protected virtual void Dispose(bool disposing) { }
     }
 
