@@ -39,6 +39,8 @@ namespace Android.App
         public void SetOnDismissListener(IDialogInterfaceOnDismissListener listener) { dismissListener = listener; }
         public void SetOnCancelListener(IDialogInterfaceOnCancelListener listener) { cancelListener = listener; }
         public LayoutInflater LayoutInflater => LayoutInflater.From(Context);
+        Window window;
+        public Window Window => window ?? (window = new Window(Context));
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }
         protected virtual void OnStart() { }

@@ -13,6 +13,13 @@ namespace Android.Content
         public void AbortBroadcast() { }
     }
 
+    /// <summary>No app handles the intent (the stand-in hands every intent with an action to another app).</summary>
+    public partial class ActivityNotFoundException : Android.Util.AndroidException
+    {
+        public ActivityNotFoundException() { }
+        public ActivityNotFoundException(string message) : base(message) { }
+    }
+
     public partial interface IDialogInterface : Android.Runtime.IJavaObject
     {
         void Cancel();

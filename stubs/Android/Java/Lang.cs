@@ -10,6 +10,68 @@ namespace Java.Lang
         public Object(IntPtr handle, Android.Runtime.JniHandleOwnership transfer) { Handle = handle; }
         public virtual void Dispose() { Dispose(true); }
         protected virtual void Dispose(bool disposing) { }
+
+        // Values boxed as Java objects and back, as the binding allows.
+        public static implicit operator Object(int value) { return new Integer(value); }
+        public static implicit operator Object(long value) { return new Long(value); }
+        public static implicit operator Object(double value) { return new Double(value); }
+        public static implicit operator Object(float value) { return new Float(value); }
+        public static implicit operator Object(bool value) { return new Boolean(value); }
+        public static implicit operator Object(string value) { return value == null ? null : new String(value); }
+        public static explicit operator int(Object value) { return ((Integer)value).Value; }
+        public static explicit operator long(Object value) { return ((Long)value).Value; }
+        public static explicit operator double(Object value) { return ((Double)value).Value; }
+        public static explicit operator float(Object value) { return ((Float)value).Value; }
+        public static explicit operator bool(Object value) { return ((Boolean)value).Value; }
+        public static explicit operator string(Object value) { return value?.ToString(); }
+    }
+
+    /// <summary>A boxed value (Integer, Long, Double, Float).</summary>
+    public abstract partial class Number : Object
+    {
+        public abstract double DoubleValue();
+        public int IntValue() { return (int)DoubleValue(); }
+        public long LongValue() { return (long)DoubleValue(); }
+    }
+
+    public sealed partial class Integer : Number
+    {
+        public Integer(int value) { Value = value; }
+        public int Value { get; }
+        public override double DoubleValue() { return Value; }
+        public override string ToString() { return Value.ToString(); }
+        public override bool Equals(object o) { return o is Integer i && i.Value == Value; }
+        public override int GetHashCode() { return Value; }
+    }
+
+    public sealed partial class Long : Number
+    {
+        public Long(long value) { Value = value; }
+        public long Value { get; }
+        public override double DoubleValue() { return Value; }
+        public override string ToString() { return Value.ToString(); }
+        public override bool Equals(object o) { return o is Long i && i.Value == Value; }
+        public override int GetHashCode() { return Value.GetHashCode(); }
+    }
+
+    public sealed partial class Double : Number
+    {
+        public Double(double value) { Value = value; }
+        public double Value { get; }
+        public override double DoubleValue() { return Value; }
+        public override string ToString() { return Value.ToString(System.Globalization.CultureInfo.InvariantCulture); }
+        public override bool Equals(object o) { return o is Double i && i.Value == Value; }
+        public override int GetHashCode() { return Value.GetHashCode(); }
+    }
+
+    public sealed partial class Float : Number
+    {
+        public Float(float value) { Value = value; }
+        public float Value { get; }
+        public override double DoubleValue() { return Value; }
+        public override string ToString() { return Value.ToString(System.Globalization.CultureInfo.InvariantCulture); }
+        public override bool Equals(object o) { return o is Float i && i.Value == Value; }
+        public override int GetHashCode() { return Value.GetHashCode(); }
     }
 
     public interface IRunnable : Android.Runtime.IJavaObject
@@ -32,6 +94,8 @@ namespace Java.Lang
         readonly string value;
         public String(string value) { this.value = value; }
         public override string ToString() { return value; }
+        public override bool Equals(object o) { return o is String s && s.value == value; }
+        public override int GetHashCode() { return value.GetHashCode(); }
     }
 
     public sealed partial class Boolean : Object
@@ -40,8 +104,9 @@ namespace Java.Lang
         public Boolean(bool value) { Value = value; }
         public bool Value { get; }
         public bool BooleanValue() { return Value; }
-        public static implicit operator bool(Boolean b) { return b.Value; }
         public override string ToString() { return Value ? "true" : "false"; }
+        public override bool Equals(object o) { return o is Boolean b && b.Value == Value; }
+        public override int GetHashCode() { return Value ? 1 : 0; }
     }
 
     public partial class Throwable : System.Exception
