@@ -59,18 +59,11 @@ namespace Android.Runtime
             {
                 switch (cmd)
                 {
-                    case "tap": RunOnMain(() => FindView(Arg(words, 1)).PerformClick()); break;
+                    case "tap": RunOnMain(() => FindView(Arg(words, 1)).Tap()); break;
                     case "type":
                         RunOnMain(() => ((Android.Widget.TextView)FindView(Arg(words, 1))).Text = rest.Substring(words[1].Length).TrimStart());
                         break;
-                    case "item":
-                        RunOnMain(() =>
-                        {
-                            var list = (Android.Widget.AdapterView)FindView(Arg(words, 1));
-                            int n = int.Parse(Arg(words, 2));
-                            list.PerformItemClick(list.GetChildAt(n - list.FirstVisiblePosition), n, list.GetItemIdAtPosition(n));
-                        });
-                        break;
+                    case "item": RunOnMain(() => ((Android.Widget.AdapterView)FindView(Arg(words, 1))).TapItem(int.Parse(Arg(words, 2)))); break;
                     case "page": RunOnMain(() => ((Android.Support.V4.View.ViewPager)FindView(Arg(words, 1))).CurrentItem = int.Parse(Arg(words, 2))); break;
                     case "button":
                         RunOnMain(() =>
