@@ -94,7 +94,9 @@ namespace Android.Runtime
                     default: throw new ArgumentException("unknown command " + cmd);
                 }
             }
-            catch (Exception ex) { error = "error: " + (ex is ArgumentException || ex is FormatException ? ex.Message : ex.ToString()); }
+            // A command that names no view, row or button is an error; what the app's code throws is a crash.
+            catch (Exception ex) when (ex is FormatException || ex is ArgumentException && ex.TargetSite?.Module.Assembly == typeof(Host).Assembly) { error = "error: " + ex.Message; }
+            catch (Exception ex) { Crash(ex); }
             if (cmd != "screen") WaitIdle();
             return (error == null ? "" : error + System.Environment.NewLine) + Screen();
         }
