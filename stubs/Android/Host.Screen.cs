@@ -44,6 +44,11 @@ namespace Android.Runtime
             return Top?.ContentView?.FindViewById(id) ?? throw new ArgumentException("no view #" + idName + " on the screen");
         }
 
+        static T FindView<T>(string idName) where T : View
+        {
+            return FindView(idName) as T ?? throw new ArgumentException("#" + idName + " is not a " + typeof(T).Name);
+        }
+
         /// <summary>Runs one launcher command on the main thread, waits until the app is idle and returns the screen.</summary>
         public static string Execute(string commandLine)
         {
@@ -61,10 +66,10 @@ namespace Android.Runtime
                 {
                     case "tap": RunOnMain(() => FindView(Arg(words, 1)).Tap()); break;
                     case "type":
-                        RunOnMain(() => ((Android.Widget.TextView)FindView(Arg(words, 1))).Text = rest.Substring(words[1].Length).TrimStart());
+                        RunOnMain(() => FindView<Android.Widget.TextView>(Arg(words, 1)).Text = rest.Substring(words[1].Length).TrimStart());
                         break;
-                    case "item": RunOnMain(() => ((Android.Widget.AdapterView)FindView(Arg(words, 1))).TapItem(int.Parse(Arg(words, 2)))); break;
-                    case "page": RunOnMain(() => ((Android.Support.V4.View.ViewPager)FindView(Arg(words, 1))).CurrentItem = int.Parse(Arg(words, 2))); break;
+                    case "item": RunOnMain(() => FindView<Android.Widget.AdapterView>(Arg(words, 1)).TapItem(int.Parse(Arg(words, 2)))); break;
+                    case "page": RunOnMain(() => FindView<Android.Support.V4.View.ViewPager>(Arg(words, 1)).CurrentItem = int.Parse(Arg(words, 2))); break;
                     case "button":
                         RunOnMain(() =>
                         {
