@@ -60,8 +60,8 @@ public static class ServerHost
 
 static class Routes
 {
-    // Module types whose items the content loader can add.
-    static readonly Dictionary<string, string> ItemLists = new() { ["news"] = "news", ["events"] = "events" };
+    // Module types whose items the content loader can add; their items sit in fields_content.<lang>.<type>.
+    static readonly string[] ItemTypes = { "news", "events" };
 
     public static void Map(WebApplication app, Store store)
     {
@@ -330,7 +330,7 @@ static class Routes
         {
             var modules = new JsonObject();
             foreach (var client in db["clients"])
-                foreach (var m in client.Value["modules"].AsArray().Where(m => ItemLists.ContainsKey(S(m["type"]))))
+                foreach (var m in client.Value["modules"].AsArray().Where(m => ItemTypes.Contains(S(m["type"]))))
                     modules[S(m["id"])] = S(m["name"]);
             return J(modules);
         }));
@@ -346,7 +346,8 @@ static class Routes
             if (Agent(db, userId, r.Headers["Pin"].ToString()) == null) return Fail(401, "Wrong PIN");
             string moduleId = S(b["moduleType"]), client = ClientOfModule(db, moduleId);
             var module = client == null ? null : Client(db, client)["modules"].AsArray().First(m => S(m["id"]) == moduleId).AsObject();
-            if (module == null || !ItemLists.TryGetValue(S(module["type"]), out var list)) return Fail(404, "No such module");
+            string list = S(module?["type"]);
+            if (!ItemTypes.Contains(list)) return Fail(404, "No such module");
             var old = S(b["id"]) == "" ? null : FindItem(db, list, S(b["id"]));
             int id = old != null ? Int(old["id"]) : db.Counter("item", 1000);
             var images = new JsonArray();
@@ -509,7 +510,7 @@ static class Routes
         }
         db["answers"][id.ToString()] = new JsonObject
         {
-            ["id"] = id, ["request"] = Int(JsonValue.Create(requestId)), ["description"] = S(b["description"]), ["status"] = "sent",
+            ["id"] = id, ["request"] = int.Parse(requestId), ["description"] = S(b["description"]), ["status"] = "sent",
             ["date"] = Now(), ["sender"] = sender, ["gps"] = S(b["gps"]), ["pictures"] = pictures
         };
         db.Save("answers");
