@@ -1,0 +1,13 @@
+// Stand-in for Android.App.Activity: its window, window manager and inflater (part "views").
+using Android.Views;
+
+namespace Android.App
+{
+    public partial class Activity
+    {
+        Window window;
+        public Window Window => window ?? (window = new Window(this));
+        public IWindowManager WindowManager => Android.Views.WindowManager.Default;
+        public LayoutInflater LayoutInflater => LayoutInflater.From(this);
+    }
+}

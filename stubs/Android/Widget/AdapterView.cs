@@ -1,0 +1,270 @@
+// Stand-in for Android.Widget's adapters and adapter views: a list builds all its rows through its adapter's
+// GetView (on the main thread after the adapter is set or changes, or when the screen is drawn).
+using System;
+using System.Collections.Generic;
+using System.Text;
+using Android.Content;
+using Android.Graphics.Drawables;
+using Android.Runtime;
+using Android.Util;
+using Android.Views;
+
+namespace Android.Widget
+{
+    public partial interface IAdapter
+    {
+        int Count { get; }
+        Java.Lang.Object GetItem(int position);
+        long GetItemId(int position);
+        View GetView(int position, View convertView, ViewGroup parent);
+        bool HasStableIds { get; }
+        bool IsEmpty { get; }
+        int ViewTypeCount { get; }
+        int GetItemViewType(int position);
+    }
+
+    public partial interface IListAdapter : IAdapter
+    {
+        bool AreAllItemsEnabled();
+        bool IsEnabled(int position);
+    }
+
+    public partial interface ISpinnerAdapter : IAdapter
+    {
+        View GetDropDownView(int position, View convertView, ViewGroup parent);
+    }
+
+    public abstract partial class BaseAdapter : Java.Lang.Object, IListAdapter, ISpinnerAdapter
+    {
+        public abstract int Count { get; }
+        public abstract Java.Lang.Object GetItem(int position);
+        public abstract long GetItemId(int position);
+        public abstract View GetView(int position, View convertView, ViewGroup parent);
+        public virtual View GetDropDownView(int position, View convertView, ViewGroup parent) { return GetView(position, convertView, parent); }
+        public virtual bool HasStableIds => false;
+        public virtual bool IsEmpty => Count == 0;
+        public virtual int ViewTypeCount => 1;
+        public virtual int GetItemViewType(int position) { return 0; }
+        public virtual bool AreAllItemsEnabled() { return true; }
+        public virtual bool IsEnabled(int position) { return true; }
+        /// <summary>Tells the views showing this adapter to build their rows again.</summary>
+        public virtual void NotifyDataSetChanged() { DataSetChanged?.Invoke(this, EventArgs.Empty); }
+        public virtual void NotifyDataSetInvalidated() { DataSetChanged?.Invoke(this, EventArgs.Empty); }
+        internal event EventHandler DataSetChanged;
+    }
+
+    public abstract partial class BaseAdapter<T> : BaseAdapter
+    {
+        public abstract T this[int position] { get; }
+        public override Java.Lang.Object GetItem(int position) { return this[position] as Java.Lang.Object; }
+    }
+
+    public abstract partial class AdapterView : ViewGroup
+    {
+        public const int InvalidPosition = -1;
+        public const long InvalidRowId = long.MinValue;
+
+        protected AdapterView(Context context) : base(context) { }
+        protected AdapterView(Context context, IAttributeSet attrs) : base(context) { }
+
+        public event EventHandler<ItemClickEventArgs> ItemClick;
+        public event EventHandler<ItemLongClickEventArgs> ItemLongClick;
+        public event EventHandler<ItemSelectedEventArgs> ItemSelected;
+        public event EventHandler<NothingSelectedEventArgs> NothingSelected;
+
+        /// <summary>The adapter, whatever its kind.</summary>
+        public abstract IAdapter RawAdapter { get; set; }
+        public int Count => RawAdapter?.Count ?? 0;
+        public Java.Lang.Object GetItemAtPosition(int position) { return RawAdapter == null || position < 0 || position >= Count ? null : RawAdapter.GetItem(position); }
+        public long GetItemIdAtPosition(int position) { return RawAdapter == null || position < 0 || position >= Count ? InvalidRowId : RawAdapter.GetItemId(position); }
+        public int GetPositionForView(View view)
+        {
+            for (View v = view; v != null; v = v.Parent)
+                if (v.Parent == this) return rows.IndexOf(v);
+            return InvalidPosition;
+        }
+        public View EmptyView { get; set; }
+        public int FirstVisiblePosition => 0;
+        public int LastVisiblePosition => rows.Count - 1;
+
+        public virtual bool PerformItemClick(View view, int position, long id)
+        {
+            if (ItemClick == null) return false;
+            ItemClick(this, new ItemClickEventArgs(this, view, position, id));
+            return true;
+        }
+        public virtual bool PerformItemLongClick(View view, int position, long id)
+        {
+            if (ItemLongClick == null) return false;
+            var e = new ItemLongClickEventArgs(true, this, view, position, id);
+            ItemLongClick(this, e);
+            return e.Handled;
+        }
+        /// <summary>A finger's tap on row position (a footer after the adapter's rows): raises ItemClick.</summary>
+        public virtual bool TapItem(int position)
+        {
+            LayoutRows();
+            if (position < 0 || position >= rows.Count) throw new ArgumentOutOfRangeException(nameof(position), "no row " + position + " in " + this);
+            return PerformItemClick(rows[position], position, GetItemIdAtPosition(position));
+        }
+        /// <summary>A long press on row position: raises ItemLongClick.</summary>
+        public virtual bool LongTapItem(int position)
+        {
+            LayoutRows();
+            if (position < 0 || position >= rows.Count) throw new ArgumentOutOfRangeException(nameof(position), "no row " + position + " in " + this);
+            return PerformItemLongClick(rows[position], position, GetItemIdAtPosition(position));
+        }
+        protected void OnItemSelected(View view, int position, long id) { ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, view, position, id)); }
+
+        // The rows: the adapter's, then the footers.
+        readonly List<View> rows = new List<View>();
+        readonly List<View> footers = new List<View>();
+        bool rowsDirty;
+        BaseAdapter observed;
+
+        protected void AdapterChanged(IAdapter adapter)
+        {
+            if (observed != null) observed.DataSetChanged -= OnDataSetChanged;
+            observed = adapter as BaseAdapter;
+            if (observed != null) observed.DataSetChanged += OnDataSetChanged;
+            OnDataSetChanged(adapter, EventArgs.Empty);
+        }
+        void OnDataSetChanged(object sender, EventArgs e)
+        {
+            rowsDirty = true;
+            Host.Post(LayoutRows);
+        }
+        /// <summary>Builds the rows through the adapter's GetView, when the adapter was set or changed.</summary>
+        public void LayoutRows()
+        {
+            if (!rowsDirty) return;
+            rowsDirty = false;
+            foreach (var row in rows) RemoveView(row);
+            rows.Clear();
+            var adapter = RawAdapter;
+            int count = adapter?.Count ?? 0;
+            for (int i = 0; i < count; i++)
+            {
+                var row = adapter.GetView(i, null, this);
+                if (row == null) throw new InvalidOperationException("The adapter's GetView returned null for position " + i);
+                if (row.Parent != null) row.Parent.RemoveView(row);
+                base.AddView(row, rows.Count, row.LayoutParameters ?? GenerateDefaultLayoutParams());
+                rows.Add(row);
+            }
+            foreach (var footer in footers) { rows.Add(footer); if (footer.Parent == null) base.AddView(footer, -1, footer.LayoutParameters ?? GenerateDefaultLayoutParams()); }
+            if (EmptyView != null) EmptyView.Visibility = count == 0 ? ViewStates.Visible : ViewStates.Gone;
+        }
+        protected void AddFooter(View v) { footers.Add(v); rowsDirty = true; Host.Post(LayoutRows); }
+        protected bool RemoveFooter(View v) { rowsDirty = true; Host.Post(LayoutRows); if (v.Parent == this) base.RemoveView(v); return footers.Remove(v); }
+        public int FooterViewsCount => footers.Count;
+
+        public override void AddView(View child, int index, LayoutParams @params) { throw new NotSupportedException("addView(View, int, LayoutParams) is not supported in AdapterView"); }
+        public override void RemoveView(View child) { base.RemoveView(child); }
+
+        protected override string DescribeDetail() { LayoutRows(); return "rows: " + rows.Count; }
+        protected override void DescribeChildren(StringBuilder sb, int depth)
+        {
+            for (int i = 0; i < rows.Count; i++)
+            {
+                if (rows[i].Visibility != ViewStates.Visible) continue;
+                sb.Append(' ', 2 * depth).Append("row ").Append(i).Append('\n');
+                rows[i].Describe(sb, depth + 1);
+            }
+        }
+
+        public partial class ItemClickEventArgs : EventArgs
+        {
+            public ItemClickEventArgs(AdapterView parent, View view, int position, long id) { Parent = parent; View = view; Position = position; Id = id; }
+            public AdapterView Parent { get; }
+            public View View { get; }
+            public int Position { get; }
+            public long Id { get; }
+        }
+        public partial class ItemLongClickEventArgs : EventArgs
+        {
+            public ItemLongClickEventArgs(bool handled, AdapterView parent, View view, int position, long id) { Handled = handled; Parent = parent; View = view; Position = position; Id = id; }
+            public bool Handled { get; set; }
+            public AdapterView Parent { get; }
+            public View View { get; }
+            public int Position { get; }
+            public long Id { get; }
+        }
+        public partial class ItemSelectedEventArgs : EventArgs
+        {
+            public ItemSelectedEventArgs(AdapterView parent, View view, int position, long id) { Parent = parent; View = view; Position = position; Id = id; }
+            public AdapterView Parent { get; }
+            public View View { get; }
+            public int Position { get; }
+            public long Id { get; }
+        }
+        public partial class NothingSelectedEventArgs : EventArgs
+        {
+            public NothingSelectedEventArgs(AdapterView parent) { Parent = parent; }
+            public AdapterView Parent { get; }
+        }
+    }
+
+    public abstract partial class AdapterView<T> : AdapterView where T : class, IAdapter
+    {
+        protected AdapterView(Context context) : base(context) { }
+        protected AdapterView(Context context, IAttributeSet attrs) : base(context) { }
+        T adapter;
+        public virtual T Adapter { get { return adapter; } set { adapter = value; AdapterChanged(value); } }
+        public override IAdapter RawAdapter { get { return adapter; } set { Adapter = (T)value; } }
+    }
+
+    public enum ChoiceMode { None = 0, Single = 1, Multiple = 2, MultipleModal = 3 }
+
+    public abstract partial class AbsListView : AdapterView<IListAdapter>
+    {
+        protected AbsListView(Context context) : base(context) { }
+        protected AbsListView(Context context, IAttributeSet attrs) : base(context) { }
+        public ChoiceMode ChoiceMode { get; set; }
+        readonly HashSet<int> checkedItems = new HashSet<int>();
+        public void SetItemChecked(int position, bool value)
+        {
+            if (ChoiceMode == ChoiceMode.Single) checkedItems.Clear();
+            if (value) checkedItems.Add(position); else checkedItems.Remove(position);
+        }
+        public bool IsItemChecked(int position) { return checkedItems.Contains(position); }
+        public int CheckedItemPosition { get { foreach (int p in checkedItems) return p; return InvalidPosition; } }
+        public int CheckedItemCount => checkedItems.Count;
+        public void ClearChoices() { checkedItems.Clear(); }
+        public bool FastScrollEnabled { get; set; }
+        public bool SmoothScrollbarEnabled { get; set; } = true;
+        public bool ScrollingCacheEnabled { get; set; } = true;
+        public bool StackFromBottom { get; set; }
+        public Android.Graphics.Color CacheColorHint { get; set; }
+        public Drawable Selector { get; set; }
+        public void SetSelector(int resID) { }
+        public int SelectedPosition { get; private set; } = InvalidPosition;
+        public virtual void SetSelection(int position) { SelectedPosition = position; }
+        public void SmoothScrollToPosition(int position) { }
+        public override bool PerformItemClick(View view, int position, long id)
+        {
+            if (ChoiceMode != ChoiceMode.None) SetItemChecked(position, ChoiceMode == ChoiceMode.Single || !IsItemChecked(position));
+            return base.PerformItemClick(view, position, id);
+        }
+    }
+
+    public partial class ListView : AbsListView
+    {
+        public ListView(Context context) : base(context) { }
+        public ListView(Context context, IAttributeSet attrs) : base(context) { }
+        public ListView(Context context, IAttributeSet attrs, int defStyle) : base(context) { }
+        public Drawable Divider { get; set; }
+        public int DividerHeight { get; set; }
+        public bool ItemsCanFocus { get; set; }
+        public void AddFooterView(View v) { AddFooter(v); }
+        public void AddFooterView(View v, Java.Lang.Object data, bool isSelectable) { AddFooter(v); }
+        public bool RemoveFooterView(View v) { return RemoveFooter(v); }
+    }
+
+    public partial class GridView : AbsListView
+    {
+        public GridView(Context context) : base(context) { }
+        public GridView(Context context, IAttributeSet attrs) : base(context) { }
+        public int NumColumns { get; set; } = 1;
+        public void SetNumColumns(int numColumns) { NumColumns = numColumns; }
+    }
+}
