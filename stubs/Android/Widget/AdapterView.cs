@@ -129,7 +129,9 @@ namespace Android.Widget
             if (observed != null) observed.DataSetChanged += OnDataSetChanged;
             OnDataSetChanged(adapter, EventArgs.Empty);
         }
-        void OnDataSetChanged(object sender, EventArgs e)
+        void OnDataSetChanged(object sender, EventArgs e) { RequestRows(); }
+        /// <summary>The rows are built again on the main thread (or when the screen is drawn).</summary>
+        protected void RequestRows()
         {
             rowsDirty = true;
             Host.Post(LayoutRows);
@@ -154,8 +156,8 @@ namespace Android.Widget
             foreach (var footer in footers) { rows.Add(footer); if (footer.Parent == null) base.AddView(footer, -1, footer.LayoutParameters ?? GenerateDefaultLayoutParams()); }
             if (EmptyView != null) EmptyView.Visibility = count == 0 ? ViewStates.Visible : ViewStates.Gone;
         }
-        protected void AddFooter(View v) { footers.Add(v); rowsDirty = true; Host.Post(LayoutRows); }
-        protected bool RemoveFooter(View v) { rowsDirty = true; Host.Post(LayoutRows); if (v.Parent == this) base.RemoveView(v); return footers.Remove(v); }
+        protected void AddFooter(View v) { footers.Add(v); RequestRows(); }
+        protected bool RemoveFooter(View v) { RequestRows(); if (v.Parent == this) base.RemoveView(v); return footers.Remove(v); }
         public int FooterViewsCount => footers.Count;
 
         public override void AddView(View child, int index, LayoutParams @params) { throw new NotSupportedException("addView(View, int, LayoutParams) is not supported in AdapterView"); }
@@ -240,6 +242,8 @@ namespace Android.Widget
         public int SelectedPosition { get; private set; } = InvalidPosition;
         public virtual void SetSelection(int position) { SelectedPosition = position; }
         public void SmoothScrollToPosition(int position) { }
+        /// <summary>Builds the rows again through the adapter.</summary>
+        public void InvalidateViews() { RequestRows(); }
         public override bool PerformItemClick(View view, int position, long id)
         {
             if (ChoiceMode != ChoiceMode.None) SetItemChecked(position, ChoiceMode == ChoiceMode.Single || !IsItemChecked(position));

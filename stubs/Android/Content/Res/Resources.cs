@@ -190,13 +190,10 @@ namespace Android.Content.Res
 
     public partial class Configuration : Java.Lang.Object
     {
-        public Orientation Orientation { get; set; } = Orientation.Portrait;
         public float FontScale { get; set; } = 1;
         public int ScreenWidthDp { get; set; } = (int)(Android.Views.Display.WidthPixels / Android.Views.Display.Density);
         public int ScreenHeightDp { get; set; } = (int)(Android.Views.Display.HeightPixels / Android.Views.Display.Density);
     }
-
-    public enum Orientation { Undefined = 0, Portrait = 1, Landscape = 2, Square = 3 }
 }
 
 namespace Android.Util
