@@ -115,6 +115,7 @@ namespace Android.Widget
             return PerformItemLongClick(rows[position], position, GetItemIdAtPosition(position));
         }
         protected void OnItemSelected(View view, int position, long id) { ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, view, position, id)); }
+        protected void OnNothingSelected() { NothingSelected?.Invoke(this, new NothingSelectedEventArgs(this)); }
 
         // The rows: the adapter's, then the footers.
         readonly List<View> rows = new List<View>();
@@ -242,6 +243,8 @@ namespace Android.Widget
         public int SelectedPosition { get; private set; } = InvalidPosition;
         public virtual void SetSelection(int position) { SelectedPosition = position; }
         public void SmoothScrollToPosition(int position) { }
+        /// <summary>A finger pulling the list deltaY pixels past its end (positive past the bottom).</summary>
+        public bool Pull(int deltaY) { return OverScrollBy(0, deltaY, 0, ScrollY, 0, 0, 0, 0, true); }
         /// <summary>Builds the rows again through the adapter.</summary>
         public void InvalidateViews() { RequestRows(); }
         public override bool PerformItemClick(View view, int position, long id)
@@ -270,5 +273,87 @@ namespace Android.Widget
         public GridView(Context context, IAttributeSet attrs) : base(context) { }
         public int NumColumns { get; set; } = 1;
         public void SetNumColumns(int numColumns) { NumColumns = numColumns; }
+    }
+}
+
+namespace Android.Widget
+{
+    /// <summary>Shows the adapter's selected row; a pick (SetSelection, TapItem) raises ItemSelected on the main thread.</summary>
+    public partial class Spinner : AdapterView<ISpinnerAdapter>
+    {
+        public Spinner(Context context) : base(context) { }
+        public Spinner(Context context, IAttributeSet attrs) : base(context) { }
+        public Spinner(Context context, IAttributeSet attrs, int defStyle) : base(context) { }
+
+        int selected = InvalidPosition, notified = InvalidPosition;
+        public override ISpinnerAdapter Adapter
+        {
+            get { return base.Adapter; }
+            set { base.Adapter = value; selected = value != null && value.Count > 0 ? 0 : InvalidPosition; Host.Post(CheckSelectionChanged); }
+        }
+        public int SelectedItemPosition => selected;
+        public long SelectedItemId => GetItemIdAtPosition(selected);
+        public Java.Lang.Object SelectedItem => GetItemAtPosition(selected);
+        public View SelectedView { get { LayoutRows(); return selected >= 0 && selected < ChildCount ? GetChildAt(selected) : null; } }
+        public void SetSelection(int position) { selected = position; Host.Post(CheckSelectionChanged); }
+        public void SetSelection(int position, bool animate) { SetSelection(position); }
+        /// <summary>A pick from the drop-down list: selects the row and raises ItemSelected.</summary>
+        public override bool TapItem(int position)
+        {
+            if (position < 0 || position >= Count) throw new ArgumentOutOfRangeException(nameof(position), "no row " + position + " in " + this);
+            selected = position;
+            CheckSelectionChanged();
+            return true;
+        }
+        void CheckSelectionChanged()
+        {
+            if (selected >= Count) selected = Count > 0 ? Count - 1 : InvalidPosition;
+            if (selected == notified) return;
+            notified = selected;
+            if (selected >= 0) OnItemSelected(SelectedView, selected, SelectedItemId);
+            else OnNothingSelected();
+        }
+        protected override string DescribeDetail() { LayoutRows(); return "selected " + selected + "/" + Count; }
+        protected override void DescribeChildren(StringBuilder sb, int depth) { SelectedView?.Describe(sb, depth); }
+    }
+
+    /// <summary>Rows of the layout resource, each showing its item's ToString in its TextView.</summary>
+    public partial class ArrayAdapter<T> : BaseAdapter
+    {
+        readonly Context context;
+        readonly int resource, textViewResourceId;
+        int dropDownResource;
+        readonly List<T> objects;
+        public ArrayAdapter(Context context, int resource) : this(context, resource, 0, new List<T>()) { }
+        public ArrayAdapter(Context context, int resource, int textViewResourceId) : this(context, resource, textViewResourceId, new List<T>()) { }
+        public ArrayAdapter(Context context, int resource, T[] objects) : this(context, resource, 0, new List<T>(objects)) { }
+        public ArrayAdapter(Context context, int resource, IList<T> objects) : this(context, resource, 0, objects) { }
+        public ArrayAdapter(Context context, int resource, int textViewResourceId, IList<T> objects)
+        {
+            this.context = context; this.resource = dropDownResource = resource; this.textViewResourceId = textViewResourceId;
+            this.objects = new List<T>(objects);
+        }
+        public Context Context => context;
+        public override int Count => objects.Count;
+        public override Java.Lang.Object GetItem(int position) { return objects[position] as Java.Lang.Object; }
+        public override long GetItemId(int position) { return position; }
+        public int GetPosition(T item) { return objects.IndexOf(item); }
+        public void Add(T item) { objects.Add(item); NotifyDataSetChanged(); }
+        public void AddAll(ICollection<T> items) { objects.AddRange(items); NotifyDataSetChanged(); }
+        public void Insert(T item, int index) { objects.Insert(index, item); NotifyDataSetChanged(); }
+        public void Remove(T item) { objects.Remove(item); NotifyDataSetChanged(); }
+        public void Clear() { objects.Clear(); NotifyDataSetChanged(); }
+        public void SetDropDownViewResource(int resource) { dropDownResource = resource; }
+        public override View GetView(int position, View convertView, ViewGroup parent) { return Row(resource, position, convertView, parent); }
+        public override View GetDropDownView(int position, View convertView, ViewGroup parent) { return Row(dropDownResource, position, convertView, parent); }
+        View Row(int layout, int position, View convertView, ViewGroup parent)
+        {
+            var view = convertView ?? LayoutInflater.From(context).Inflate(layout, parent, false);
+            var text = textViewResourceId == 0 ? view as TextView : view.FindViewById<TextView>(textViewResourceId);
+            if (text == null) throw new InvalidOperationException("ArrayAdapter requires the resource ID to be a TextView");
+            var item = objects[position];
+            text.Text = item == null ? "" : item.ToString();
+            return view;
+        }
     }
 }
