@@ -1,4 +1,4 @@
-// Stand-in for Android.App.Activity: its window, window manager and inflater (part "views").
+// Stand-in for Android.App.Activity: its window and window manager (part "views").
 using Android.Views;
 
 namespace Android.App
@@ -8,6 +8,5 @@ namespace Android.App
         Window window;
         public Window Window => window ?? (window = new Window(this));
         public IWindowManager WindowManager => Android.Views.WindowManager.Default;
-        public LayoutInflater LayoutInflater => LayoutInflater.From(this);
     }
 }

@@ -298,6 +298,7 @@ namespace Android.Widget
         public void SetSelection(int position) { selected = position; Host.Post(CheckSelectionChanged); }
         public void SetSelection(int position, bool animate) { SetSelection(position); }
         /// <summary>A pick from the drop-down list: selects the row and raises ItemSelected.</summary>
+        public override bool PerformItemClick(View view, int position, long id) { return TapItem(position); }
         public override bool TapItem(int position)
         {
             if (position < 0 || position >= Count) throw new ArgumentOutOfRangeException(nameof(position), "no row " + position + " in " + this);
