@@ -54,8 +54,6 @@ namespace Android.Views
         public int DisplayId => 0;
         public SurfaceOrientation Rotation => SurfaceOrientation.Rotation0;
         [Obsolete] public SurfaceOrientation Orientation => Rotation;
-        public void GetSize(Point outSize) { outSize.X = WidthPixels; outSize.Y = HeightPixels; }
-        public void GetRealSize(Point outSize) { GetSize(outSize); }
         public void GetMetrics(DisplayMetrics outMetrics) { DisplayMetrics.Phone(outMetrics); }
         public void GetRealMetrics(DisplayMetrics outMetrics) { GetMetrics(outMetrics); }
     }

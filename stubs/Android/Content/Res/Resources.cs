@@ -188,6 +188,12 @@ namespace Android.Content.Res
         public partial class Theme : Java.Lang.Object { }
     }
 
+    /// <summary>The app's assets (fonts): the stand-in reads none.</summary>
+    public partial class AssetManager : Java.Lang.Object
+    {
+        internal static readonly AssetManager App = new AssetManager();
+    }
+
     public partial class Configuration : Java.Lang.Object
     {
         public float FontScale { get; set; } = 1;
