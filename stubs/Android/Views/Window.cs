@@ -32,7 +32,7 @@ namespace Android.Views
         public T FindViewById<T>(int id) where T : View { return DecorView?.FindViewById<T>(id); }
     }
 
-    public partial interface IWindowManager
+    public partial interface IWindowManager : Android.Runtime.IJavaObject
     {
         Display DefaultDisplay { get; }
     }
