@@ -62,7 +62,7 @@ namespace Android.Views
 
         /// <summary>A plain layout (no id, nothing of its own to show) leaves its line out; its children stay.</summary>
         protected virtual bool PlainLayout => false;
-        protected override string DescribeLine() { return PlainLayout && IdName == null && !HasOnClickListeners ? null : base.DescribeLine(); }
+        protected override string DescribeLine() { return PlainLayout && IdName == null && !HasOnClickListeners && !HasTouchListeners ? null : base.DescribeLine(); }
         protected override void DescribeChildren(StringBuilder sb, int depth) { foreach (var c in Children.ToArray()) c.Describe(sb, depth); }
 
         public partial class LayoutParams : Java.Lang.Object
