@@ -2,6 +2,7 @@
 // GetView (on the main thread after the adapter is set or changes, or when the screen is drawn).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using Android.Content;
 using Android.Graphics.Drawables;
@@ -164,7 +165,7 @@ namespace Android.Widget
         public override void AddView(View child, int index, LayoutParams @params) { throw new NotSupportedException("addView(View, int, LayoutParams) is not supported in AdapterView"); }
         public override void RemoveView(View child) { base.RemoveView(child); }
 
-        protected override string DescribeDetail() { LayoutRows(); return "rows: " + rows.Count; }
+        protected override string DescribeDetail() { LayoutRows(); return "rows: " + rows.Count(r => r.Visibility == ViewStates.Visible); }
         protected override void DescribeChildren(StringBuilder sb, int depth)
         {
             for (int i = 0; i < rows.Count; i++)
