@@ -1,0 +1,38 @@
+// Stand-in for Android.Graphics.Drawables: drawables are blank placeholders that keep what is set on them.
+using Android.Content.Res;
+
+namespace Android.Graphics.Drawables
+{
+    public abstract partial class Drawable : Java.Lang.Object
+    {
+        public interface ICallback { }
+
+        public ICallback Callback { get; private set; }
+        /// <summary>The colour and mode of the filter set on it, or null.</summary>
+        public (Color color, PorterDuff.Mode mode)? ColorFilter { get; private set; }
+        public virtual int IntrinsicWidth => -1;
+        public virtual int IntrinsicHeight => -1;
+        public virtual int Alpha { get; set; } = 255;
+
+        public void SetCallback(ICallback cb) { Callback = cb; }
+        public void SetColorFilter(Color color, PorterDuff.Mode mode) { ColorFilter = (color, mode); }
+        public void ClearColorFilter() { ColorFilter = null; }
+    }
+
+    public partial class BitmapDrawable : Drawable
+    {
+        public BitmapDrawable() { }
+        public BitmapDrawable(Bitmap bitmap) { Bitmap = bitmap; }
+        public BitmapDrawable(Resources res, Bitmap bitmap) { Bitmap = bitmap; }
+        public Bitmap Bitmap { get; }
+        public override int IntrinsicWidth => Bitmap?.Width ?? -1;
+        public override int IntrinsicHeight => Bitmap?.Height ?? -1;
+    }
+
+    public partial class ColorDrawable : Drawable
+    {
+        public ColorDrawable() { }
+        public ColorDrawable(Color color) { Color = color; }
+        public Color Color { get; set; }
+    }
+}

@@ -1,0 +1,134 @@
+// Stand-in for Android.Provider: the contracts (URIs and column names) of the contacts, calendar and media
+// providers, which ContentResolver holds in memory.
+using Uri = Android.Net.Uri;
+
+namespace Android.Provider
+{
+    public static partial class ContactsContract
+    {
+        public const string Authority = "com.android.contacts";
+
+        public static partial class Contacts
+        {
+            public static readonly Uri ContentUri = Uri.Parse("content://com.android.contacts/contacts");
+            public static partial class InterfaceConsts
+            {
+                public const string Id = "_id";
+                public const string DisplayName = "display_name";
+                public const string HasPhoneNumber = "has_phone_number";
+            }
+        }
+
+        public static partial class RawContacts
+        {
+            public static readonly Uri ContentUri = Uri.Parse("content://com.android.contacts/raw_contacts");
+            public static partial class InterfaceConsts
+            {
+                public const string Id = "_id";
+                public const string AccountName = "account_name";
+                public const string AccountType = "account_type";
+                public const string ContactId = "contact_id";
+            }
+        }
+
+        public static partial class Data
+        {
+            public static readonly Uri ContentUri = Uri.Parse("content://com.android.contacts/data");
+            public static partial class InterfaceConsts
+            {
+                public const string Id = "_id";
+                public const string RawContactId = "raw_contact_id";
+                public const string Mimetype = "mimetype";
+                public const string Data1 = "data1";
+                public const string Data2 = "data2";
+            }
+        }
+
+        public static partial class CommonDataKinds
+        {
+            public enum PhoneDataKind { Custom = 0, Home = 1, Mobile = 2, Work = 3, FaxWork = 4, FaxHome = 5, Pager = 6, Other = 7, Callback = 8, Car = 9, CompanyMain = 10 }
+
+            public static partial class StructuredName
+            {
+                public const string ContentItemType = "vnd.android.cursor.item/name";
+                public const string DisplayName = "data1";
+                public const string GivenName = "data2";
+                public const string FamilyName = "data3";
+            }
+
+            public static partial class Phone
+            {
+                public const string ContentItemType = "vnd.android.cursor.item/phone_v2";
+                public const string Number = "data1";
+                public static readonly Uri ContentUri = Uri.Parse("content://com.android.contacts/data/phones");
+                public static partial class InterfaceConsts
+                {
+                    public const string ContactId = "contact_id";
+                    public const string Data1 = "data1";
+                    public const string Type = "data2";
+                }
+            }
+
+            public static partial class Email
+            {
+                public const string ContentItemType = "vnd.android.cursor.item/email_v2";
+                public const string Address = "data1";
+                public static readonly Uri ContentUri = Uri.Parse("content://com.android.contacts/data/emails");
+                public static partial class InterfaceConsts
+                {
+                    public const string ContactId = "contact_id";
+                    public const string Data1 = "data1";
+                    public const string Data2 = "data2";
+                    public const string Type = "data2";
+                }
+            }
+
+            public static partial class StructuredPostal
+            {
+                public const string ContentItemType = "vnd.android.cursor.item/postal-address_v2";
+                public const string FormattedAddress = "data1";
+            }
+
+            public static partial class Photo
+            {
+                public const string ContentItemType = "vnd.android.cursor.item/photo";
+                public const string PhotoBytes = "data15";
+            }
+        }
+    }
+
+    public static partial class CalendarContract
+    {
+        public const string Authority = "com.android.calendar";
+
+        public static partial class Calendars
+        {
+            public static readonly Uri ContentUri = Uri.Parse("content://com.android.calendar/calendars");
+        }
+
+        public static partial class Events
+        {
+            public static readonly Uri ContentUri = Uri.Parse("content://com.android.calendar/events");
+        }
+    }
+
+    public static partial class MediaStore
+    {
+        public const string ActionImageCapture = "android.media.action.IMAGE_CAPTURE";
+        public const string ExtraOutput = "output";
+
+        public static partial class Images
+        {
+            public static partial class Media
+            {
+                public static readonly Uri ExternalContentUri = Uri.Parse("content://media/external/images/media");
+                public static partial class InterfaceConsts
+                {
+                    public const string Id = "_id";
+                    public const string Data = "_data";
+                    public const string DisplayName = "_display_name";
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,58 @@
+// Stand-in for Android.Text: input types, TextPaint and Html (which strips the tags).
+using System;
+using System.Net;
+using System.Text.RegularExpressions;
+using Android.Graphics;
+
+namespace Android.Text
+{
+    [Flags]
+    public enum InputTypes
+    {
+        Null = 0, ClassText = 1, ClassNumber = 2, ClassPhone = 3, ClassDatetime = 4,
+        NumberVariationPassword = 16, TextVariationEmailAddress = 32, TextVariationPassword = 128, TextVariationVisiblePassword = 144,
+        NumberFlagSigned = 4096, NumberFlagDecimal = 8192, TextFlagCapSentences = 16384, TextFlagMultiLine = 131072,
+    }
+
+    public partial class TextPaint : Paint
+    {
+        public TextPaint() { }
+        public TextPaint(PaintFlags flags) : base(flags) { }
+    }
+
+    public interface ISpanned { }
+
+    public partial class SpannedString : Java.Lang.Object, ISpanned
+    {
+        readonly string text;
+        public SpannedString(string text) { this.text = text; }
+        public override string ToString() { return text; }
+    }
+
+    public partial class Html : Java.Lang.Object
+    {
+        /// <summary>The text without its tags: line breaks and paragraphs become new lines, entities are decoded.</summary>
+        public static ISpanned FromHtml(string source)
+        {
+            var s = Regex.Replace(source ?? "", @"<\s*(br|/p|/div|/li)\s*/?\s*>", "\n", RegexOptions.IgnoreCase);
+            s = Regex.Replace(s, "<[^>]*>", "");
+            return new SpannedString(WebUtility.HtmlDecode(s).Trim('\n'));
+        }
+    }
+}
+
+// The app imports these and calls nothing of them; one class keeps each namespace in the assembly.
+namespace Android.Text.Method
+{
+    public partial class LinkMovementMethod : Java.Lang.Object { }
+}
+
+namespace Android.Text.Style
+{
+    public partial class StyleSpan : Java.Lang.Object { }
+}
+
+namespace Android.Text.Format
+{
+    public partial class DateUtils : Java.Lang.Object { }
+}

@@ -1,0 +1,83 @@
+// Stand-in for Android.Util: Log (to standard error), the device's display metrics, units and Base64.
+using System;
+
+namespace Android.Util
+{
+    public static partial class Log
+    {
+        public static int Debug(string tag, string msg) { return Write("D", tag, msg); }
+        public static int Error(string tag, string msg) { return Write("E", tag, msg); }
+        public static int Info(string tag, string msg) { return Write("I", tag, msg); }
+        public static int Verbose(string tag, string msg) { return Write("V", tag, msg); }
+        public static int Warn(string tag, string msg) { return Write("W", tag, msg); }
+
+        static int Write(string priority, string tag, string msg)
+        {
+            var line = priority + "/" + tag + ": " + msg;
+            Console.Error.WriteLine(line);
+            return line.Length;
+        }
+    }
+
+    /// <summary>The stand-in device's screen: 1080 x 1920 px at density 3 (480 dpi).</summary>
+    public partial class DisplayMetrics : Java.Lang.Object
+    {
+        public DisplayMetrics() { SetToDefaults(); }
+        public float Density { get; set; }
+        public DisplayMetricsDensity DensityDpi { get; set; }
+        public float ScaledDensity { get; set; }
+        public int WidthPixels { get; set; }
+        public int HeightPixels { get; set; }
+        public float Xdpi { get; set; }
+        public float Ydpi { get; set; }
+
+        public void SetToDefaults()
+        {
+            Density = 3; DensityDpi = DisplayMetricsDensity.Xxhigh; ScaledDensity = 3;
+            WidthPixels = 1080; HeightPixels = 1920; Xdpi = Ydpi = 480;
+        }
+    }
+
+    public enum DisplayMetricsDensity { Low = 120, Medium = 160, Tv = 213, High = 240, Xhigh = 320, Xxhigh = 480, Xxxhigh = 640, Default = 160 }
+
+    public enum ComplexUnitType { Px = 0, Dip = 1, Sp = 2, Pt = 3, In = 4, Mm = 5 }
+
+    public partial class TypedValue : Java.Lang.Object
+    {
+        public static float ApplyDimension(ComplexUnitType unit, float value, DisplayMetrics metrics)
+        {
+            switch (unit)
+            {
+                case ComplexUnitType.Dip: return value * metrics.Density;
+                case ComplexUnitType.Sp: return value * metrics.ScaledDensity;
+                case ComplexUnitType.Pt: return value * metrics.Xdpi / 72;
+                case ComplexUnitType.In: return value * metrics.Xdpi;
+                case ComplexUnitType.Mm: return value * metrics.Xdpi / 25.4f;
+                default: return value;
+            }
+        }
+    }
+
+    public interface IAttributeSet { }
+
+    [Flags]
+    public enum Base64Flags { Default = 0, NoPadding = 1, NoWrap = 2, Crlf = 4, UrlSafe = 8 }
+
+    public static partial class Base64
+    {
+        public static string EncodeToString(byte[] input, Base64Flags flags)
+        {
+            var s = Convert.ToBase64String(input);
+            if ((flags & Base64Flags.UrlSafe) != 0) s = s.Replace('+', '-').Replace('/', '_');
+            if ((flags & Base64Flags.NoPadding) != 0) s = s.TrimEnd('=');
+            if ((flags & Base64Flags.NoWrap) == 0)
+            {
+                var sb = new System.Text.StringBuilder();
+                for (int i = 0; i < s.Length; i += 76) sb.Append(s, i, Math.Min(76, s.Length - i)).Append((flags & Base64Flags.Crlf) != 0 ? "\r\n" : "\n");
+                s = sb.ToString();
+            }
+            return s;
+        }
+
+    }
+}
