@@ -38,8 +38,8 @@ namespace Android.Content
     public partial class ContentProviderResult : Java.Lang.Object
     {
         public ContentProviderResult(Android.Net.Uri uri) { Uri = uri; }
-        public ContentProviderResult(int count) { Count = new Java.Lang.Integer(count); }
+        public ContentProviderResult(int count) { Count = count; }
         public Android.Net.Uri Uri { get; }
-        public Java.Lang.Integer Count { get; }
+        public int Count { get; }
     }
 }

@@ -79,7 +79,7 @@ namespace Android.Database
         public override void Dispose() { Close(); }
     }
 
-    public partial class CursorIndexOutOfBoundsException : Java.Lang.Exception
+    public partial class CursorIndexOutOfBoundsException : Java.Lang.RuntimeException
     {
         public CursorIndexOutOfBoundsException(int index, int size) : base("Index " + index + " requested, with a size of " + size) { }
     }

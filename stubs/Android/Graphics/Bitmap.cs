@@ -4,6 +4,7 @@ using System;
 using System.IO;
 using System.IO.Compression;
 using Android.Content.Res;
+using Android.Runtime;
 
 namespace Android.Graphics
 {
@@ -13,16 +14,9 @@ namespace Android.Graphics
 
         public int Width { get; }
         public int Height { get; }
-        /// <summary>The encoded bytes the bitmap was read from (or that of the bitmap it was made from), or null.</summary>
-        public byte[] Bytes { get; }
-        public bool IsRecycled { get; private set; }
-        public bool HasAlpha => true;
-        public int RowBytes => Width * 4;
-        public int ByteCount => RowBytes * Height;
-        public Config GetConfig() { return Config.Argb8888; }
-        public void Recycle() { IsRecycled = true; }
-        public int GetScaledWidth(int targetDensity) { return Width; }
-        public int GetScaledHeight(int targetDensity) { return Height; }
+        /// <summary>The encoded bytes the bitmap was read from (or that of the bitmap it was made from or that was
+        /// drawn on it), or null.</summary>
+        public byte[] Bytes { get; internal set; }
 
         /// <summary>Writes the bytes the bitmap was read from; a bitmap made blank is written as a blank PNG of its size.</summary>
         public bool Compress(CompressFormat format, int quality, Stream stream)
@@ -34,19 +28,17 @@ namespace Android.Graphics
 
         public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter) { return new Bitmap(dstWidth, dstHeight, src.Bytes); }
         public static Bitmap CreateBitmap(int width, int height, Config config) { return new Bitmap(width, height, null); }
-        public static Bitmap CreateBitmap(Bitmap src) { return new Bitmap(src.Width, src.Height, src.Bytes); }
-        public static Bitmap CreateBitmap(Bitmap source, int x, int y, int width, int height) { return new Bitmap(width, height, source.Bytes); }
 
         public sealed partial class Config : Java.Lang.Object
         {
             Config() { }
-            public static readonly Config Alpha8 = new Config(), Argb4444 = new Config(), Argb8888 = new Config(), Rgb565 = new Config();
+            public static readonly Config Argb8888 = new Config();
         }
 
         public sealed partial class CompressFormat : Java.Lang.Object
         {
             CompressFormat() { }
-            public static readonly CompressFormat Jpeg = new CompressFormat(), Png = new CompressFormat(), Webp = new CompressFormat();
+            public static readonly CompressFormat Jpeg = new CompressFormat(), Png = new CompressFormat();
         }
 
         static byte[] BlankPng(int width, int height)
@@ -94,36 +86,17 @@ namespace Android.Graphics
         {
             public bool InJustDecodeBounds { get; set; }
             public int InSampleSize { get; set; }
-            public Bitmap.Config InPreferredConfig { get; set; }
-            public bool InPurgeable { get; set; }
-            public bool InInputShareable { get; set; }
-            public bool InDither { get; set; }
-            public bool InScaled { get; set; }
-            public bool InMutable { get; set; }
-            public byte[] InTempStorage { get; set; }
             public int OutWidth { get; set; }
             public int OutHeight { get; set; }
             public string OutMimeType { get; set; }
         }
 
-        public static Bitmap DecodeFile(string pathName) { return DecodeFile(pathName, null); }
         public static Bitmap DecodeFile(string pathName, Options opts)
         {
             if (!File.Exists(pathName)) return null;
             return DecodeByteArray(File.ReadAllBytes(pathName), 0, (int)new FileInfo(pathName).Length, opts);
         }
 
-        public static Bitmap DecodeStream(Stream stream) { return DecodeStream(stream, null, null); }
-        public static Bitmap DecodeStream(Stream stream, Rect outPadding, Options opts)
-        {
-            if (stream == null) return null;
-            var ms = new MemoryStream();
-            stream.CopyTo(ms);
-            var bytes = ms.ToArray();
-            return DecodeByteArray(bytes, 0, bytes.Length, opts);
-        }
-
-        public static Bitmap DecodeByteArray(byte[] data, int offset, int length) { return DecodeByteArray(data, offset, length, null); }
         public static Bitmap DecodeByteArray(byte[] data, int offset, int length, Options opts)
         {
             if (data == null) return null;
@@ -139,9 +112,12 @@ namespace Android.Graphics
             return Decode(size.Value.w, size.Value.h, mime, bytes, opts);
         }
 
-        /// <summary>A drawable resource decodes to a blank placeholder.</summary>
-        public static Bitmap DecodeResource(Resources res, int id) { return DecodeResource(res, id, null); }
-        public static Bitmap DecodeResource(Resources res, int id, Options opts) { return Decode(PlaceholderSize, PlaceholderSize, "image/png", null, opts); }
+        /// <summary>A drawable (or mipmap) resource decodes to a blank placeholder; another id to null.</summary>
+        public static Bitmap DecodeResource(Resources res, int id)
+        {
+            if (Host.ResourceName("Drawable", id) == null && Host.ResourceName("Mipmap", id) == null) return null;
+            return Decode(PlaceholderSize, PlaceholderSize, "image/png", null, null);
+        }
 
         static Bitmap Decode(int width, int height, string mime, byte[] bytes, Options opts)
         {

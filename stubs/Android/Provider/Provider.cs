@@ -1,5 +1,8 @@
 // Stand-in for Android.Provider: the contracts (URIs and column names) of the contacts, calendar and media
-// providers, which ContentResolver holds in memory.
+// providers, which ContentResolver holds in memory, and the device's secure settings, from Host.Settings:
+//   android_id = the device's id (Settings.Secure.AndroidId; 16 hex digits, "9774d56d682e549c" when not set)
+using Android.Content;
+using Android.Runtime;
 using Uri = Android.Net.Uri;
 
 namespace Android.Provider
@@ -128,6 +131,22 @@ namespace Android.Provider
                     public const string Data = "_data";
                     public const string DisplayName = "_display_name";
                 }
+            }
+        }
+    }
+
+    public static partial class Settings
+    {
+        public static partial class Secure
+        {
+            public const string AndroidId = "android_id";
+
+            /// <summary>The secure setting of that name from Host.Settings, or null.</summary>
+            public static string GetString(ContentResolver resolver, string name)
+            {
+                lock (Host.Settings)
+                    if (Host.Settings.TryGetValue(name, out var value)) return value;
+                return name == AndroidId ? "9774d56d682e549c" : null;
             }
         }
     }

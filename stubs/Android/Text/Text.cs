@@ -20,7 +20,7 @@ namespace Android.Text
         public TextPaint(PaintFlags flags) : base(flags) { }
     }
 
-    public interface ISpanned { }
+    public interface ISpanned : Java.Lang.ICharSequence { }
 
     public partial class SpannedString : Java.Lang.Object, ISpanned
     {

@@ -1,4 +1,4 @@
-// Stand-in for Android.Util: Log (to standard error), the device's display metrics, units and Base64.
+// Stand-in for Android.Util: Log (to standard error), units and Base64 (DisplayMetrics is with Resources).
 using System;
 
 namespace Android.Util
@@ -18,27 +18,6 @@ namespace Android.Util
             return line.Length;
         }
     }
-
-    /// <summary>The stand-in device's screen: 1080 x 1920 px at density 3 (480 dpi).</summary>
-    public partial class DisplayMetrics : Java.Lang.Object
-    {
-        public DisplayMetrics() { SetToDefaults(); }
-        public float Density { get; set; }
-        public DisplayMetricsDensity DensityDpi { get; set; }
-        public float ScaledDensity { get; set; }
-        public int WidthPixels { get; set; }
-        public int HeightPixels { get; set; }
-        public float Xdpi { get; set; }
-        public float Ydpi { get; set; }
-
-        public void SetToDefaults()
-        {
-            Density = 3; DensityDpi = DisplayMetricsDensity.Xxhigh; ScaledDensity = 3;
-            WidthPixels = 1080; HeightPixels = 1920; Xdpi = Ydpi = 480;
-        }
-    }
-
-    public enum DisplayMetricsDensity { Low = 120, Medium = 160, Tv = 213, High = 240, Xhigh = 320, Xxhigh = 480, Xxxhigh = 640, Default = 160 }
 
     public enum ComplexUnitType { Px = 0, Dip = 1, Sp = 2, Pt = 3, In = 4, Mm = 5 }
 

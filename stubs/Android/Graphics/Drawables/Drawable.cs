@@ -9,10 +9,7 @@ namespace Android.Graphics.Drawables
 
         public ICallback Callback { get; private set; }
         /// <summary>The colour and mode of the filter set on it, or null.</summary>
-        public (Color color, PorterDuff.Mode mode)? ColorFilter { get; private set; }
-        public virtual int IntrinsicWidth => -1;
-        public virtual int IntrinsicHeight => -1;
-        public virtual int Alpha { get; set; } = 255;
+        internal (Color color, PorterDuff.Mode mode)? ColorFilter { get; private set; }
 
         public void SetCallback(ICallback cb) { Callback = cb; }
         public void SetColorFilter(Color color, PorterDuff.Mode mode) { ColorFilter = (color, mode); }
@@ -22,16 +19,12 @@ namespace Android.Graphics.Drawables
     public partial class BitmapDrawable : Drawable
     {
         public BitmapDrawable() { }
-        public BitmapDrawable(Bitmap bitmap) { Bitmap = bitmap; }
         public BitmapDrawable(Resources res, Bitmap bitmap) { Bitmap = bitmap; }
         public Bitmap Bitmap { get; }
-        public override int IntrinsicWidth => Bitmap?.Width ?? -1;
-        public override int IntrinsicHeight => Bitmap?.Height ?? -1;
     }
 
     public partial class ColorDrawable : Drawable
     {
-        public ColorDrawable() { }
         public ColorDrawable(Color color) { Color = color; }
         public Color Color { get; set; }
     }
