@@ -1,0 +1,45 @@
+// Stand-in for PullToRefresharp: a ListView that a pull at its top sets refreshing; the app ends it with OnRefreshCompleted.
+using System;
+using System.Text;
+using Android.Content;
+using Android.Util;
+
+namespace PullToRefresharp.Android.Views
+{
+    public interface IPullToRefresharpView
+    {
+        event EventHandler RefreshActivated;
+        /// <summary>Ends the refresh: the header goes back up.</summary>
+        void OnRefreshCompleted();
+        /// <summary>Starts a refresh as a pull does.</summary>
+        void ForceRefresh();
+    }
+}
+
+namespace PullToRefresharp.Android.Widget
+{
+    public partial class ListView : global::Android.Widget.ListView, Views.IPullToRefresharpView
+    {
+        public ListView(Context context) : base(context) { }
+        public ListView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+
+        public event EventHandler RefreshActivated;
+        public bool IsRefreshing { get; private set; }
+
+        public void ForceRefresh()
+        {
+            if (IsRefreshing) return;
+            IsRefreshing = true;
+            RefreshActivated?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void OnRefreshCompleted() { IsRefreshing = false; }
+
+        /// <summary>While refreshing, the header shows above the list.</summary>
+        public override void Describe(StringBuilder sb, int depth)
+        {
+            if (IsRefreshing && Visibility == global::Android.Views.ViewStates.Visible) sb.Append(' ', 2 * depth).Append("Refreshing...\n");
+            base.Describe(sb, depth);
+        }
+    }
+}

@@ -1,0 +1,83 @@
+// Stand-in for PushSharp.Client (Google Cloud Messaging on the device): registration gives an id, and a message
+// reaching the app's receiver is handed to its push service, as the real library does.
+using System;
+using System.Linq;
+using Android.App;
+using Android.Content;
+
+namespace PushSharp.Client
+{
+    public static partial class PushClient
+    {
+        internal const string IntentFromGcmRegistrationCallback = "com.google.android.c2dm.intent.REGISTRATION";
+        internal const string IntentFromGcmMessage = "com.google.android.c2dm.intent.RECEIVE";
+        internal const string ExtraRegistrationId = "registration_id";
+
+        // The device's registration with GCM, kept for the process as the real one keeps it in its preferences.
+        static string registrationId = "";
+
+        /// <summary>The device has Google Play services and the manifest has what GCM needs.</summary>
+        public static void CheckDevice(Context context) { }
+        public static void CheckManifest(Context context) { }
+
+        public static string GetRegistrationId(Context context) { return registrationId; }
+        internal static void SetRegistrationId(string id) { registrationId = id; }
+
+        /// <summary>Registers the device for the senders; GCM answers the app's receiver with a new registration id.</summary>
+        public static void Register(Context context, params string[] senderIds)
+        {
+            var intent = new Intent(IntentFromGcmRegistrationCallback);
+            intent.PutExtra(ExtraRegistrationId, "APA91b" + Guid.NewGuid().ToString("N"));
+            Deliver(context, intent);
+        }
+
+        /// <summary>Gives the intent to the app's PushHandlerBroadcastReceiverBase subclasses.</summary>
+        internal static void Deliver(Context context, Intent intent)
+        {
+            var receivers = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => { try { return a.GetTypes(); } catch { return new Type[0]; } })
+                .Where(t => !t.IsAbstract && IsReceiver(t.BaseType));
+            foreach (var t in receivers.ToList()) ((BroadcastReceiver)Activator.CreateInstance(t)).OnReceive(context, intent);
+        }
+
+        static bool IsReceiver(Type t)
+        {
+            for (; t != null; t = t.BaseType) if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(PushHandlerBroadcastReceiverBase<>)) return true;
+            return false;
+        }
+    }
+
+    /// <summary>The app's GCM receiver: it hands each intent to its service TIntentService.</summary>
+    public abstract partial class PushHandlerBroadcastReceiverBase<TIntentService> : BroadcastReceiver where TIntentService : PushHandlerServiceBase
+    {
+        public override void OnReceive(Context context, Intent intent)
+        {
+            ((PushHandlerServiceBase)Activator.CreateInstance(typeof(TIntentService))).Handle(context, intent);
+        }
+    }
+
+    public abstract partial class PushHandlerServiceBase : IntentService
+    {
+        public PushHandlerServiceBase(params string[] senderIds) { SenderIds = senderIds; }
+        public string[] SenderIds { get; }
+
+        protected abstract void OnMessage(Context context, Intent intent);
+        protected abstract void OnError(Context context, string errorId);
+        protected abstract void OnRegistered(Context context, string registrationId);
+        protected abstract void OnUnRegistered(Context context, string registrationId);
+        protected virtual bool OnRecoverableError(Context context, string errorId) { return true; }
+
+        protected override void OnHandleIntent(Intent intent) { Handle(ApplicationContext, intent); }
+
+        /// <summary>A registration answer keeps the id and reaches OnRegistered; a message reaches OnMessage.</summary>
+        internal void Handle(Context context, Intent intent)
+        {
+            if (intent.Action == PushClient.IntentFromGcmRegistrationCallback)
+            {
+                string id = intent.GetStringExtra(PushClient.ExtraRegistrationId);
+                PushClient.SetRegistrationId(id);
+                OnRegistered(context, id);
+            }
+            else if (intent.Action == PushClient.IntentFromGcmMessage) OnMessage(context, intent);
+        }
+    }
+}
