@@ -1072,7 +1072,7 @@ namespace TalraFen
 					String Reason = string.Empty;
 					// The content loader is offered only when CheckModules4Loader passes;
 					// otherwise Reason is shown as the error text.
-					if (Utils.CheckModules4Loader(this, out Reason))
+					if (Api.CheckModules4Loader(this, out Reason))
 					{
 						ShowPinPopUp();
 					}

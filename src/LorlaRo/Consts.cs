@@ -19,6 +19,8 @@ namespace TalraFen
         public const int REPORT_ANSWERS_LIMIT = 5;
         
         //IMAGES PATH
+        public static string IMAGES_DIRECTORY_PATH = Utils.PersonalFolder + "/Images";
+        public static string HOME_PAGE_MODULE_IMG_PATH = Utils.PersonalFolder + "/Images/HomePage";
         public static string PAGE_MODULE_IMG_PATH = Utils.PersonalFolder + "/Images/Page";
         public static string CATALOG_SIMPLE_MODULE_IMG_PATH = Utils.PersonalFolder + "/Images/CatalogSimple";
         public static string ORDER_CATALOG_SIMPLE_MODULE_IMG_PATH = Utils.PersonalFolder + "/Images/OrderCatalog";
@@ -32,6 +34,20 @@ namespace TalraFen
         public static string REQUEST_AND_REPORTING_MODULE_IMG_PATH = Utils.PersonalFolder + "/Images/RequestAndReporting";
         public static string REQUESTS_MODULE_IMG_PATH = Utils.PersonalFolder + "/Images/RequestsImages";
         public static string REPORTS_MODULE_IMG_PATH = Utils.PersonalFolder + "/Images/ReportsImages";
+
+        //UPDATE IMAGES PATH
+        /// <summary>
+        /// Staging copy of the images folder for a content update; its subfolders mirror the ones
+        /// above, because the whole folder is moved in place of IMAGES_DIRECTORY_PATH.
+        /// </summary>
+        public static string UPDATE_IMAGES_DIRECTORY_PATH = Utils.PersonalFolder + "/UpdateImages";
+        public static string HOME_PAGE_MODULE_UPDATE_IMG_PATH = Utils.PersonalFolder + "/UpdateImages/HomePage";
+        public static string PAGE_MODULE_UPDATE_IMG_PATH = Utils.PersonalFolder + "/UpdateImages/Page";
+        public static string CATALOG_SIMPLE_MODULE_UPDATE_IMG_PATH = Utils.PersonalFolder + "/UpdateImages/CatalogSimple";
+        public static string ORDER_CATALOG_SIMPLE_MODULE_UPDATE_IMG_PATH = Utils.PersonalFolder + "/UpdateImages/OrderCatalog";
+        public static string NEWS_MODULE_UPDATE_IMG_PATH = Utils.PersonalFolder + "/UpdateImages/News";
+        public static string EVENTS_MODULE_UPDATE_IMG_PATH = Utils.PersonalFolder + "/UpdateImages/Events";
+        public static string PHOTO_MODULE_UPDATE_IMG_PATH = Utils.PersonalFolder + "/UpdateImages/PhotoGallery";
 
         //URLS
         public static string SITE_ADDRESS = "http://api.server.example/";
@@ -77,8 +93,18 @@ namespace TalraFen
 
         public static string API_UPDATES = SITE_ADDRESS + "api/get-updates/" + CLIENT_ID;
 
+        public static string API_SEND_LOCATION = SITE_ADDRESS + "api/location";
+
         //FONTS
         public static string fontTitle = "Verdana.ttf";
+        public static string appMainFont = "Verdana.ttf";
+        /// <summary>
+        /// Used both as a typeface file and as the @font-face of the justified web texts, so the
+        /// family name must match the file.
+        /// </summary>
+        public static string appCustomJustifiedTextFont = "Verdana.ttf";
+        public static string appCustomJustifiedTextFontFamily = "Verdana";
+        public static string homePageModuelButtonsFont = "BebasNeue Regular.ttf";
 
         //FILENAMES     
         public static string REQUEST_AND_REPORT_CATEOGRIES_FILE_NAME = "RequestAndReportCategories.txt";

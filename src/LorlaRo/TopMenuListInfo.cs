@@ -9,7 +9,7 @@ using Android.Views;
 namespace TalraFen
 {
 	/// <summary>
-	/// Holds one top-menu entry as two free strings, Type and Name, with no check on either.
+	/// Holds one top-menu entry as free strings, Type, Name and Id, with no check on any.
 	/// </summary>
 	public class TopMenuListInfo 
 	{
@@ -19,5 +19,7 @@ namespace TalraFen
 		public string Type { get; set; }
 
 		public string Name { get; set; }
+
+		public string Id { get; set; }
 	}
 }

@@ -144,7 +144,7 @@ namespace TalraFen
         /// stops after it whatever its type. Both the normal and the update image folders for the
         /// type are created before collecting, so later copies have a target.
         /// </summary>
-        public static List<ImageInfo> getModulePictures(string moduleId, bool forUpdate)
+        public static List<ImageInfo> getModulePictures(string moduleId, bool forUpdate = false)
 		{
 			List<ImageInfo> pictures = new List<ImageInfo> ();
 			try
@@ -289,7 +289,7 @@ namespace TalraFen
 		/// stored data or from its "_bk" copy. Only the first module with a matching id is
 		/// examined, and the result is empty when the item has no images.
 		/// </summary>
-		public static List<ImageInfo> getItemPictures(string moduleId, string itemId, bool forUpdate)
+		public static List<ImageInfo> getItemPictures(string moduleId, string itemId, bool forUpdate = false)
 		{
 			List<ImageInfo> pictures = new List<ImageInfo> ();
 			try {
@@ -582,11 +582,11 @@ namespace TalraFen
 			return null;
 		}
 
-		public static float getScreenWidth()
+		public static float getScreenWidth(Context context = null)
 		{
 			try{
 				// DefaultDisplay.Width is the width in pixels of the current orientation.
-				float screenWidth = Java.Interop.JavaObjectExtensions.JavaCast<Android.Views.IWindowManager> (ApplicationContextProvider.getContext ().GetSystemService (Context.WindowService)).DefaultDisplay.Width;
+				float screenWidth = Java.Interop.JavaObjectExtensions.JavaCast<Android.Views.IWindowManager> ((context ?? ApplicationContextProvider.getContext ()).GetSystemService (Context.WindowService)).DefaultDisplay.Width;
 				return screenWidth;
 			}
 			catch(Exception e){
@@ -600,11 +600,11 @@ namespace TalraFen
 		/// Returns a location only when the device moves no faster than DB_SPEED. Otherwise, or
 		/// when no fix is found, it returns null.
 		/// </summary>
-		public static LocationInfo requestNewLocation()
+		public static LocationInfo requestNewLocation(Context context = null)
 		{
 			
 			LocationInfo returnLocation = null;
-			LocationGetter getter = new LocationGetter();
+			LocationGetter getter = new LocationGetter(context ?? ApplicationContextProvider.getContext());
 			LocationInfo location = getter.getLocation(10000, 5000);
 
 			// Location.Speed is in metres per second and 3.6 turns it into km/h, e.g. 10 m/s gives
