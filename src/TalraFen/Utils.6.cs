@@ -22,9 +22,11 @@ namespace TalraFen
         #region State
 
         /// <summary>
-        /// The app's private folder; every saved file of the app lives under it.
+        /// The app's private folder; every saved file of the app lives under it. Xamarin.Android
+        /// gives it as SpecialFolder.Personal; .NET maps Personal to ~/Documents (empty when
+        /// missing), so the home folder itself is taken.
         /// </summary>
-        public static string PersonalFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
+        public static string PersonalFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.UserProfile);
 
         // Parsed copies of jsonData.txt, clientJsonSettings.txt and userInfoJson.txt.
         public static JObject jsonObject;
