@@ -219,7 +219,6 @@ namespace TalraFen
                 string jsonString = Api.getJsonStringFromWebService(Consts.API_CLIENT_LABELS).Trim();
                 if (!string.IsNullOrEmpty(jsonString))
                 {
-                    JObject.Parse(jsonString);
                     File.WriteAllText(PersonalFolder + "/clientLabels.txt", jsonString);
                 }
             }
@@ -236,6 +235,7 @@ namespace TalraFen
         /// </summary>
         public static void startFirstModule(Activity activity)
         {
+            loadApplicationData();
             activity.RunOnUiThread(() =>
             {
                 try
