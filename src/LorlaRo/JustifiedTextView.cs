@@ -12,7 +12,7 @@ namespace TalraFen
 	/// Draws text justified to the view width. Each paragraph (split on '\n') is wrapped word by
 	/// word, and the gaps are stretched on every line that fills the width.
 	/// </summary>
-	public class JustifiedTextView1 : View
+	public class JustifiedTextView : View
 	{
 		string text;
 		TextPaint textPaint;
@@ -30,7 +30,7 @@ namespace TalraFen
 		float wordSpacing = 15f;
 		float lineSpacing = 15f;
 
-		public JustifiedTextView1(Context context, String _text)
+		public JustifiedTextView(Context context, String _text)
 		  : base(context)
 		{
 			text = _text;

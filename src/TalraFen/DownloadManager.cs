@@ -292,6 +292,7 @@ namespace TalraFen
         }
     }
 
+#if LORLARO_TWINS // ReqRepImageInfo and InviteFriend are built from their LorlaRo copies
     public class ReqRepImageInfo : ImageInfo
     {
         private string answerId;
@@ -765,6 +766,7 @@ namespace TalraFen
 
 
 	}
+#endif
 
 	public class SocialContact
 	{
