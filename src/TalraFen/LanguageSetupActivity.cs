@@ -236,7 +236,8 @@ namespace TalraFen
 				}
 
 				JObject userJson = new JObject();
-				userJson["client_id"] = Consts.CLIENT_ID;
+				// The client id goes as a bare number, as the basket's user update sends it.
+				userJson["client_id"] = JToken.Parse(Consts.CLIENT_ID);
 				userJson["name"] = name;
 				userJson["email"] = email;
 				userJson["mobileNumber"] = txtMobile.Text.Trim();
