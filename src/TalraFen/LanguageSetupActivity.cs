@@ -119,7 +119,7 @@ namespace TalraFen
 
 			languageCodes.Clear();
 			languageNames.Clear();
-			JObject settings = Utils.clientSettingsJsonObject;
+			JToken settings = Utils.clientSettingsJsonObject;
 			if (settings != null && settings["settings"] != null && settings["settings"].HasValues && settings["settings"][0]["languages"] != null)
 			{
 				foreach (JToken lang in settings["settings"][0]["languages"])
@@ -140,7 +140,7 @@ namespace TalraFen
 			language = current >= 0 ? Utils.selectedLanguage : (languageCodes.Count > 0 ? languageCodes[0] : "");
 			spinnerLanguage.SetSelection(Math.Max(current, 0));
 
-			JObject user = Utils.userInfoJsonObject;
+			JToken user = Utils.userInfoJsonObject;
 			if (user != null && user.HasValues)
 			{
 				txtName.Text = user["name"] != null ? user["name"].ToString() : "";
