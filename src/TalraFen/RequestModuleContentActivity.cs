@@ -208,13 +208,15 @@ namespace TalraFen
 					imagesJson[i.ToString()] = new JObject { { "name", images[i].ServerName }, { "data", Convert.ToBase64String(stream.ToArray()) } };
 				}
 			}
+			// The keys are those the posts are read back with; a report opened without a module is
+			// about the request-report module itself.
+			int moduleId = Intent.GetIntExtra("moduleId", -1);
 			JObject body = new JObject
 			{
-				{ "request_report_module_id", Utils.CheckRequestReport() },
 				{ "type", RequestType },
-				{ "module_id", Intent.GetIntExtra("moduleId", -1).ToString() },
-				{ "content_id", Intent.GetStringExtra("contentId") ?? "" },
-				{ "category_id", categoryId },
+				{ "module", moduleId >= 0 ? moduleId.ToString() : Utils.CheckRequestReport() },
+				{ "contentId", Intent.GetStringExtra("contentId") ?? "" },
+				{ "categoryId", categoryId },
 				{ "title", title },
 				{ "description", description },
 				{ "lang", Utils.selectedLanguage },
