@@ -322,7 +322,9 @@ namespace TalraFen
 					{
 						progressDialog.Dismiss();
 					}
+					// Done: the first module takes this screen's place.
 					Utils.startFirstModule(this);
+					Finish();
 				});
 			}
 			catch (Exception ex)
