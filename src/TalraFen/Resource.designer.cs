@@ -62,6 +62,56 @@ namespace TalraFen {
 			global::PullToRefresharp.Resource.Styleable.PullToRefresharpWrapper_snapbackDuration = global::TalraFen.Resource.Styleable.PullToRefresharpWrapper_snapbackDuration;
 		}
 		
+		public class Animation {
+			
+			// aapt resource value: 0x7f0b0001
+			public const int anim_slide_Right = 2131427329;
+			
+			// aapt resource value: 0x7f0b0002
+			public const int fade = 2131427330;
+			
+			// aapt resource value: 0x7f0b0000
+			public const int FadeIn = 2131427328;
+			
+			// aapt resource value: 0x7f0b0003
+			public const int move_down = 2131427331;
+			
+			// aapt resource value: 0x7f0b0004
+			public const int page_module_start_animation = 2131427332;
+			
+			// aapt resource value: 0x7f0b0005
+			public const int pop_in_animation = 2131427333;
+			
+			// aapt resource value: 0x7f0b0006
+			public const int right_to_left = 2131427334;
+			
+			// aapt resource value: 0x7f0b0007
+			public const int test = 2131427335;
+			
+			static Animation() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Animation() {
+			}
+		}
+		
+		public class Animator {
+			
+			// aapt resource value: 0x7f0c0000
+			public const int alpha = 2131492864;
+			
+			// aapt resource value: 0x7f0c0001
+			public const int anim = 2131492865;
+			
+			static Animator() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Animator() {
+			}
+		}
+		
 		public class Attribute {
 			
 			// aapt resource value: 0x7f010001
@@ -224,11 +274,47 @@ namespace TalraFen {
 		
 		public class Color {
 			
+			// aapt resource value: 0x7f050030
+			public const int actionbar_hl_color = 2131034160;
+			
+			// aapt resource value: 0x7f050031
+			public const int app_base_dboard_active_bg = 2131034161;
+			
+			// aapt resource value: 0x7f050032
+			public const int app_base_dboard_font = 2131034162;
+			
+			// aapt resource value: 0x7f050033
+			public const int app_base_dboard_font_active = 2131034163;
+			
+			// aapt resource value: 0x7f050036
+			public const int bar_notselected = 2131034166;
+			
+			// aapt resource value: 0x7f050037
+			public const int bar_selected = 2131034167;
+			
+			// aapt resource value: 0x7f050034
+			public const int barTextColor = 2131034164;
+			
+			// aapt resource value: 0x7f050035
+			public const int barTextunselectedColor = 2131034165;
+			
 			// aapt resource value: 0x7f050020
 			public const int bgColor = 2131034144;
 			
 			// aapt resource value: 0x7f050021
 			public const int bgSubcategory = 2131034145;
+			
+			// aapt resource value: 0x7f050038
+			public const int black = 2131034168;
+			
+			// aapt resource value: 0x7f05002d
+			public const int BlackColor = 2131034157;
+			
+			// aapt resource value: 0x7f050039
+			public const int blue = 2131034169;
+			
+			// aapt resource value: 0x7f05002e
+			public const int BlueColor = 2131034158;
 			
 			// aapt resource value: 0x7f050015
 			public const int btnDownColor = 2131034133;
@@ -241,6 +327,33 @@ namespace TalraFen {
 			
 			// aapt resource value: 0x7f050019
 			public const int btnmaincolor = 2131034137;
+			
+			// aapt resource value: 0x7f05003a
+			public const int button_text = 2131034170;
+			
+			// aapt resource value: 0x7f05003b
+			public const int button_text_selected = 2131034171;
+			
+			// aapt resource value: 0x7f05003c
+			public const int callUsBottomColor = 2131034172;
+			
+			// aapt resource value: 0x7f05003d
+			public const int color12 = 2131034173;
+			
+			// aapt resource value: 0x7f05003e
+			public const int color4 = 2131034174;
+			
+			// aapt resource value: 0x7f05003f
+			public const int color6 = 2131034175;
+			
+			// aapt resource value: 0x7f050040
+			public const int colorBottomBarMain = 2131034176;
+			
+			// aapt resource value: 0x7f050041
+			public const int colorPrimary = 2131034177;
+			
+			// aapt resource value: 0x7f050042
+			public const int colorWhite = 2131034178;
 			
 			// aapt resource value: 0x7f05000a
 			public const int com_facebook_blue = 2131034122;
@@ -293,6 +406,27 @@ namespace TalraFen {
 			// aapt resource value: 0x7f05002c
 			public const int common_signin_btn_text_light = 2131034156;
 			
+			// aapt resource value: 0x7f05002f
+			public const int DarkBlueSelectColor = 2131034159;
+			
+			// aapt resource value: 0x7f050043
+			public const int footer_text = 2131034179;
+			
+			// aapt resource value: 0x7f050044
+			public const int footer_text_selected = 2131034180;
+			
+			// aapt resource value: 0x7f050045
+			public const int generic_orange = 2131034181;
+			
+			// aapt resource value: 0x7f050046
+			public const int gray_page = 2131034182;
+			
+			// aapt resource value: 0x7f050047
+			public const int home_page_module_menu_text = 2131034183;
+			
+			// aapt resource value: 0x7f050048
+			public const int home_page_module_menu_text_selected = 2131034184;
+			
 			// aapt resource value: 0x7f050028
 			public const int homePageButtonDefault = 2131034152;
 			
@@ -305,14 +439,41 @@ namespace TalraFen {
 			// aapt resource value: 0x7f05001c
 			public const int lblbasketscreen = 2131034140;
 			
+			// aapt resource value: 0x7f050049
+			public const int lightAzure = 2131034185;
+			
 			// aapt resource value: 0x7f050027
 			public const int lightGray = 2131034151;
+			
+			// aapt resource value: 0x7f05004d
+			public const int main_buttons_color_1 = 2131034189;
+			
+			// aapt resource value: 0x7f05004e
+			public const int main_buttons_color_2 = 2131034190;
+			
+			// aapt resource value: 0x7f05004b
+			public const int mainBackgourndColor = 2131034187;
+			
+			// aapt resource value: 0x7f05004a
+			public const int mainBLUETEXT = 2131034186;
+			
+			// aapt resource value: 0x7f05004c
+			public const int mainColor = 2131034188;
 			
 			// aapt resource value: 0x7f050013
 			public const int menuColor = 2131034131;
 			
 			// aapt resource value: 0x7f050018
 			public const int menucolor = 2131034136;
+			
+			// aapt resource value: 0x7f05004f
+			public const int nav_norm_font_color = 2131034191;
+			
+			// aapt resource value: 0x7f050050
+			public const int nav_sel_font_color = 2131034192;
+			
+			// aapt resource value: 0x7f050051
+			public const int nrColor = 2131034193;
 			
 			// aapt resource value: 0x7f050026
 			public const int pageModuleContentText = 2131034150;
@@ -329,17 +490,38 @@ namespace TalraFen {
 			// aapt resource value: 0x7f050012
 			public const int ptrsharp_sb_header_text_shadow = 2131034130;
 			
+			// aapt resource value: 0x7f050052
+			public const int selectedMenuTextColor = 2131034194;
+			
 			// aapt resource value: 0x7f05002a
 			public const int settingsCheckboxDefaultTextColor = 2131034154;
 			
 			// aapt resource value: 0x7f050025
 			public const int submenuColor = 2131034149;
 			
+			// aapt resource value: 0x7f050053
+			public const int tab_off_color = 2131034195;
+			
+			// aapt resource value: 0x7f050054
+			public const int tab_on_color = 2131034196;
+			
 			// aapt resource value: 0x7f050016
 			public const int tableCellColor = 2131034134;
 			
 			// aapt resource value: 0x7f05001b
 			public const int tablecellcolor = 2131034139;
+			
+			// aapt resource value: 0x7f050055
+			public const int the_grey = 2131034197;
+			
+			// aapt resource value: 0x7f050056
+			public const int the_white = 2131034198;
+			
+			// aapt resource value: 0x7f050057
+			public const int timerBackColor = 2131034199;
+			
+			// aapt resource value: 0x7f050058
+			public const int timerFrontColor = 2131034200;
 			
 			// aapt resource value: 0x7f05001e
 			public const int topBarColor = 2131034142;
@@ -359,6 +541,12 @@ namespace TalraFen {
 			// aapt resource value: 0x7f050022
 			public const int txtOrderColor = 2131034146;
 			
+			// aapt resource value: 0x7f050059
+			public const int unselectedMenuTextColor = 2131034201;
+			
+			// aapt resource value: 0x7f05005a
+			public const int white = 2131034202;
+			
 			static Color() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -368,6 +556,9 @@ namespace TalraFen {
 		}
 		
 		public class Dimension {
+			
+			// aapt resource value: 0x7f07001c
+			public const int appCatalogTitleFontSize = 2131165212;
 			
 			// aapt resource value: 0x7f070007
 			public const int com_facebook_loginview_height = 2131165191;
@@ -405,8 +596,23 @@ namespace TalraFen {
 			// aapt resource value: 0x7f070000
 			public const int com_facebook_usersettingsfragment_profile_picture_width = 2131165184;
 			
+			// aapt resource value: 0x7f07001d
+			public const int export_window_width = 2131165213;
+			
 			// aapt resource value: 0x7f07000c
 			public const int fastscroll_thumb_width = 2131165196;
+			
+			// aapt resource value: 0x7f07001e
+			public const int fontSizeJustifiedTextCatalog = 2131165214;
+			
+			// aapt resource value: 0x7f07001f
+			public const int homePageModuelButtonFontSize = 2131165215;
+			
+			// aapt resource value: 0x7f070020
+			public const int homePageModuelButtonImageMarginsTopBottom = 2131165216;
+			
+			// aapt resource value: 0x7f070021
+			public const int homePageModuelButtonTextMarginBottom = 2131165217;
 			
 			// aapt resource value: 0x7f070019
 			public const int homePageModuleTopLogoBackgroundRadius = 2131165209;
@@ -423,14 +629,44 @@ namespace TalraFen {
 			// aapt resource value: 0x7f070014
 			public const int imageChatUser = 2131165204;
 			
+			// aapt resource value: 0x7f070023
+			public const int menu_logo_popup_width = 2131165219;
+			
+			// aapt resource value: 0x7f070024
+			public const int menu_width = 2131165220;
+			
+			// aapt resource value: 0x7f070022
+			public const int menuSlider = 2131165218;
+			
 			// aapt resource value: 0x7f070015
 			public const int paddingChat = 2131165205;
+			
+			// aapt resource value: 0x7f070028
+			public const int popup_width = 2131165224;
 			
 			// aapt resource value: 0x7f07000f
 			public const int popupmenutop = 2131165199;
 			
+			// aapt resource value: 0x7f070025
+			public const int popUpMenuWidth = 2131165221;
+			
+			// aapt resource value: 0x7f070026
+			public const int popUpmenuWidthSize = 2131165222;
+			
+			// aapt resource value: 0x7f070027
+			public const int popupWidth = 2131165223;
+			
 			// aapt resource value: 0x7f07001a
 			public const int settingsCheckboxTextSize = 2131165210;
+			
+			// aapt resource value: 0x7f070029
+			public const int side_menu_width = 2131165225;
+			
+			// aapt resource value: 0x7f07002a
+			public const int slplashBallHeigth = 2131165226;
+			
+			// aapt resource value: 0x7f07002b
+			public const int slplashBallLandingPos = 2131165227;
 			
 			// aapt resource value: 0x7f07000e
 			public const int splashBallImg = 2131165198;
@@ -450,6 +686,21 @@ namespace TalraFen {
 			// aapt resource value: 0x7f070010
 			public const int textsizehtml = 2131165200;
 			
+			// aapt resource value: 0x7f07002c
+			public const int textSizeSmaller = 2131165228;
+			
+			// aapt resource value: 0x7f07002e
+			public const int top_menu_width = 2131165230;
+			
+			// aapt resource value: 0x7f07002d
+			public const int topLeftMenuWidth = 2131165229;
+			
+			// aapt resource value: 0x7f07001b
+			public const int TopMenuWidth = 2131165211;
+			
+			// aapt resource value: 0x7f07002f
+			public const int total_menu_width = 2131165231;
+			
 			static Dimension() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -460,8 +711,620 @@ namespace TalraFen {
 		
 		public class Drawable {
 			
+			// aapt resource value: 0x7f02014b
+			public const int add = 2130837835;
+			
 			// aapt resource value: 0x7f020000
 			public const int answerGalleryIconSelector = 2130837504;
+			
+			// aapt resource value: 0x7f02014c
+			public const int background_menu = 2130837836;
+			
+			// aapt resource value: 0x7f02014d
+			public const int background_page_module = 2130837837;
+			
+			// aapt resource value: 0x7f020150
+			public const int basket_moduleimg = 2130837840;
+			
+			// aapt resource value: 0x7f020151
+			public const int basket_moduleselected = 2130837841;
+			
+			// aapt resource value: 0x7f02014e
+			public const int basketBarMyBasketEn = 2130837838;
+			
+			// aapt resource value: 0x7f02014f
+			public const int basketBarMyBasketIt = 2130837839;
+			
+			// aapt resource value: 0x7f020152
+			public const int bg_dboard = 2130837842;
+			
+			// aapt resource value: 0x7f020153
+			public const int bot_selector = 2130837843;
+			
+			// aapt resource value: 0x7f020154
+			public const int bottom_bar_button_border = 2130837844;
+			
+			// aapt resource value: 0x7f020155
+			public const int bottom_bar_icon_catalog_blue = 2130837845;
+			
+			// aapt resource value: 0x7f020156
+			public const int bottom_bar_icon_catalog_white = 2130837846;
+			
+			// aapt resource value: 0x7f020157
+			public const int bottom_bar_icon_contact_blue = 2130837847;
+			
+			// aapt resource value: 0x7f020158
+			public const int bottom_bar_icon_contact_white = 2130837848;
+			
+			// aapt resource value: 0x7f020159
+			public const int bottom_bar_icon_events_blue = 2130837849;
+			
+			// aapt resource value: 0x7f02015a
+			public const int bottom_bar_icon_events_white = 2130837850;
+			
+			// aapt resource value: 0x7f02015b
+			public const int bottom_bar_icon_news_blue = 2130837851;
+			
+			// aapt resource value: 0x7f02015c
+			public const int bottom_bar_icon_news_white = 2130837852;
+			
+			// aapt resource value: 0x7f02015d
+			public const int bottom_bar_icon_page_blue = 2130837853;
+			
+			// aapt resource value: 0x7f02015e
+			public const int bottom_bar_ribbon_white = 2130837854;
+			
+			// aapt resource value: 0x7f02015f
+			public const int bottom_menu_contatti = 2130837855;
+			
+			// aapt resource value: 0x7f020160
+			public const int bottom_menu_notizie = 2130837856;
+			
+			// aapt resource value: 0x7f020161
+			public const int bottom_menu_preventivi = 2130837857;
+			
+			// aapt resource value: 0x7f020162
+			public const int bottom_menu_siti_ordinazioni = 2130837858;
+			
+			// aapt resource value: 0x7f020163
+			public const int bottombar_bkg = 2130837859;
+			
+			// aapt resource value: 0x7f020164
+			public const int bottombar_selector = 2130837860;
+			
+			// aapt resource value: 0x7f020165
+			public const int calendar = 2130837861;
+			
+			// aapt resource value: 0x7f020168
+			public const int calendar_selected = 2130837864;
+			
+			// aapt resource value: 0x7f020166
+			public const int calendarIcon = 2130837862;
+			
+			// aapt resource value: 0x7f020167
+			public const int calendarIconSelected = 2130837863;
+			
+			// aapt resource value: 0x7f020169
+			public const int catalog = 2130837865;
+			
+			// aapt resource value: 0x7f02016d
+			public const int catalog_btn = 2130837869;
+			
+			// aapt resource value: 0x7f02016e
+			public const int catalog_btn_selected = 2130837870;
+			
+			// aapt resource value: 0x7f02016f
+			public const int catalog_categories_btn = 2130837871;
+			
+			// aapt resource value: 0x7f020170
+			public const int catalog_icon_sel = 2130837872;
+			
+			// aapt resource value: 0x7f020171
+			public const int catalog_sel = 2130837873;
+			
+			// aapt resource value: 0x7f020172
+			public const int catalog_selected = 2130837874;
+			
+			// aapt resource value: 0x7f020173
+			public const int cataloghi_icon = 2130837875;
+			
+			// aapt resource value: 0x7f020174
+			public const int cataloghi_icon_selected = 2130837876;
+			
+			// aapt resource value: 0x7f02016a
+			public const int catalogIconSelected = 2130837866;
+			
+			// aapt resource value: 0x7f02016b
+			public const int catalogOff = 2130837867;
+			
+			// aapt resource value: 0x7f02016c
+			public const int catalogOn = 2130837868;
+			
+			// aapt resource value: 0x7f020175
+			public const int ccicon = 2130837877;
+			
+			// aapt resource value: 0x7f020176
+			public const int ccicon_grey = 2130837878;
+			
+			// aapt resource value: 0x7f020177
+			public const int cicon = 2130837879;
+			
+			// aapt resource value: 0x7f020178
+			public const int cicon_grey = 2130837880;
+			
+			// aapt resource value: 0x7f020179
+			public const int comanda_blue_56 = 2130837881;
+			
+			// aapt resource value: 0x7f02017a
+			public const int comanda_white_56 = 2130837882;
+			
+			// aapt resource value: 0x7f02017d
+			public const int contact_android = 2130837885;
+			
+			// aapt resource value: 0x7f02017e
+			public const int contact_android_selected = 2130837886;
+			
+			// aapt resource value: 0x7f02017f
+			public const int contact_btn = 2130837887;
+			
+			// aapt resource value: 0x7f020180
+			public const int contact_btn_selected = 2130837888;
+			
+			// aapt resource value: 0x7f020181
+			public const int contact_icon_sel = 2130837889;
+			
+			// aapt resource value: 0x7f02017b
+			public const int contactOff = 2130837883;
+			
+			// aapt resource value: 0x7f02017c
+			public const int contactOn = 2130837884;
+			
+			// aapt resource value: 0x7f020182
+			public const int contacts = 2130837890;
+			
+			// aapt resource value: 0x7f020185
+			public const int contacts_sel = 2130837893;
+			
+			// aapt resource value: 0x7f020183
+			public const int contactsIcon = 2130837891;
+			
+			// aapt resource value: 0x7f020184
+			public const int contactsIconSelected = 2130837892;
+			
+			// aapt resource value: 0x7f020186
+			public const int contatti_icon = 2130837894;
+			
+			// aapt resource value: 0x7f020187
+			public const int contatti_icon_selected = 2130837895;
+			
+			// aapt resource value: 0x7f020188
+			public const int default_image = 2130837896;
+			
+			// aapt resource value: 0x7f020189
+			public const int defect_blue_56 = 2130837897;
+			
+			// aapt resource value: 0x7f02018a
+			public const int defect_white_56 = 2130837898;
+			
+			// aapt resource value: 0x7f02018b
+			public const int dot_selected = 2130837899;
+			
+			// aapt resource value: 0x7f02018c
+			public const int ecicon = 2130837900;
+			
+			// aapt resource value: 0x7f02018d
+			public const int ecicon_grey = 2130837901;
+			
+			// aapt resource value: 0x7f02018e
+			public const int eicon = 2130837902;
+			
+			// aapt resource value: 0x7f02018f
+			public const int eicon_grey = 2130837903;
+			
+			// aapt resource value: 0x7f020190
+			public const int event_icon_sel = 2130837904;
+			
+			// aapt resource value: 0x7f020191
+			public const int eventi_icon = 2130837905;
+			
+			// aapt resource value: 0x7f020192
+			public const int eventi_icon_selected = 2130837906;
+			
+			// aapt resource value: 0x7f020193
+			public const int events = 2130837907;
+			
+			// aapt resource value: 0x7f020196
+			public const int events_btn = 2130837910;
+			
+			// aapt resource value: 0x7f020197
+			public const int events_btn_selected = 2130837911;
+			
+			// aapt resource value: 0x7f020198
+			public const int events_sel = 2130837912;
+			
+			// aapt resource value: 0x7f020194
+			public const int eventsOff = 2130837908;
+			
+			// aapt resource value: 0x7f020195
+			public const int eventsOn = 2130837909;
+			
+			// aapt resource value: 0x7f020199
+			public const int fasher = 2130837913;
+			
+			// aapt resource value: 0x7f02019a
+			public const int fotografii_blue_56 = 2130837914;
+			
+			// aapt resource value: 0x7f02019b
+			public const int fotografii_white_56 = 2130837915;
+			
+			// aapt resource value: 0x7f02019c
+			public const int gallery = 2130837916;
+			
+			// aapt resource value: 0x7f02019f
+			public const int gallery_icon_sel = 2130837919;
+			
+			// aapt resource value: 0x7f0201a0
+			public const int gallery_selected = 2130837920;
+			
+			// aapt resource value: 0x7f02019d
+			public const int galleryOff = 2130837917;
+			
+			// aapt resource value: 0x7f02019e
+			public const int galleryOn = 2130837918;
+			
+			// aapt resource value: 0x7f0201a1
+			public const int gicon = 2130837921;
+			
+			// aapt resource value: 0x7f0201a2
+			public const int gicon_grey = 2130837922;
+			
+			// aapt resource value: 0x7f0201a3
+			public const int home_bottom_border = 2130837923;
+			
+			// aapt resource value: 0x7f0201a4
+			public const int home_catalog_icon = 2130837924;
+			
+			// aapt resource value: 0x7f0201a5
+			public const int home_contact_icon = 2130837925;
+			
+			// aapt resource value: 0x7f0201a6
+			public const int home_event_icon = 2130837926;
+			
+			// aapt resource value: 0x7f0201a7
+			public const int home_gallery_icon = 2130837927;
+			
+			// aapt resource value: 0x7f0201a8
+			public const int home_news_icon = 2130837928;
+			
+			// aapt resource value: 0x7f0201a9
+			public const int home_page_icon = 2130837929;
+			
+			// aapt resource value: 0x7f0201aa
+			public const int homepage_btn_cat_simp = 2130837930;
+			
+			// aapt resource value: 0x7f0201ab
+			public const int homepage_btn_drwbl_ps = 2130837931;
+			
+			// aapt resource value: 0x7f0201ac
+			public const int homepage_btn_eventi_org = 2130837932;
+			
+			// aapt resource value: 0x7f0201ad
+			public const int homepage_btn_foto_ps = 2130837933;
+			
+			// aapt resource value: 0x7f0201ae
+			public const int homepage_btn_invita_un_amico = 2130837934;
+			
+			// aapt resource value: 0x7f0201af
+			public const int ic_bar_calendar = 2130837935;
+			
+			// aapt resource value: 0x7f0201b0
+			public const int ic_bar_catalog = 2130837936;
+			
+			// aapt resource value: 0x7f0201b1
+			public const int ic_bar_contact = 2130837937;
+			
+			// aapt resource value: 0x7f0201b2
+			public const int ic_bar_news = 2130837938;
+			
+			// aapt resource value: 0x7f0201b3
+			public const int ic_bar_order = 2130837939;
+			
+			// aapt resource value: 0x7f0201b4
+			public const int ic_bar_page = 2130837940;
+			
+			// aapt resource value: 0x7f0201b5
+			public const int ic_bar_photos = 2130837941;
+			
+			// aapt resource value: 0x7f0201b6
+			public const int ic_bar_report = 2130837942;
+			
+			// aapt resource value: 0x7f0201b7
+			public const int ic_bar_whitecalendar = 2130837943;
+			
+			// aapt resource value: 0x7f0201b8
+			public const int ic_bar_whitecatalog = 2130837944;
+			
+			// aapt resource value: 0x7f0201b9
+			public const int ic_bar_whitecontact = 2130837945;
+			
+			// aapt resource value: 0x7f0201ba
+			public const int ic_bar_whitenews = 2130837946;
+			
+			// aapt resource value: 0x7f0201bb
+			public const int ic_bar_whiteorder = 2130837947;
+			
+			// aapt resource value: 0x7f0201bc
+			public const int ic_bar_whitepage = 2130837948;
+			
+			// aapt resource value: 0x7f0201bd
+			public const int ic_bar_whitephotos = 2130837949;
+			
+			// aapt resource value: 0x7f0201be
+			public const int ic_bar_whitereport = 2130837950;
+			
+			// aapt resource value: 0x7f0201bf
+			public const int ic_dot_green_selected = 2130837951;
+			
+			// aapt resource value: 0x7f0201c0
+			public const int ic_launcher = 2130837952;
+			
+			// aapt resource value: 0x7f0201c1
+			public const int ico_dboard_cart = 2130837953;
+			
+			// aapt resource value: 0x7f0201c2
+			public const int ico_dboard_cart_on = 2130837954;
+			
+			// aapt resource value: 0x7f0201c3
+			public const int ico_dboard_catalog = 2130837955;
+			
+			// aapt resource value: 0x7f0201c4
+			public const int ico_dboard_catalog_on = 2130837956;
+			
+			// aapt resource value: 0x7f0201c5
+			public const int ico_dboard_contact = 2130837957;
+			
+			// aapt resource value: 0x7f0201c6
+			public const int ico_dboard_contact_on = 2130837958;
+			
+			// aapt resource value: 0x7f0201c7
+			public const int ico_dboard_events = 2130837959;
+			
+			// aapt resource value: 0x7f0201c8
+			public const int ico_dboard_events_on = 2130837960;
+			
+			// aapt resource value: 0x7f0201c9
+			public const int ico_dboard_news = 2130837961;
+			
+			// aapt resource value: 0x7f0201ca
+			public const int ico_dboard_news_on = 2130837962;
+			
+			// aapt resource value: 0x7f0201cb
+			public const int ico_dboard_pages = 2130837963;
+			
+			// aapt resource value: 0x7f0201cc
+			public const int ico_dboard_pages_on = 2130837964;
+			
+			// aapt resource value: 0x7f0201cd
+			public const int ico_dboard_photos = 2130837965;
+			
+			// aapt resource value: 0x7f0201ce
+			public const int ico_dboard_photos_on = 2130837966;
+			
+			// aapt resource value: 0x7f0201cf
+			public const int ico_dboard_rr = 2130837967;
+			
+			// aapt resource value: 0x7f0201d0
+			public const int ico_dboard_rr_on = 2130837968;
+			
+			// aapt resource value: 0x7f0201d2
+			public const int icon_photos = 2130837970;
+			
+			// aapt resource value: 0x7f0201d3
+			public const int icon_photos_selected = 2130837971;
+			
+			// aapt resource value: 0x7f0201d4
+			public const int icon_shopping = 2130837972;
+			
+			// aapt resource value: 0x7f0201d5
+			public const int icon_shopping_selected = 2130837973;
+			
+			// aapt resource value: 0x7f0201d1
+			public const int iconZero = 2130837969;
+			
+			// aapt resource value: 0x7f0201d6
+			public const int idx_2 = 2130837974;
+			
+			// aapt resource value: 0x7f0201d7
+			public const int image_placeholder_landscape = 2130837975;
+			
+			// aapt resource value: 0x7f0201d8
+			public const int lang_btn_requestAndReport_selected = 2130837976;
+			
+			// aapt resource value: 0x7f0201d9
+			public const int list_images_icon_selected = 2130837977;
+			
+			// aapt resource value: 0x7f0201da
+			public const int menu_address_icon = 2130837978;
+			
+			// aapt resource value: 0x7f0201db
+			public const int menu_calendar_icon = 2130837979;
+			
+			// aapt resource value: 0x7f0201dc
+			public const int menu_catalog = 2130837980;
+			
+			// aapt resource value: 0x7f0201dd
+			public const int menu_catalog_selected = 2130837981;
+			
+			// aapt resource value: 0x7f0201de
+			public const int menu_email_icon = 2130837982;
+			
+			// aapt resource value: 0x7f0201df
+			public const int menu_event = 2130837983;
+			
+			// aapt resource value: 0x7f0201e0
+			public const int menu_event_selected = 2130837984;
+			
+			// aapt resource value: 0x7f0201e1
+			public const int menu_invite_icon = 2130837985;
+			
+			// aapt resource value: 0x7f0201e2
+			public const int menu_mail = 2130837986;
+			
+			// aapt resource value: 0x7f0201e3
+			public const int menu_mail_selected = 2130837987;
+			
+			// aapt resource value: 0x7f0201e4
+			public const int menu_news = 2130837988;
+			
+			// aapt resource value: 0x7f0201e5
+			public const int menu_news_icon = 2130837989;
+			
+			// aapt resource value: 0x7f0201e6
+			public const int menu_news_selected = 2130837990;
+			
+			// aapt resource value: 0x7f0201e7
+			public const int menu_order_catalog = 2130837991;
+			
+			// aapt resource value: 0x7f0201e8
+			public const int menu_order_catalog_selected = 2130837992;
+			
+			// aapt resource value: 0x7f0201e9
+			public const int menu_order_icon = 2130837993;
+			
+			// aapt resource value: 0x7f0201ea
+			public const int menu_page = 2130837994;
+			
+			// aapt resource value: 0x7f0201eb
+			public const int menu_page_icon = 2130837995;
+			
+			// aapt resource value: 0x7f0201ec
+			public const int menu_page_selected = 2130837996;
+			
+			// aapt resource value: 0x7f0201ed
+			public const int menu_photo = 2130837997;
+			
+			// aapt resource value: 0x7f0201ee
+			public const int menu_photo_icon = 2130837998;
+			
+			// aapt resource value: 0x7f0201ef
+			public const int menu_photo_selected = 2130837999;
+			
+			// aapt resource value: 0x7f0201f0
+			public const int menu_request_event_icon = 2130838000;
+			
+			// aapt resource value: 0x7f0201f1
+			public const int menu_request_report = 2130838001;
+			
+			// aapt resource value: 0x7f0201f2
+			public const int menu_request_report_selected = 2130838002;
+			
+			// aapt resource value: 0x7f0201f3
+			public const int menu_settings_icon = 2130838003;
+			
+			// aapt resource value: 0x7f0201f4
+			public const int middle_button_selector = 2130838004;
+			
+			// aapt resource value: 0x7f0201f5
+			public const int model_page_animation = 2130838005;
+			
+			// aapt resource value: 0x7f020139
+			public const int Module_Contacts = 2130837817;
+			
+			// aapt resource value: 0x7f02013a
+			public const int Module_Contacts_HL = 2130837818;
+			
+			// aapt resource value: 0x7f02013b
+			public const int Module_Events = 2130837819;
+			
+			// aapt resource value: 0x7f02013c
+			public const int Module_Events_HL = 2130837820;
+			
+			// aapt resource value: 0x7f02013d
+			public const int Module_News = 2130837821;
+			
+			// aapt resource value: 0x7f02013e
+			public const int Module_News_HL = 2130837822;
+			
+			// aapt resource value: 0x7f02013f
+			public const int Module_Order = 2130837823;
+			
+			// aapt resource value: 0x7f020140
+			public const int Module_Order_HL = 2130837824;
+			
+			// aapt resource value: 0x7f020141
+			public const int Module_Page = 2130837825;
+			
+			// aapt resource value: 0x7f020142
+			public const int Module_Page_HL = 2130837826;
+			
+			// aapt resource value: 0x7f020143
+			public const int Module_Photos = 2130837827;
+			
+			// aapt resource value: 0x7f020144
+			public const int Module_Photos_HL = 2130837828;
+			
+			// aapt resource value: 0x7f020145
+			public const int Module_Request = 2130837829;
+			
+			// aapt resource value: 0x7f020146
+			public const int Module_Request_HL = 2130837830;
+			
+			// aapt resource value: 0x7f020147
+			public const int Module_Store = 2130837831;
+			
+			// aapt resource value: 0x7f020148
+			public const int Module_Store_HL = 2130837832;
+			
+			// aapt resource value: 0x7f0201f6
+			public const int muyonbottommenubkg = 2130838006;
+			
+			// aapt resource value: 0x7f0201f7
+			public const int mybasket_open_en = 2130838007;
+			
+			// aapt resource value: 0x7f0201f8
+			public const int mybasket_open_it = 2130838008;
+			
+			// aapt resource value: 0x7f0201f9
+			public const int news = 2130838009;
+			
+			// aapt resource value: 0x7f0201fd
+			public const int news_btn = 2130838013;
+			
+			// aapt resource value: 0x7f0201fe
+			public const int news_btn_selected = 2130838014;
+			
+			// aapt resource value: 0x7f0201ff
+			public const int news_icon = 2130838015;
+			
+			// aapt resource value: 0x7f020200
+			public const int news_icon_sel = 2130838016;
+			
+			// aapt resource value: 0x7f020201
+			public const int news_icon_selected = 2130838017;
+			
+			// aapt resource value: 0x7f020202
+			public const int news_sel = 2130838018;
+			
+			// aapt resource value: 0x7f020203
+			public const int news_selected = 2130838019;
+			
+			// aapt resource value: 0x7f0201fa
+			public const int newsIconSelected = 2130838010;
+			
+			// aapt resource value: 0x7f0201fb
+			public const int newsOff = 2130838011;
+			
+			// aapt resource value: 0x7f0201fc
+			public const int newsOn = 2130838012;
+			
+			// aapt resource value: 0x7f020204
+			public const int nicon = 2130838020;
+			
+			// aapt resource value: 0x7f020205
+			public const int nicon_grey = 2130838021;
+			
+			// aapt resource value: 0x7f020206
+			public const int noimage = 2130838022;
 			
 			// aapt resource value: 0x7f020001
 			public const int NortaLixBlueWhite = 2130837505;
@@ -870,6 +1733,240 @@ namespace TalraFen {
 			
 			// aapt resource value: 0x7f020088
 			public const int dadaApplogo = 2130837640;
+			
+			// aapt resource value: 0x7f020207
+			public const int order = 2130838023;
+			
+			// aapt resource value: 0x7f02020a
+			public const int order_btn = 2130838026;
+			
+			// aapt resource value: 0x7f02020b
+			public const int order_btn_selected = 2130838027;
+			
+			// aapt resource value: 0x7f02020c
+			public const int order_icon_sel = 2130838028;
+			
+			// aapt resource value: 0x7f02020d
+			public const int order_sel = 2130838029;
+			
+			// aapt resource value: 0x7f020208
+			public const int orderOff = 2130838024;
+			
+			// aapt resource value: 0x7f020209
+			public const int orderOn = 2130838025;
+			
+			// aapt resource value: 0x7f02020f
+			public const int orders_icon = 2130838031;
+			
+			// aapt resource value: 0x7f02020e
+			public const int ordersIconSelected = 2130838030;
+			
+			// aapt resource value: 0x7f020210
+			public const int page = 2130838032;
+			
+			// aapt resource value: 0x7f020213
+			public const int page_btn = 2130838035;
+			
+			// aapt resource value: 0x7f020214
+			public const int page_btn_selected = 2130838036;
+			
+			// aapt resource value: 0x7f020215
+			public const int page_icon_sel = 2130838037;
+			
+			// aapt resource value: 0x7f020216
+			public const int page_selected = 2130838038;
+			
+			// aapt resource value: 0x7f020211
+			public const int pageIcon = 2130838033;
+			
+			// aapt resource value: 0x7f020212
+			public const int pageIconSelected = 2130838034;
+			
+			// aapt resource value: 0x7f020217
+			public const int pagesOff = 2130838039;
+			
+			// aapt resource value: 0x7f020218
+			public const int pagesOn = 2130838040;
+			
+			// aapt resource value: 0x7f020219
+			public const int pagina_icon = 2130838041;
+			
+			// aapt resource value: 0x7f02021a
+			public const int pagina_icon_selected = 2130838042;
+			
+			// aapt resource value: 0x7f02021b
+			public const int photo_gallery = 2130838043;
+			
+			// aapt resource value: 0x7f02021c
+			public const int photo_gallery_sel = 2130838044;
+			
+			// aapt resource value: 0x7f02021d
+			public const int photos_btn = 2130838045;
+			
+			// aapt resource value: 0x7f02021e
+			public const int photos_btn_selected = 2130838046;
+			
+			// aapt resource value: 0x7f02021f
+			public const int picon = 2130838047;
+			
+			// aapt resource value: 0x7f020220
+			public const int picon_grey = 2130838048;
+			
+			// aapt resource value: 0x7f020221
+			public const int placeholder_planet_empty = 2130838049;
+			
+			// aapt resource value: 0x7f020222
+			public const int quotationsIcon = 2130838050;
+			
+			// aapt resource value: 0x7f020223
+			public const int quotationsIconSelected = 2130838051;
+			
+			// aapt resource value: 0x7f020224
+			public const int report_requestmoduleimg = 2130838052;
+			
+			// aapt resource value: 0x7f020225
+			public const int report_requestmoduleselected = 2130838053;
+			
+			// aapt resource value: 0x7f020226
+			public const int request = 2130838054;
+			
+			// aapt resource value: 0x7f020229
+			public const int request_icon = 2130838057;
+			
+			// aapt resource value: 0x7f02022a
+			public const int request_icon_sel = 2130838058;
+			
+			// aapt resource value: 0x7f02022b
+			public const int request_report_btn = 2130838059;
+			
+			// aapt resource value: 0x7f02022c
+			public const int request_report_btn_selected = 2130838060;
+			
+			// aapt resource value: 0x7f02022d
+			public const int request_sel = 2130838061;
+			
+			// aapt resource value: 0x7f020227
+			public const int requestOff = 2130838055;
+			
+			// aapt resource value: 0x7f020228
+			public const int requestOn = 2130838056;
+			
+			// aapt resource value: 0x7f02022e
+			public const int richiesta_icon = 2130838062;
+			
+			// aapt resource value: 0x7f02022f
+			public const int richiesta_icon_selected = 2130838063;
+			
+			// aapt resource value: 0x7f020230
+			public const int round_preview = 2130838064;
+			
+			// aapt resource value: 0x7f020231
+			public const int rricon = 2130838065;
+			
+			// aapt resource value: 0x7f020232
+			public const int rricon_grey = 2130838066;
+			
+			// aapt resource value: 0x7f020233
+			public const int selection_shadow_droid = 2130838067;
+			
+			// aapt resource value: 0x7f020234
+			public const int selector_bottom_bar = 2130838068;
+			
+			// aapt resource value: 0x7f020235
+			public const int shoping_cart = 2130838069;
+			
+			// aapt resource value: 0x7f020236
+			public const int slide_fade_in = 2130838070;
+			
+			// aapt resource value: 0x7f020237
+			public const int slider_current_index_icon = 2130838071;
+			
+			// aapt resource value: 0x7f020238
+			public const int social_fb = 2130838072;
+			
+			// aapt resource value: 0x7f020239
+			public const int social_instagram = 2130838073;
+			
+			// aapt resource value: 0x7f02023a
+			public const int social_it = 2130838074;
+			
+			// aapt resource value: 0x7f02023b
+			public const int social_pint = 2130838075;
+			
+			// aapt resource value: 0x7f02023c
+			public const int social_twitter = 2130838076;
+			
+			// aapt resource value: 0x7f02023d
+			public const int social_youtube = 2130838077;
+			
+			// aapt resource value: 0x7f02023f
+			public const int tab_icon_contacts_icon_normal = 2130838079;
+			
+			// aapt resource value: 0x7f020240
+			public const int tab_icon_contacts_icon_selected = 2130838080;
+			
+			// aapt resource value: 0x7f020241
+			public const int tab_icon_request_n_report_icon_normal = 2130838081;
+			
+			// aapt resource value: 0x7f020242
+			public const int tabbg = 2130838082;
+			
+			// aapt resource value: 0x7f020243
+			public const int tabs_icon_catalog_icon_normal = 2130838083;
+			
+			// aapt resource value: 0x7f020244
+			public const int tabs_icon_catalog_icon_selected = 2130838084;
+			
+			// aapt resource value: 0x7f020245
+			public const int tabs_icon_events_icon_normal = 2130838085;
+			
+			// aapt resource value: 0x7f020246
+			public const int tabs_icon_events_icon_selected = 2130838086;
+			
+			// aapt resource value: 0x7f020247
+			public const int tabs_icon_order_icon_normal = 2130838087;
+			
+			// aapt resource value: 0x7f020248
+			public const int tabs_icon_order_icon_selected = 2130838088;
+			
+			// aapt resource value: 0x7f020249
+			public const int tabs_icon_page_icon_normal = 2130838089;
+			
+			// aapt resource value: 0x7f02024a
+			public const int tabs_icon_page_icon_selected = 2130838090;
+			
+			// aapt resource value: 0x7f02024b
+			public const int tabs_icon_photos_icon_normal = 2130838091;
+			
+			// aapt resource value: 0x7f02024c
+			public const int tabs_icon_photos_icon_selected = 2130838092;
+			
+			// aapt resource value: 0x7f02023e
+			public const int tabSelector = 2130838078;
+			
+			// aapt resource value: 0x7f02024d
+			public const int text = 2130838093;
+			
+			// aapt resource value: 0x7f02024e
+			public const int text_sel = 2130838094;
+			
+			// aapt resource value: 0x7f02024f
+			public const int tgb_icon_news_icon_normal = 2130838095;
+			
+			// aapt resource value: 0x7f020250
+			public const int tgb_icon_news_icon_selected = 2130838096;
+			
+			// aapt resource value: 0x7f020251
+			public const int timeline_number_active = 2130838097;
+			
+			// aapt resource value: 0x7f020252
+			public const int toolbarmenubtn = 2130838098;
+			
+			// aapt resource value: 0x7f020149
+			public const int UploadIcon = 2130837833;
+			
+			// aapt resource value: 0x7f02014a
+			public const int UploadIconSelected = 2130837834;
 			
 			// aapt resource value: 0x7f020089
 			public const int zenriraLogoHomePage = 2130837641;
@@ -1409,11 +2506,527 @@ namespace TalraFen {
 		
 		public class Id {
 			
+			// aapt resource value: 0x7f0902de
+			public const int adeedtxt2 = 2131296990;
+			
+			// aapt resource value: 0x7f0902df
+			public const int backbutton = 2131296991;
+			
 			// aapt resource value: 0x7f090291
 			public const int BarRequest = 2131296913;
 			
+			// aapt resource value: 0x7f0902e0
+			public const int basketConfirmBtn = 2131296992;
+			
+			// aapt resource value: 0x7f0902e1
+			public const int basketHistoryListView = 2131296993;
+			
+			// aapt resource value: 0x7f0902c2
+			public const int BasketHistoryModuleSelectedLayout = 2131296962;
+			
+			// aapt resource value: 0x7f0902e2
+			public const int basketItemName = 2131296994;
+			
+			// aapt resource value: 0x7f0902e3
+			public const int basketModuleTitleTxt = 2131296995;
+			
+			// aapt resource value: 0x7f0902e4
+			public const int basketQuantity = 2131296996;
+			
+			// aapt resource value: 0x7f0902e5
+			public const int basketStep1EndOraTommTxt = 2131296997;
+			
+			// aapt resource value: 0x7f0902e6
+			public const int basketStep1OraTommTxt = 2131296998;
+			
+			// aapt resource value: 0x7f0902e7
+			public const int basketStep1TimeTxt = 2131296999;
+			
+			// aapt resource value: 0x7f0902e8
+			public const int bgLayout = 2131297000;
+			
+			// aapt resource value: 0x7f0902e9
+			public const int blacklayout = 2131297001;
+			
+			// aapt resource value: 0x7f0902ec
+			public const int bottom_bar = 2131297004;
+			
+			// aapt resource value: 0x7f0902c3
+			public const int BottomBar = 2131296963;
+			
+			// aapt resource value: 0x7f0902ea
+			public const int bottomBarLayout = 2131297002;
+			
+			// aapt resource value: 0x7f0902eb
+			public const int bottomMenu = 2131297003;
+			
+			// aapt resource value: 0x7f0902ed
+			public const int btnAddCancel = 2131297005;
+			
+			// aapt resource value: 0x7f0902c4
+			public const int BtnAddNew = 2131296964;
+			
+			// aapt resource value: 0x7f0902ee
+			public const int btnAddOk = 2131297006;
+			
+			// aapt resource value: 0x7f0902ef
+			public const int btnCancel = 2131297007;
+			
+			// aapt resource value: 0x7f0902f0
+			public const int btnCancelPin = 2131297008;
+			
+			// aapt resource value: 0x7f0902f1
+			public const int btnCancelTime = 2131297009;
+			
+			// aapt resource value: 0x7f0902f2
+			public const int btnCatalogModule = 2131297010;
+			
+			// aapt resource value: 0x7f0902f3
+			public const int btnClose = 2131297011;
+			
+			// aapt resource value: 0x7f0902f4
+			public const int btnCloseGallery = 2131297012;
+			
+			// aapt resource value: 0x7f0902f5
+			public const int btnConfirm = 2131297013;
+			
+			// aapt resource value: 0x7f09030a
+			public const int btndDeleteMessage = 2131297034;
+			
+			// aapt resource value: 0x7f0902f7
+			public const int btnDeleteImgCenterContentAdd = 2131297015;
+			
+			// aapt resource value: 0x7f0902f8
+			public const int btnDeleteImgLeftContentAdd = 2131297016;
+			
+			// aapt resource value: 0x7f0902f9
+			public const int btnDeleteImgRightContentAdd = 2131297017;
+			
+			// aapt resource value: 0x7f0902f6
+			public const int btnDelMessage = 2131297014;
+			
+			// aapt resource value: 0x7f0902fa
+			public const int btnGalleryCancel = 2131297018;
+			
+			// aapt resource value: 0x7f0902fb
+			public const int btnGalleryOk = 2131297019;
+			
+			// aapt resource value: 0x7f0902fc
+			public const int btnGetPicture = 2131297020;
+			
+			// aapt resource value: 0x7f0902fd
+			public const int btnHomeMenu = 2131297021;
+			
+			// aapt resource value: 0x7f0902fe
+			public const int btnLoadContent = 2131297022;
+			
+			// aapt resource value: 0x7f0902ff
+			public const int btnMenu = 2131297023;
+			
+			// aapt resource value: 0x7f090300
+			public const int btnNewOrder = 2131297024;
+			
+			// aapt resource value: 0x7f090301
+			public const int btnOkPin = 2131297025;
+			
+			// aapt resource value: 0x7f090302
+			public const int btnPageEventsConfirmation = 2131297026;
+			
+			// aapt resource value: 0x7f090303
+			public const int btnPageEventsSetAlert = 2131297027;
+			
+			// aapt resource value: 0x7f090304
+			public const int btnPopUp1 = 2131297028;
+			
+			// aapt resource value: 0x7f090305
+			public const int btnPopUp2 = 2131297029;
+			
+			// aapt resource value: 0x7f090306
+			public const int btnPopupCancel = 2131297030;
+			
+			// aapt resource value: 0x7f090307
+			public const int btnPopupOk = 2131297031;
+			
+			// aapt resource value: 0x7f090308
+			public const int btnRetire = 2131297032;
+			
+			// aapt resource value: 0x7f090309
+			public const int btnTimeOk = 2131297033;
+			
+			// aapt resource value: 0x7f09030b
+			public const int buttonAddNew = 2131297035;
+			
+			// aapt resource value: 0x7f09030c
+			public const int buttonCancel = 2131297036;
+			
+			// aapt resource value: 0x7f09030d
+			public const int buttonCancelPopUp = 2131297037;
+			
+			// aapt resource value: 0x7f090310
+			public const int buttonpinno = 2131297040;
+			
+			// aapt resource value: 0x7f090311
+			public const int buttonpinok = 2131297041;
+			
+			// aapt resource value: 0x7f09030e
+			public const int buttonSearch1 = 2131297038;
+			
+			// aapt resource value: 0x7f09030f
+			public const int buttonSend = 2131297039;
+			
+			// aapt resource value: 0x7f09031e
+			public const int catalog_Module_Subcategory_LinearLayout_background = 2131297054;
+			
+			// aapt resource value: 0x7f09031f
+			public const int catalog_Module_Subcategory_ViewPager_galery = 2131297055;
+			
+			// aapt resource value: 0x7f090312
+			public const int catalogBasket = 2131297042;
+			
+			// aapt resource value: 0x7f090313
+			public const int catalogLayoutViewPager = 2131297043;
+			
+			// aapt resource value: 0x7f090314
+			public const int catalogListBottomBtnsLayout = 2131297044;
+			
+			// aapt resource value: 0x7f090315
+			public const int catalogListHeading = 2131297045;
+			
+			// aapt resource value: 0x7f090316
+			public const int catalogListSubHeading = 2131297046;
+			
+			// aapt resource value: 0x7f090317
+			public const int catalogListThumb = 2131297047;
+			
+			// aapt resource value: 0x7f090318
+			public const int catalogListTopBtnsLayout = 2131297048;
+			
+			// aapt resource value: 0x7f0902c5
+			public const int CatalogModuleContentbg = 2131296965;
+			
+			// aapt resource value: 0x7f090319
+			public const int catalogModuleContentbgID = 2131297049;
+			
+			// aapt resource value: 0x7f09031a
+			public const int catalogModuleSubcategorybg = 2131297050;
+			
+			// aapt resource value: 0x7f09031b
+			public const int catalogModuleSubcategoryviewpager = 2131297051;
+			
+			// aapt resource value: 0x7f09031c
+			public const int catalogProductImage = 2131297052;
+			
+			// aapt resource value: 0x7f09031d
+			public const int catalogProductName = 2131297053;
+			
+			// aapt resource value: 0x7f090320
+			public const int chatModuleRequestInfoDescIcon = 2131297056;
+			
+			// aapt resource value: 0x7f090321
+			public const int checkBoxContact = 2131297057;
+			
+			// aapt resource value: 0x7f090322
+			public const int clickPushtxt = 2131297058;
+			
+			// aapt resource value: 0x7f090323
+			public const int clientlist = 2131297059;
+			
+			// aapt resource value: 0x7f090324
+			public const int clientsList = 2131297060;
+			
+			// aapt resource value: 0x7f090325
+			public const int contactAvailablelistView1 = 2131297061;
+			
+			// aapt resource value: 0x7f090326
+			public const int content = 2131297062;
+			
 			// aapt resource value: 0x7f0900f9
 			public const int ContentAddViewPager = 2131296505;
+			
+			// aapt resource value: 0x7f090327
+			public const int contentLayout = 2131297063;
+			
+			// aapt resource value: 0x7f0902c6
+			public const int ContentLoaderModuleBgLayout = 2131296966;
+			
+			// aapt resource value: 0x7f0902c7
+			public const int ContentLoaderPopupListClients = 2131296967;
+			
+			// aapt resource value: 0x7f0902c8
+			public const int ContentLoaderPopupNameClient = 2131296968;
+			
+			// aapt resource value: 0x7f0902c9
+			public const int ContentLoaderPopupPin = 2131296969;
+			
+			// aapt resource value: 0x7f090328
+			public const int contentPage = 2131297064;
+			
+			// aapt resource value: 0x7f090329
+			public const int custom_field_cell_content = 2131297065;
+			
+			// aapt resource value: 0x7f09032a
+			public const int custom_field_type_cell_title = 2131297066;
+			
+			// aapt resource value: 0x7f09032c
+			public const int custommessagePushtxt = 2131297068;
+			
+			// aapt resource value: 0x7f09032b
+			public const int custommPushImage = 2131297067;
+			
+			// aapt resource value: 0x7f09032d
+			public const int datePicker = 2131297069;
+			
+			// aapt resource value: 0x7f09032e
+			public const int deliverHeader = 2131297070;
+			
+			// aapt resource value: 0x7f09032f
+			public const int descriptionTitle = 2131297071;
+			
+			// aapt resource value: 0x7f090330
+			public const int divider = 2131297072;
+			
+			// aapt resource value: 0x7f090331
+			public const int editNameClient = 2131297073;
+			
+			// aapt resource value: 0x7f090332
+			public const int editPin = 2131297074;
+			
+			// aapt resource value: 0x7f090333
+			public const int editTextSearch1 = 2131297075;
+			
+			// aapt resource value: 0x7f090334
+			public const int endTimeTxt = 2131297076;
+			
+			// aapt resource value: 0x7f090335
+			public const int entryPriceTxt = 2131297077;
+			
+			// aapt resource value: 0x7f090336
+			public const int entryProdName = 2131297078;
+			
+			// aapt resource value: 0x7f090337
+			public const int entryQuantityTxt = 2131297079;
+			
+			// aapt resource value: 0x7f090338
+			public const int entryRemoveBtn = 2131297080;
+			
+			// aapt resource value: 0x7f0902ca
+			public const int EventsItemHeading = 2131296970;
+			
+			// aapt resource value: 0x7f0902cb
+			public const int EventsItemImage = 2131296971;
+			
+			// aapt resource value: 0x7f0902cc
+			public const int EventsItemSubHeading = 2131296972;
+			
+			// aapt resource value: 0x7f090339
+			public const int eventsList = 2131297081;
+			
+			// aapt resource value: 0x7f09033a
+			public const int eventsViewPager = 2131297082;
+			
+			// aapt resource value: 0x7f09033b
+			public const int fbLoginHiddenButton = 2131297083;
+			
+			// aapt resource value: 0x7f09033c
+			public const int frame22 = 2131297084;
+			
+			// aapt resource value: 0x7f09033d
+			public const int galleryLayoutId = 2131297085;
+			
+			// aapt resource value: 0x7f09033e
+			public const int getDirections = 2131297086;
+			
+			// aapt resource value: 0x7f09033f
+			public const int homePageModuelBottomTitlesLayout = 2131297087;
+			
+			// aapt resource value: 0x7f090340
+			public const int homePageModuelBtn1 = 2131297088;
+			
+			// aapt resource value: 0x7f090341
+			public const int homePageModuelBtn2 = 2131297089;
+			
+			// aapt resource value: 0x7f090342
+			public const int homePageModuelBtn3 = 2131297090;
+			
+			// aapt resource value: 0x7f090343
+			public const int homePageModuelBtn4 = 2131297091;
+			
+			// aapt resource value: 0x7f090344
+			public const int homePageModuelBtn5 = 2131297092;
+			
+			// aapt resource value: 0x7f090345
+			public const int homePageModuelBtnInviteFriend = 2131297093;
+			
+			// aapt resource value: 0x7f090346
+			public const int homePageModuelButtonsLayout = 2131297094;
+			
+			// aapt resource value: 0x7f090347
+			public const int homePageModuelImg1 = 2131297095;
+			
+			// aapt resource value: 0x7f09034e
+			public const int homePageModuelTitlesLayout = 2131297102;
+			
+			// aapt resource value: 0x7f090348
+			public const int homePageModuelTVBottomTitle1 = 2131297096;
+			
+			// aapt resource value: 0x7f090349
+			public const int homePageModuelTVBottomTitle2 = 2131297097;
+			
+			// aapt resource value: 0x7f09034a
+			public const int homePageModuelTVBottomTitle3 = 2131297098;
+			
+			// aapt resource value: 0x7f09034b
+			public const int homePageModuelTVTitle = 2131297099;
+			
+			// aapt resource value: 0x7f09034c
+			public const int homePageModuelTVTitle1 = 2131297100;
+			
+			// aapt resource value: 0x7f09034d
+			public const int homePageModuelTVTitle2 = 2131297101;
+			
+			// aapt resource value: 0x7f09034f
+			public const int iback = 2131297103;
+			
+			// aapt resource value: 0x7f090350
+			public const int idxBtnCancel = 2131297104;
+			
+			// aapt resource value: 0x7f090351
+			public const int idxBtnMenu = 2131297105;
+			
+			// aapt resource value: 0x7f090352
+			public const int idxBtnOk = 2131297106;
+			
+			// aapt resource value: 0x7f090353
+			public const int idxEditTxtPin = 2131297107;
+			
+			// aapt resource value: 0x7f090354
+			public const int idxImg = 2131297108;
+			
+			// aapt resource value: 0x7f090355
+			public const int idxLayoutBottomBar = 2131297109;
+			
+			// aapt resource value: 0x7f090356
+			public const int idxSliderImage = 2131297110;
+			
+			// aapt resource value: 0x7f090357
+			public const int idxSliderImages = 2131297111;
+			
+			// aapt resource value: 0x7f090358
+			public const int idxSliderImg = 2131297112;
+			
+			// aapt resource value: 0x7f090359
+			public const int idxSliderMenuImage = 2131297113;
+			
+			// aapt resource value: 0x7f09035a
+			public const int idxTxtTitle = 2131297114;
+			
+			// aapt resource value: 0x7f09035b
+			public const int idxTxtViewClient = 2131297115;
+			
+			// aapt resource value: 0x7f09035c
+			public const int idxTxtViewClientList = 2131297116;
+			
+			// aapt resource value: 0x7f09035d
+			public const int idxTxtViewClientName = 2131297117;
+			
+			// aapt resource value: 0x7f09035e
+			public const int idxTxtViewPlsInsertPin = 2131297118;
+			
+			// aapt resource value: 0x7f09035f
+			public const int imageContentLayout = 2131297119;
+			
+			// aapt resource value: 0x7f090360
+			public const int imageDetail = 2131297120;
+			
+			// aapt resource value: 0x7f090361
+			public const int imageHolderContentLayout = 2131297121;
+			
+			// aapt resource value: 0x7f090362
+			public const int imageLayout = 2131297122;
+			
+			// aapt resource value: 0x7f090363
+			public const int imageLayoutEvent = 2131297123;
+			
+			// aapt resource value: 0x7f090364
+			public const int img1 = 2131297124;
+			
+			// aapt resource value: 0x7f090365
+			public const int img2 = 2131297125;
+			
+			// aapt resource value: 0x7f090366
+			public const int img3 = 2131297126;
+			
+			// aapt resource value: 0x7f090391
+			public const int img_gplus_share = 2131297169;
+			
+			// aapt resource value: 0x7f090392
+			public const int img_send_message_img = 2131297170;
+			
+			// aapt resource value: 0x7f090393
+			public const int img_send_message_profil_pict = 2131297171;
+			
+			// aapt resource value: 0x7f090394
+			public const int img_share_facebook = 2131297172;
+			
+			// aapt resource value: 0x7f090395
+			public const int img_share_linkedin = 2131297173;
+			
+			// aapt resource value: 0x7f090396
+			public const int img_share_twitter = 2131297174;
+			
+			// aapt resource value: 0x7f090367
+			public const int imgBasket = 2131297127;
+			
+			// aapt resource value: 0x7f090368
+			public const int imgBtnOpenMenuTopBar = 2131297128;
+			
+			// aapt resource value: 0x7f090369
+			public const int imgButton = 2131297129;
+			
+			// aapt resource value: 0x7f09036a
+			public const int imgCenterContentAdd = 2131297130;
+			
+			// aapt resource value: 0x7f09036b
+			public const int imgCloseContent = 2131297131;
+			
+			// aapt resource value: 0x7f09036c
+			public const int imgFacebook = 2131297132;
+			
+			// aapt resource value: 0x7f09036d
+			public const int imgGoogle = 2131297133;
+			
+			// aapt resource value: 0x7f09036e
+			public const int imgGooglePLus = 2131297134;
+			
+			// aapt resource value: 0x7f09036f
+			public const int imgHomePageModuleBack = 2131297135;
+			
+			// aapt resource value: 0x7f090370
+			public const int imgIcon = 2131297136;
+			
+			// aapt resource value: 0x7f090397
+			public const int imgidx = 2131297175;
+			
+			// aapt resource value: 0x7f090371
+			public const int imgIndex = 2131297137;
+			
+			// aapt resource value: 0x7f090372
+			public const int imgInfoModuleRequest = 2131297138;
+			
+			// aapt resource value: 0x7f090373
+			public const int imgLeftClickNumber = 2131297139;
+			
+			// aapt resource value: 0x7f090374
+			public const int imgLeftContentAdd = 2131297140;
+			
+			// aapt resource value: 0x7f090376
+			public const int imgLinkedin = 2131297142;
+			
+			// aapt resource value: 0x7f090375
+			public const int imgLinkIn = 2131297141;
+			
+			// aapt resource value: 0x7f090377
+			public const int imgMenu = 2131297143;
 			
 			// aapt resource value: 0x7f09020c
 			public const int ImgNewsArrow = 2131296780;
@@ -1421,8 +3034,221 @@ namespace TalraFen {
 			// aapt resource value: 0x7f090207
 			public const int ImgNewsItemleft = 2131296775;
 			
+			// aapt resource value: 0x7f090378
+			public const int imgNext = 2131297144;
+			
+			// aapt resource value: 0x7f090379
+			public const int imgNextimg = 2131297145;
+			
+			// aapt resource value: 0x7f09037a
+			public const int imgOrderCatalogProdItem = 2131297146;
+			
+			// aapt resource value: 0x7f09037c
+			public const int imgPageEventsfacebook = 2131297148;
+			
+			// aapt resource value: 0x7f09037d
+			public const int imgPageEventsgoogle = 2131297149;
+			
+			// aapt resource value: 0x7f09037e
+			public const int imgPageEventslink = 2131297150;
+			
+			// aapt resource value: 0x7f09037b
+			public const int imgPageEventsLtwitter = 2131297147;
+			
+			// aapt resource value: 0x7f09037f
+			public const int imgPhotoGalleryNext = 2131297151;
+			
+			// aapt resource value: 0x7f090380
+			public const int imgPhotoGalleryPrev = 2131297152;
+			
+			// aapt resource value: 0x7f090381
+			public const int imgPreimg = 2131297153;
+			
+			// aapt resource value: 0x7f090382
+			public const int imgPrev = 2131297154;
+			
+			// aapt resource value: 0x7f090383
+			public const int imgReceiveMessageProfilPict = 2131297155;
+			
+			// aapt resource value: 0x7f090384
+			public const int imgReportRequest = 2131297156;
+			
+			// aapt resource value: 0x7f090385
+			public const int imgRightClickNumber = 2131297157;
+			
+			// aapt resource value: 0x7f090386
+			public const int imgRightContentAdd = 2131297158;
+			
+			// aapt resource value: 0x7f090387
+			public const int imgSendMsg = 2131297159;
+			
+			// aapt resource value: 0x7f090388
+			public const int imgShadowLayout = 2131297160;
+			
+			// aapt resource value: 0x7f090389
+			public const int imgShare = 2131297161;
+			
+			// aapt resource value: 0x7f09038a
+			public const int imgShareFacebook = 2131297162;
+			
+			// aapt resource value: 0x7f09038b
+			public const int imgShareGoogle = 2131297163;
+			
+			// aapt resource value: 0x7f09038c
+			public const int imgShareLinkedin = 2131297164;
+			
+			// aapt resource value: 0x7f09038d
+			public const int imgShareTwitter = 2131297165;
+			
+			// aapt resource value: 0x7f09038e
+			public const int imgSocialTypeitem = 2131297166;
+			
+			// aapt resource value: 0x7f09038f
+			public const int imgTwit = 2131297167;
+			
+			// aapt resource value: 0x7f090390
+			public const int imgTwitter = 2131297168;
+			
 			// aapt resource value: 0x7f0902b9
 			public const int ImgVideoItemleft = 2131296953;
+			
+			// aapt resource value: 0x7f090398
+			public const int indexSliderImgs = 2131297176;
+			
+			// aapt resource value: 0x7f090399
+			public const int indicatorLayout = 2131297177;
+			
+			// aapt resource value: 0x7f09039a
+			public const int indxImage = 2131297178;
+			
+			// aapt resource value: 0x7f09039b
+			public const int infoTitleTxt1 = 2131297179;
+			
+			// aapt resource value: 0x7f09039c
+			public const int infoTitleTxt10 = 2131297180;
+			
+			// aapt resource value: 0x7f09039d
+			public const int infoTitleTxt2 = 2131297181;
+			
+			// aapt resource value: 0x7f09039e
+			public const int infoTitleTxt3 = 2131297182;
+			
+			// aapt resource value: 0x7f09039f
+			public const int infoTitleTxt4 = 2131297183;
+			
+			// aapt resource value: 0x7f0903a0
+			public const int infoTitleTxt5 = 2131297184;
+			
+			// aapt resource value: 0x7f0903a1
+			public const int infoTitleTxt6 = 2131297185;
+			
+			// aapt resource value: 0x7f0903a2
+			public const int infoTitleTxt7 = 2131297186;
+			
+			// aapt resource value: 0x7f0903a3
+			public const int infoTitleTxt8 = 2131297187;
+			
+			// aapt resource value: 0x7f0903a4
+			public const int infoTitleTxt9 = 2131297188;
+			
+			// aapt resource value: 0x7f0903a5
+			public const int input = 2131297189;
+			
+			// aapt resource value: 0x7f0903a6
+			public const int l12 = 2131297190;
+			
+			// aapt resource value: 0x7f0903a9
+			public const int layoutInflate = 2131297193;
+			
+			// aapt resource value: 0x7f0903aa
+			public const int layoutShadowImage = 2131297194;
+			
+			// aapt resource value: 0x7f0903a7
+			public const int layPizzaTypes = 2131297191;
+			
+			// aapt resource value: 0x7f0903a8
+			public const int layShadow = 2131297192;
+			
+			// aapt resource value: 0x7f0903ab
+			public const int lblclientname = 2131297195;
+			
+			// aapt resource value: 0x7f0903ad
+			public const int linearLayoutbtnNew = 2131297197;
+			
+			// aapt resource value: 0x7f0903b0
+			public const int linearmyBar = 2131297200;
+			
+			// aapt resource value: 0x7f0903ae
+			public const int linearPeopleNr = 2131297198;
+			
+			// aapt resource value: 0x7f0903af
+			public const int linearShare = 2131297199;
+			
+			// aapt resource value: 0x7f0903b2
+			public const int link_text_mask = 2131297202;
+			
+			// aapt resource value: 0x7f0903b1
+			public const int linkMask = 2131297201;
+			
+			// aapt resource value: 0x7f0903ac
+			public const int linLayInfoModuleRequest = 2131297196;
+			
+			// aapt resource value: 0x7f0903b3
+			public const int list = 2131297203;
+			
+			// aapt resource value: 0x7f0903b8
+			public const int listclients = 2131297208;
+			
+			// aapt resource value: 0x7f0903b4
+			public const int listMenu = 2131297204;
+			
+			// aapt resource value: 0x7f0903b5
+			public const int listOfClients = 2131297205;
+			
+			// aapt resource value: 0x7f0903b6
+			public const int listPopupCall = 2131297206;
+			
+			// aapt resource value: 0x7f0903b7
+			public const int listView = 2131297207;
+			
+			// aapt resource value: 0x7f0903b9
+			public const int listview = 2131297209;
+			
+			// aapt resource value: 0x7f0903ba
+			public const int listviewContent = 2131297210;
+			
+			// aapt resource value: 0x7f0903bb
+			public const int ll1 = 2131297211;
+			
+			// aapt resource value: 0x7f0903bc
+			public const int ll2 = 2131297212;
+			
+			// aapt resource value: 0x7f0903bd
+			public const int ll3 = 2131297213;
+			
+			// aapt resource value: 0x7f0903be
+			public const int ll4 = 2131297214;
+			
+			// aapt resource value: 0x7f0903bf
+			public const int ll5 = 2131297215;
+			
+			// aapt resource value: 0x7f0903c0
+			public const int ll6 = 2131297216;
+			
+			// aapt resource value: 0x7f0903c1
+			public const int loginLayout = 2131297217;
+			
+			// aapt resource value: 0x7f0903c2
+			public const int loginWithFacebook = 2131297218;
+			
+			// aapt resource value: 0x7f0903c3
+			public const int longDescriptionWebView = 2131297219;
+			
+			// aapt resource value: 0x7f0903c4
+			public const int lyShare = 2131297220;
+			
+			// aapt resource value: 0x7f0903c5
+			public const int lyshare = 2131297221;
 			
 			// aapt resource value: 0x7f090282
 			public const int LyUserAnswer = 2131296898;
@@ -1430,11 +3256,617 @@ namespace TalraFen {
 			// aapt resource value: 0x7f09027b
 			public const int LyWebAnswer = 2131296891;
 			
+			// aapt resource value: 0x7f0903c7
+			public const int mainimage = 2131297223;
+			
+			// aapt resource value: 0x7f0903c6
+			public const int mainLayout = 2131297222;
+			
+			// aapt resource value: 0x7f0903c9
+			public const int map_container = 2131297225;
+			
+			// aapt resource value: 0x7f0903c8
+			public const int mapEventViewLayout = 2131297224;
+			
+			// aapt resource value: 0x7f0903cd
+			public const int menu_ListViewTableC = 2131297229;
+			
+			// aapt resource value: 0x7f0903ca
+			public const int menuBtn = 2131297226;
+			
+			// aapt resource value: 0x7f0903ce
+			public const int menulistViewID = 2131297230;
+			
+			// aapt resource value: 0x7f0903cb
+			public const int menuSliderImg = 2131297227;
+			
+			// aapt resource value: 0x7f0903cc
+			public const int menuTopListView = 2131297228;
+			
+			// aapt resource value: 0x7f0903cf
+			public const int minusImg = 2131297231;
+			
+			// aapt resource value: 0x7f0903d1
+			public const int modules_main_title = 2131297233;
+			
+			// aapt resource value: 0x7f0903d0
+			public const int moduleViewPager = 2131297232;
+			
+			// aapt resource value: 0x7f0903d4
+			public const int mybasket = 2131297236;
+			
+			// aapt resource value: 0x7f0903d2
+			public const int myBasketModulebg = 2131297234;
+			
+			// aapt resource value: 0x7f0903d3
+			public const int myBasketModulebottomBar = 2131297235;
+			
+			// aapt resource value: 0x7f0902cd
+			public const int NameClient = 2131296973;
+			
+			// aapt resource value: 0x7f0903d5
+			public const int nameClient = 2131297237;
+			
+			// aapt resource value: 0x7f0902ce
+			public const int NameClientValue = 2131296974;
+			
+			// aapt resource value: 0x7f0903da
+			public const int newsbglayout = 2131297242;
+			
+			// aapt resource value: 0x7f0903d6
+			public const int newsDetailHeaderitemLayout = 2131297238;
+			
+			// aapt resource value: 0x7f0903d7
+			public const int newsDetailLayout = 2131297239;
+			
+			// aapt resource value: 0x7f0902cf
+			public const int NewsImgLayout = 2131296975;
+			
+			// aapt resource value: 0x7f0903d8
+			public const int newsItemImage = 2131297240;
+			
+			// aapt resource value: 0x7f0903db
+			public const int newsitemTitle = 2131297243;
+			
+			// aapt resource value: 0x7f0903d9
+			public const int newsModuleLayoutBg = 2131297241;
+			
+			// aapt resource value: 0x7f0903dc
+			public const int nextTitle = 2131297244;
+			
+			// aapt resource value: 0x7f0903dd
+			public const int numberInvView = 2131297245;
+			
+			// aapt resource value: 0x7f0903de
+			public const int oder_catalog_label_value = 2131297246;
+			
+			// aapt resource value: 0x7f0903df
+			public const int oder_catalog_price_value = 2131297247;
+			
+			// aapt resource value: 0x7f0903e4
+			public const int order_catalog_module_listview = 2131297252;
+			
+			// aapt resource value: 0x7f0903e5
+			public const int order_catalog_next_cat = 2131297253;
+			
+			// aapt resource value: 0x7f0903e6
+			public const int order_catalog_prev_cat = 2131297254;
+			
+			// aapt resource value: 0x7f0903e7
+			public const int order_catalog_quantity_value = 2131297255;
+			
+			// aapt resource value: 0x7f0903e0
+			public const int orderCatalogContainerLayout = 2131297248;
+			
+			// aapt resource value: 0x7f0903e1
+			public const int orderCatalogInnerRowLabel = 2131297249;
+			
+			// aapt resource value: 0x7f0903e2
+			public const int orderCatalogInnerRowValue = 2131297250;
+			
+			// aapt resource value: 0x7f0903e3
+			public const int orderCatalogProdContentBgLayout = 2131297251;
+			
+			// aapt resource value: 0x7f0903e8
+			public const int pageModuleLayout = 2131297256;
+			
+			// aapt resource value: 0x7f0903e9
+			public const int pageModuleLayoutInsideScrollView = 2131297257;
+			
+			// aapt resource value: 0x7f0903ea
+			public const int pagePictureLayout = 2131297258;
+			
+			// aapt resource value: 0x7f0903eb
+			public const int pageTitle = 2131297259;
+			
+			// aapt resource value: 0x7f0903ec
+			public const int pictureEventsModuleView = 2131297260;
+			
+			// aapt resource value: 0x7f0903ed
+			public const int pin = 2131297261;
+			
+			// aapt resource value: 0x7f0903ee
+			public const int pinCode = 2131297262;
+			
+			// aapt resource value: 0x7f0903f0
+			public const int pinpin = 2131297264;
+			
+			// aapt resource value: 0x7f0903ef
+			public const int pinSh = 2131297263;
+			
+			// aapt resource value: 0x7f0903f1
+			public const int pintx1 = 2131297265;
+			
+			// aapt resource value: 0x7f0903f2
+			public const int pintx2 = 2131297266;
+			
+			// aapt resource value: 0x7f0903f3
+			public const int pintxt3 = 2131297267;
+			
+			// aapt resource value: 0x7f0903f4
+			public const int pizzaOrdinataLabel = 2131297268;
+			
+			// aapt resource value: 0x7f0903f5
+			public const int plusImg = 2131297269;
+			
+			// aapt resource value: 0x7f0903fc
+			public const int popup_select_client_pin_cn = 2131297276;
+			
+			// aapt resource value: 0x7f0903fd
+			public const int popup_select_client_pin_sl = 2131297277;
+			
+			// aapt resource value: 0x7f0903f7
+			public const int popupBtnCancel = 2131297271;
+			
+			// aapt resource value: 0x7f0903f8
+			public const int popupBtnOk = 2131297272;
+			
+			// aapt resource value: 0x7f0903fe
+			public const int popupcatalogBoxCategory = 2131297278;
+			
+			// aapt resource value: 0x7f0903f9
+			public const int popupContentLayout = 2131297273;
+			
+			// aapt resource value: 0x7f0903f6
+			public const int popUpListClients = 2131297270;
+			
+			// aapt resource value: 0x7f0903fa
+			public const int popupListViewBackground = 2131297274;
+			
+			// aapt resource value: 0x7f0903fb
+			public const int popupMenuListView = 2131297275;
+			
+			// aapt resource value: 0x7f0903ff
+			public const int popupslidere = 2131297279;
+			
+			// aapt resource value: 0x7f090400
+			public const int positionTransition = 2131297280;
+			
+			// aapt resource value: 0x7f090401
+			public const int previoustitle = 2131297281;
+			
+			// aapt resource value: 0x7f090402
+			public const int priceLabel = 2131297282;
+			
+			// aapt resource value: 0x7f090403
+			public const int priceList = 2131297283;
+			
+			// aapt resource value: 0x7f090404
+			public const int priceSeparator = 2131297284;
+			
+			// aapt resource value: 0x7f090405
+			public const int priceValue = 2131297285;
+			
+			// aapt resource value: 0x7f090406
+			public const int progressBar1 = 2131297286;
+			
+			// aapt resource value: 0x7f090407
+			public const int quantityLabel = 2131297287;
+			
+			// aapt resource value: 0x7f0902d0
+			public const int ReceiveMessageContainer = 2131296976;
+			
+			// aapt resource value: 0x7f090408
+			public const int regNortaLixLayout = 2131297288;
+			
+			// aapt resource value: 0x7f090409
+			public const int relativeLay2 = 2131297289;
+			
+			// aapt resource value: 0x7f0902d1
+			public const int ReportListView = 2131296977;
+			
+			// aapt resource value: 0x7f09040a
+			public const int reqRepChatScrollView = 2131297290;
+			
+			// aapt resource value: 0x7f09040b
+			public const int reqRepChatTextDay = 2131297291;
+			
+			// aapt resource value: 0x7f09040c
+			public const int reqRepChatTextMonth = 2131297292;
+			
+			// aapt resource value: 0x7f09040d
+			public const int reqRepChatTextStatus = 2131297293;
+			
+			// aapt resource value: 0x7f09040e
+			public const int reqRepChatTextTitle = 2131297294;
+			
+			// aapt resource value: 0x7f09040f
+			public const int reqRepImgDay = 2131297295;
+			
+			// aapt resource value: 0x7f090410
+			public const int reqRepView = 2131297296;
+			
+			// aapt resource value: 0x7f0902d2
+			public const int RequestListView = 2131296978;
+			
+			// aapt resource value: 0x7f090411
+			public const int rltitem1 = 2131297297;
+			
+			// aapt resource value: 0x7f090412
+			public const int scrlContent = 2131297298;
+			
 			// aapt resource value: 0x7f0902ad
 			public const int ScrollView01 = 2131296941;
 			
+			// aapt resource value: 0x7f090413
+			public const int select_client_pin_Client_DescriptionTV = 2131297299;
+			
+			// aapt resource value: 0x7f090414
+			public const int select_client_pin_descriptionTV = 2131297300;
+			
+			// aapt resource value: 0x7f090416
+			public const int select_client_pin_list_descriptionTV = 2131297302;
+			
+			// aapt resource value: 0x7f090415
+			public const int select_client_pin_listView = 2131297301;
+			
+			// aapt resource value: 0x7f090417
+			public const int select_client_pin_nameTV = 2131297303;
+			
+			// aapt resource value: 0x7f090418
+			public const int select_client_pin_pinET = 2131297304;
+			
+			// aapt resource value: 0x7f090419
+			public const int send_message_container = 2131297305;
+			
+			// aapt resource value: 0x7f09041a
+			public const int sexF = 2131297306;
+			
+			// aapt resource value: 0x7f09041b
+			public const int sexFCheckBox = 2131297307;
+			
+			// aapt resource value: 0x7f09041c
+			public const int sexFCheckbox = 2131297308;
+			
+			// aapt resource value: 0x7f09041d
+			public const int sexM = 2131297309;
+			
+			// aapt resource value: 0x7f09041e
+			public const int sexMCheckBox = 2131297310;
+			
+			// aapt resource value: 0x7f09041f
+			public const int sexMCheckbox = 2131297311;
+			
+			// aapt resource value: 0x7f090425
+			public const int sharebar = 2131297317;
+			
+			// aapt resource value: 0x7f090420
+			public const int shareFacebook = 2131297312;
+			
+			// aapt resource value: 0x7f090421
+			public const int shareGoogle = 2131297313;
+			
+			// aapt resource value: 0x7f090422
+			public const int shareLayout = 2131297314;
+			
+			// aapt resource value: 0x7f090423
+			public const int shareLinked = 2131297315;
+			
+			// aapt resource value: 0x7f090424
+			public const int shareTwiter = 2131297316;
+			
+			// aapt resource value: 0x7f090426
+			public const int slideImgMenu = 2131297318;
+			
+			// aapt resource value: 0x7f09042d
+			public const int slider_menuListView = 2131297325;
+			
+			// aapt resource value: 0x7f090427
+			public const int sliderImageMenu = 2131297319;
+			
+			// aapt resource value: 0x7f090428
+			public const int sliderImg = 2131297320;
+			
+			// aapt resource value: 0x7f090429
+			public const int sliderImgClose = 2131297321;
+			
+			// aapt resource value: 0x7f09042a
+			public const int sliderImgMenu = 2131297322;
+			
+			// aapt resource value: 0x7f09042e
+			public const int sliderimgmenu = 2131297326;
+			
+			// aapt resource value: 0x7f09042b
+			public const int sliderMenu = 2131297323;
+			
+			// aapt resource value: 0x7f09042c
+			public const int sliderMenuImgView = 2131297324;
+			
 			// aapt resource value: 0x7f0902b1
 			public const int Splash = 2131296945;
+			
+			// aapt resource value: 0x7f09042f
+			public const int splashBall = 2131297327;
+			
+			// aapt resource value: 0x7f090430
+			public const int submitButtonPopUp = 2131297328;
+			
+			// aapt resource value: 0x7f090431
+			public const int synop_btn_cancel = 2131297329;
+			
+			// aapt resource value: 0x7f090432
+			public const int synop_btn_confirm = 2131297330;
+			
+			// aapt resource value: 0x7f090433
+			public const int synop_product_name = 2131297331;
+			
+			// aapt resource value: 0x7f090434
+			public const int synop_product_photo = 2131297332;
+			
+			// aapt resource value: 0x7f090435
+			public const int synop_products_container = 2131297333;
+			
+			// aapt resource value: 0x7f090436
+			public const int synop_subproduct_label = 2131297334;
+			
+			// aapt resource value: 0x7f090437
+			public const int synop_subproduct_left_div_img_click = 2131297335;
+			
+			// aapt resource value: 0x7f090438
+			public const int synop_subproduct_price = 2131297336;
+			
+			// aapt resource value: 0x7f090439
+			public const int synop_subproduct_quantity = 2131297337;
+			
+			// aapt resource value: 0x7f09043a
+			public const int synop_subproduct_right_div_img_click = 2131297338;
+			
+			// aapt resource value: 0x7f09043b
+			public const int textClientName = 2131297339;
+			
+			// aapt resource value: 0x7f09043c
+			public const int textClients = 2131297340;
+			
+			// aapt resource value: 0x7f09043d
+			public const int textDataNr = 2131297341;
+			
+			// aapt resource value: 0x7f09043e
+			public const int textInfoModuleRequest = 2131297342;
+			
+			// aapt resource value: 0x7f09043f
+			public const int textPicker = 2131297343;
+			
+			// aapt resource value: 0x7f090440
+			public const int textPin = 2131297344;
+			
+			// aapt resource value: 0x7f090441
+			public const int textView3 = 2131297345;
+			
+			// aapt resource value: 0x7f090442
+			public const int textView4 = 2131297346;
+			
+			// aapt resource value: 0x7f090443
+			public const int textView5 = 2131297347;
+			
+			// aapt resource value: 0x7f090444
+			public const int timePicker = 2131297348;
+			
+			// aapt resource value: 0x7f090445
+			public const int titleCatalogModuleSubcategoryView = 2131297349;
+			
+			// aapt resource value: 0x7f090446
+			public const int titleClient = 2131297350;
+			
+			// aapt resource value: 0x7f090447
+			public const int titleClients = 2131297351;
+			
+			// aapt resource value: 0x7f090448
+			public const int titlePopup = 2131297352;
+			
+			// aapt resource value: 0x7f0902d3
+			public const int TITxtOrderDescription = 2131296979;
+			
+			// aapt resource value: 0x7f0902d4
+			public const int TITxtOrderNumber = 2131296980;
+			
+			// aapt resource value: 0x7f0902d5
+			public const int TITxtOrderTime = 2131296981;
+			
+			// aapt resource value: 0x7f090449
+			public const int topBar = 2131297353;
+			
+			// aapt resource value: 0x7f09044d
+			public const int topbar_dec_btn = 2131297357;
+			
+			// aapt resource value: 0x7f09044e
+			public const int topbar_layout = 2131297358;
+			
+			// aapt resource value: 0x7f09044f
+			public const int topbar_menu_button = 2131297359;
+			
+			// aapt resource value: 0x7f0902d9
+			public const int TopBarLayout = 2131296985;
+			
+			// aapt resource value: 0x7f09044b
+			public const int topbarMenuButton = 2131297355;
+			
+			// aapt resource value: 0x7f09044a
+			public const int topBarMenuContentListView = 2131297354;
+			
+			// aapt resource value: 0x7f09044c
+			public const int topbarTextView = 2131297356;
+			
+			// aapt resource value: 0x7f090450
+			public const int toplogoimg = 2131297360;
+			
+			// aapt resource value: 0x7f090451
+			public const int toplogotxtid = 2131297361;
+			
+			// aapt resource value: 0x7f090452
+			public const int totalLabel = 2131297362;
+			
+			// aapt resource value: 0x7f090453
+			public const int totalPriceLabel = 2131297363;
+			
+			// aapt resource value: 0x7f090454
+			public const int totalQuantityLabel = 2131297364;
+			
+			// aapt resource value: 0x7f0902d6
+			public const int TVCenterFrameContentAdd = 2131296982;
+			
+			// aapt resource value: 0x7f0902d7
+			public const int TVLeftFrameContentAdd = 2131296983;
+			
+			// aapt resource value: 0x7f0902d8
+			public const int TVRightFrameContentAdd = 2131296984;
+			
+			// aapt resource value: 0x7f0904a7
+			public const int txt_loading = 2131297447;
+			
+			// aapt resource value: 0x7f0904a8
+			public const int txt_page_category_title = 2131297448;
+			
+			// aapt resource value: 0x7f0904a9
+			public const int txt_send_message_body = 2131297449;
+			
+			// aapt resource value: 0x7f0904aa
+			public const int txt_send_message_chat_app_name = 2131297450;
+			
+			// aapt resource value: 0x7f0904ab
+			public const int txt_send_message_date = 2131297451;
+			
+			// aapt resource value: 0x7f090455
+			public const int txtAdditionalInfo = 2131297365;
+			
+			// aapt resource value: 0x7f090456
+			public const int txtAddress1 = 2131297366;
+			
+			// aapt resource value: 0x7f090457
+			public const int txtAddressMatch = 2131297367;
+			
+			// aapt resource value: 0x7f090458
+			public const int txtBasketHistoryTitle = 2131297368;
+			
+			// aapt resource value: 0x7f090459
+			public const int txtCategoryName = 2131297369;
+			
+			// aapt resource value: 0x7f09045a
+			public const int txtChatHeader = 2131297370;
+			
+			// aapt resource value: 0x7f09045b
+			public const int txtClientCardMail = 2131297371;
+			
+			// aapt resource value: 0x7f09045c
+			public const int txtClientCardName = 2131297372;
+			
+			// aapt resource value: 0x7f09045d
+			public const int txtClientCardPhone = 2131297373;
+			
+			// aapt resource value: 0x7f09045e
+			public const int txtClientName = 2131297374;
+			
+			// aapt resource value: 0x7f09045f
+			public const int txtClients = 2131297375;
+			
+			// aapt resource value: 0x7f090460
+			public const int txtClientsList = 2131297376;
+			
+			// aapt resource value: 0x7f090461
+			public const int txtContentLoaderPopupClientName = 2131297377;
+			
+			// aapt resource value: 0x7f090462
+			public const int txtContentLoaderPopupTitle = 2131297378;
+			
+			// aapt resource value: 0x7f090463
+			public const int txtContentPage = 2131297379;
+			
+			// aapt resource value: 0x7f090464
+			public const int txtContentText = 2131297380;
+			
+			// aapt resource value: 0x7f0902da
+			public const int TxtDateList = 2131296986;
+			
+			// aapt resource value: 0x7f090467
+			public const int txtDateMatch = 2131297383;
+			
+			// aapt resource value: 0x7f090468
+			public const int txtDayEvent = 2131297384;
+			
+			// aapt resource value: 0x7f090465
+			public const int txtDBList = 2131297381;
+			
+			// aapt resource value: 0x7f090466
+			public const int txtDBTitile = 2131297382;
+			
+			// aapt resource value: 0x7f090469
+			public const int txtEmail1 = 2131297385;
+			
+			// aapt resource value: 0x7f09046a
+			public const int txtEmailMatch = 2131297386;
+			
+			// aapt resource value: 0x7f09046b
+			public const int txtHomeTitle = 2131297387;
+			
+			// aapt resource value: 0x7f09046c
+			public const int txtHourMatch = 2131297388;
+			
+			// aapt resource value: 0x7f09046d
+			public const int txtImgDesc = 2131297389;
+			
+			// aapt resource value: 0x7f09046e
+			public const int txtImgDescLabel = 2131297390;
+			
+			// aapt resource value: 0x7f09046f
+			public const int txtImgDescValue = 2131297391;
+			
+			// aapt resource value: 0x7f090470
+			public const int txtItemName = 2131297392;
+			
+			// aapt resource value: 0x7f090471
+			public const int txtListClient = 2131297393;
+			
+			// aapt resource value: 0x7f090472
+			public const int txtListClients = 2131297394;
+			
+			// aapt resource value: 0x7f090473
+			public const int txtMenuDate = 2131297395;
+			
+			// aapt resource value: 0x7f090474
+			public const int txtMenuStatus = 2131297396;
+			
+			// aapt resource value: 0x7f090475
+			public const int txtMessage = 2131297397;
+			
+			// aapt resource value: 0x7f090476
+			public const int txtMobile1 = 2131297398;
+			
+			// aapt resource value: 0x7f090477
+			public const int txtMonthEvent = 2131297399;
+			
+			// aapt resource value: 0x7f090478
+			public const int txtMyBasketModuleTitle = 2131297400;
+			
+			// aapt resource value: 0x7f090479
+			public const int txtName1 = 2131297401;
+			
+			// aapt resource value: 0x7f0904ac
+			public const int txtnamecl = 2131297452;
+			
+			// aapt resource value: 0x7f09047a
+			public const int txtNameClient = 2131297402;
+			
+			// aapt resource value: 0x7f09047b
+			public const int txtNameMatch = 2131297403;
 			
 			// aapt resource value: 0x7f090208
 			public const int TxtNewsDate = 2131296776;
@@ -3398,8 +5830,26 @@ namespace TalraFen {
 			// aapt resource value: 0x7f09020b
 			public const int txtNewsTitle = 2131296779;
 			
+			// aapt resource value: 0x7f09047c
+			public const int txtNewView1 = 2131297404;
+			
+			// aapt resource value: 0x7f09047d
+			public const int txtNewView2 = 2131297405;
+			
+			// aapt resource value: 0x7f09047e
+			public const int txtNewView3 = 2131297406;
+			
 			// aapt resource value: 0x7f0902a8
 			public const int txtNext = 2131296936;
+			
+			// aapt resource value: 0x7f0904ad
+			public const int txtnext = 2131297453;
+			
+			// aapt resource value: 0x7f09047f
+			public const int txtNextTitle = 2131297407;
+			
+			// aapt resource value: 0x7f0904ae
+			public const int txtnextTitle = 2131297454;
 			
 			// aapt resource value: 0x7f0900c7
 			public const int txtNrCall = 2131296455;
@@ -3410,8 +5860,47 @@ namespace TalraFen {
 			// aapt resource value: 0x7f090178
 			public const int txtNrImg = 2131296632;
 			
+			// aapt resource value: 0x7f090480
+			public const int txtNrInv = 2131297408;
+			
+			// aapt resource value: 0x7f090481
+			public const int txtNrMatch = 2131297409;
+			
 			// aapt resource value: 0x7f09016b
 			public const int txtNrPeople = 2131296619;
+			
+			// aapt resource value: 0x7f090484
+			public const int txtOCOitem = 2131297412;
+			
+			// aapt resource value: 0x7f090482
+			public const int txtOCOPrice = 2131297410;
+			
+			// aapt resource value: 0x7f090483
+			public const int txtOCOQuantity = 2131297411;
+			
+			// aapt resource value: 0x7f090485
+			public const int txtPageEventsBodyTitle = 2131297413;
+			
+			// aapt resource value: 0x7f090486
+			public const int txtPageEventsImgDesc = 2131297414;
+			
+			// aapt resource value: 0x7f090487
+			public const int txtPageEventsLinkImg1 = 2131297415;
+			
+			// aapt resource value: 0x7f090488
+			public const int txtPageEventsLocation = 2131297416;
+			
+			// aapt resource value: 0x7f090489
+			public const int txtPageEventsSubTitle = 2131297417;
+			
+			// aapt resource value: 0x7f09048a
+			public const int txtPageEventsText = 2131297418;
+			
+			// aapt resource value: 0x7f09048b
+			public const int txtPageEventsTime = 2131297419;
+			
+			// aapt resource value: 0x7f09048c
+			public const int txtPhoneMatch = 2131297420;
 			
 			// aapt resource value: 0x7f0900d3
 			public const int txtPhones = 2131296467;
@@ -3419,14 +5908,71 @@ namespace TalraFen {
 			// aapt resource value: 0x7f09025a
 			public const int txtPin = 2131296858;
 			
+			// aapt resource value: 0x7f0904af
+			public const int txtpin = 2131297455;
+			
+			// aapt resource value: 0x7f09048d
+			public const int txtPinCode = 2131297421;
+			
+			// aapt resource value: 0x7f09048e
+			public const int txtPizzaName = 2131297422;
+			
+			// aapt resource value: 0x7f09048f
+			public const int txtPleaseInsert = 2131297423;
+			
+			// aapt resource value: 0x7f090490
+			public const int txtPleaseInsertLayer = 2131297424;
+			
+			// aapt resource value: 0x7f090491
+			public const int txtPopUp = 2131297425;
+			
 			// aapt resource value: 0x7f090183
 			public const int txtPoweredBy = 2131296643;
 			
 			// aapt resource value: 0x7f0902a5
 			public const int txtPrev = 2131296933;
 			
+			// aapt resource value: 0x7f0904b0
+			public const int txtprev = 2131297456;
+			
+			// aapt resource value: 0x7f090492
+			public const int txtPrevTitle = 2131297426;
+			
+			// aapt resource value: 0x7f090493
+			public const int txtPrevtitle = 2131297427;
+			
+			// aapt resource value: 0x7f090494
+			public const int txtPriceAmount = 2131297428;
+			
+			// aapt resource value: 0x7f090495
+			public const int txtPriceLabel = 2131297429;
+			
+			// aapt resource value: 0x7f090496
+			public const int txtQuantityNumber = 2131297430;
+			
+			// aapt resource value: 0x7f090497
+			public const int txtReceiveMessageBody = 2131297431;
+			
+			// aapt resource value: 0x7f090498
+			public const int txtReceiveMessageChatAppName = 2131297432;
+			
+			// aapt resource value: 0x7f090499
+			public const int txtReceiveMessageDate = 2131297433;
+			
+			// aapt resource value: 0x7f09049a
+			public const int txtRecordStatus = 2131297434;
+			
+			// aapt resource value: 0x7f09049b
+			public const int txtRecordTitle = 2131297435;
+			
 			// aapt resource value: 0x7f09028c
 			public const int txtRequest = 2131296908;
+			
+			// aapt resource value: 0x7f09049c
+			public const int txtSex = 2131297436;
+			
+			// aapt resource value: 0x7f09049d
+			public const int txtSexMatch = 2131297437;
 			
 			// aapt resource value: 0x7f090197
 			public const int txtShare = 2131296663;
@@ -3434,8 +5980,20 @@ namespace TalraFen {
 			// aapt resource value: 0x7f0900e1
 			public const int txtSms = 2131296481;
 			
+			// aapt resource value: 0x7f0902db
+			public const int TxtStatusList = 2131296987;
+			
 			// aapt resource value: 0x7f09028e
 			public const int txtSubtitle = 2131296910;
+			
+			// aapt resource value: 0x7f09049e
+			public const int txtTextClient = 2131297438;
+			
+			// aapt resource value: 0x7f09049f
+			public const int txtTextPin = 2131297439;
+			
+			// aapt resource value: 0x7f0904a0
+			public const int txtTilte = 2131297440;
 			
 			// aapt resource value: 0x7f0900d9
 			public const int txtTime = 2131296473;
@@ -3443,17 +6001,41 @@ namespace TalraFen {
 			// aapt resource value: 0x7f09026e
 			public const int txtTitle = 2131296878;
 			
+			// aapt resource value: 0x7f0904b1
+			public const int txttitle = 2131297457;
+			
 			// aapt resource value: 0x7f0900f4
 			public const int txtTitleAdd = 2131296500;
 			
+			// aapt resource value: 0x7f0904a1
+			public const int txtTitleContent = 2131297441;
+			
 			// aapt resource value: 0x7f090228
 			public const int txtTitleItemBasketCatalog = 2131296808;
+			
+			// aapt resource value: 0x7f0902dc
+			public const int TxtTitleMenu = 2131296988;
+			
+			// aapt resource value: 0x7f0904a2
+			public const int txtTitleMenu = 2131297442;
+			
+			// aapt resource value: 0x7f0904a3
+			public const int txtTitleTopBar = 2131297443;
+			
+			// aapt resource value: 0x7f0904a4
+			public const int txtTopBar = 2131297444;
+			
+			// aapt resource value: 0x7f0904a5
+			public const int txtTopSubtitle = 2131297445;
 			
 			// aapt resource value: 0x7f090180
 			public const int txtTopTextFirst = 2131296640;
 			
 			// aapt resource value: 0x7f090181
 			public const int txtTopTextSecond = 2131296641;
+			
+			// aapt resource value: 0x7f0904a6
+			public const int txtTopTitle = 2131297446;
 			
 			// aapt resource value: 0x7f0900e3
 			public const int txtViaEmail = 2131296483;
@@ -3506,11 +6088,20 @@ namespace TalraFen {
 			// aapt resource value: 0x7f09027a
 			public const int txtwebDate = 2131296890;
 			
+			// aapt resource value: 0x7f0904b3
+			public const int videoGalleryBackgroundIPhone = 2131297459;
+			
+			// aapt resource value: 0x7f0902dd
+			public const int VideoGalleryListView = 2131296989;
+			
 			// aapt resource value: 0x7f0902bc
 			public const int videoGalleryModuleBgLayout = 2131296956;
 			
 			// aapt resource value: 0x7f0902bd
 			public const int videoGalleryModuleContentLayoyt = 2131296957;
+			
+			// aapt resource value: 0x7f0904b4
+			public const int videoLayout = 2131297460;
 			
 			// aapt resource value: 0x7f0902c1
 			public const int videoView1 = 2131296961;
@@ -3524,8 +6115,29 @@ namespace TalraFen {
 			// aapt resource value: 0x7f0902ba
 			public const int videogalleryyoutubelink = 2131296954;
 			
+			// aapt resource value: 0x7f0904b7
+			public const int view_last = 2131297463;
+			
+			// aapt resource value: 0x7f0904b8
+			public const int view_pager_slider = 2131297464;
+			
+			// aapt resource value: 0x7f0904b5
+			public const int viewPager = 2131297461;
+			
+			// aapt resource value: 0x7f0904b9
+			public const int viewpager = 2131297465;
+			
+			// aapt resource value: 0x7f0904b6
+			public const int viewPagerAnswerAddPhotos = 2131297462;
+			
 			// aapt resource value: 0x7f0901ec
 			public const int viewTxtName = 2131296748;
+			
+			// aapt resource value: 0x7f0904b2
+			public const int vPager = 2131297458;
+			
+			// aapt resource value: 0x7f0904ba
+			public const int youtube_player_view2 = 2131297466;
 			
 			static Id() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -3550,11 +6162,26 @@ namespace TalraFen {
 		
 		public class Layout {
 			
+			// aapt resource value: 0x7f030060
+			public const int AdapterSocial = 2130903136;
+			
+			// aapt resource value: 0x7f030061
+			public const int BasketConfirmation = 2130903137;
+			
+			// aapt resource value: 0x7f030062
+			public const int BasketConfirmationLayout = 2130903138;
+			
+			// aapt resource value: 0x7f030063
+			public const int BasketEntry = 2130903139;
+			
 			// aapt resource value: 0x7f030000
 			public const int BasketModuleLayout = 2130903040;
 			
 			// aapt resource value: 0x7f030001
 			public const int BasketModuleProductLine = 2130903041;
+			
+			// aapt resource value: 0x7f030064
+			public const int BasketOrderBtn = 2130903140;
 			
 			// aapt resource value: 0x7f030002
 			public const int BasketPopupLayout = 2130903042;
@@ -3565,20 +6192,47 @@ namespace TalraFen {
 			// aapt resource value: 0x7f030004
 			public const int BasketStep2BottomLayout = 2130903044;
 			
+			// aapt resource value: 0x7f030065
+			public const int BasketStep3 = 2130903141;
+			
 			// aapt resource value: 0x7f030005
 			public const int BasketStep3BottomLayout = 2130903045;
+			
+			// aapt resource value: 0x7f030066
+			public const int BasketStep4 = 2130903142;
 			
 			// aapt resource value: 0x7f030006
 			public const int BasketStep4BottomLayout = 2130903046;
 			
+			// aapt resource value: 0x7f030067
+			public const int BasketStep5 = 2130903143;
+			
 			// aapt resource value: 0x7f030007
 			public const int BasketStep5BottomLayout = 2130903047;
+			
+			// aapt resource value: 0x7f030068
+			public const int BasketStepPop = 2130903144;
+			
+			// aapt resource value: 0x7f03006f
+			public const int Catalog_Module_Subcategory_Activity = 2130903151;
+			
+			// aapt resource value: 0x7f030069
+			public const int CatalogCategoryListActivityLayout = 2130903145;
+			
+			// aapt resource value: 0x7f03006a
+			public const int CatalogCategoryListItemView = 2130903146;
+			
+			// aapt resource value: 0x7f03006b
+			public const int CatalogModuleActivityLayout = 2130903147;
 			
 			// aapt resource value: 0x7f030008
 			public const int CatalogModuleCategoryListLayout = 2130903048;
 			
 			// aapt resource value: 0x7f030009
 			public const int CatalogModuleIndexPhotoLayout = 2130903049;
+			
+			// aapt resource value: 0x7f03006c
+			public const int CatalogModuleItem = 2130903148;
 			
 			// aapt resource value: 0x7f03000a
 			public const int CatalogModuleLayout = 2130903050;
@@ -3592,17 +6246,32 @@ namespace TalraFen {
 			// aapt resource value: 0x7f03000d
 			public const int CatalogModuleProductFragmentFieldLayout = 2130903053;
 			
+			// aapt resource value: 0x7f03006d
+			public const int CatalogModuleSliderImageListItem = 2130903149;
+			
+			// aapt resource value: 0x7f03006e
+			public const int CatalogModuleSubcategory = 2130903150;
+			
 			// aapt resource value: 0x7f03000e
 			public const int CatalogModuleSubcategoryPagerContent = 2130903054;
 			
 			// aapt resource value: 0x7f03000f
 			public const int CatalogModuleSubcategoryPagerItem = 2130903055;
 			
+			// aapt resource value: 0x7f0300a6
+			public const int catalogProdDescTextViews = 2130903206;
+			
 			// aapt resource value: 0x7f030010
 			public const int CatalogSliderImgLayout = 2130903056;
 			
 			// aapt resource value: 0x7f030011
 			public const int CatalogSubcategoryModuleLayout = 2130903057;
+			
+			// aapt resource value: 0x7f0300a7
+			public const int categoryModuleSubcategAndProdView = 2130903207;
+			
+			// aapt resource value: 0x7f030070
+			public const int ClientModulesPopupLayout = 2130903152;
 			
 			// aapt resource value: 0x7f030012
 			public const int com_facebook_friendpickerfragment = 2130903058;
@@ -3649,6 +6318,12 @@ namespace TalraFen {
 			// aapt resource value: 0x7f030020
 			public const int ContactMapLayout = 2130903072;
 			
+			// aapt resource value: 0x7f030071
+			public const int ContactMapPage = 2130903153;
+			
+			// aapt resource value: 0x7f030072
+			public const int ContactModuleActivity = 2130903154;
+			
 			// aapt resource value: 0x7f030021
 			public const int ContactModuleCallListLayout = 2130903073;
 			
@@ -3658,8 +6333,17 @@ namespace TalraFen {
 			// aapt resource value: 0x7f030023
 			public const int ContactNavigationLayout = 2130903075;
 			
+			// aapt resource value: 0x7f030073
+			public const int ContactNavigationPage = 2130903155;
+			
+			// aapt resource value: 0x7f030074
+			public const int ContactRow = 2130903156;
+			
 			// aapt resource value: 0x7f030024
 			public const int ContactSocialItemLayout = 2130903076;
+			
+			// aapt resource value: 0x7f030075
+			public const int ContentAddcontent_layout = 2130903157;
 			
 			// aapt resource value: 0x7f030025
 			public const int ContentAddLayout = 2130903077;
@@ -3667,14 +6351,41 @@ namespace TalraFen {
 			// aapt resource value: 0x7f030026
 			public const int ContentAddViewPager = 2130903078;
 			
+			// aapt resource value: 0x7f0300a8
+			public const int contentDialog = 2130903208;
+			
+			// aapt resource value: 0x7f030076
+			public const int ContentLoader = 2130903158;
+			
 			// aapt resource value: 0x7f030027
 			public const int ContentLoaderLayout = 2130903079;
 			
 			// aapt resource value: 0x7f030028
 			public const int ContentLoaderModulePagerLayout = 2130903080;
 			
+			// aapt resource value: 0x7f030077
+			public const int ContentLoaderPopUp = 2130903159;
+			
+			// aapt resource value: 0x7f030078
+			public const int ContentLoadingiLayout = 2130903160;
+			
+			// aapt resource value: 0x7f0300a9
+			public const int custom_price_title_cell = 2130903209;
+			
+			// aapt resource value: 0x7f0300aa
+			public const int custom_time_field_cell = 2130903210;
+			
+			// aapt resource value: 0x7f0300ab
+			public const int date_time_picker = 2130903211;
+			
 			// aapt resource value: 0x7f030029
 			public const int DateAndTimePicker = 2130903081;
+			
+			// aapt resource value: 0x7f030079
+			public const int EntryListImage = 2130903161;
+			
+			// aapt resource value: 0x7f03007a
+			public const int EventsItem = 2130903162;
 			
 			// aapt resource value: 0x7f03002a
 			public const int EventsModuleLayout = 2130903082;
@@ -3682,11 +6393,26 @@ namespace TalraFen {
 			// aapt resource value: 0x7f03002b
 			public const int EventsModulePagerItemLayout = 2130903083;
 			
+			// aapt resource value: 0x7f0300ac
+			public const int eventsModulePopup = 2130903212;
+			
 			// aapt resource value: 0x7f03002c
 			public const int EventsModuleSubcategoryLayout = 2130903084;
 			
 			// aapt resource value: 0x7f03002d
 			public const int EventsPopupConfirmationLayout = 2130903085;
+			
+			// aapt resource value: 0x7f0300ad
+			public const int extra_row_list_view = 2130903213;
+			
+			// aapt resource value: 0x7f03007b
+			public const int FooterContentList = 2130903163;
+			
+			// aapt resource value: 0x7f0300af
+			public const int fragment_loader_module = 2130903215;
+			
+			// aapt resource value: 0x7f0300ae
+			public const int frInit_module_news = 2130903214;
 			
 			// aapt resource value: 0x7f03002e
 			public const int FullScreenGalleryFragmentLayout = 2130903086;
@@ -3694,11 +6420,56 @@ namespace TalraFen {
 			// aapt resource value: 0x7f03002f
 			public const int FullScreenGalleryLayout = 2130903087;
 			
+			// aapt resource value: 0x7f03007d
+			public const int Gallery_Images_Slider_Layout = 2130903165;
+			
+			// aapt resource value: 0x7f03007c
+			public const int GalleryFullPicture = 2130903164;
+			
+			// aapt resource value: 0x7f0300b0
+			public const int homemodule_content = 2130903216;
+			
+			// aapt resource value: 0x7f0300b1
+			public const int homemodule_pincode_menu = 2130903217;
+			
+			// aapt resource value: 0x7f03007e
+			public const int HomePageModuelView = 2130903166;
+			
 			// aapt resource value: 0x7f030030
 			public const int HomePageModuleLayout = 2130903088;
 			
+			// aapt resource value: 0x7f03007f
+			public const int IdxSliderEntry = 2130903167;
+			
+			// aapt resource value: 0x7f030080
+			public const int IdxSliderImgsLayout = 2130903168;
+			
+			// aapt resource value: 0x7f0300b2
+			public const int image_detail_fragment = 2130903218;
+			
+			// aapt resource value: 0x7f030081
+			public const int ImageViewPreview = 2130903169;
+			
+			// aapt resource value: 0x7f030082
+			public const int IndexbarImageLayout = 2130903170;
+			
+			// aapt resource value: 0x7f030083
+			public const int InviteFriend = 2130903171;
+			
 			// aapt resource value: 0x7f030031
 			public const int LanguageSetupLayout = 2130903089;
+			
+			// aapt resource value: 0x7f0300b3
+			public const int layout_menu_list = 2130903219;
+			
+			// aapt resource value: 0x7f0300b4
+			public const int layout_module_events = 2130903220;
+			
+			// aapt resource value: 0x7f030084
+			public const int ListLoaderModulesRow = 2130903172;
+			
+			// aapt resource value: 0x7f030085
+			public const int ListPopupCallandMailLayout = 2130903173;
 			
 			// aapt resource value: 0x7f030032
 			public const int listViewContact = 2130903090;
@@ -3706,11 +6477,29 @@ namespace TalraFen {
 			// aapt resource value: 0x7f030033
 			public const int listViewContentLoader = 2130903091;
 			
+			// aapt resource value: 0x7f0300b5
+			public const int loader_pin = 2130903221;
+			
 			// aapt resource value: 0x7f030034
 			public const int LoadMoreFooter = 2130903092;
 			
+			// aapt resource value: 0x7f0300b6
+			public const int login = 2130903222;
+			
 			// aapt resource value: 0x7f030035
 			public const int LoginPageLayout = 2130903093;
+			
+			// aapt resource value: 0x7f030086
+			public const int MainMenuLayout = 2130903174;
+			
+			// aapt resource value: 0x7f030087
+			public const int MenuTopSlideButtonLayout = 2130903175;
+			
+			// aapt resource value: 0x7f030088
+			public const int MenuTopSliderLayout = 2130903176;
+			
+			// aapt resource value: 0x7f0300b7
+			public const int my_basket_history_row = 2130903223;
 			
 			// aapt resource value: 0x7f030036
 			public const int MyBasketHistoryLayout = 2130903094;
@@ -3718,11 +6507,20 @@ namespace TalraFen {
 			// aapt resource value: 0x7f030037
 			public const int MyBasketHistoryListviewLayout = 2130903095;
 			
+			// aapt resource value: 0x7f030089
+			public const int MyBasketModuleLayout = 2130903177;
+			
+			// aapt resource value: 0x7f03008a
+			public const int NewMyBasket = 2130903178;
+			
 			// aapt resource value: 0x7f030038
 			public const int NewsModuleItemAdapter = 2130903096;
 			
 			// aapt resource value: 0x7f030039
 			public const int NewsModuleLayout = 2130903097;
+			
+			// aapt resource value: 0x7f03008b
+			public const int NewsModuleSubcategory_Layout = 2130903179;
 			
 			// aapt resource value: 0x7f03003a
 			public const int NewsModuleSubcategoryLayout = 2130903098;
@@ -3730,17 +6528,44 @@ namespace TalraFen {
 			// aapt resource value: 0x7f03003b
 			public const int NewsModuleSubcategoryPagerItemLayout = 2130903099;
 			
+			// aapt resource value: 0x7f03008c
+			public const int NewsModuleView = 2130903180;
+			
 			// aapt resource value: 0x7f03003c
 			public const int NumberPickerLayout = 2130903100;
 			
+			// aapt resource value: 0x7f0300b8
+			public const int order_catalog_basket_popup = 2130903224;
+			
+			// aapt resource value: 0x7f0300b9
+			public const int order_catalog_basket_product_item = 2130903225;
+			
+			// aapt resource value: 0x7f0300ba
+			public const int order_catalog_prod_full_fragment = 2130903226;
+			
 			// aapt resource value: 0x7f03003d
 			public const int OrderCatalogConfirmPopupLayout = 2130903101;
+			
+			// aapt resource value: 0x7f03008d
+			public const int OrderCatalogInnerPriceItem = 2130903181;
 			
 			// aapt resource value: 0x7f03003e
 			public const int OrderCatalogModuleBasketInflaterLine = 2130903102;
 			
 			// aapt resource value: 0x7f03003f
 			public const int OrderCatalogModuleBasketQuantity = 2130903103;
+			
+			// aapt resource value: 0x7f03008e
+			public const int OrderCatalogModuleDialog = 2130903182;
+			
+			// aapt resource value: 0x7f03008f
+			public const int OrderCatalogModuleFragment_Layout = 2130903183;
+			
+			// aapt resource value: 0x7f030090
+			public const int OrderCatalogModuleItemLayout = 2130903184;
+			
+			// aapt resource value: 0x7f030091
+			public const int OrderCatalogModuleLabelPrice = 2130903185;
 			
 			// aapt resource value: 0x7f030040
 			public const int OrderCatalogModuleLayout = 2130903104;
@@ -3763,6 +6588,9 @@ namespace TalraFen {
 			// aapt resource value: 0x7f030046
 			public const int OrderCatalogSubcategoryModuleLayout = 2130903110;
 			
+			// aapt resource value: 0x7f0300bb
+			public const int page_events_module = 2130903227;
+			
 			// aapt resource value: 0x7f030047
 			public const int PageModuleLayout = 2130903111;
 			
@@ -3775,14 +6603,53 @@ namespace TalraFen {
 			// aapt resource value: 0x7f03004a
 			public const int PhotoGaleryPagerItemLayout = 2130903114;
 			
+			// aapt resource value: 0x7f030092
+			public const int PhotoGallery = 2130903186;
+			
 			// aapt resource value: 0x7f03004b
 			public const int PhotoGalleryModulePagerSingleItemLayout = 2130903115;
+			
+			// aapt resource value: 0x7f030093
+			public const int PhotoGalleryPage = 2130903187;
+			
+			// aapt resource value: 0x7f0300bc
+			public const int pin_number_layout = 2130903228;
+			
+			// aapt resource value: 0x7f030096
+			public const int PindialogLayout = 2130903190;
+			
+			// aapt resource value: 0x7f030094
+			public const int PinPopUp = 2130903188;
+			
+			// aapt resource value: 0x7f030095
+			public const int PinPopUpLoader = 2130903189;
+			
+			// aapt resource value: 0x7f0300bd
+			public const int pop_up_menu = 2130903229;
+			
+			// aapt resource value: 0x7f0300be
+			public const int popup_pin_layout = 2130903230;
+			
+			// aapt resource value: 0x7f03009b
+			public const int Popup_select_client_layout = 2130903195;
 			
 			// aapt resource value: 0x7f03004c
 			public const int PopupContentLoaderLayout = 2130903116;
 			
 			// aapt resource value: 0x7f03004d
 			public const int PopupListLayout = 2130903117;
+			
+			// aapt resource value: 0x7f030097
+			public const int PopUpMenu = 2130903191;
+			
+			// aapt resource value: 0x7f03009a
+			public const int PopupMenu = 2130903194;
+			
+			// aapt resource value: 0x7f030098
+			public const int PopUpPinLayout = 2130903192;
+			
+			// aapt resource value: 0x7f030099
+			public const int PopUpWindowLayout = 2130903193;
 			
 			// aapt resource value: 0x7f03004e
 			public const int ptrsharp_header = 2130903118;
@@ -3799,6 +6666,15 @@ namespace TalraFen {
 			// aapt resource value: 0x7f030052
 			public const int ReqRepChatLayout = 2130903122;
 			
+			// aapt resource value: 0x7f03009c
+			public const int ReqRepChatListRowItem = 2130903196;
+			
+			// aapt resource value: 0x7f03009d
+			public const int RequestLayout = 2130903197;
+			
+			// aapt resource value: 0x7f03009e
+			public const int RequestMapLayout = 2130903198;
+			
 			// aapt resource value: 0x7f030053
 			public const int RequestMapModuleLayout = 2130903123;
 			
@@ -3811,11 +6687,35 @@ namespace TalraFen {
 			// aapt resource value: 0x7f030056
 			public const int RequestModulePagerLayout = 2130903126;
 			
+			// aapt resource value: 0x7f03009f
+			public const int RequestModuleViewPagerLayout = 2130903199;
+			
+			// aapt resource value: 0x7f0300bf
+			public const int requestPin = 2130903231;
+			
+			// aapt resource value: 0x7f0300a0
+			public const int RequestReportChatLayout = 2130903200;
+			
+			// aapt resource value: 0x7f0300c0
+			public const int settings_module = 2130903232;
+			
 			// aapt resource value: 0x7f030057
 			public const int SettingsModuleLayout = 2130903127;
 			
 			// aapt resource value: 0x7f030058
 			public const int SettingsPopUp = 2130903128;
+			
+			// aapt resource value: 0x7f0300a1
+			public const int ShareListView = 2130903201;
+			
+			// aapt resource value: 0x7f0300c1
+			public const int shareMenu = 2130903233;
+			
+			// aapt resource value: 0x7f0300a2
+			public const int SideMenuLandingLayout = 2130903202;
+			
+			// aapt resource value: 0x7f0300c2
+			public const int slider_image_fragment = 2130903234;
 			
 			// aapt resource value: 0x7f030059
 			public const int SpinnerDropDownItem = 2130903129;
@@ -3826,11 +6726,26 @@ namespace TalraFen {
 			// aapt resource value: 0x7f03005b
 			public const int SplashLayout = 2130903131;
 			
+			// aapt resource value: 0x7f0300a3
+			public const int Time = 2130903203;
+			
+			// aapt resource value: 0x7f0300c3
+			public const int top_main_menu = 2130903235;
+			
+			// aapt resource value: 0x7f0300c4
+			public const int top_menu_list_item = 2130903236;
+			
 			// aapt resource value: 0x7f03005c
 			public const int TopBarMenuLayout = 2130903132;
 			
 			// aapt resource value: 0x7f03005d
 			public const int topBarMenuListCell = 2130903133;
+			
+			// aapt resource value: 0x7f0300a4
+			public const int TopMenuLayout = 2130903204;
+			
+			// aapt resource value: 0x7f0300a5
+			public const int TopMenuListLayout = 2130903205;
 			
 			// aapt resource value: 0x7f03005e
 			public const int VideoGalleryModuleAdapter = 2130903134;
@@ -3843,6 +6758,70 @@ namespace TalraFen {
 			}
 			
 			private Layout() {
+			}
+		}
+		
+		public class Mipmap {
+			
+			// aapt resource value: 0x7f0a0000
+			public const int contact = 2131361792;
+			
+			// aapt resource value: 0x7f0a0001
+			public const int contact_Red = 2131361793;
+			
+			// aapt resource value: 0x7f0a0002
+			public const int events = 2131361794;
+			
+			// aapt resource value: 0x7f0a0003
+			public const int events_Red = 2131361795;
+			
+			// aapt resource value: 0x7f0a0004
+			public const int gallery = 2131361796;
+			
+			// aapt resource value: 0x7f0a0005
+			public const int gallery_Red = 2131361797;
+			
+			// aapt resource value: 0x7f0a0006
+			public const int news = 2131361798;
+			
+			// aapt resource value: 0x7f0a0007
+			public const int news_Red = 2131361799;
+			
+			// aapt resource value: 0x7f0a0008
+			public const int notifica_ordinecanceled = 2131361800;
+			
+			// aapt resource value: 0x7f0a0009
+			public const int notifica_ordineconfirmpicup = 2131361801;
+			
+			// aapt resource value: 0x7f0a000a
+			public const int order = 2131361802;
+			
+			// aapt resource value: 0x7f0a000b
+			public const int order_Red = 2131361803;
+			
+			// aapt resource value: 0x7f0a000c
+			public const int page = 2131361804;
+			
+			// aapt resource value: 0x7f0a000d
+			public const int page_Red = 2131361805;
+			
+			// aapt resource value: 0x7f0a000e
+			public const int request = 2131361806;
+			
+			// aapt resource value: 0x7f0a000f
+			public const int request_Red = 2131361807;
+			
+			// aapt resource value: 0x7f0a0010
+			public const int simple_catalog = 2131361808;
+			
+			// aapt resource value: 0x7f0a0011
+			public const int simple_catalog_Red = 2131361809;
+			
+			static Mipmap() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Mipmap() {
 			}
 		}
 		
@@ -4043,8 +7022,14 @@ namespace TalraFen {
 			// aapt resource value: 0x7f040046
 			public const int insights_api_key = 2130968646;
 			
+			// aapt resource value: 0x7f040051
+			public const int is_top_bar_blue = 2130968657;
+			
 			// aapt resource value: 0x7f04003b
 			public const int library_name = 2130968635;
+			
+			// aapt resource value: 0x7f040052
+			public const int nr_colours = 2130968658;
 			
 			// aapt resource value: 0x7f040044
 			public const int ok = 2130968644;
@@ -4087,6 +7072,12 @@ namespace TalraFen {
 			
 			// aapt resource value: 0x7f040048
 			public const int successfully_posted_post = 2130968648;
+			
+			// aapt resource value: 0x7f040053
+			public const int timerBool = 2130968659;
+			
+			// aapt resource value: 0x7f040054
+			public const int topBarShowStatus = 2130968660;
 			
 			// aapt resource value: 0x7f04003f
 			public const int whiteblack = 2130968639;
