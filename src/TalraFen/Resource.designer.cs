@@ -6839,6 +6839,9 @@ namespace TalraFen {
 			// aapt resource value: 0x7f040000
 			public const int auth_google_play_services_client_google_display_name = 2130968576;
 			
+			// aapt resource value: 0x7f040055
+			public const int cancel = 2130968661;
+			
 			// aapt resource value: 0x7f040042
 			public const int cancelled = 2130968642;
 			
@@ -7057,6 +7060,12 @@ namespace TalraFen {
 			
 			// aapt resource value: 0x7f04004e
 			public const int registrationTypeTalraFen = 2130968654;
+			
+			// aapt resource value: 0x7f040056
+			public const int remove = 2130968662;
+			
+			// aapt resource value: 0x7f040057
+			public const int search = 2130968663;
 			
 			// aapt resource value: 0x7f04004a
 			public const int status_install = 2130968650;
