@@ -1,0 +1,42 @@
+using System.Net;
+using System.Reflection;
+using Android.Runtime;
+using Microsoft.AspNetCore.Builder;
+using Server;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace TalraFen.Tests
+{
+    /// <summary>
+    /// Runs the app through the Android stand-in against the replacement server, started once in this process.
+    /// The app's personal folder ($HOME) is a folder of its own, emptied before each start.
+    /// </summary>
+    public abstract class AppTest
+    {
+        protected static readonly string Home = Path.Combine(Path.GetTempPath(), "talrafen-tests-" + Environment.ProcessId);
+        protected static readonly WebApplication Server;
+
+        static AppTest()
+        {
+            Directory.CreateDirectory(Home);
+            Environment.SetEnvironmentVariable("HOME", Home);
+            Server = ServerHost.Start(Path.Combine(Home, "server"));
+            WebRequest.DefaultWebProxy = new WebProxy(ServerHost.Url(Server));
+        }
+
+        /// <summary>Starts the app as the launcher does, after a first install when fresh, and returns the screen.</summary>
+        protected static string Start(bool fresh, params string[] settings)
+        {
+            if (fresh)
+                foreach (var entry in new DirectoryInfo(Home).EnumerateFileSystemInfos().Where(e => e.Name != "server"))
+                    if (entry is DirectoryInfo dir) dir.Delete(true); else entry.Delete();
+            Host.Launch(Assembly.Load("TalraFen"), settings.Select(s => s.Split('=', 2)).ToDictionary(kv => kv[0], kv => kv[1]));
+            return Host.Screen();
+        }
+
+        /// <summary>One launcher command; returns the screen after it.</summary>
+        protected static string Do(string command) => Host.Execute(command);
+    }
+}
