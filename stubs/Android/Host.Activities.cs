@@ -27,7 +27,11 @@ namespace Android.Runtime
             {
                 lock (Stack) Stack.Clear();
                 lock (Overlays) Overlays.Clear();
+                // A new start of the app: the services of an earlier one stop, preferences are read again.
+                foreach (var s in services.Values) try { s.OnDestroy(); } catch (Exception ex) { Crash(ex); }
                 Toasts.Clear(); ExternalIntents.Clear(); Receivers.Clear(); services.Clear(); NotificationManager.Shown.Clear();
+                lock (Crashes) Crashes.Clear();
+                SharedPreferences.Forget();
                 manifest = null;
                 var appType = app.GetTypes().FirstOrDefault(t => typeof(Application).IsAssignableFrom(t) && !t.IsAbstract);
                 Application = appType != null ? (Application)Create(appType) : new Application();

@@ -50,6 +50,9 @@ namespace Android.Content
             }
         }
 
+        /// <summary>Drops what was read, for a new start of the app.</summary>
+        internal static void Forget() { lock (open) open.Clear(); }
+
         SharedPreferences(string name)
         {
             path = Path.Combine(Host.PersonalFolder, "shared_prefs", name);
