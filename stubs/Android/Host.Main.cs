@@ -1,7 +1,7 @@
 // Stand-in for the Android device: the app's main thread and its queue, and waiting until the app is idle.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using Android.OS;
@@ -10,9 +10,7 @@ namespace Android.Runtime
 {
     public static partial class Host
     {
-        const string MainThreadName = "android.main";
         static Looper mainLooper;
-        static int mainTid;
         static readonly object startLock = new object();
 
         /// <summary>The main thread's looper; starts the main thread on first use.</summary>
@@ -24,11 +22,11 @@ namespace Android.Runtime
                 {
                     if (mainLooper == null)
                     {
-                        mainLooper = Looper.StartThread(MainThreadName);
+                        mainLooper = Looper.StartThread("android.main");
                         RunOnMain(() =>
                         {
                             SynchronizationContext.SetSynchronizationContext(new MainContext());
-                            try { mainTid = int.Parse(Path.GetFileName(new DirectoryInfo("/proc/thread-self").LinkTarget ?? "0")); } catch { }
+                            appContext.Value = appWork;
                         });
                     }
                     return mainLooper;
@@ -65,25 +63,18 @@ namespace Android.Runtime
 
         public static T RunOnMain<T>(Func<T> func) { T result = default(T); RunOnMain(() => { result = func(); }); return result; }
 
-        /// <summary>Waits until the main queue is empty, no delayed post is due soon and the app's own threads
-        /// and thread-pool work have ended (or run on for long: they're then left to run), and nothing was
-        /// posted for 300 ms. False when the timeout passed first.</summary>
+        /// <summary>Waits until the main queue is empty, no delayed post is due soon, the app's own work on other
+        /// threads has ended (or has run on for 10 s: it's then left to run) and nothing was posted for 300 ms.
+        /// False when the timeout passed first.</summary>
         public static bool WaitIdle(int timeoutMs = 15000)
         {
             if (MainLooper.IsCurrentThread) return false;
             long start = Looper.Now, quietSince = start;
-            int self = Thread.CurrentThread.IsThreadPoolThread ? 1 : 0;
             while (Looper.Now - start < timeoutMs)
             {
                 long next = MainLooper.NextDue;
-                bool busy = MainLooper.Running || (next >= 0 && next < 2000) || Looper.Now - MainLooper.LastEnqueue < 300;
-                if (!busy && Looper.Now - start < 10000)
-                {
-                    int max, io, available;
-                    ThreadPool.GetMaxThreads(out max, out io);
-                    ThreadPool.GetAvailableThreads(out available, out io);
-                    busy = max - available > self || ThreadPool.PendingWorkItemCount > 0 || AppThreadsRunning();
-                }
+                bool busy = MainLooper.Running || (next >= 0 && next < 2000) || Looper.Now - MainLooper.LastEnqueue < 300
+                    || working.Any(w => w.Key != MainLooper.Thread && Looper.Now - w.Value < 10000);
                 if (busy) quietSince = Looper.Now;
                 else if (Looper.Now - quietSince >= 300) return true;
                 Thread.Sleep(20);
@@ -91,28 +82,17 @@ namespace Android.Runtime
             return false;
         }
 
-        static readonly Dictionary<string, long> threadSeen = new Dictionary<string, long>();
-
-        /// <summary>Threads started from the main thread (they carry its name) that have run less than 10 s.</summary>
-        static bool AppThreadsRunning()
+        // The app's work: what the main thread starts (threads, thread-pool items, timers, tasks) carries its
+        // execution context, so it carries appContext too; each thread running such work is in `working`
+        // (with the time it began) until it's done.
+        static readonly object appWork = new object();
+        static readonly ConcurrentDictionary<Thread, long> working = new ConcurrentDictionary<Thread, long>();
+        static readonly AsyncLocal<object> appContext = new AsyncLocal<object>(e =>
         {
-            if (!Directory.Exists("/proc/self/task")) return false;
-            bool running = false;
-            foreach (var dir in Directory.GetDirectories("/proc/self/task"))
-            {
-                string name;
-                try { name = File.ReadAllText(Path.Combine(dir, "comm")).Trim(); } catch { continue; }
-                string tid = Path.GetFileName(dir);
-                if (name != MainThreadName || tid == mainTid.ToString()) continue;
-                lock (threadSeen)
-                {
-                    long seen;
-                    if (!threadSeen.TryGetValue(tid, out seen)) threadSeen[tid] = seen = Looper.Now;
-                    if (Looper.Now - seen < 10000) running = true;
-                }
-            }
-            return running;
-        }
+            if (!e.ThreadContextChanged) return;
+            if (e.CurrentValue != null && e.PreviousValue == null) working[Thread.CurrentThread] = Looper.Now;
+            else if (e.CurrentValue == null && e.PreviousValue != null) working.TryRemove(Thread.CurrentThread, out _);
+        });
 
         /// <summary>await on the main thread comes back to the main thread, as on the device.</summary>
         class MainContext : SynchronizationContext
