@@ -122,11 +122,12 @@ namespace Android.Runtime
             if (key != null) intent.PutExtra(key, value);
         }
 
-        /// <summary>Back cancels the topmost dialog, else goes to the top activity.</summary>
+        /// <summary>Back cancels the topmost dialog (or closes the topmost focusable popup), else goes to the top activity.</summary>
         static void Back()
         {
-            var dialog = OverlayList().LastOrDefault() as Dialog;
-            if (dialog != null) dialog.OnBackPressed();
+            var overlay = OverlayList().LastOrDefault();
+            if (overlay is Dialog dialog) dialog.OnBackPressed();
+            else if (overlay is Android.Widget.PopupWindow popup && popup.Focusable) popup.Dismiss();
             else Top?.OnBackPressed();
         }
     }
