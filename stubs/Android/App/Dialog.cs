@@ -87,7 +87,8 @@ namespace Android.App
             content?.Describe(sb, depth + 1);
         }
 
-        public virtual bool Press(string text) { return false; }
+        /// <summary>Presses what shows this text in its view.</summary>
+        public virtual bool Press(string text) { return content != null && content.Press(text); }
         View IScreenPart.Content => content;
     }
 
@@ -122,13 +123,13 @@ namespace Android.App
         }
 
         /// <summary>A button runs its handler and closes the dialog; a list entry runs the list's handler
-        /// (a single-choice list stays open).</summary>
+        /// (a single-choice list stays open); else what shows the text in its view is pressed.</summary>
         public override bool Press(string text)
         {
             foreach (var b in buttons)
                 if (Same(b.Value.Item1, text)) { b.Value.Item2?.Invoke(this, new DialogClickEventArgs(b.Key)); Dismiss(); return true; }
             int i = items == null ? -1 : Array.FindIndex(items, s => Same(s, text));
-            if (i < 0) return false;
+            if (i < 0) return base.Press(text);
             if (checkedItem >= 0) checkedItem = i;
             itemsHandler?.Invoke(this, new DialogClickEventArgs(i));
             if (checkedItem < 0) Dismiss();
