@@ -175,11 +175,10 @@ namespace Android.Views
             }
             if ((v = Attr(element, "onClick")) != null)
             {
-                var method = Context.GetType().GetMethod(v, BindingFlags.Public | BindingFlags.Instance, null, new[] { typeof(View) }, null);
-                if (method == null) throw new InflateException("Could not find method " + v + "(View) in " + Context.GetType().Name + " for android:onClick");
+                string name = v;
                 var target = Context;
                 view.Clickable = true;
-                view.Click += (s, e) => method.Invoke(target, new object[] { view });
+                view.Click += (s, e) => OnClickMethod(target, name).Invoke(target, new object[] { view });
             }
 
             // Size, weight and margins, in the params of the parent's kind.
@@ -201,6 +200,16 @@ namespace Android.Views
                 if ((v = Attr(element, "layout_gravity")) != null) ll.Gravity = GravityOf(v);
             }
             view.LayoutParameters = lp;
+        }
+
+        /// <summary>The context's public method (View) for android:onClick: by its name or its [Export] name.</summary>
+        static MethodInfo OnClickMethod(Context target, string name)
+        {
+            var methods = target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                .Where(m => m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(View));
+            return methods.FirstOrDefault(m => m.GetCustomAttributes().Any(a => a.GetType().Name == "ExportAttribute" && (string)a.GetType().GetProperty("Name")?.GetValue(a) == name))
+                ?? methods.FirstOrDefault(m => m.Name == name)
+                ?? throw new InvalidOperationException("Could not find method " + name + "(View) in " + target.GetType().Name + " for android:onClick");
         }
 
         static int Margin(Android.Content.Res.Resources res, XElement element, string name, int all)
