@@ -1,4 +1,4 @@
-// Stand-in for Android.Content.Context: its resources (part "views").
+// Stand-in for Android.Content.Context: its resources and assets (part "views").
 using Android.Content.Res;
 
 namespace Android.Content
@@ -8,6 +8,5 @@ namespace Android.Content
         public virtual Resources Resources => Resources.App;
         public virtual AssetManager Assets => AssetManager.App;
         public string GetString(int resId) { return Resources.GetString(resId); }
-        public string GetString(int resId, params Java.Lang.Object[] formatArgs) { return Resources.GetString(resId, formatArgs); }
     }
 }

@@ -29,8 +29,6 @@ namespace Android.Support.V4.View
         public virtual void FinishUpdate(ViewGroup container) { }
         public virtual void SetPrimaryItem(ViewGroup container, int position, Java.Lang.Object @object) { }
         public virtual int GetItemPosition(Java.Lang.Object @object) { return PositionUnchanged; }
-        public virtual string GetPageTitle(int position) { return null; }
-        public virtual float GetPageWidth(int position) { return 1f; }
         /// <summary>Tells the pager showing this adapter to check its page again.</summary>
         public virtual void NotifyDataSetChanged() { DataSetChanged?.Invoke(this, EventArgs.Empty); }
         internal event EventHandler DataSetChanged;
@@ -39,7 +37,6 @@ namespace Android.Support.V4.View
     public partial class ViewPager : ViewGroup
     {
         public ViewPager(Context context) : base(context) { }
-        public ViewPager(Context context, IAttributeSet attrs) : base(context) { }
 
         PagerAdapter adapter;
         int currentItem;
@@ -78,19 +75,11 @@ namespace Android.Support.V4.View
             if (!changed) return;
             PageScrolled?.Invoke(this, new PageScrolledEventArgs(item, 0, 0));
             PageSelected?.Invoke(this, new PageSelectedEventArgs(item));
-            foreach (var l in listeners) { l.OnPageScrolled(item, 0, 0); l.OnPageSelected(item); }
         }
-        public int OffscreenPageLimit { get; set; } = 1;
-        public int PageMargin { get; set; }
         public void SetPageTransformer(bool reverseDrawingOrder, IPageTransformer transformer) { this.transformer = transformer; }
 
         public event EventHandler<PageSelectedEventArgs> PageSelected;
         public event EventHandler<PageScrolledEventArgs> PageScrolled;
-        public event EventHandler<PageScrollStateChangedEventArgs> PageScrollStateChanged;
-        readonly System.Collections.Generic.List<IOnPageChangeListener> listeners = new System.Collections.Generic.List<IOnPageChangeListener>();
-        public void AddOnPageChangeListener(IOnPageChangeListener listener) { listeners.Add(listener); }
-        public void RemoveOnPageChangeListener(IOnPageChangeListener listener) { listeners.Remove(listener); }
-        [Obsolete] public void SetOnPageChangeListener(IOnPageChangeListener listener) { listeners.Clear(); if (listener != null) listeners.Add(listener); }
 
         // The page is built on the main thread after the adapter is set (the pager's first layout), or when drawn.
         void RequestPopulate() { populatePending = true; Host.Post(() => { if (populatePending) Populate(); }); }
@@ -135,15 +124,9 @@ namespace Android.Support.V4.View
         }
         protected override void DescribeChildren(StringBuilder sb, int depth) { foreach (var v in PageViews()) v.Describe(sb, depth); }
 
-        public partial interface IPageTransformer
+        public interface IPageTransformer : IJavaObject
         {
             void TransformPage(Android.Views.View page, float position);
-        }
-        public partial interface IOnPageChangeListener
-        {
-            void OnPageScrollStateChanged(int state);
-            void OnPageScrolled(int position, float positionOffset, int positionOffsetPixels);
-            void OnPageSelected(int position);
         }
         public partial class PageSelectedEventArgs : EventArgs
         {
@@ -157,25 +140,14 @@ namespace Android.Support.V4.View
             public float PositionOffset { get; }
             public int PositionOffsetPixels { get; }
         }
-        public partial class PageScrollStateChangedEventArgs : EventArgs
-        {
-            public PageScrollStateChangedEventArgs(int state) { State = state; }
-            public int State { get; }
-        }
     }
 }
 
 namespace Android.Support.V4.Widget
 {
-    /// <summary>A layout with a drawer at its side; the stand-in keeps whether it is open.</summary>
+    /// <summary>A layout with a drawer at its side (the app imports the namespace and calls nothing of it).</summary>
     public partial class DrawerLayout : ViewGroup
     {
         public DrawerLayout(Context context) : base(context) { }
-        public DrawerLayout(Context context, IAttributeSet attrs) : base(context) { }
-        public bool DrawerOpen { get; private set; }
-        public void OpenDrawer(int gravity) { DrawerOpen = true; }
-        public void CloseDrawer(int gravity) { DrawerOpen = false; }
-        public void CloseDrawers() { DrawerOpen = false; }
-        public bool IsDrawerOpen(int gravity) { return DrawerOpen; }
     }
 }

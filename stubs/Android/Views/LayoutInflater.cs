@@ -19,7 +19,6 @@ namespace Android.Views
         protected LayoutInflater(Context context) { Context = context; }
         public Context Context { get; }
         public static LayoutInflater From(Context context) { return new LayoutInflater(context); }
-        public virtual LayoutInflater CloneInContext(Context newContext) { return new LayoutInflater(newContext); }
 
         public virtual View Inflate(int resource, ViewGroup root) { return Inflate(resource, root, root != null); }
 
@@ -151,6 +150,7 @@ namespace Android.Views
             if ((v = Attr(element, "enabled")) != null) view.Enabled = v != "false";
             if ((v = Attr(element, "clickable")) != null) view.Clickable = v == "true";
             if ((v = Attr(element, "focusable")) != null) view.Focusable = v == "true";
+            if ((v = Attr(element, "padding")) != null) { int p = (int)res.DimensionOf(v); view.SetPadding(p, p, p, p); }
             if ((v = Attr(element, "background")) != null)
             {
                 if (v.StartsWith("#") || v.StartsWith("@color/") || v.StartsWith("@android:color/")) view.SetBackgroundColor(res.ColorOf(v));

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Android.Content;
-using Android.Graphics.Drawables;
 using Android.Runtime;
 using Android.Util;
 using Android.Views;
@@ -18,21 +17,14 @@ namespace Android.Widget
         Java.Lang.Object GetItem(int position);
         long GetItemId(int position);
         View GetView(int position, View convertView, ViewGroup parent);
-        bool HasStableIds { get; }
-        bool IsEmpty { get; }
-        int ViewTypeCount { get; }
-        int GetItemViewType(int position);
     }
 
     public partial interface IListAdapter : IAdapter
     {
-        bool AreAllItemsEnabled();
-        bool IsEnabled(int position);
     }
 
     public partial interface ISpinnerAdapter : IAdapter
     {
-        View GetDropDownView(int position, View convertView, ViewGroup parent);
     }
 
     public abstract partial class BaseAdapter : Java.Lang.Object, IListAdapter, ISpinnerAdapter
@@ -41,16 +33,8 @@ namespace Android.Widget
         public abstract Java.Lang.Object GetItem(int position);
         public abstract long GetItemId(int position);
         public abstract View GetView(int position, View convertView, ViewGroup parent);
-        public virtual View GetDropDownView(int position, View convertView, ViewGroup parent) { return GetView(position, convertView, parent); }
-        public virtual bool HasStableIds => false;
-        public virtual bool IsEmpty => Count == 0;
-        public virtual int ViewTypeCount => 1;
-        public virtual int GetItemViewType(int position) { return 0; }
-        public virtual bool AreAllItemsEnabled() { return true; }
-        public virtual bool IsEnabled(int position) { return true; }
         /// <summary>Tells the views showing this adapter to build their rows again.</summary>
         public virtual void NotifyDataSetChanged() { DataSetChanged?.Invoke(this, EventArgs.Empty); }
-        public virtual void NotifyDataSetInvalidated() { DataSetChanged?.Invoke(this, EventArgs.Empty); }
         internal event EventHandler DataSetChanged;
     }
 
@@ -66,7 +50,6 @@ namespace Android.Widget
         public const long InvalidRowId = long.MinValue;
 
         protected AdapterView(Context context) : base(context) { }
-        protected AdapterView(Context context, IAttributeSet attrs) : base(context) { }
 
         public event EventHandler<ItemClickEventArgs> ItemClick;
         public event EventHandler<ItemLongClickEventArgs> ItemLongClick;
@@ -76,7 +59,6 @@ namespace Android.Widget
         /// <summary>The adapter, whatever its kind.</summary>
         public abstract IAdapter RawAdapter { get; set; }
         public int Count => RawAdapter?.Count ?? 0;
-        public Java.Lang.Object GetItemAtPosition(int position) { return RawAdapter == null || position < 0 || position >= Count ? null : RawAdapter.GetItem(position); }
         public long GetItemIdAtPosition(int position) { return RawAdapter == null || position < 0 || position >= Count ? InvalidRowId : RawAdapter.GetItemId(position); }
         public int GetPositionForView(View view)
         {
@@ -86,7 +68,6 @@ namespace Android.Widget
         }
         public View EmptyView { get; set; }
         public int FirstVisiblePosition => 0;
-        public int LastVisiblePosition => rows.Count - 1;
 
         public virtual bool PerformItemClick(View view, int position, long id)
         {
@@ -159,8 +140,6 @@ namespace Android.Widget
             if (EmptyView != null) EmptyView.Visibility = count == 0 ? ViewStates.Visible : ViewStates.Gone;
         }
         protected void AddFooter(View v) { footers.Add(v); RequestRows(); }
-        protected bool RemoveFooter(View v) { RequestRows(); if (v.Parent == this) base.RemoveView(v); return footers.Remove(v); }
-        public int FooterViewsCount => footers.Count;
 
         public override void AddView(View child, int index, LayoutParams @params) { throw new NotSupportedException("addView(View, int, LayoutParams) is not supported in AdapterView"); }
         public override void RemoveView(View child) { base.RemoveView(child); }
@@ -211,7 +190,6 @@ namespace Android.Widget
     public abstract partial class AdapterView<T> : AdapterView where T : class, IAdapter
     {
         protected AdapterView(Context context) : base(context) { }
-        protected AdapterView(Context context, IAttributeSet attrs) : base(context) { }
         T adapter;
         public virtual T Adapter { get { return adapter; } set { adapter = value; AdapterChanged(value); } }
         public override IAdapter RawAdapter { get { return adapter; } set { Adapter = (T)value; } }
@@ -222,7 +200,6 @@ namespace Android.Widget
     public abstract partial class AbsListView : AdapterView<IListAdapter>
     {
         protected AbsListView(Context context) : base(context) { }
-        protected AbsListView(Context context, IAttributeSet attrs) : base(context) { }
         public ChoiceMode ChoiceMode { get; set; }
         readonly HashSet<int> checkedItems = new HashSet<int>();
         public void SetItemChecked(int position, bool value)
@@ -231,18 +208,7 @@ namespace Android.Widget
             if (value) checkedItems.Add(position); else checkedItems.Remove(position);
         }
         public bool IsItemChecked(int position) { return checkedItems.Contains(position); }
-        public int CheckedItemPosition { get { foreach (int p in checkedItems) return p; return InvalidPosition; } }
-        public int CheckedItemCount => checkedItems.Count;
         public void ClearChoices() { checkedItems.Clear(); }
-        public bool FastScrollEnabled { get; set; }
-        public bool SmoothScrollbarEnabled { get; set; } = true;
-        public bool ScrollingCacheEnabled { get; set; } = true;
-        public bool StackFromBottom { get; set; }
-        public Android.Graphics.Color CacheColorHint { get; set; }
-        public Drawable Selector { get; set; }
-        public void SetSelector(int resID) { }
-        public int SelectedPosition { get; private set; } = InvalidPosition;
-        public virtual void SetSelection(int position) { SelectedPosition = position; }
         public void SmoothScrollToPosition(int position) { }
         /// <summary>A finger pulling the list deltaY pixels past its end (positive past the bottom).</summary>
         public bool Pull(int deltaY) { return OverScrollBy(0, deltaY, 0, ScrollY, 0, 0, 0, 0, true); }
@@ -259,32 +225,13 @@ namespace Android.Widget
     {
         public ListView(Context context) : base(context) { }
         public ListView(Context context, IAttributeSet attrs) : base(context) { }
-        public ListView(Context context, IAttributeSet attrs, int defStyle) : base(context) { }
-        public Drawable Divider { get; set; }
-        public int DividerHeight { get; set; }
-        public bool ItemsCanFocus { get; set; }
         public void AddFooterView(View v) { AddFooter(v); }
-        public void AddFooterView(View v, Java.Lang.Object data, bool isSelectable) { AddFooter(v); }
-        public bool RemoveFooterView(View v) { return RemoveFooter(v); }
     }
 
-    public partial class GridView : AbsListView
-    {
-        public GridView(Context context) : base(context) { }
-        public GridView(Context context, IAttributeSet attrs) : base(context) { }
-        public int NumColumns { get; set; } = 1;
-        public void SetNumColumns(int numColumns) { NumColumns = numColumns; }
-    }
-}
-
-namespace Android.Widget
-{
     /// <summary>Shows the adapter's selected row; a pick (SetSelection, TapItem) raises ItemSelected on the main thread.</summary>
     public partial class Spinner : AdapterView<ISpinnerAdapter>
     {
         public Spinner(Context context) : base(context) { }
-        public Spinner(Context context, IAttributeSet attrs) : base(context) { }
-        public Spinner(Context context, IAttributeSet attrs, int defStyle) : base(context) { }
 
         int selected = InvalidPosition, notified = InvalidPosition;
         public override ISpinnerAdapter Adapter
@@ -294,10 +241,8 @@ namespace Android.Widget
         }
         public int SelectedItemPosition => selected;
         public long SelectedItemId => GetItemIdAtPosition(selected);
-        public Java.Lang.Object SelectedItem => GetItemAtPosition(selected);
         public View SelectedView { get { LayoutRows(); return selected >= 0 && selected < ChildCount ? GetChildAt(selected) : null; } }
         public void SetSelection(int position) { selected = position; Host.Post(CheckSelectionChanged); }
-        public void SetSelection(int position, bool animate) { SetSelection(position); }
         /// <summary>A pick from the drop-down list: selects the row and raises ItemSelected.</summary>
         public override bool PerformItemClick(View view, int position, long id) { return TapItem(position); }
         public override bool TapItem(int position)
@@ -319,39 +264,27 @@ namespace Android.Widget
         protected override void DescribeChildren(StringBuilder sb, int depth) { SelectedView?.Describe(sb, depth); }
     }
 
-    /// <summary>Rows of the layout resource, each showing its item's ToString in its TextView.</summary>
+    /// <summary>Rows of the layout resource, each showing its item's ToString in its TextView (the stand-in
+    /// draws no drop-down list).</summary>
     public partial class ArrayAdapter<T> : BaseAdapter
     {
         readonly Context context;
-        readonly int resource, textViewResourceId;
+        readonly int resource;
         int dropDownResource;
         readonly List<T> objects;
-        public ArrayAdapter(Context context, int resource) : this(context, resource, 0, new List<T>()) { }
-        public ArrayAdapter(Context context, int resource, int textViewResourceId) : this(context, resource, textViewResourceId, new List<T>()) { }
-        public ArrayAdapter(Context context, int resource, T[] objects) : this(context, resource, 0, new List<T>(objects)) { }
-        public ArrayAdapter(Context context, int resource, IList<T> objects) : this(context, resource, 0, objects) { }
-        public ArrayAdapter(Context context, int resource, int textViewResourceId, IList<T> objects)
+        public ArrayAdapter(Context context, int resource, IList<T> objects)
         {
-            this.context = context; this.resource = dropDownResource = resource; this.textViewResourceId = textViewResourceId;
+            this.context = context; this.resource = dropDownResource = resource;
             this.objects = new List<T>(objects);
         }
-        public Context Context => context;
         public override int Count => objects.Count;
         public override Java.Lang.Object GetItem(int position) { return objects[position] as Java.Lang.Object; }
         public override long GetItemId(int position) { return position; }
-        public int GetPosition(T item) { return objects.IndexOf(item); }
-        public void Add(T item) { objects.Add(item); NotifyDataSetChanged(); }
-        public void AddAll(ICollection<T> items) { objects.AddRange(items); NotifyDataSetChanged(); }
-        public void Insert(T item, int index) { objects.Insert(index, item); NotifyDataSetChanged(); }
-        public void Remove(T item) { objects.Remove(item); NotifyDataSetChanged(); }
-        public void Clear() { objects.Clear(); NotifyDataSetChanged(); }
         public void SetDropDownViewResource(int resource) { dropDownResource = resource; }
-        public override View GetView(int position, View convertView, ViewGroup parent) { return Row(resource, position, convertView, parent); }
-        public override View GetDropDownView(int position, View convertView, ViewGroup parent) { return Row(dropDownResource, position, convertView, parent); }
-        View Row(int layout, int position, View convertView, ViewGroup parent)
+        public override View GetView(int position, View convertView, ViewGroup parent)
         {
-            var view = convertView ?? LayoutInflater.From(context).Inflate(layout, parent, false);
-            var text = textViewResourceId == 0 ? view as TextView : view.FindViewById<TextView>(textViewResourceId);
+            var view = convertView ?? LayoutInflater.From(context).Inflate(resource, parent, false);
+            var text = view as TextView;
             if (text == null) throw new InvalidOperationException("ArrayAdapter requires the resource ID to be a TextView");
             var item = objects[position];
             text.Text = item == null ? "" : item.ToString();

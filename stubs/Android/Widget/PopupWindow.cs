@@ -11,12 +11,7 @@ namespace Android.Widget
 {
     public partial class PopupWindow : Java.Lang.Object, IScreenPart
     {
-        public PopupWindow() { }
         public PopupWindow(Context context) { }
-        public PopupWindow(View contentView) { ContentView = contentView; }
-        public PopupWindow(int width, int height) { Width = width; Height = height; }
-        public PopupWindow(View contentView, int width, int height) : this(contentView, width, height, false) { }
-        public PopupWindow(View contentView, int width, int height, bool focusable) { ContentView = contentView; Width = width; Height = height; Focusable = focusable; }
 
         public View ContentView { get; set; }
         public int Width { get; set; }
@@ -24,7 +19,6 @@ namespace Android.Widget
         public bool Focusable { get; set; }
         public bool Touchable { get; set; } = true;
         public bool OutsideTouchable { get; set; }
-        public int AnimationStyle { get; set; }
         public Drawable Background { get; private set; }
         public void SetBackgroundDrawable(Drawable background) { Background = background; }
         public bool IsShowing { get; private set; }
@@ -33,9 +27,6 @@ namespace Android.Widget
         public event EventHandler DismissEvent;
 
         public void ShowAtLocation(View parent, GravityFlags gravity, int x, int y) { Anchor = parent; Show(); }
-        public void ShowAsDropDown(View anchor) { Anchor = anchor; Show(); }
-        public void ShowAsDropDown(View anchor, int xoff, int yoff) { Anchor = anchor; Show(); }
-        public void ShowAsDropDown(View anchor, int xoff, int yoff, GravityFlags gravity) { Anchor = anchor; Show(); }
         void Show()
         {
             if (IsShowing) throw new InvalidOperationException("The popup is already showing");
@@ -43,8 +34,6 @@ namespace Android.Widget
             IsShowing = true;
             lock (Host.Overlays) Host.Overlays.Add(this);
         }
-        public void Update() { }
-        public void Update(int width, int height) { Width = width; Height = height; }
         public void Dismiss()
         {
             if (!IsShowing) return;
@@ -71,16 +60,8 @@ namespace Android.Widget
         public Toast(Context context) { }
         public string Text { get; private set; }
         public ToastLength Duration { get; set; }
-        public View View { get; set; }
-        public GravityFlags Gravity { get; private set; }
-        public void SetGravity(GravityFlags gravity, int xOffset, int yOffset) { Gravity = gravity; }
-        public void SetText(string s) { Text = s; }
-        public void SetText(int resId) { Text = context?.GetString(resId); }
-        Context context;
-        public static Toast MakeText(Context context, string text, ToastLength duration) { return new Toast(context) { context = context, Text = text, Duration = duration }; }
-        public static Toast MakeText(Context context, int resId, ToastLength duration) { return MakeText(context, context.GetString(resId), duration); }
+        public static Toast MakeText(Context context, string text, ToastLength duration) { return new Toast(context) { Text = text, Duration = duration }; }
         /// <summary>Puts its text on the screen (Host.Toasts).</summary>
         public void Show() { lock (Host.Toasts) Host.Toasts.Add(Text ?? ""); }
-        public void Cancel() { }
     }
 }

@@ -12,21 +12,16 @@ namespace Android.Widget
     public partial class TextView : View
     {
         public TextView(Context context) : base(context) { }
-        public TextView(Context context, IAttributeSet attrs) : base(context) { }
-        public TextView(Context context, IAttributeSet attrs, int defStyle) : base(context) { }
 
         string text = "";
         public virtual string Text { get { return text; } set { text = value ?? ""; } }
         public void SetText(string text, BufferType type) { Text = text; }
-        public void SetText(int resid) { Text = Context.GetString(resid); }
-        public void Append(string text) { Text += text; }
         public string Hint { get; set; }
         public Color CurrentTextColor { get; private set; }
         public Color CurrentHintTextColor { get; private set; }
         public void SetTextColor(Color color) { CurrentTextColor = color; }
         public void SetHintTextColor(Color color) { CurrentHintTextColor = color; }
         public Typeface Typeface { get; set; }
-        public void SetTypeface(Typeface tf) { Typeface = tf; }
         public void SetTypeface(Typeface tf, TypefaceStyle style) { Typeface = tf; }
         /// <summary>The size in pixels.</summary>
         public float TextSize { get; set; } = 14 * Display.Density;
@@ -38,11 +33,7 @@ namespace Android.Widget
         public InputTypes InputType { get; set; }
         public int MaxLines { get; private set; } = int.MaxValue;
         public void SetMaxLines(int maxLines) { MaxLines = maxLines; }
-        public void SetSingleLine(bool singleLine) { MaxLines = singleLine ? 1 : int.MaxValue; }
-        public void SetLines(int lines) { MaxLines = lines; }
         public void SetCompoundDrawablesWithIntrinsicBounds(int left, int top, int right, int bottom) { }
-        public void SetCompoundDrawablesWithIntrinsicBounds(Drawable left, Drawable top, Drawable right, Drawable bottom) { }
-        public int LineCount => MaxLines == 1 || Text.Length == 0 ? 1 : Text.Split('\n').Length;
 
         /// <summary>The text in quotes (one line, cut when long); an empty field shows its hint.</summary>
         protected override string DescribeDetail()
@@ -63,13 +54,6 @@ namespace Android.Widget
     public partial class EditText : TextView
     {
         public EditText(Context context) : base(context) { Focusable = true; FocusableInTouchMode = true; Background = new BitmapDrawable(); }
-        public EditText(Context context, IAttributeSet attrs) : this(context) { }
-        public EditText(Context context, IAttributeSet attrs, int defStyle) : this(context) { }
-        public int SelectionStart { get; private set; }
-        public int SelectionEnd { get; private set; }
-        public override string Text { get { return base.Text; } set { base.Text = value; SelectionStart = SelectionEnd = base.Text.Length; } }
-        public void SetSelection(int index) { SelectionStart = SelectionEnd = index; }
-        public void SelectAll() { SelectionStart = 0; SelectionEnd = Text.Length; }
     }
 
     public partial class Button : TextView
@@ -77,13 +61,11 @@ namespace Android.Widget
         // A button has the theme's background, so Background is never null.
         public Button(Context context) : base(context) { Clickable = true; Focusable = true; Background = new BitmapDrawable(); }
         public Button(Context context, IAttributeSet attrs) : this(context) { }
-        public Button(Context context, IAttributeSet attrs, int defStyle) : this(context) { }
     }
 
     public abstract partial class CompoundButton : Button
     {
         protected CompoundButton(Context context) : base(context) { }
-        protected CompoundButton(Context context, IAttributeSet attrs) : base(context) { }
         bool isChecked;
         /// <summary>Setting it raises CheckedChange when it changes.</summary>
         public virtual bool Checked
@@ -117,14 +99,5 @@ namespace Android.Widget
     public partial class CheckBox : CompoundButton
     {
         public CheckBox(Context context) : base(context) { }
-        public CheckBox(Context context, IAttributeSet attrs) : base(context) { }
-    }
-
-    public partial class RadioButton : CompoundButton
-    {
-        public RadioButton(Context context) : base(context) { }
-        public RadioButton(Context context, IAttributeSet attrs) : base(context) { }
-        /// <summary>A radio button is checked by a click, never unchecked.</summary>
-        public override void Toggle() { Checked = true; }
     }
 }

@@ -19,17 +19,11 @@ namespace Android.Content.Res
 
         /// <summary>The app's resources (all contexts share them).</summary>
         public static Resources App { get; } = new Resources();
-        public static Resources System => App;
 
         public DisplayMetrics DisplayMetrics { get; } = DisplayMetrics.Phone(new DisplayMetrics());
-        public Configuration Configuration { get; } = new Configuration();
-        public void UpdateConfiguration(Configuration config, DisplayMetrics metrics) { }
 
         public string GetString(int id) { return Text(Value("String", "string", id)); }
-        public string GetString(int id, params Java.Lang.Object[] formatArgs) { return Format(GetString(id), formatArgs); }
-        public string[] GetStringArray(int id) { return Array("String", "string-array", id).Select(Text).ToArray(); }
         public Color GetColor(int id) { return ColorOf(Value("Color", "color", id)); }
-        public Color GetColor(int id, Theme theme) { return GetColor(id); }
         public float GetDimension(int id) { return DimensionOf(Value("Dimension", "dimen", id)); }
         public int GetDimensionPixelSize(int id)
         {
@@ -37,15 +31,6 @@ namespace Android.Content.Res
             int size = (int)(px + 0.5f);
             return size != 0 ? size : px == 0 ? 0 : px > 0 ? 1 : -1;
         }
-        public int GetDimensionPixelOffset(int id) { return (int)GetDimension(id); }
-        public bool GetBoolean(int id) { return Value("Boolean", "bool", id) == "true"; }
-        public int GetInteger(int id) { return int.Parse(Value("Integer", "integer", id), CultureInfo.InvariantCulture); }
-        /// <summary>Drawables need no file: a blank placeholder.</summary>
-        public Drawable GetDrawable(int id) { CheckName("Drawable", id); return new BitmapDrawable(); }
-        public Drawable GetDrawable(int id, Theme theme) { return GetDrawable(id); }
-        public string GetResourceEntryName(int resid) { return Kinds.Select(k => Host.ResourceName(k, resid)).FirstOrDefault(n => n != null) ?? throw new NotFoundException("Resource ID #0x" + resid.ToString("x")); }
-
-        static readonly string[] Kinds = { "Id", "Layout", "String", "Color", "Dimension", "Drawable", "Mipmap", "Boolean", "Integer", "Animation", "Style" };
         static readonly Dictionary<string, string> types = new Dictionary<string, string>
         {
             { "id", "Id" }, { "layout", "Layout" }, { "string", "String" }, { "color", "Color" }, { "dimen", "Dimension" },
@@ -99,7 +84,6 @@ namespace Android.Content.Res
         }
 
         static string Value(string kind, string tag, int id) { return Element(tag, CheckName(kind, id)).Value.Trim(); }
-        static IEnumerable<string> Array(string kind, string tag, int id) { return Element(tag, CheckName(kind, id)).Elements("item").Select(i => i.Value.Trim()); }
 
         /// <summary>The value a reference (@type/name) stands for, or the literal itself.</summary>
         static string Resolve(string value, string tag)
@@ -167,38 +151,18 @@ namespace Android.Content.Res
             return Host.ResourceValue(kind, value.Substring(slash + 1));
         }
 
-        /// <summary>Java's format (%s, %d, %1$s...) applied to the arguments.</summary>
-        static string Format(string format, object[] args)
-        {
-            int next = 0;
-            return global::System.Text.RegularExpressions.Regex.Replace(format, @"%(?:(\d+)\$)?[-#+ 0,(]*\d*(?:\.\d+)?([sdfS%])", m =>
-            {
-                if (m.Groups[2].Value == "%") return "%";
-                int index = m.Groups[1].Success ? int.Parse(m.Groups[1].Value) - 1 : next++;
-                return index < args.Length ? Convert.ToString(args[index], CultureInfo.InvariantCulture) : m.Value;
-            });
-        }
-
         public partial class NotFoundException : Exception
         {
             public NotFoundException() { }
             public NotFoundException(string name) : base(name) { }
         }
 
-        public partial class Theme : Java.Lang.Object { }
     }
 
     /// <summary>The app's assets (fonts): the stand-in reads none.</summary>
     public partial class AssetManager : Java.Lang.Object
     {
         internal static readonly AssetManager App = new AssetManager();
-    }
-
-    public partial class Configuration : Java.Lang.Object
-    {
-        public float FontScale { get; set; } = 1;
-        public int ScreenWidthDp { get; set; } = (int)(Android.Views.Display.WidthPixels / Android.Views.Display.Density);
-        public int ScreenHeightDp { get; set; } = (int)(Android.Views.Display.HeightPixels / Android.Views.Display.Density);
     }
 }
 
