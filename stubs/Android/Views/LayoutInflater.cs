@@ -57,7 +57,6 @@ namespace Android.Views
             if (group != null) AddChildren(element, group);
             else if (element.Elements().Any(e => e.Name.LocalName != "requestFocus"))
                 throw new InflateException(tag + " can't hold child views");
-            view.FinishInflate();
             return view;
         }
 
@@ -240,12 +239,5 @@ namespace Android.Views
     public partial class InflateException : Exception
     {
         public InflateException(string message) : base(message) { }
-    }
-
-    public partial class View
-    {
-        /// <summary>Called when the inflater has set the view's attributes and added its children.</summary>
-        protected virtual void OnFinishInflate() { }
-        internal void FinishInflate() { OnFinishInflate(); }
     }
 }

@@ -54,7 +54,6 @@ namespace Android.Widget
         public event EventHandler<ItemClickEventArgs> ItemClick;
         public event EventHandler<ItemLongClickEventArgs> ItemLongClick;
         public event EventHandler<ItemSelectedEventArgs> ItemSelected;
-        public event EventHandler<NothingSelectedEventArgs> NothingSelected;
 
         /// <summary>The adapter, whatever its kind.</summary>
         public abstract IAdapter RawAdapter { get; set; }
@@ -66,8 +65,6 @@ namespace Android.Widget
                 if (v.Parent == this) return rows.IndexOf(v);
             return InvalidPosition;
         }
-        public View EmptyView { get; set; }
-        public int FirstVisiblePosition => 0;
 
         public virtual bool PerformItemClick(View view, int position, long id)
         {
@@ -97,7 +94,6 @@ namespace Android.Widget
             return PerformItemLongClick(rows[position], position, GetItemIdAtPosition(position));
         }
         protected void OnItemSelected(View view, int position, long id) { ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, view, position, id)); }
-        protected void OnNothingSelected() { NothingSelected?.Invoke(this, new NothingSelectedEventArgs(this)); }
 
         // The rows: the adapter's, then the footers.
         readonly List<View> rows = new List<View>();
@@ -137,7 +133,6 @@ namespace Android.Widget
                 rows.Add(row);
             }
             foreach (var footer in footers) { rows.Add(footer); if (footer.Parent == null) base.AddView(footer, -1, footer.LayoutParameters ?? GenerateDefaultLayoutParams()); }
-            if (EmptyView != null) EmptyView.Visibility = count == 0 ? ViewStates.Visible : ViewStates.Gone;
         }
         protected void AddFooter(View v) { footers.Add(v); RequestRows(); }
 
@@ -179,11 +174,6 @@ namespace Android.Widget
             public View View { get; }
             public int Position { get; }
             public long Id { get; }
-        }
-        public partial class NothingSelectedEventArgs : EventArgs
-        {
-            public NothingSelectedEventArgs(AdapterView parent) { Parent = parent; }
-            public AdapterView Parent { get; }
         }
     }
 
@@ -258,7 +248,6 @@ namespace Android.Widget
             if (selected == notified) return;
             notified = selected;
             if (selected >= 0) OnItemSelected(SelectedView, selected, SelectedItemId);
-            else OnNothingSelected();
         }
         protected override string DescribeDetail() { LayoutRows(); return "selected " + selected + "/" + Count; }
         protected override void DescribeChildren(StringBuilder sb, int depth) { SelectedView?.Describe(sb, depth); }
