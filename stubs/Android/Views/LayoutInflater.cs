@@ -19,7 +19,6 @@ namespace Android.Views
         protected LayoutInflater(Context context) { Context = context; }
         public Context Context { get; }
         public static LayoutInflater From(Context context) { return new LayoutInflater(context); }
-        public virtual LayoutInflater CloneInContext(Context newContext) { return new LayoutInflater(newContext); }
 
         public virtual View Inflate(int resource, ViewGroup root) { return Inflate(resource, root, root != null); }
 
@@ -58,7 +57,6 @@ namespace Android.Views
             if (group != null) AddChildren(element, group);
             else if (element.Elements().Any(e => e.Name.LocalName != "requestFocus"))
                 throw new InflateException(tag + " can't hold child views");
-            view.FinishInflate();
             return view;
         }
 
@@ -151,6 +149,7 @@ namespace Android.Views
             if ((v = Attr(element, "enabled")) != null) view.Enabled = v != "false";
             if ((v = Attr(element, "clickable")) != null) view.Clickable = v == "true";
             if ((v = Attr(element, "focusable")) != null) view.Focusable = v == "true";
+            if ((v = Attr(element, "padding")) != null) { int p = (int)res.DimensionOf(v); view.SetPadding(p, p, p, p); }
             if ((v = Attr(element, "background")) != null)
             {
                 if (v.StartsWith("#") || v.StartsWith("@color/") || v.StartsWith("@android:color/")) view.SetBackgroundColor(res.ColorOf(v));
@@ -175,11 +174,10 @@ namespace Android.Views
             }
             if ((v = Attr(element, "onClick")) != null)
             {
-                var method = Context.GetType().GetMethod(v, BindingFlags.Public | BindingFlags.Instance, null, new[] { typeof(View) }, null);
-                if (method == null) throw new InflateException("Could not find method " + v + "(View) in " + Context.GetType().Name + " for android:onClick");
+                string name = v;
                 var target = Context;
                 view.Clickable = true;
-                view.Click += (s, e) => method.Invoke(target, new object[] { view });
+                view.Click += (s, e) => OnClickMethod(target, name).Invoke(target, new object[] { view });
             }
 
             // Size, weight and margins, in the params of the parent's kind.
@@ -201,6 +199,16 @@ namespace Android.Views
                 if ((v = Attr(element, "layout_gravity")) != null) ll.Gravity = GravityOf(v);
             }
             view.LayoutParameters = lp;
+        }
+
+        /// <summary>The context's public method (View) for android:onClick: by its name or its [Export] name.</summary>
+        static MethodInfo OnClickMethod(Context target, string name)
+        {
+            var methods = target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                .Where(m => m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(View));
+            return methods.FirstOrDefault(m => m.GetCustomAttributes().Any(a => a.GetType().Name == "ExportAttribute" && (string)a.GetType().GetProperty("Name")?.GetValue(a) == name))
+                ?? methods.FirstOrDefault(m => m.Name == name)
+                ?? throw new InvalidOperationException("Could not find method " + name + "(View) in " + target.GetType().Name + " for android:onClick");
         }
 
         static int Margin(Android.Content.Res.Resources res, XElement element, string name, int all)
@@ -231,12 +239,5 @@ namespace Android.Views
     public partial class InflateException : Exception
     {
         public InflateException(string message) : base(message) { }
-    }
-
-    public partial class View
-    {
-        /// <summary>Called when the inflater has set the view's attributes and added its children.</summary>
-        protected virtual void OnFinishInflate() { }
-        internal void FinishInflate() { OnFinishInflate(); }
     }
 }
