@@ -31,10 +31,12 @@ namespace Android.Text
 
     public partial class Html : Java.Lang.Object
     {
-        /// <summary>The text without its tags: line breaks and paragraphs become new lines, entities are decoded.</summary>
+        /// <summary>The text without its tags (and without the head, styles and scripts): line breaks and paragraphs
+        /// become new lines, entities are decoded.</summary>
         public static ISpanned FromHtml(string source)
         {
-            var s = Regex.Replace(source ?? "", @"<\s*(br|/p|/div|/li)\s*/?\s*>", "\n", RegexOptions.IgnoreCase);
+            var s = Regex.Replace(source ?? "", @"<(head|style|script)\b.*?</\1\s*>", "", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+            s = Regex.Replace(s, @"<\s*(br|/p|/div|/li)\s*/?\s*>", "\n", RegexOptions.IgnoreCase);
             s = Regex.Replace(s, "<[^>]*>", "");
             return new SpannedString(WebUtility.HtmlDecode(s).Trim('\n'));
         }

@@ -1,4 +1,4 @@
-// Stand-in for Android.Webkit.WebView: keeps what it is given to load (nothing is rendered or fetched).
+// Stand-in for Android.Webkit.WebView: keeps what it is given to load and shows its text (nothing is fetched).
 using Android.Content;
 using Android.Util;
 using Android.Views;
@@ -11,14 +11,15 @@ namespace Android.Webkit
         public WebView(Context context, IAttributeSet attrs) : base(context) { }
 
         public WebSettings Settings { get; } = new WebSettings();
-        /// <summary>The address last loaded, or the base address of the data last loaded.</summary>
+        /// <summary>The base address of the data last loaded.</summary>
         public string Url { get; private set; }
-        /// <summary>The HTML last loaded as data, or null.</summary>
+        /// <summary>The HTML last loaded, or null.</summary>
         public string Data { get; private set; }
 
-        public virtual void LoadUrl(string url) { Url = url; Data = null; }
-        public virtual void LoadData(string data, string mimeType, string encoding) { Url = null; Data = data; }
         public virtual void LoadDataWithBaseURL(string baseUrl, string data, string mimeType, string encoding, string historyUrl) { Url = baseUrl; Data = data; }
+
+        /// <summary>On the screen: the text of the HTML it was given.</summary>
+        protected override string DescribeDetail() { return Data == null ? null : Android.Widget.TextView.Quote(Android.Text.Html.FromHtml(Data).ToString()); }
     }
 
     public partial class WebSettings : Java.Lang.Object
@@ -26,7 +27,6 @@ namespace Android.Webkit
         public enum RenderPriority { Normal, High, Low }
 
         internal WebSettings() { }
-        public bool JavaScriptEnabled { get; set; }
         public RenderPriority Priority { get; private set; }
         public void SetRenderPriority(RenderPriority priority) { Priority = priority; }
     }
