@@ -15,7 +15,7 @@ namespace Java.Security
             switch (algorithm.ToUpperInvariant().Replace("-", ""))
             {
                 case "SHA": case "SHA1": case "SHA256": case "MD5": return new MessageDigest(algorithm.ToUpperInvariant().Replace("-", ""));
-                default: throw new System.ArgumentException(algorithm + " MessageDigest not available");
+                default: throw new NoSuchAlgorithmException(algorithm + " MessageDigest not available");
             }
         }
 
@@ -32,5 +32,10 @@ namespace Java.Security
                 default: return SHA1.HashData(data);
             }
         }
+    }
+
+    public partial class NoSuchAlgorithmException : Java.Lang.Exception
+    {
+        public NoSuchAlgorithmException(string message) : base(message) { }
     }
 }
