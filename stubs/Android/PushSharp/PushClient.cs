@@ -7,12 +7,17 @@ using Android.Content;
 
 namespace PushSharp.Client
 {
+    public partial class GCMConstants
+    {
+        public const string PERMISSION_GCM_INTENTS = "com.google.android.c2dm.permission.SEND";
+        public const string INTENT_FROM_GCM_MESSAGE = "com.google.android.c2dm.intent.RECEIVE";
+        public const string INTENT_FROM_GCM_REGISTRATION_CALLBACK = "com.google.android.c2dm.intent.REGISTRATION";
+        public const string INTENT_FROM_GCM_LIBRARY_RETRY = "com.google.android.gcm.intent.RETRY";
+        public const string EXTRA_REGISTRATION_ID = "registration_id";
+    }
+
     public static partial class PushClient
     {
-        internal const string IntentFromGcmRegistrationCallback = "com.google.android.c2dm.intent.REGISTRATION";
-        internal const string IntentFromGcmMessage = "com.google.android.c2dm.intent.RECEIVE";
-        internal const string ExtraRegistrationId = "registration_id";
-
         // The device's registration with GCM, kept for the process as the real one keeps it in its preferences.
         static string registrationId = "";
 
@@ -26,8 +31,8 @@ namespace PushSharp.Client
         /// <summary>Registers the device for the senders; GCM answers the app's receiver with a new registration id.</summary>
         public static void Register(Context context, params string[] senderIds)
         {
-            var intent = new Intent(IntentFromGcmRegistrationCallback);
-            intent.PutExtra(ExtraRegistrationId, "APA91b" + Guid.NewGuid().ToString("N"));
+            var intent = new Intent(GCMConstants.INTENT_FROM_GCM_REGISTRATION_CALLBACK);
+            intent.PutExtra(GCMConstants.EXTRA_REGISTRATION_ID, "APA91b" + Guid.NewGuid().ToString("N"));
             Deliver(context, intent);
         }
 
@@ -71,13 +76,13 @@ namespace PushSharp.Client
         /// <summary>A registration answer keeps the id and reaches OnRegistered; a message reaches OnMessage.</summary>
         internal void Handle(Context context, Intent intent)
         {
-            if (intent.Action == PushClient.IntentFromGcmRegistrationCallback)
+            if (intent.Action == GCMConstants.INTENT_FROM_GCM_REGISTRATION_CALLBACK)
             {
-                string id = intent.GetStringExtra(PushClient.ExtraRegistrationId);
+                string id = intent.GetStringExtra(GCMConstants.EXTRA_REGISTRATION_ID);
                 PushClient.SetRegistrationId(id);
                 OnRegistered(context, id);
             }
-            else if (intent.Action == PushClient.IntentFromGcmMessage) OnMessage(context, intent);
+            else if (intent.Action == GCMConstants.INTENT_FROM_GCM_MESSAGE) OnMessage(context, intent);
         }
     }
 }
