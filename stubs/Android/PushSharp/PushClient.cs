@@ -1,7 +1,6 @@
 // Stand-in for PushSharp.Client (Google Cloud Messaging on the device): registration gives an id, and a message
 // reaching the app's receiver is handed to its push service, as the real library does.
 using System;
-using System.Linq;
 using Android.App;
 using Android.Content;
 
@@ -18,40 +17,26 @@ namespace PushSharp.Client
 
     public static partial class PushClient
     {
-        // The device's registration with GCM, kept for the process as the real one keeps it in its preferences.
-        static string registrationId = "";
-
         /// <summary>The device has Google Play services and the manifest has what GCM needs.</summary>
         public static void CheckDevice(Context context) { }
         public static void CheckManifest(Context context) { }
 
-        public static string GetRegistrationId(Context context) { return registrationId; }
-        internal static void SetRegistrationId(string id) { registrationId = id; }
+        /// <summary>The id of the last registration, kept in the preferences as the real library keeps it.</summary>
+        public static string GetRegistrationId(Context context) { return Preferences(context).GetString("regId", ""); }
+        internal static void SetRegistrationId(Context context, string id) { Preferences(context).Edit().PutString("regId", id).Commit(); }
+        static ISharedPreferences Preferences(Context context) { return context.GetSharedPreferences("com.google.android.gcm", FileCreationMode.Private); }
 
         /// <summary>Registers the device for the senders; GCM answers the app's receiver with a new registration id.</summary>
         public static void Register(Context context, params string[] senderIds)
         {
             var intent = new Intent(GCMConstants.INTENT_FROM_GCM_REGISTRATION_CALLBACK);
             intent.PutExtra(GCMConstants.EXTRA_REGISTRATION_ID, "APA91b" + Guid.NewGuid().ToString("N"));
-            Deliver(context, intent);
-        }
-
-        /// <summary>Gives the intent to the app's PushHandlerBroadcastReceiverBase subclasses.</summary>
-        internal static void Deliver(Context context, Intent intent)
-        {
-            var receivers = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => { try { return a.GetTypes(); } catch { return new Type[0]; } })
-                .Where(t => !t.IsAbstract && IsReceiver(t.BaseType));
-            foreach (var t in receivers.ToList()) ((BroadcastReceiver)Activator.CreateInstance(t)).OnReceive(context, intent);
-        }
-
-        static bool IsReceiver(Type t)
-        {
-            for (; t != null; t = t.BaseType) if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(PushHandlerBroadcastReceiverBase<>)) return true;
-            return false;
+            context.SendBroadcast(intent);
         }
     }
 
-    /// <summary>The app's GCM receiver: it hands each intent to its service TIntentService.</summary>
+    /// <summary>The app's GCM receiver: it hands each intent to its service TIntentService, at once on the main
+    /// thread (not on the service's worker thread), so the screen after a push shows what it did.</summary>
     public abstract partial class PushHandlerBroadcastReceiverBase<TIntentService> : BroadcastReceiver where TIntentService : PushHandlerServiceBase
     {
         public override void OnReceive(Context context, Intent intent)
@@ -79,7 +64,7 @@ namespace PushSharp.Client
             if (intent.Action == GCMConstants.INTENT_FROM_GCM_REGISTRATION_CALLBACK)
             {
                 string id = intent.GetStringExtra(GCMConstants.EXTRA_REGISTRATION_ID);
-                PushClient.SetRegistrationId(id);
+                PushClient.SetRegistrationId(context, id);
                 OnRegistered(context, id);
             }
             else if (intent.Action == GCMConstants.INTENT_FROM_GCM_MESSAGE) OnMessage(context, intent);
