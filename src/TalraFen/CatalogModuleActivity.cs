@@ -166,11 +166,11 @@ namespace TalraFen
 					// keep the layout's default image.
 					for (int i = 0; i < categoriesJToken.Count(); i++)
 					{
-						LayoutInflater layoutInflater =
+						LayoutInflater layoutInflater1 =
 							(LayoutInflater)GetSystemService(Context.LayoutInflaterService);
 
 						entryLayout =
-							layoutInflater.Inflate(Resource.Layout.CatalogModuleSliderImageListItem,
+							layoutInflater1.Inflate(Resource.Layout.CatalogModuleSliderImageListItem,
 								idxSliderImgs, false);
 						ImageView imageView = entryLayout
 							.FindViewById<ImageView>(Resource.Id.imageView3);
