@@ -20,5 +20,7 @@ static class Program
         string line;
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
             Console.WriteLine(Host.Execute(line));
+        // The app's own threads don't keep the device running.
+        Environment.Exit(0);
     }
 }
