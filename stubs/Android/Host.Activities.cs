@@ -101,6 +101,7 @@ namespace Android.Runtime
             if (target != null)
             {
                 lock (Stack) { Stack.Remove(target); Stack.Add(target); }
+                Restart(target);
                 target.PerformNewIntent(intent);
                 Resume(target);
             }
@@ -129,9 +130,10 @@ namespace Android.Runtime
 
         static void Pause(Activity a) { if (a.resumed) { a.resumed = false; a.PerformPause(); } }
         static void Stop(Activity a) { Pause(a); if (!a.stopped) { a.stopped = true; a.PerformStop(); } }
+        static void Restart(Activity a) { if (a.stopped) { a.stopped = false; a.PerformRestart(); a.PerformStart(); } }
         static void Resume(Activity a)
         {
-            if (a.stopped) { a.stopped = false; a.PerformRestart(); a.PerformStart(); }
+            Restart(a);
             var results = a.pendingResults.ToList();
             a.pendingResults.Clear();
             foreach (var r in results) r();
