@@ -112,7 +112,9 @@ namespace Android.Runtime
                 if (requestCode >= 0) { a.resultTo = from ?? old; a.requestCode = requestCode; }
                 lock (Stack) Stack.Add(a);
                 a.PerformCreate(null);
-                if (!a.IsFinishing)
+                // Finished in OnCreate: it's destroyed without being started.
+                if (a.IsFinishing) a.stopped = true;
+                else
                 {
                     a.PerformStart();
                     a.resumed = true;
