@@ -93,7 +93,7 @@ namespace TalraFen
 
         public static string API_UPDATES = SITE_ADDRESS + "api/get-updates/" + CLIENT_ID;
 
-        public static string API_SEND_LOCATION = SITE_ADDRESS + "api/location";
+        public static string API_SEND_LOCATION = SITE_ADDRESS + "api/location/" + CLIENT_ID;
 
         //FONTS
         public static string fontTitle = "Verdana.ttf";

@@ -969,8 +969,8 @@ namespace TalraFen
 
         // The posts of a request-report module come from its "all" address as {"requests":[...]},
         // newest first, for the user, type ("request" or "report"), language and page asked; each
-        // post carries its latest answers under "answers". An answer is {id, description, status,
-        // sender ("app" or "web"), date: {date}, images: [{name, path}]}.
+        // post carries its answers under "answers". An answer is {id, description, status, sender
+        // ("app" or "web"), date, pictures: [{id, name, path}]}.
 
         public static void getRequestsFromWebService(string requestUrl, int limit, int offset)
         {
@@ -1144,12 +1144,14 @@ namespace TalraFen
                 answerRequest.Description = answer["description"] != null ? answer["description"].ToString() : "";
                 answerRequest.Status = answer["status"] != null ? answer["status"].ToString() : "";
                 answerRequest.Sender = answer["sender"] != null ? answer["sender"].ToString() : "";
+                // The date comes as "yyyy-MM-dd HH:mm:ss", alone or as {"date": ...}.
+                JToken answerDate = answer["date"] is JObject ? answer["date"]["date"] : answer["date"];
                 DateTime date;
-                DateTime.TryParseExact(answer["date"] != null && answer["date"]["date"] != null ? answer["date"]["date"].ToString() : "", "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out date);
+                DateTime.TryParseExact(answerDate != null ? answerDate.ToString() : "", "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out date);
                 answerRequest.Date = date;
-                if (answer["images"] != null)
+                if (answer["pictures"] != null)
                 {
-                    foreach (JToken image in answer["images"])
+                    foreach (JToken image in answer["pictures"])
                     {
                         ContentPicture picture = new ContentPicture();
                         picture.Id = image["id"] != null ? image["id"].ToString() : "";
