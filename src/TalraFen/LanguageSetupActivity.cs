@@ -115,7 +115,8 @@ namespace TalraFen
 		/// </summary>
 		private void fillForm(Intent intent)
 		{
-			fromLogin = intent.GetBooleanExtra("fromLogin", false);
+			// Registration from the login screen, or for a user not registered yet; else settings.
+			fromLogin = intent.GetBooleanExtra("fromLogin", false) || string.IsNullOrEmpty(Utils.userId);
 
 			languageCodes.Clear();
 			languageNames.Clear();
