@@ -125,7 +125,7 @@ namespace TalraFen
 				if (content != null)
 				{
 					txtTopTitle.Text = content["title"] != null ? content["title"].ToString() : "";
-					txtSubtitle.Text = content["subtitle"] != null ? content["subtitle"].ToString() : "";
+					txtSubtitle.Text = content["subTitle"] != null ? content["subTitle"].ToString() : "";
 					txtBodyTitle.Text = content["bodyTitle"] != null ? content["bodyTitle"].ToString() : "";
 					txtBodyText.Text = content["bodyText"] != null ? content["bodyText"].ToString() : "";
 

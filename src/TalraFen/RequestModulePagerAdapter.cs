@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using Android.App;
 using Android.Graphics;
 using Android.Views;
@@ -70,17 +71,17 @@ namespace TalraFen
 				textTitle.Text = item.Title;
 				textStatus.Text = item.Status;
 
+				// Without the module's labels the two states read "Aperta"/"Open" and "Chiusa"/"Closed".
 				JToken parametricLabels = Utils.getParametricsLabels(Utils.CheckRequestReport());
-				if (parametricLabels != null && item.Status != null)
+				bool hasLabels = parametricLabels != null && parametricLabels.Count() > 1;
+				bool it = Utils.selectedLanguage == "it";
+				if ("rr_open".Equals(item.Status, StringComparison.OrdinalIgnoreCase))
 				{
-					if (item.Status.ToLower().Equals("rr_open") && parametricLabels[0][Utils.selectedLanguage] != null)
-					{
-						textStatus.Text = parametricLabels[0][Utils.selectedLanguage].ToString();
-					}
-					else if (item.Status.ToLower().Equals("rr_closed") && parametricLabels[1][Utils.selectedLanguage] != null)
-					{
-						textStatus.Text = parametricLabels[1][Utils.selectedLanguage].ToString();
-					}
+					textStatus.Text = hasLabels && parametricLabels[0][Utils.selectedLanguage] != null ? parametricLabels[0][Utils.selectedLanguage].ToString() : (it ? "Aperta" : "Open");
+				}
+				else if ("rr_closed".Equals(item.Status, StringComparison.OrdinalIgnoreCase))
+				{
+					textStatus.Text = hasLabels && parametricLabels[1][Utils.selectedLanguage] != null ? parametricLabels[1][Utils.selectedLanguage].ToString() : (it ? "Chiusa" : "Closed");
 				}
 			}
 			catch (Exception ex)
