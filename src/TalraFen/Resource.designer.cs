@@ -3025,6 +3025,9 @@ namespace TalraFen {
 			// aapt resource value: 0x7f090375
 			public const int imgLinkIn = 2131297141;
 			
+			// aapt resource value: 0x7f0904bb
+			public const int imgMain = 2131297467;
+			
 			// aapt resource value: 0x7f090377
 			public const int imgMenu = 2131297143;
 			
@@ -3378,6 +3381,9 @@ namespace TalraFen {
 			
 			// aapt resource value: 0x7f0903eb
 			public const int pageTitle = 2131297259;
+			
+			// aapt resource value: 0x7f0904bc
+			public const int photoDescription = 2131297468;
 			
 			// aapt resource value: 0x7f0903ec
 			public const int pictureEventsModuleView = 2131297260;
