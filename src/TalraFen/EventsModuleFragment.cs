@@ -628,6 +628,8 @@ namespace TalraFen
 					txtImgDesc.Touch += OnUrlLinkTouch;
 					txtLinkImg1.Touch += OnUrlLinkTouch;
 					buttonConfirmation.Click += OnConfirmationClick;
+					imgNext.Click += OnNextEventTouch;
+					imgPrev.Click += OnPrevEventTouch;
 					Java.Util.TimeZone timeZone = Java.Util.TimeZone.Default;
 
 					//BEGIN CHECKING TIMEZONE

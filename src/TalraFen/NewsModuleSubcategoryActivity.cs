@@ -50,6 +50,9 @@ namespace TalraFen
 				// Create your application here
 				SetContentView(Resource.Layout.NewsModuleSubcategory_Layout);
 
+				// Without a moduleId extra, module 1 is assumed.
+				moduleId = this.Intent.GetIntExtra("moduleId", 1);
+
 				// The current module is found by comparing ids as strings against moduleId.
 				foreach (JToken jToken in Utils.jsonObject["client_modules"])
 				{
@@ -80,8 +83,6 @@ namespace TalraFen
 				// JToken.Parse throws when the extra is missing or not valid JSON. The catch at
 				// the end of OnCreate then logs it and skips the remaining setup.
 				newsArrayJToken = JToken.Parse(newsArrayString);
-				// Without a moduleId extra, module 1 is assumed.
-				moduleId = this.Intent.GetIntExtra("moduleId", 1);
 
 				PopulateListRequestAndReporting();
 

@@ -748,10 +748,9 @@ namespace TalraFen
 						{
 							var wordCount = words.Count();
 							var temp = wordCount / maxCharCount;
-							// The extra slot holds the remainder. When the word count divides
-							// evenly, that slot stays null and is still added to the result, so a
-							// 200-word line yields two chunks and a null.
-							var res = new string[temp + 1];
+							// The extra slot holds the remainder; there is none when the word
+							// count divides evenly, so a 200-word line yields two chunks.
+							var res = new string[wordCount % maxCharCount == 0 ? temp : temp + 1];
 							var pointer = 0;
 							var end = maxCharCount - 1;
 							for (int i = 0; i < temp; i++)

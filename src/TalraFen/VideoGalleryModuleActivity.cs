@@ -92,6 +92,7 @@ namespace TalraFen
 				//popop share
 
 				videoListView = FindViewById<ListView>(Resource.Id.VideoGalleryListView);
+				bottomBar = FindViewById<LinearLayout>(Resource.Id.bottomBar);
 				videoGallerybg = FindViewById<LinearLayout>(Resource.Id.videoGalleryBackgroundIPhone);
 
 				TextView capt = FindViewById<TextView>(Resource.Id.toplogotxtid);

@@ -109,13 +109,14 @@ namespace Android.Content
         public Bundle GetBundleExtra(string name) { return Get<Bundle>(name, null); }
         public Java.Lang.Object GetParcelableExtra(string name) { return Get<object>(name, null) as Java.Lang.Object; }
 
-        /// <summary>The intent as text: action, data, type, component and extras.</summary>
+        /// <summary>The intent as text: action, data, type, package, component and extras.</summary>
         public override string ToString()
         {
             var parts = new List<string>();
             if (Action != null) parts.Add(Action);
             if (Data != null) parts.Add("data=" + Data);
             if (Type != null) parts.Add("type=" + Type);
+            if (Package != null) parts.Add("package=" + Package);
             if (Component != null) parts.Add("class=" + Component.ShortClassName);
             foreach (var kv in Extras.Values) parts.Add(kv.Key + "=" + Host.Text(kv.Value));
             return string.Join(" ", parts);

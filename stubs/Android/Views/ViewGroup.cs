@@ -43,6 +43,24 @@ namespace Android.Views
         }
         public override bool HasFocus { get { if (IsFocused) return true; foreach (var c in Children) if (c.HasFocus) return true; return false; } }
 
+        /// <summary>A finger on a layout that listens to nothing lands on the first shown view in it that listens.</summary>
+        public override bool Tap()
+        {
+            var target = HasOnClickListeners || HasTouchListeners ? null : FirstListening(this);
+            return target != null ? target.Tap() : base.Tap();
+        }
+        static View FirstListening(ViewGroup group)
+        {
+            foreach (var c in group.Children.ToArray())
+            {
+                if (c.Visibility != ViewStates.Visible) continue;
+                if (c.HasOnClickListeners || c.HasTouchListeners) return c;
+                var inner = c is ViewGroup g && !(c is Android.Widget.AdapterView) ? FirstListening(g) : null;
+                if (inner != null) return inner;
+            }
+            return null;
+        }
+
         /// <summary>A plain layout (no id, nothing of its own to show) leaves its line out; its children stay.</summary>
         protected virtual bool PlainLayout => false;
         protected override string DescribeLine() { return PlainLayout && IdName == null && !HasOnClickListeners && !HasTouchListeners ? null : base.DescribeLine(); }

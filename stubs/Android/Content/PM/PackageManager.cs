@@ -1,4 +1,4 @@
-// Stand-in for Android.Content.PM: the app's own package, read from its manifest; no other app is installed.
+// Stand-in for Android.Content.PM: the app's own package, read from its manifest; of the other apps, YouTube is installed.
 using System;
 using System.Collections.Generic;
 using Android.Runtime;
@@ -17,11 +17,15 @@ namespace Android.Content.PM
         }
         public virtual ApplicationInfo GetApplicationInfo(string packageName, PackageInfoFlags flags)
         {
+            if (packageName == YouTube) return new ApplicationInfo { PackageName = packageName, Label = "YouTube" };
             Own(packageName);
             return new ApplicationInfo { PackageName = packageName, Label = Host.Manifest.Label };
         }
         public virtual string GetApplicationLabel(ApplicationInfo info) { return info.Label; }
         public virtual IList<ResolveInfo> QueryIntentActivities(Intent intent, PackageInfoFlags flags) { return new List<ResolveInfo>(); }
+
+        /// <summary>The YouTube app, whose player service the YouTube stand-in is.</summary>
+        const string YouTube = "com.google.android.youtube";
 
         static void Own(string packageName) { if (packageName != Host.Manifest.Package) throw new NameNotFoundException(packageName); }
 
