@@ -1,6 +1,5 @@
 // Stand-in for the YouTube Android Player API (Com.Google.Android.Youtube.Player): a player view that keeps the
 // cued video, plays it when tapped and shows it on the screen.
-using System.Text;
 using Android.Content;
 using Android.Util;
 using Android.Views;
@@ -50,10 +49,9 @@ namespace Com.Google.Android.Youtube.Player
             Post(() => listener.OnInitializationSuccess(this, player = new Player(), false));
         }
 
-        public override void Describe(StringBuilder sb, int depth)
+        protected override string DescribeDetail()
         {
-            if (Visibility != ViewStates.Visible) return;
-            sb.Append(' ', 2 * depth).Append("YouTube player: ").Append(player?.VideoId == null ? "no video" : (player.Playing ? "playing " : "cued ") + player.VideoId).Append('\n');
+            return player?.VideoId == null ? "no video" : (player.Playing ? "playing " : "cued ") + player.VideoId;
         }
 
         /// <summary>Holds the cued video; a tap on the view plays it.</summary>
