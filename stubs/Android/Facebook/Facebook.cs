@@ -33,12 +33,10 @@ namespace Xamarin.FacebookBinding
         public static Session ActiveSession { get; set; }
         public SessionState State { get; private set; }
         public bool IsOpened => State == SessionState.Opened || State == SessionState.OpenedTokenUpdated;
-        public bool IsClosed => State == SessionState.Closed || State == SessionState.ClosedLoginFailed;
         /// <summary>The signed-in user, read from the setting when the session opened.</summary>
         internal IGraphUser User { get; private set; }
 
         public void AddCallback(IStatusCallback callback) { if (callback != null && !callbacks.Contains(callback)) callbacks.Add(callback); }
-        public void RemoveCallback(IStatusCallback callback) { callbacks.Remove(callback); }
 
         public static Session OpenActiveSession(Activity activity, bool allowLoginUI, IStatusCallback callback)
         {

@@ -5,7 +5,7 @@ namespace Android.Gms.Common
 {
     public partial class ConnectionResult : Java.Lang.Object
     {
-        public const int Success = 0, ServiceMissing = 1, ServiceVersionUpdateRequired = 2, ServiceDisabled = 3, ServiceInvalid = 9;
+        public const int Success = 0, ServiceVersionUpdateRequired = 2;
     }
 
     public partial class GooglePlayServicesUtil : Java.Lang.Object

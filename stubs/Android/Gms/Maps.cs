@@ -18,8 +18,8 @@ namespace Android.Gms.Maps
         readonly List<Marker> markers = new List<Marker>();
         readonly List<Polyline> polylines = new List<Polyline>();
 
-        internal GoogleMap(GoogleMapOptions options) { MapType = options?.MapType ?? MapTypeNormal; }
-        public int MapType { get; set; }
+        internal GoogleMap() { }
+
         public CameraPosition CameraPosition { get; private set; } = new CameraPosition(new LatLng(0, 0), 2, 0, 0);
 
         public Marker AddMarker(MarkerOptions options) { var m = new Marker(options); markers.Add(m); return m; }
@@ -85,11 +85,9 @@ namespace Android.Gms.Maps
     /// <summary>A support fragment whose view is a MapView; its map is there from the start.</summary>
     public partial class SupportMapFragment : Android.Support.V4.App.Fragment
     {
-        public SupportMapFragment() { Map = new GoogleMap(null); }
-        public static SupportMapFragment NewInstance() { return new SupportMapFragment(); }
-        public static SupportMapFragment NewInstance(GoogleMapOptions options) { return new SupportMapFragment { Map = new GoogleMap(options) }; }
+        public static SupportMapFragment NewInstance(GoogleMapOptions options) { return new SupportMapFragment(); }
 
-        public GoogleMap Map { get; private set; }
+        public GoogleMap Map { get; } = new GoogleMap();
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
