@@ -1,5 +1,5 @@
-// Stand-in for libraries whose namespaces the app's files import and never use: each holds only an internal marker,
-// since a namespace with no type does not cross from this assembly to the app.
+// Stand-in for libraries whose namespaces the app's files import and never use: the namespaces, each with an internal marker.
+// (A namespace with no type does not cross from this assembly to the app.)
 namespace Android.Gms.Location { internal static class NamespaceMarker { } }
 namespace Com.Example.PullToRefresh { internal static class NamespaceMarker { } }
 namespace Com.Github.Johnpersano.Supertoasts { internal static class NamespaceMarker { } }

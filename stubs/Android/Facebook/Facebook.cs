@@ -1,5 +1,4 @@
-// Stand-in for the Facebook SDK 3 binding (Xamarin.FacebookBinding): a sign-in that opens a session with the
-// device's Facebook user, or reports the login cancelled when there is none.
+// Stand-in for the Facebook SDK 3 binding (Xamarin.FacebookBinding): a sign-in with the device's Facebook user, or a cancelled login.
 // Setting "facebook.user": the user as the Graph API's /me gives it, a JSON object, e.g.
 //   {"id":"1001","name":"Mario Rossi","gender":"male","email":"mario@example.com","location":"Milano, Italy","locale":"it_IT"}
 // Unset: every login ends cancelled.

@@ -1,5 +1,4 @@
-// Stand-in for PushSharp.Client (Google Cloud Messaging on the device): registration gives an id, and a message
-// reaching the app's receiver is handed to its push service, as the real library does.
+// Stand-in for PushSharp.Client (GCM on the device): registration gives an id; the receiver hands a message to the push service.
 using System;
 using Android.App;
 using Android.Content;

@@ -1,5 +1,4 @@
-// Stand-in for the YouTube Android Player API (Com.Google.Android.Youtube.Player): a player view that keeps the
-// cued video, plays it when tapped and shows it on the screen.
+// Stand-in for the YouTube Android Player API (Com.Google.Android.Youtube.Player): a player view that shows the cued video.
 using Android.Content;
 using Android.Util;
 using Android.Views;
