@@ -22,7 +22,7 @@ namespace Android.Support.V4.App
         readonly List<Fragment> requestFragments = new List<Fragment>();
 
         protected override void OnCreate(Bundle savedInstanceState) { base.OnCreate(savedInstanceState); SupportFragmentManager.MoveTo(Fragment.Created); }
-        protected override void OnStart() { base.OnStart(); SupportFragmentManager.MoveTo(Fragment.Started); }
+        protected override void OnStart() { base.OnStart(); SupportFragmentManager.ExecutePendingTransactions(); SupportFragmentManager.MoveTo(Fragment.Started); }
         protected override void OnPostResume() { base.OnPostResume(); SupportFragmentManager.MoveTo(Fragment.Resumed); }
         protected override void OnPause() { base.OnPause(); SupportFragmentManager.MoveTo(Fragment.Started); }
         protected override void OnStop() { base.OnStop(); SupportFragmentManager.MoveTo(Fragment.ActivityCreated); }
@@ -166,7 +166,15 @@ namespace Android.Support.V4.App
         public FragmentTransaction BeginTransaction() { return new FragmentTransaction(this); }
         public Fragment FindFragmentByTag(string tag) { return added.LastOrDefault(f => f.Tag == tag); }
         public Fragment FindFragmentById(int id) { return added.LastOrDefault(f => f.containerId == id); }
-        public bool ExecutePendingTransactions() { return false; }
+        internal readonly List<Action> pending = new List<Action>();
+        /// <summary>Runs the committed transactions now, as FragmentActivity.OnStart does.</summary>
+        public bool ExecutePendingTransactions()
+        {
+            var runs = pending.ToList();
+            pending.Clear();
+            foreach (var run in runs) run();
+            return runs.Count > 0;
+        }
         public void PopBackStack() { Host.Post(() => PopBackStackImmediate()); }
         public bool PopBackStackImmediate()
         {
@@ -252,7 +260,7 @@ namespace Android.Support.V4.App
         public FragmentTransaction SetCustomAnimations(int enter, int exit) { return this; }
         public FragmentTransaction SetCustomAnimations(int enter, int exit, int popEnter, int popExit) { return this; }
 
-        public int Commit() { Host.Post(Run); return 0; }
+        public int Commit() { manager.pending.Add(Run); Host.Post(() => manager.ExecutePendingTransactions()); return 0; }
         public int CommitAllowingStateLoss() { return Commit(); }
         public void CommitNow() { Run(); }
 

@@ -1,4 +1,5 @@
-// Stand-in for Android.Content.PM: the app's own package, read from its manifest; no other app is installed.
+// Stand-in for Android.Content.PM: the app's own package, read from its manifest; of the other apps only the
+// YouTube app is installed, whose player the YouTube stand-in plays.
 using System;
 using System.Collections.Generic;
 using Android.Runtime;
@@ -17,12 +18,13 @@ namespace Android.Content.PM
         }
         public virtual ApplicationInfo GetApplicationInfo(string packageName, PackageInfoFlags flags)
         {
-            Own(packageName);
+            if (packageName != YouTube) Own(packageName);
             return new ApplicationInfo { PackageName = packageName, Label = Host.Manifest.Label };
         }
         public virtual string GetApplicationLabel(ApplicationInfo info) { return info.Label; }
         public virtual IList<ResolveInfo> QueryIntentActivities(Intent intent, PackageInfoFlags flags) { return new List<ResolveInfo>(); }
 
+        const string YouTube = "com.google.android.youtube";
         static void Own(string packageName) { if (packageName != Host.Manifest.Package) throw new NameNotFoundException(packageName); }
 
         public partial class NameNotFoundException : Android.Util.AndroidException
