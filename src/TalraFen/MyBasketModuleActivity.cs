@@ -702,7 +702,7 @@
             itemsTop.Add(content);
           }
 
-          popupView = inflater.Inflate(Resource.Layout.PopUpMenu, null, false);
+          popupView = inflater.Inflate(Resource.Layout.PopupMenu, null, false);
           menuListView = popupView.FindViewById<ListView>(Resource.Id.menuListView);
           sliderImgMenu = popupView.FindViewById<ImageView>(Resource.Id.sliderImageMenu);
           sliderImgMenu.Click += OnMenuSliderImgClick;

@@ -6645,9 +6645,6 @@ namespace TalraFen {
 			// aapt resource value: 0x7f03004d
 			public const int PopupListLayout = 2130903117;
 			
-			// aapt resource value: 0x7f030097
-			public const int PopUpMenu = 2130903191;
-			
 			// aapt resource value: 0x7f03009a
 			public const int PopupMenu = 2130903194;
 			
