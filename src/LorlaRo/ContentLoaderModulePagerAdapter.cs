@@ -11,8 +11,7 @@ using Android.Support.V4.View;
 namespace TalraFen
 {
 	/// <summary>
-	/// Always exposes four pages, whatever the length of the module list; each page index is used
-	/// to look up a module in that list.
+	/// One page per module of the list; each page index is used to look up a module in that list.
 	/// </summary>
 	public class ContentLoaderModulePagerAdapter : FragmentStatePagerAdapter
 	{
@@ -28,9 +27,8 @@ namespace TalraFen
 			this.clientIndex = _clientIndex;
 		}
 		public override int Count {
-			// Fixed page count: the fragments index the module list by page number, so fewer than
-			// four modules fails on the missing pages.
-			get { return 4; }
+			// The fragments index the module list by page number.
+			get { return modules.Count; }
 		}
 
 		public override Android.Support.V4.App.Fragment GetItem (int p0)

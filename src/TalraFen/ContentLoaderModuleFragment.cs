@@ -227,7 +227,7 @@ namespace TalraFen
 			GC.Collect ();
 		}
 		void OnListModulesClick(object sender, AdapterView.ItemClickEventArgs  e){
-			ContentLoadModule itemSelected=productsListItem[e.Position];
+			ContentLoadModule itemSelected=adapter[e.Position];
 			// The activity receives the index in the client's full Modules list, not the position
 			// in this filtered list; IndexOf relies on the same object instance being in both.
 			int indexModule=Utils.clients [clientIndex].Modules.IndexOf (itemSelected);
@@ -316,7 +316,7 @@ namespace TalraFen
 						images=images+imageString;
 									}
 					}
-					images = images + "\",\"name\":\"" + module.Pictures [i];
+					images = images + "\",\"name\":\"" + module.Pictures [i].ServerName;
 								if (i == module.Pictures.Count - 1) {
 						images = images + "\"}";
 									} else {

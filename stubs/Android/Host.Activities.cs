@@ -30,6 +30,7 @@ namespace Android.Runtime
                 // A new start of the app: the services of an earlier one stop, preferences are read again.
                 foreach (var s in services.Values) try { s.OnDestroy(); } catch (Exception ex) { Crash(ex); }
                 Toasts.Clear(); ExternalIntents.Clear(); Receivers.Clear(); services.Clear(); NotificationManager.Shown.Clear();
+                picked = 0;
                 lock (Crashes) Crashes.Clear();
                 SharedPreferences.Forget();
                 manifest = null;
@@ -70,9 +71,33 @@ namespace Android.Runtime
             if (type == null || !typeof(Activity).IsAssignableFrom(type))
             {
                 lock (ExternalIntents) ExternalIntents.Add(intent.ToString());
+                if (from != null && requestCode >= 0) Post(() => AnswerForResult(from, intent, requestCode));
                 return;
             }
             Post(() => Navigate(from, intent, type, requestCode));
+        }
+
+        static int picked;
+
+        /// <summary>Another app answers an intent for a result; ours stops meanwhile. A gallery pick (GET_CONTENT or
+        /// PICK, alone or in a chooser) answers the next file of the setting pick=FILE[,FILE...], entered in the media
+        /// provider, with its content URI; with none left, or for any other intent, the user came back: cancelled.</summary>
+        static void AnswerForResult(Activity from, Intent intent, int requestCode)
+        {
+            if (from.IsDestroyed) return;
+            var target = intent.Action == Intent.ActionChooser ? intent.GetParcelableExtra(Intent.ExtraIntent) as Intent : intent;
+            var files = Settings.TryGetValue("pick", out var pick) ? pick.Split(',') : new string[0];
+            var result = Result.Canceled;
+            Intent data = null;
+            if (target != null && (target.Action == Intent.ActionGetContent || target.Action == Intent.ActionPick) && picked < files.Length)
+            {
+                var values = new ContentValues();
+                values.Put(Android.Provider.MediaStore.Images.Media.InterfaceConsts.Data, System.IO.Path.GetFullPath(files[picked++]));
+                data = new Intent().SetData(from.ContentResolver.Insert(Android.Provider.MediaStore.Images.Media.ExternalContentUri, values));
+                result = Result.Ok;
+            }
+            from.pendingResults.Add(() => from.PerformActivityResult(requestCode, result, data));
+            if (from == Top) { Stop(from); Resume(from); }
         }
 
         static void Navigate(Activity from, Intent intent, Type type, int requestCode)

@@ -361,7 +361,9 @@ static class Routes
                     continue;
                 }
                 int imageId = db.Counter("item", 1000);
-                string name = id + "-" + imageId + ".jpg";
+                // A picture keeps the file name the app gives it (as an answer's does), else gets one.
+                string name = Path.GetFileName(S(entry["name"]));
+                if (name == "") name = id + "-" + imageId + ".jpg";
                 var image = new JsonObject { ["id"] = imageId, ["name"] = name, ["path"] = db.SaveImage(client + "/content", name, S(entry["data"])) };
                 images.Add(image);
                 added.Add(new JsonObject { ["id"] = imageId, ["name"] = name });
