@@ -86,7 +86,9 @@ namespace Android.Runtime
         {
             if (from.IsDestroyed) return;
             var target = intent.Action == Intent.ActionChooser ? intent.GetParcelableExtra(Intent.ExtraIntent) as Intent : intent;
-            var files = Settings.TryGetValue("pick", out var pick) ? pick.Split(',') : new string[0];
+            string pick;
+            lock (Settings) Settings.TryGetValue("pick", out pick);
+            var files = pick != null ? pick.Split(',') : new string[0];
             var result = Result.Canceled;
             Intent data = null;
             if (target != null && (target.Action == Intent.ActionGetContent || target.Action == Intent.ActionPick) && picked < files.Length)
