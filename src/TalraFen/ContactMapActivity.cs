@@ -115,10 +115,6 @@ namespace TalraFen
                     // This only commits the fragment transaction. OnResume fetches the GoogleMap
                     // itself through the "map" tag.
                     this.InitMap();
-
-                    // found is set only here, so the timer's location alert shows only when
-                    // something above throws after the timer has started.
-                    found = true;
                 }
                 else
                 {
@@ -289,6 +285,8 @@ namespace TalraFen
                                 // Only one match is ever requested, so the first entry is the
                                 // whole result.
                                 LatLng position = locations[0];
+                                // The address is found, so the timer's location alert stays off.
+                                found = true;
 
                                 if (_map != null)
                                 {

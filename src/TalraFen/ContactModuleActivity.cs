@@ -2120,7 +2120,7 @@ namespace TalraFen
                     string address = "";
                     try {
                         if(currentPageModuleJToken ["fields_content"][selectedLanguage]["address"] != null)
-                            address = currentPageModuleJToken ["fields_content"][selectedLanguage]["address"].ToString();
+                            address = currentPageModuleJToken ["fields_content"][selectedLanguage]["address"]["address"].ToString();
                     }
                     catch(Exception ex) {
                         Utils.writeToDeviceLog (ex);

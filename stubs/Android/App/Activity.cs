@@ -51,8 +51,9 @@ namespace Android.App
         internal void PerformCreate(Bundle b) { OnCreate(b); if (!IsFinishing) OnPostCreate(b); }
         internal void PerformStart() { OnStart(); }
         internal void PerformRestart() { OnRestart(); }
-        internal void PerformResume() { OnResume(); OnPostResume(); }
-        internal void PerformPause() { OnPause(); }
+        // The window takes the focus once the resumed activity is shown, and loses it when it pauses.
+        internal void PerformResume() { OnResume(); OnPostResume(); Host.Post(() => { if (resumed) OnWindowFocusChanged(true); }); }
+        internal void PerformPause() { OnPause(); OnWindowFocusChanged(false); }
         internal void PerformStop() { if (!IsFinishing) OnSaveInstanceState(new Bundle()); OnStop(); }
         internal void PerformDestroy() { OnDestroy(); }
         internal void PerformNewIntent(Intent intent) { OnNewIntent(intent); }

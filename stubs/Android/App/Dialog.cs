@@ -56,8 +56,10 @@ namespace Android.App
             ShowEvent?.Invoke(this, EventArgs.Empty);
         }
 
+        /// <summary>From another thread the dismissal is posted to the main thread, as on Android.</summary>
         public virtual void Dismiss()
         {
+            if (!Host.IsMainThread) { Host.Post(Dismiss); return; }
             if (!IsShowing) return;
             IsShowing = false;
             lock (Host.Overlays) Host.Overlays.Remove(this);

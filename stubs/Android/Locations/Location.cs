@@ -1,6 +1,7 @@
 // Stand-in for Android.Locations: the fix and the geocoder's answers come only from Host.Settings.
 //   location           = "lat,lon"  the device's fix; with it both providers (gps, network) are enabled and
-//                                   deliver it to each request; without it they are disabled and no fix comes.
+//                                   deliver it to each request, once, a second after it (the time to a first
+//                                   fix); without it they are disabled and no fix comes.
 //   geocode.<address>  = "lat,lon"  what Geocoder answers for that address (matched ignoring case); reverse
 //                                   geocoding answers the addresses whose point lies within 0.001 degrees.
 using System;
@@ -82,17 +83,20 @@ namespace Android.Locations
 
         public void RemoveUpdates(ILocationListener listener) { lock (listeners) listeners.Remove(listener); }
 
+        /// <summary>The time from a request to its first fix.</summary>
+        const long FirstFixMs = 1000;
+
         /// <summary>Delivers the fix once, on the looper's thread, unless the listener is removed first.</summary>
         void Request(string provider, ILocationListener listener, Looper looper)
         {
             if (!IsProviderEnabled(provider)) return;
             lock (listeners) listeners.Add(listener);
-            new Handler(looper).Post(() =>
+            new Handler(looper).PostDelayed(() =>
             {
                 lock (listeners) if (!listeners.Contains(listener)) return;
                 var location = MakeLocation(provider);
                 if (location != null) listener.OnLocationChanged(location);
-            });
+            }, FirstFixMs);
         }
 
         static Location MakeLocation(string provider)

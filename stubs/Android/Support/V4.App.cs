@@ -22,7 +22,8 @@ namespace Android.Support.V4.App
         readonly List<Fragment> requestFragments = new List<Fragment>();
 
         protected override void OnCreate(Bundle savedInstanceState) { base.OnCreate(savedInstanceState); SupportFragmentManager.MoveTo(Fragment.Created); }
-        protected override void OnStart() { base.OnStart(); SupportFragmentManager.MoveTo(Fragment.Started); }
+        /// <summary>What was committed before the start (in OnCreate) has run by then, as on Android.</summary>
+        protected override void OnStart() { base.OnStart(); SupportFragmentManager.ExecutePendingTransactions(); SupportFragmentManager.MoveTo(Fragment.Started); }
         protected override void OnPostResume() { base.OnPostResume(); SupportFragmentManager.MoveTo(Fragment.Resumed); }
         protected override void OnPause() { base.OnPause(); SupportFragmentManager.MoveTo(Fragment.Started); }
         protected override void OnStop() { base.OnStop(); SupportFragmentManager.MoveTo(Fragment.ActivityCreated); }
@@ -157,6 +158,7 @@ namespace Android.Support.V4.App
         internal readonly Fragment parent;
         readonly List<Fragment> added = new List<Fragment>();
         readonly Stack<FragmentTransaction> backStack = new Stack<FragmentTransaction>();
+        readonly List<FragmentTransaction> pending = new List<FragmentTransaction>();
         int state;
 
         internal FragmentManager(FragmentActivity activity, Fragment parent) { this.activity = activity; this.parent = parent; state = parent?.state ?? 0; }
@@ -166,7 +168,14 @@ namespace Android.Support.V4.App
         public FragmentTransaction BeginTransaction() { return new FragmentTransaction(this); }
         public Fragment FindFragmentByTag(string tag) { return added.LastOrDefault(f => f.Tag == tag); }
         public Fragment FindFragmentById(int id) { return added.LastOrDefault(f => f.containerId == id); }
-        public bool ExecutePendingTransactions() { return false; }
+        /// <summary>Runs the committed transactions not run yet; true when there were any.</summary>
+        public bool ExecutePendingTransactions()
+        {
+            bool any = false;
+            while (pending.Count > 0) { var t = pending[0]; pending.RemoveAt(0); t.Run(); any = true; }
+            return any;
+        }
+        internal void Enqueue(FragmentTransaction t) { pending.Add(t); Host.Post(() => ExecutePendingTransactions()); }
         public void PopBackStack() { Host.Post(() => PopBackStackImmediate()); }
         public bool PopBackStackImmediate()
         {
@@ -252,11 +261,11 @@ namespace Android.Support.V4.App
         public FragmentTransaction SetCustomAnimations(int enter, int exit) { return this; }
         public FragmentTransaction SetCustomAnimations(int enter, int exit, int popEnter, int popExit) { return this; }
 
-        public int Commit() { Host.Post(Run); return 0; }
+        public int Commit() { manager.Enqueue(this); return 0; }
         public int CommitAllowingStateLoss() { return Commit(); }
         public void CommitNow() { Run(); }
 
-        void Run()
+        internal void Run()
         {
             foreach (var op in doOps) op();
             if (toBackStack) manager.AddToBackStack(this);
