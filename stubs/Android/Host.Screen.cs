@@ -75,7 +75,9 @@ namespace Android.Runtime
                         {
                             var overlays = OverlayList();
                             overlays.Reverse();
-                            if (!overlays.Any(o => o.Press(rest)) && !NotificationManager.Tap(rest)) throw new ArgumentException("no button \"" + rest + "\"");
+                            // With nothing open over it, the text is pressed in the top activity (a bar entry without an id).
+                            if (!overlays.Any(o => o.Press(rest)) && !NotificationManager.Tap(rest) && (overlays.Count > 0 || Top?.ContentView?.Press(rest) != true))
+                                throw new ArgumentException("no button \"" + rest + "\"");
                         });
                         break;
                     case "back": RunOnMain(Back); break;
