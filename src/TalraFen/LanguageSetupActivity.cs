@@ -8,6 +8,7 @@ using Android.Content;
 using Android.Content.PM;
 using Android.Graphics;
 using Android.OS;
+using Android.Views;
 using Android.Widget;
 using Newtonsoft.Json.Linq;
 using PushSharp.Client;
@@ -19,7 +20,8 @@ namespace TalraFen
 	/// menus' settings: the client's languages and the user's details. On confirm the user is
 	/// registered with the server, or updated when already registered, userid.txt,
 	/// userInfoJson.txt and language.txt are written, the content is downloaded on a first run
-	/// and the first module opens.
+	/// and the first module opens. The details, with the way of registering and the gender, are
+	/// the RegistrationPageLayout part of the screen; from the settings friends can be invited.
 	/// </summary>
 	[Activity(Label = "LanguageSetupActivity", Theme = "@style/noAnimTheme", ScreenOrientation = ScreenOrientation.Portrait)]
 	public class LanguageSetupActivity : BaseActivity
@@ -27,11 +29,11 @@ namespace TalraFen
 		//
 		// DEFINIZIONE ELEMENTI ACTIVITY
 		//
-		TextView txtTopTitle, lblLanguage, lblName, lblEmail, lblMobile, lblAddress, lblCountry, lblGender, lblGeoMarketing;
+		TextView txtTopTitle, lblLanguage, lblName, lblEmail, lblMobile, lblAddress, lblCountry, lblGender, lblGeoMarketing, txtRegistrationType;
 		Spinner spinnerLanguage;
 		EditText txtName, txtEmail, txtMobile, txtAddress, txtCountry;
 		CheckBox chkMale, chkFemale, chkGeoMarketing, chkPrivacy;
-		Button btnOk;
+		Button btnOk, btnInvite;
 
 		List<string> languageCodes = new List<string>();
 		List<string> languageNames = new List<string>();
@@ -68,12 +70,16 @@ namespace TalraFen
 				chkGeoMarketing = FindViewById<CheckBox>(Resource.Id.settingsGeoMarketingCheckBox);
 				chkPrivacy = FindViewById<CheckBox>(Resource.Id.settingsPrivacyCheckBox);
 				btnOk = FindViewById<Button>(Resource.Id.languageBtnOk);
+				btnInvite = FindViewById<Button>(Resource.Id.languageBtnInvite);
+				txtRegistrationType = FindViewById<TextView>(Resource.Id.loginFb);
 				txtTopTitle.SetTypeface(TypeFaces.getTypeface(this, Consts.fontTitle), TypefaceStyle.Normal);
 
 				// One gender at most: ticking one clears the other.
 				chkMale.CheckedChange += (sender, e) => { if (e.IsChecked) chkFemale.Checked = false; };
 				chkFemale.CheckedChange += (sender, e) => { if (e.IsChecked) chkMale.Checked = false; };
 				btnOk.Click += OnBtnOkClick;
+				// As the menus' invite entry: the contacts are read off the UI thread.
+				btnInvite.Click += delegate { ThreadPool.QueueUserWorkItem(state => new InviteFriend().InviteFriendAlert(this)); };
 
 				fillForm(Intent);
 			}
@@ -164,6 +170,11 @@ namespace TalraFen
 				setGender(intent.GetStringExtra("gender") ?? "");
 			}
 
+			// REGISTRAZIONE (CON IL PROFILO FACEBOOK O CON IL MODULO) O IMPOSTAZIONI CON L'INVITO
+			txtRegistrationType.Text = GetString(string.IsNullOrEmpty(intent.GetStringExtra("userFb")) ? Resource.String.registrationTypeTalraFen : Resource.String.registrationTypeFacebook);
+			txtRegistrationType.Visibility = fromLogin ? ViewStates.Visible : ViewStates.Gone;
+			btnInvite.Visibility = fromLogin ? ViewStates.Gone : ViewStates.Visible;
+
 			ChangeLanguage();
 		}
 
@@ -196,11 +207,12 @@ namespace TalraFen
 			lblAddress.Text = it ? "Indirizzo" : "Address";
 			lblCountry.Text = it ? "Paese" : "Country";
 			lblGender.Text = it ? "Sesso" : "Gender";
-			chkMale.Text = it ? "Uomo" : "Male";
-			chkFemale.Text = it ? "Donna" : "Female";
+			chkMale.Text = it ? "Uomo" : GetString(Resource.String.registrationGenderMale);
+			chkFemale.Text = it ? "Donna" : GetString(Resource.String.registrationGenderFemale);
 			lblGeoMarketing.Text = it ? "Offerte vicino a me (posizione)" : "Offers near me (location)";
 			chkPrivacy.Text = it ? "Accetto l'informativa sulla privacy" : "I accept the privacy policy";
 			btnOk.Text = it ? "Conferma" : "Confirm";
+			btnInvite.Text = it ? "Invita un amico" : "Invite a friend";
 		}
 
 		private void OnBtnOkClick(object sender, EventArgs e)

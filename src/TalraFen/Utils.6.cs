@@ -141,6 +141,11 @@ namespace TalraFen
         {
             try
             {
+                // A first start has no content yet: the modules and their images are downloaded.
+                if (jsonObject == null && !File.Exists(PersonalFolder + "/jsonData.txt"))
+                {
+                    getApplicationContent();
+                }
                 if (jsonObject == null && File.Exists(PersonalFolder + "/jsonData.txt"))
                 {
                     jsonObject = JObject.Parse(File.ReadAllText(PersonalFolder + "/jsonData.txt"));
