@@ -53,11 +53,11 @@ namespace TalraFen
 				bgLayout.StartAnimation (settingsActivityBackgroundAnimation);
 
 				// Each level is checked so that a client configuration lacking "settings" or
-				// "lang" leaves languagesList null instead of throwing.
-				if (Utils.clientSettingsJsonObject != null && Utils.clientSettingsJsonObject ["settings"] != null && Utils.clientSettingsJsonObject ["settings"] ["lang"] != null) {
+				// "languages" leaves languagesList null instead of throwing.
+				if (Utils.clientSettingsJsonObject != null && Utils.clientSettingsJsonObject ["settings"] != null && Utils.clientSettingsJsonObject ["settings"].HasValues && Utils.clientSettingsJsonObject ["settings"] [0] ["languages"] != null) {
 					languagesList = new List<Language> ();
 
-					JToken langJsonArray = Utils.clientSettingsJsonObject ["settings"] ["lang"];
+					JToken langJsonArray = Utils.clientSettingsJsonObject ["settings"] [0] ["languages"];
 
 					foreach (JToken lang in langJsonArray) {
 						Language l = new Language ();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading;
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
@@ -15,7 +16,8 @@ namespace TalraFen
 {
 	/// <summary>
 	/// Screen of a module of type "page": title, subtitle, body title and text and the page's
-	/// images, from the module's "fields_content" in the chosen language, with the bottom bar.
+	/// images, from the module's "fields_content" in the chosen language, with the bottom bar and
+	/// the side menu.
 	/// </summary>
 	[Activity(Label = "PageModuleActivity", ScreenOrientation = ScreenOrientation.Portrait)]
 	public class PageModuleActivity : BaseActivity
@@ -45,6 +47,8 @@ namespace TalraFen
 				txtBodyText = FindViewById<TextView>(Resource.Id.pageModuleContentText);
 				imagesLayout = FindViewById<LinearLayout>(Resource.Id.pageModuleContentLayout);
 				bottomBar = FindViewById<LinearLayout>(Resource.Id.bottomBar);
+				ImageView btnMenu = FindViewById<ImageView>(Resource.Id.btnMenu);
+				btnMenu.Click += delegate { showSideMenu(this, btnMenu); };
 
 				txtTopTitle.SetTypeface(TypeFaces.getTypeface(this, Consts.fontTitle), TypefaceStyle.Normal);
 				txtSubtitle.SetTypeface(TypeFaces.getTypeface(this, "Verdana.ttf"), TypefaceStyle.Normal);
@@ -160,7 +164,7 @@ namespace TalraFen
 
 		//******************************************************************************
 		//
-		// BARRA DEI MODULI (anche di PhotoGaleryModuleActivity)
+		// BARRA DEI MODULI E MENU LATERALE (anche di PhotoGaleryModuleActivity)
 		//
 		//******************************************************************************
 
@@ -220,6 +224,133 @@ namespace TalraFen
 				l.Click += delegate { openModule(activity, menuType, menuId); };
 				bottomBar.AddView(l);
 			}
+		}
+
+		/// <summary>
+		/// The side menu, as the other screens have it: the "main_menu" entries after the bottom
+		/// bar's five, then invite, the home page, settings and, for a sales agent, the content.
+		/// </summary>
+		internal static void showSideMenu(Activity activity, View anchor)
+		{
+			List<TopMenuListInfo> itemsTop = new List<TopMenuListInfo>();
+			if (Utils.jsonObject != null && Utils.jsonObject["main_menu"] != null)
+			{
+				foreach (JToken menuJToken in Utils.jsonObject["main_menu"])
+				{
+					if (!menuJToken["type"].ToString().Equals("home-page"))
+					{
+						itemsTop.Add(new TopMenuListInfo { Type = menuJToken["type"].ToString(), Name = menuJToken["name"].ToString(), Id = menuJToken["id"].ToString() });
+					}
+				}
+			}
+			itemsTop.RemoveRange(0, Math.Min(5, itemsTop.Count));
+			itemsTop.Add(new TopMenuListInfo { Type = "invite" });
+			TopMenuListInfo homeBtn = Utils.getHomePageModuleMenuEntry();
+			if (homeBtn != null)
+			{
+				itemsTop.Add(homeBtn);
+			}
+			itemsTop.Add(new TopMenuListInfo { Type = "settings" });
+			if (Utils.userInfoJsonObject != null && Utils.userInfoJsonObject["salesAgent"] != null && Utils.userInfoJsonObject["salesAgent"].ToString().ToLower().Equals("true"))
+			{
+				itemsTop.Add(new TopMenuListInfo { Type = "content" });
+			}
+
+			View popupView = activity.LayoutInflater.Inflate(Resource.Layout.top_main_menu, null, false);
+			PopupWindow popupWindow = new PopupWindow(activity);
+			popupWindow.Focusable = true;
+			popupWindow.Width = (int)activity.Resources.GetDimension(Resource.Dimension.top_menu_width);
+			popupWindow.Height = ViewGroup.LayoutParams.MatchParent;
+			popupWindow.ContentView = popupView;
+			ListView menuListView = popupView.FindViewById<ListView>(Resource.Id.listMenu);
+			menuListView.Adapter = new TopMenuListAdapter(activity, itemsTop);
+			menuListView.ItemClick += (sender, e) =>
+			{
+				popupWindow.Dismiss();
+				TopMenuListInfo item = itemsTop[e.Position];
+				switch (item.Type)
+				{
+				case "settings":
+					Intent intent = new Intent(activity, typeof(LanguageSetupActivity));
+					intent.SetFlags(ActivityFlags.ReorderToFront);
+					activity.StartActivity(intent);
+					break;
+				case "invite":
+					ThreadPool.QueueUserWorkItem(state => new InviteFriend().InviteFriendAlert(activity));
+					break;
+				case "content":
+					string message;
+					if (Api.CheckModules4Loader(activity, out message))
+					{
+						showPinPopUp(activity);
+					}
+					else
+					{
+						Utils.displayMessage("Error", message, activity);
+					}
+					break;
+				default:
+					openModule(activity, item.Type, item.Id);
+					break;
+				}
+			};
+			popupView.FindViewById<ImageView>(Resource.Id.sliderMenu).Click += delegate { popupWindow.Dismiss(); };
+			popupWindow.ShowAtLocation(anchor, GravityFlags.Right | GravityFlags.Top, 0, 0);
+		}
+
+		/// <summary>
+		/// The sales agent's PIN and the client's name, as the other screens ask them, then the
+		/// content loader for that client.
+		/// </summary>
+		static void showPinPopUp(Activity activity)
+		{
+			bool it = Utils.selectedLanguage == "it";
+			View view = activity.LayoutInflater.Inflate(Resource.Layout.pin_number_layout, null);
+			EditText pin = view.FindViewById<EditText>(Resource.Id.pinpin);
+			EditText nameClient = view.FindViewById<EditText>(Resource.Id.adeedtxt2);
+			Button btnCancel = view.FindViewById<Button>(Resource.Id.buttonpinno);
+			view.FindViewById<TextView>(Resource.Id.pintx1).Text = it ? "Si prega di inserire il PIN:" : "Please insert Pin number:";
+			view.FindViewById<TextView>(Resource.Id.pintx2).Text = it ? "Nome del cliente:" : "Client name:";
+			btnCancel.Text = it ? "Esci" : "Cancel";
+
+			Utils.clients = Utils.LoadClientModules4Loader() ?? new List<ClientModules>();
+			AlertDialog popupWindowPin = new AlertDialog.Builder(activity).Create();
+			popupWindowPin.SetView(view, 0, 0, 0, 0);
+			view.FindViewById<Button>(Resource.Id.buttonpinok).Click += delegate
+			{
+				string clientName = nameClient.Text.Trim();
+				if (clientName == "")
+				{
+					nameClient.Hint = it ? "Inserire il nome del cliente!" : "Insert client name!";
+					nameClient.SetHintTextColor(Color.ParseColor("#fffe0000"));
+				}
+				else if (pin.Text.Length == 4 && Utils.checkPin(activity, pin.Text))
+				{
+					// A new client is added to the saved list; the loader gets its index.
+					ClientModules client = Utils.clients.Find(c => c.Clientname.ToLower().Equals(clientName.ToLower()));
+					if (client == null)
+					{
+						client = new ClientModules { Clientname = clientName };
+						Utils.clients.Add(client);
+					}
+					Utils.SaveClientModules4Loader(activity);
+
+					Intent contentLoader = new Intent(activity, typeof(ContentLoaderActivity));
+					contentLoader.SetFlags(ActivityFlags.ReorderToFront);
+					contentLoader.PutExtra("nameClient", clientName);
+					contentLoader.PutExtra("ClientIndex", Utils.clients.IndexOf(client));
+					activity.StartActivity(contentLoader);
+					popupWindowPin.Dismiss();
+				}
+				else
+				{
+					pin.Text = "";
+					pin.Hint = it ? "PIN sbagliato" : "Wrong PIN";
+					pin.SetHintTextColor(Color.ParseColor("#fffe0000"));
+				}
+			};
+			btnCancel.Click += delegate { popupWindowPin.Dismiss(); };
+			popupWindowPin.Show();
 		}
 
 		/// <summary>

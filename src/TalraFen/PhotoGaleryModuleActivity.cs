@@ -45,6 +45,8 @@ namespace TalraFen
 				imgMain = FindViewById<ImageView>(Resource.Id.imgMain);
 				photoDescription = FindViewById<TextView>(Resource.Id.photoDescription);
 				bottomBar = FindViewById<LinearLayout>(Resource.Id.bottomBar);
+				ImageView btnMenu = FindViewById<ImageView>(Resource.Id.btnMenu);
+				btnMenu.Click += delegate { PageModuleActivity.showSideMenu(this, btnMenu); };
 				txtTopTitle.SetTypeface(TypeFaces.getTypeface(this, Consts.fontTitle), TypefaceStyle.Normal);
 				photoDescription.SetTypeface(TypeFaces.getTypeface(this, "Verdana.ttf"), TypefaceStyle.Normal);
 

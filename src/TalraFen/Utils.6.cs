@@ -709,7 +709,8 @@ namespace TalraFen
 
         /// <summary>
         /// The parametric labels of a module: entries of "label_name" and one text per language.
-        /// An empty list when the module has none.
+        /// Those of the module's content, else the client's custom labels of the module (kept in
+        /// clientLabels.txt by checkClientLabelData). An empty list when the module has none.
         /// </summary>
         public static JToken getParametricsLabels(string moduleId)
         {
@@ -725,6 +726,14 @@ namespace TalraFen
                             return content["parametricLabels"];
                         }
                         break;
+                    }
+                }
+                if (File.Exists(PersonalFolder + "/clientLabels.txt"))
+                {
+                    JToken customLabels = JObject.Parse(File.ReadAllText(PersonalFolder + "/clientLabels.txt"))[moduleId];
+                    if (customLabels != null)
+                    {
+                        return customLabels;
                     }
                 }
             }
