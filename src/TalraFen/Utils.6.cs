@@ -141,6 +141,11 @@ namespace TalraFen
         {
             try
             {
+                // A first start has no content yet: the modules and their images are downloaded.
+                if (jsonObject == null && !File.Exists(PersonalFolder + "/jsonData.txt"))
+                {
+                    getApplicationContent();
+                }
                 if (jsonObject == null && File.Exists(PersonalFolder + "/jsonData.txt"))
                 {
                     jsonObject = JObject.Parse(File.ReadAllText(PersonalFolder + "/jsonData.txt"));
@@ -704,7 +709,8 @@ namespace TalraFen
 
         /// <summary>
         /// The parametric labels of a module: entries of "label_name" and one text per language.
-        /// An empty list when the module has none.
+        /// Those of the module's content, else the client's custom labels of the module (kept in
+        /// clientLabels.txt by checkClientLabelData). An empty list when the module has none.
         /// </summary>
         public static JToken getParametricsLabels(string moduleId)
         {
@@ -720,6 +726,14 @@ namespace TalraFen
                             return content["parametricLabels"];
                         }
                         break;
+                    }
+                }
+                if (File.Exists(PersonalFolder + "/clientLabels.txt"))
+                {
+                    JToken customLabels = JObject.Parse(File.ReadAllText(PersonalFolder + "/clientLabels.txt"))[moduleId];
+                    if (customLabels != null)
+                    {
+                        return customLabels;
                     }
                 }
             }
