@@ -26,9 +26,16 @@ namespace TalraFen.Tests
             WebRequest.DefaultWebProxy = new WebProxy(ServerHost.Url(Server));
         }
 
-        /// <summary>Starts the app as the launcher does, after a first install when fresh, and returns the screen.</summary>
+        /// <summary>Starts the app as the launcher does, in a new process (none of the app's state kept in memory),
+        /// after a first install when fresh, and returns the screen.</summary>
         protected static string Start(bool fresh, params string[] settings)
         {
+            Utils.jsonObject = null;
+            Utils.clientSettingsJsonObject = null;
+            Utils.userInfoJsonObject = null;
+            Utils.selectedLanguage = "";
+            Utils.userId = null;
+            Utils.downloadRR = false;
             if (fresh)
                 foreach (var entry in new DirectoryInfo(Home).EnumerateFileSystemInfos().Where(e => e.Name != "server"))
                     if (entry is DirectoryInfo dir) dir.Delete(true); else entry.Delete();

@@ -17,9 +17,6 @@ namespace TalraFen.Tests
         /// <summary>A fresh start with the pick setting naming two pictures; registers a user with this e-mail.</summary>
         static string Register(string email)
         {
-            // A new install is a new process: no user is left from an earlier start in this one.
-            Utils.userId = null;
-            Utils.userInfoJsonObject = null;
             Start(true, "pick=" + Picture("shop.png") + "," + Picture("garden.png"));
             Do("tap regNortaLixLayout");
             Do("type setupNameTxt Anna Rossi");

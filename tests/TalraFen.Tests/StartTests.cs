@@ -12,7 +12,6 @@ namespace TalraFen.Tests
         [Fact]
         public void FirstStartFetchesTheClientAndOpensLogin()
         {
-            NewProcess();
             var screen = Start(fresh: true);
             Assert.Contains("== LoginActivity ==", screen);
             Assert.Contains("\"shortName\":\"it\"", File.ReadAllText(Path.Combine(Home, "clientJsonSettings.txt")));
@@ -26,7 +25,6 @@ namespace TalraFen.Tests
         [Fact]
         public void RegistrationWithALanguageSavesTheUserAndOpensTheFirstModule()
         {
-            NewProcess();
             Start(fresh: true, "android_id=00000000000004a2");
             var screen = Do("tap regNortaLixLayout");
             Assert.Contains("TextView #loginFb \"Register with TalraFen\"", screen);
@@ -55,7 +53,6 @@ namespace TalraFen.Tests
         public void NextStartOpensTheFirstModuleAndUpdatesTheRequests()
         {
             Register("00000000000004a3", "next.4a3@example.com");
-            NewProcess();
             var screen = Start(fresh: false, "android_id=00000000000004a3");
             Assert.Contains("== HomePageModuelActivity ==", screen);
             Assert.Contains("\"WELCOME\"", screen);
@@ -87,8 +84,6 @@ namespace TalraFen.Tests
                 modules.Remove(first);
                 modules.Insert(0, first);
                 File.WriteAllText(path, data.ToJsonString());
-
-                NewProcess();
                 Assert.Contains("== " + screenName + " ==", Start(fresh: false, "android_id=00000000000004a4"));
                 Assert.Equal(first["id"].GetValue<int>(), Host.Top.Intent.GetIntExtra("moduleId", 0));
             }
@@ -180,7 +175,6 @@ namespace TalraFen.Tests
         [Fact]
         public void RegistrationStopsAtTheFirstMissingDetail()
         {
-            NewProcess();
             Start(fresh: true, "android_id=00000000000004aa");
             Do("tap regNortaLixLayout");
             Assert.Contains("EditText #setupNameTxt hint:\"Name required\"", Do("tap languageBtnOk"));
@@ -214,21 +208,9 @@ namespace TalraFen.Tests
             Assert.Equal("3331234567", user["mobileNumber"].ToString());
         }
 
-        /// <summary>The app's state kept in memory goes with its process: a start after a quit (or a new install) finds none.</summary>
-        static void NewProcess()
-        {
-            Utils.jsonObject = null;
-            Utils.clientSettingsJsonObject = null;
-            Utils.userInfoJsonObject = null;
-            Utils.selectedLanguage = "";
-            Utils.userId = null;
-            Utils.downloadRR = false;
-        }
-
         /// <summary>A new install registered in English with the device id and e-mail; returns the first module's screen.</summary>
         static string Register(string androidId, string email)
         {
-            NewProcess();
             Start(fresh: true, "android_id=" + androidId);
             Do("tap regNortaLixLayout");
             Do("type setupNameTxt Test User");
