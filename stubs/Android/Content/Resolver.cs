@@ -2,6 +2,7 @@
 // (authority/path). The contacts provider keeps raw_contacts and data and shows them as contacts, phones and
 // emails; the calendar provider starts with one local calendar (_id 1). Selections take "col = value",
 // "col != value" and "col in (...)" joined by AND, values being ? (the next argument), 'text' or numbers.
+// Setting "contacts": the device's contacts, "name:phone:email;..." (phone or email may be empty).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -33,6 +34,7 @@ namespace Android.Content
             if (uri.Scheme != "content") return null;
             lock (tables)
             {
+                AddContactsOfSetting();
                 var (table, id) = Locate(uri);
                 var rows = Where(Rows(table), selection, selectionArgs, id).ToList();
                 var columns = projection ?? rows.SelectMany(r => r.Keys).Distinct().ToArray();
@@ -99,6 +101,36 @@ namespace Android.Content
                 }
             }
             return results;
+        }
+
+        static string contactsSetting;
+
+        /// <summary>The contacts the setting names replace those it named before (the others stay).</summary>
+        void AddContactsOfSetting()
+        {
+            string value;
+            if (!Android.Runtime.Host.Settings.TryGetValue("contacts", out value) || value == contactsSetting) return;
+            contactsSetting = value;
+            foreach (var raw in Table(RawContacts).Where(r => Text(r, "account_type") == "setting").ToList())
+                Delete(Uri.Parse("content://" + RawContacts + "/" + Text(raw, "_id")), null, null);
+            foreach (var contact in value.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                var parts = contact.Split(':');
+                var raw = new ContentValues();
+                raw.Put("account_type", "setting");
+                long id = long.Parse(Insert(Uri.Parse("content://" + RawContacts), raw).LastPathSegment, CultureInfo.InvariantCulture);
+                var kinds = new[] { NameType, PhoneType, EmailType };
+                for (int i = 0; i < kinds.Length && i < parts.Length; i++)
+                {
+                    if (parts[i].Trim().Length == 0) continue;
+                    var data = new ContentValues();
+                    data.Put("raw_contact_id", id);
+                    data.Put("mimetype", kinds[i]);
+                    data.Put("data1", parts[i].Trim());
+                    if (i > 0) data.Put("data2", i == 1 ? 2 : 1); // a mobile number, a home address
+                    Insert(Uri.Parse("content://" + Data), data);
+                }
+            }
         }
 
         /// <summary>The table (authority/path) a URI names, and the row id when it ends in one.</summary>
