@@ -628,8 +628,8 @@ namespace TalraFen
 
 		/// <summary>
 		/// Tells the server which content update this device last received, then records it locally
-		/// in UpdateID. UpdateID is only set when the POST and the response parse both succeed, so
-		/// a failure leaves the old value.
+		/// in updateId.txt and UpdateID. Both are only set when the POST and the response parse both
+		/// succeed, so a failure leaves the old value.
 		/// </summary>
 		private static void notifyUpdateSuccessfullyDone(string lastUpdateId)
 		{
@@ -673,6 +673,7 @@ namespace TalraFen
 					}
 				}
 
+				File.WriteAllText(Utils.PersonalFolder + "/updateId.txt", lastUpdateId);
 				UpdateID = lastUpdateId;
             }
 			catch (System.Exception ex)

@@ -90,37 +90,10 @@ namespace TalraFen
         private static System.Threading.Timer updateContentTimer;
 
         /// <summary>
-        /// The id of the last content update received, kept in updateId.txt; empty when none.
+        /// The id of the last content update received, as loadApplicationData reads it from updateId.txt;
+        /// empty when none.
         /// </summary>
-        public static string UpdateID
-        {
-            get
-            {
-                try
-                {
-                    if (File.Exists(PersonalFolder + "/updateId.txt"))
-                    {
-                        return File.ReadAllText(PersonalFolder + "/updateId.txt").Trim();
-                    }
-                }
-                catch (Exception ex)
-                {
-                    writeToDeviceLog(ex);
-                }
-                return "";
-            }
-            set
-            {
-                try
-                {
-                    File.WriteAllText(PersonalFolder + "/updateId.txt", value);
-                }
-                catch (Exception ex)
-                {
-                    writeToDeviceLog(ex);
-                }
-            }
-        }
+        public static string UpdateID = "";
 
         public enum GooglePlayServicesEnum { good, old, notinstalled }
 
@@ -161,6 +134,7 @@ namespace TalraFen
                 {
                     selectedLanguage = File.ReadAllText(PersonalFolder + "/language.txt").Trim();
                 }
+                UpdateID = File.Exists(PersonalFolder + "/updateId.txt") ? File.ReadAllText(PersonalFolder + "/updateId.txt").Trim() : "";
                 if (NameImageProfil == null && File.Exists(PersonalFolder + "/profileImage.jpg"))
                 {
                     NameImageProfil = PersonalFolder + "/profileImage.jpg";

@@ -45,6 +45,20 @@ namespace Android.Runtime
             WaitIdle();
         }
 
+        /// <summary>The device restarts: the app's activities and services end with its process, then BOOT_COMPLETED
+        /// reaches the app's receivers.</summary>
+        public static void Boot()
+        {
+            RunOnMain(() =>
+            {
+                lock (Stack) Stack.Clear();
+                lock (Overlays) Overlays.Clear();
+                foreach (var s in services.Values) try { s.OnDestroy(); } catch (Exception ex) { Crash(ex); }
+                Receivers.Clear(); services.Clear(); NotificationManager.Shown.Clear();
+            });
+            SendBroadcast(new Intent(Intent.ActionBootCompleted));
+        }
+
         /// <summary>An instance of an app class: by its () constructor, else its (IntPtr, JniHandleOwnership) one.</summary>
         public static object Create(Type type)
         {

@@ -1,5 +1,5 @@
 // Stand-in for the Android device: the screen as text, and the launcher's commands (tap, type, item, page,
-// button, back, start, push, wait, screen).
+// button, back, start, push, boot, wait, screen).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -95,6 +95,7 @@ namespace Android.Runtime
                             SendBroadcast(intent);
                             break;
                         }
+                    case "boot": Boot(); break;
                     case "wait": case "screen": break;
                     default: throw new ArgumentException("unknown command " + cmd);
                 }
