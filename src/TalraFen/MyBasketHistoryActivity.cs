@@ -235,7 +235,6 @@ namespace TalraFen
 												intent.SetFlags(ActivityFlags.ReorderToFront);
 												intent.PutExtra("moduleId", moduleId);
 												StartActivity(intent);
-												StartActivity(intent);
 												
 												
 										}

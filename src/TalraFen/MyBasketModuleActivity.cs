@@ -3461,9 +3461,9 @@
           {
             orderItems += "{";
             // The JSON is built by string concatenation with no escaping, so a quote in a title
-            // breaks the body. Price and ProductId are written with the current culture's number
-            // format.
-            orderItems += "\"price\": " + Utils.BasketItems[i].Price + ", ";
+            // breaks the body. Price is written with the invariant number format, whatever the
+            // culture.
+            orderItems += "\"price\": " + Utils.BasketItems[i].Price.ToString(CultureInfo.InvariantCulture) + ", ";
             orderItems += "\"priceId\": " + Utils.BasketItems[i].PriceId + ", ";
             orderItems += "\"qty\": " + Utils.BasketItems[i].Quantity + ", ";
             orderItems += "\"currency\": \"" + Utils.BasketItems[i].Currency + "\", ";
@@ -3560,7 +3560,7 @@
             // and read orderTime, deliveryAddress and orderItems from it.
             string jsonBodyForPost = "{\"deviceOrdNum\": \"" + deviceOrdNum + "\", " +
                                      "\"totalQty\": " + totalQty + ", " +
-                                     "\"totalPrice\": " + totalPrice + ", " +
+                                     "\"totalPrice\": " + totalPrice.ToString(CultureInfo.InvariantCulture) + ", " +
                                      "\"currency\": \"" + currency + "\", " +
                                      "\"orderTime\": \"" + orderTime + "\", " +
                                      "\"userRequestedTime\": \"" + deliveryTime + "\", " +
@@ -3678,10 +3678,10 @@
 
               if (orderJson["price"] != null)
               {
-                int priceRes;
-                // Prices are parsed as int, so a saved price such as 4.5 fails to parse and shows
-                // as 0 in read-only views.
-                int.TryParse(orderJson["price"].ToString(), out priceRes);
+                double priceRes;
+                // The token prints and parses in the current culture, so a saved 4.5 reads back
+                // as 4.5.
+                double.TryParse(orderJson["price"].ToString(), out priceRes);
                 orderItem.Price = priceRes;
               }
 

@@ -64,6 +64,20 @@ namespace TalraFen
 				splash.PutExtra("status", intent.GetStringExtra("status") ?? "");
 				splash.PutExtra("message", message);
 				splash.PutExtra("date", intent.GetStringExtra("date") ?? "");
+				if (intent.GetStringExtra("orderId") != null)
+				{
+					// An order's new status opens the basket on that order, which moves it to its step.
+					splash = new Intent(context, typeof(MyBasketModuleActivity));
+					splash.SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearTop | ActivityFlags.SingleTop);
+					int moduleId, catalogId;
+					if (int.TryParse(intent.GetStringExtra("moduleId"), out moduleId)) splash.PutExtra("moduleId", moduleId);
+					if (int.TryParse(intent.GetStringExtra("catalogId"), out catalogId)) splash.PutExtra("catalogId", catalogId);
+					splash.PutExtra("fromNotification", true);
+					splash.PutExtra("orderId", intent.GetStringExtra("orderId"));
+					splash.PutExtra("status", intent.GetStringExtra("status") ?? "");
+					splash.PutExtra("message", message);
+					splash.PutExtra("date", intent.GetStringExtra("date") ?? "");
+				}
 
 				// Each notification keeps its own id, so a second one does not replace the first.
 				int id;

@@ -108,7 +108,7 @@ namespace TalraFen
 
         /// <summary>
         /// Returns the number stored in orderCounter.txt and writes that number plus one for the
-        /// next call. If the file is missing, it is created with "1" and 1 is returned.
+        /// next call. If the file is missing, 1 is returned and "2" is written for the next call.
         /// </summary>
         public static int getAndSetCurrentOrderNumber()
         {
@@ -117,7 +117,7 @@ namespace TalraFen
             {
                 if (!System.IO.File.Exists(Utils.PersonalFolder + "/orderCounter.txt"))
                 {
-                    File.WriteAllText(Utils.PersonalFolder + "/orderCounter.txt", "1");
+                    File.WriteAllText(Utils.PersonalFolder + "/orderCounter.txt", "2");
                     orderNr=1;
                 }
                 else {
