@@ -1,5 +1,4 @@
-// Stand-in for the Facebook SDK 3 binding (Xamarin.FacebookBinding): a sign-in that opens a session with the
-// device's Facebook user, or reports the login cancelled when there is none.
+// Stand-in for the Facebook SDK 3 binding (Xamarin.FacebookBinding): a sign-in with the device's Facebook user, or a cancelled login.
 // Setting "facebook.user": the user as the Graph API's /me gives it, a JSON object, e.g.
 //   {"id":"1001","name":"Mario Rossi","gender":"male","email":"mario@example.com","location":"Milano, Italy","locale":"it_IT"}
 // Unset: every login ends cancelled.
@@ -33,12 +32,10 @@ namespace Xamarin.FacebookBinding
         public static Session ActiveSession { get; set; }
         public SessionState State { get; private set; }
         public bool IsOpened => State == SessionState.Opened || State == SessionState.OpenedTokenUpdated;
-        public bool IsClosed => State == SessionState.Closed || State == SessionState.ClosedLoginFailed;
         /// <summary>The signed-in user, read from the setting when the session opened.</summary>
         internal IGraphUser User { get; private set; }
 
         public void AddCallback(IStatusCallback callback) { if (callback != null && !callbacks.Contains(callback)) callbacks.Add(callback); }
-        public void RemoveCallback(IStatusCallback callback) { callbacks.Remove(callback); }
 
         public static Session OpenActiveSession(Activity activity, bool allowLoginUI, IStatusCallback callback)
         {
