@@ -1,0 +1,280 @@
+using System.Globalization;
+using System.Text.Json.Nodes;
+using Android.Runtime;
+using Xunit;
+
+namespace TalraFen.Tests
+{
+    /// <summary>
+    /// The simple catalog, the order catalog with its basket, sending an order, its status and the order history,
+    /// each from the launcher's start as a new user uses them.
+    /// </summary>
+    public class CatalogOrderTests : AppTest
+    {
+        /// <summary>
+        /// A new start of the app is a new process: the screens of the earlier one go (and their fragments with
+        /// them, which listen to static events), and after a new install its user, language and basket too.
+        /// </summary>
+        static string Restart(bool fresh)
+        {
+            Host.RunOnMain(() => Host.Stack.ToList().ForEach(a => a.Finish()));
+            Host.WaitIdle();
+            if (fresh)
+            {
+                Utils.userInfoJsonObject = null;
+                Utils.userId = null;
+                Utils.selectedLanguage = "";
+                Utils.BasketItems.Clear();
+            }
+            return Start(fresh);
+        }
+
+        /// <summary>A first start and a registration (language: its row in the list).</summary>
+        static string Register(int language = 0)
+        {
+            Restart(fresh: true);
+            Do("tap regNortaLixLayout");
+            Do("item setupLangSpinner " + language);
+            Do("type setupNameTxt Anna Rossi");
+            Do("type setupEmailTxt anna@example.com");
+            Do("type setupMobileTxt 3331234567");
+            Do("type setupAddressTxt Via Po 2");
+            Do("tap settingsPrivacyCheckBox");
+            return Do("tap languageBtnOk");
+        }
+
+        /// <summary>From the home page: the catalog, its side menu, and the menu's order catalog entry.</summary>
+        static string OpenOrderCatalog()
+        {
+            Do("tap homePageModuelBtn5");
+            Do("tap backbutton");
+            return Do("item menulistViewID 1");
+        }
+
+        /// <summary>Two Margherita Normal (6.50) through the row's basket button, then the basket.</summary>
+        static string FillBasket()
+        {
+            OpenOrderCatalog();
+            Do("tap catalogBasket");
+            Do("tap synop_subproduct_right_div_img_click");
+            Do("tap synop_subproduct_right_div_img_click");
+            Do("button OK");
+            return Do("tap mybasket");
+        }
+
+        /// <summary>Sends the basket with the registered details; returns the order's id from its saved file.</summary>
+        static string SendOrder()
+        {
+            FillBasket();
+            Do("tap basketConfirmBtn");
+            return SavedOrders().Last().Split('-')[0];
+        }
+
+        static string[] SavedOrders() =>
+            Directory.GetFiles(Path.Combine(Home, "Orders")).Select(Path.GetFileName).OrderBy(n => int.Parse(n.Split('-')[0])).ToArray();
+
+        static JsonNode ServerFile(string name) => JsonNode.Parse(File.ReadAllText(Path.Combine(Home, "server", name + ".json")));
+
+        [Fact]
+        public void SimpleCatalogListsCategoriesPagesThemAndShowsAProduct()
+        {
+            Register();
+            var screen = Do("tap homePageModuelBtn5");
+            Assert.Contains("== CatalogCategoryListActivity ==", screen);
+            Assert.Contains("#catalogListHeading \"Wines\"", screen);
+            Assert.Contains("#catalogListHeading \"Oils\"", screen);
+            Assert.Contains("ImageView #catalogListThumb (image)", screen);
+
+            screen = Do("item listView 1");
+            Assert.Contains("== CatalogModuleActivity ==", screen);
+            Assert.Contains("page 1/2", screen);
+            Assert.Contains("#catalogModuleProdName \"Olive oil\"", screen);
+            screen = Do("page moduleViewPager 0");
+            Assert.Contains("#txtTitle \"Wines\"", screen);
+            Assert.Contains("#catalogModuleProdName \"Red wine\"", screen);
+
+            screen = Do("item listviewContent 0");
+            Assert.Contains("== CatalogModuleSubcategoryActivity ==", screen);
+            Assert.Contains("ImageView #img1 (image)", screen);
+            Assert.Contains("#txtItemName \"Red wine\"", screen);
+            Assert.Contains("#txtImgDescValue \"2019\"", screen);
+            Assert.Contains("#longDescriptionWebView \"Dry and full.\"", screen);
+            Assert.Contains("#txtNewView1 \"Grape\"", screen);
+            Assert.Contains("#txtNewView2 \"Nebbiolo\"", screen);
+            Assert.Contains("#txtNewView3 \"12.50 EUR\"", screen);
+            Assert.Contains("http://www.talrafen.example/wine", Do("tap linkMask"));
+        }
+
+        [Fact]
+        public void OrderCatalogPutsTheChosenPriceLinesIntoTheBasket()
+        {
+            Register();
+            var screen = OpenOrderCatalog();
+            Assert.Contains("== OrderCatalogModuleActivity ==", screen);
+            Assert.Contains("#order_catalog_next_cat \"Drinks\"", screen);
+            Assert.Contains("#orderCatalogInnerRowValue \"6.50 EUR\"", screen);
+            Assert.Contains("#catalogProductName \"Lemonade\"", Do("page viewpager 1"));
+            Do("page viewpager 0");
+
+            // The row's basket button (the layout's onClick): one line per price entry.
+            screen = Do("tap catalogBasket");
+            Assert.Contains("#synop_product_name \"Margherita\"", screen);
+            Assert.Contains("#synop_subproduct_label \"Normal\"", screen);
+            Assert.Contains("#synop_subproduct_label \"Large\"", screen);
+            Assert.Contains("#oder_catalog_price_value \"Price\"", screen);
+            Do("tap synop_subproduct_right_div_img_click");
+            screen = Do("button OK");
+            Assert.DoesNotContain("[dialog]", screen);
+            Assert.Contains("#basketQuantity \"1\"", screen);
+
+            // The product page's basket button: its pictures' slider, the line's quantity so far, one more.
+            screen = Do("item order_catalog_module_listview 0");
+            Assert.Contains("== OrderCatalogModuleSubcategoryActivity ==", screen);
+            Assert.Contains("ViewPager #view_pager_slider page 0/1", screen);
+            Assert.Contains("ImageView #image1 (image)", screen);
+            Assert.Contains("#txtQuantityNumber \"1\"", Do("tap imgBasket"));
+            Do("tap imgRightClickNumber");
+            Assert.Contains("#basketQuantity \"2\"", Do("button OK"));
+            Assert.Contains("#basketQuantity \"2\"", Do("back"));
+            Assert.Equal(2, Utils.BasketItems.Single().Quantity);
+        }
+
+        [Fact]
+        public void BasketChangesQuantitiesDeletesLinesAndRefusesToSendWhenEmpty()
+        {
+            Register();
+            var screen = FillBasket();
+            Assert.Contains("== MyBasketModuleActivity ==", screen);
+            Assert.Contains("#entryProdName \"Margherita - Normal\"", screen);
+            Assert.Contains("#entryPriceTxt \"13.00 EUR\"", screen);
+
+            Do("tap entryQuantityTxt");
+            Do("tap plusImg");
+            screen = Do("button OK");
+            Assert.Contains("#entryQuantityTxt \"3\"", screen);
+            Assert.Contains("#entryPriceTxt \"19.50 EUR\"", screen);
+            Assert.Contains("#totalQuantityLabel \"3\"", screen);
+            Assert.Contains("#totalPriceLabel \"19.50 EUR\"", screen);
+
+            screen = Do("tap entryRemoveBtn");
+            Assert.DoesNotContain("#entryProdName", screen);
+            Assert.Contains("#totalPriceLabel \"0.00 EUR\"", screen);
+            Assert.Contains("[toast] Select at least one product", Do("tap basketConfirmBtn"));
+            Assert.False(Directory.Exists(Path.Combine(Home, "Orders")));
+        }
+
+        [Fact]
+        public void SendingAnOrderPostsTheUserAndTheOrderAndShowsItPending()
+        {
+            Register();
+            string userId = File.ReadAllText(Path.Combine(Home, "userid.txt")).Trim();
+            FillBasket();
+            Do("tap basketStep1AddressTxt");
+            Do("type txtAddress Via Garibaldi 5");
+            Do("tap sexFCheckbox");
+            Assert.Contains("\"Anna Rossi, Via Garibaldi 5, 3331234567, anna@example.com\"", Do("tap btnPopupOk"));
+            Assert.Equal("Via Garibaldi 5", ServerFile("users")[userId]["address"].ToString());
+            Assert.Equal("female", ServerFile("users")[userId]["gender"].ToString());
+
+            var screen = Do("tap basketConfirmBtn");
+            string orderId = SavedOrders().Single().Split('-')[0];
+            Assert.Equal(orderId + "-2.txt", SavedOrders().Single());
+            var order = ServerFile("orders")[orderId];
+            Assert.Equal(userId, order["user"].ToString());
+            Assert.Equal(6.5, (double)order["orderItems"][0]["price"]);
+            Assert.Equal(13.0, (double)order["totalPrice"]);
+            // The pending step, with the lines read back from the saved order.
+            Assert.Contains("#infoTitleTxt5 \"Pending\"", screen);
+            Assert.Contains("#infoTitleTxt6 \"Anna Rossi, Via Garibaldi 5, 3331234567, anna@example.com\"", screen);
+            Assert.Contains("#entryPriceTxt \"13.00 EUR\"", screen);
+            Assert.Empty(Utils.BasketItems);
+        }
+
+        [Fact]
+        public void OrderStatusGoesToTheServerAndAStatusPushMovesTheOrder()
+        {
+            Register();
+            string orderId = SendOrder();
+            Assert.Contains("[notification] TalraFen: Your order is confirmed",
+                Do("push orderId=" + orderId + " status=oco_confirmed moduleId=7 catalogId=1 message=Your order is confirmed date=13-12-2026 20:15:00"));
+            var screen = Do("button TalraFen");
+            Assert.Contains("#custommessagePushtxt \"Your order is confirmed\"", screen);
+            screen = Do("button Click here to update info");
+            Assert.Equal(orderId + "-3.txt", SavedOrders().Single());
+            Assert.Contains("#infoTitleTxt7 \"Confirmed\"", screen);
+            Assert.Contains("#infoTitleTxt8 \"13-12-2026 20:15\"", screen);
+
+            Do("tap btnCancel");
+            Assert.Equal("oco_canceled", ServerFile("orders")[orderId]["status"].ToString());
+            Do("push orderId=" + orderId + " status=oco_canceled moduleId=7 catalogId=1 message=Cancelled as asked date=13-12-2026 20:20:00");
+            Do("button TalraFen");
+            screen = Do("button Press here to cancel it permanently");
+            Assert.Equal(orderId + "-5.txt", SavedOrders().Single());
+            Assert.Contains("#infoTitleTxt7 \"Cancelled\"", screen);
+        }
+
+        [Fact]
+        public void OrderHistoryListsTheOrdersOpensOneAndStartsANewOrderOnce()
+        {
+            Register();
+            SendOrder();
+            Restart(fresh: false);
+            var screen = OpenOrderCatalog();
+            Assert.Contains("== MyBasketHistoryActivity ==", screen);
+            Assert.Contains("#TITxtOrderNumber \"Order 1\"", screen);
+            Assert.Contains("#TITxtOrderDescription \"2 Produce/13EUR\"", screen);
+            Assert.Matches("#TITxtOrderTime \"\\d\\d/\\d\\d \\d\\d:\\d\\d\"", screen);
+
+            screen = Do("item basketHistoryListView 0");
+            Assert.Contains("== MyBasketModuleActivity ==", screen);
+            Assert.Contains("#infoTitleTxt5 \"Pending\"", screen);
+            Assert.Contains("#entryPriceTxt \"13.00 EUR\"", screen);
+
+            Do("back");
+            screen = Do("tap btnNewOrder");
+            Assert.Contains("== OrderCatalogModuleActivity ==", screen);
+            Assert.Single(Host.Stack.OfType<OrderCatalogModuleActivity>());
+            Assert.Contains("== MyBasketHistoryActivity ==", Do("back"));
+        }
+
+        [Fact]
+        public void AnOrderSentInItalianKeepsItsDecimalsOnTheServerAndOnTheScreen()
+        {
+            var culture = Host.RunOnMain(() => CultureInfo.CurrentCulture);
+            try
+            {
+                Register(language: 1);
+                string orderId = SendOrder();
+                var order = ServerFile("orders")[orderId];
+                Assert.Equal(6.5, (double)order["orderItems"][0]["price"]);
+                Assert.Equal(13.0, (double)order["totalPrice"]);
+                Assert.Contains("#entryPriceTxt \"13,00 EUR\"", Do("screen"));
+            }
+            finally
+            {
+                Host.RunOnMain(() => CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = culture);
+            }
+        }
+
+        [Fact]
+        public void EachOrderOfTheDeviceGetsItsOwnNumber()
+        {
+            Register();
+            string first = SendOrder();
+            Restart(fresh: false);
+            OpenOrderCatalog();
+            Do("tap btnNewOrder");
+            Do("tap catalogBasket");
+            Do("tap synop_subproduct_right_div_img_click");
+            Do("button OK");
+            Do("tap mybasket");
+            Do("tap basketConfirmBtn");
+            string second = SavedOrders().Last().Split('-')[0];
+            Assert.NotEqual(first, second);
+            var orders = ServerFile("orders");
+            string userId = File.ReadAllText(Path.Combine(Home, "userid.txt")).Trim();
+            Assert.Equal(userId + "_1", orders[first]["deviceOrdNum"].ToString());
+            Assert.Equal(userId + "_2", orders[second]["deviceOrdNum"].ToString());
+        }
+    }
+}
