@@ -90,37 +90,10 @@ namespace TalraFen
         private static System.Threading.Timer updateContentTimer;
 
         /// <summary>
-        /// The id of the last content update received, kept in updateId.txt; empty when none.
+        /// The id of the last content update received, as loadApplicationData reads it from updateId.txt;
+        /// empty when none.
         /// </summary>
-        public static string UpdateID
-        {
-            get
-            {
-                try
-                {
-                    if (File.Exists(PersonalFolder + "/updateId.txt"))
-                    {
-                        return File.ReadAllText(PersonalFolder + "/updateId.txt").Trim();
-                    }
-                }
-                catch (Exception ex)
-                {
-                    writeToDeviceLog(ex);
-                }
-                return "";
-            }
-            set
-            {
-                try
-                {
-                    File.WriteAllText(PersonalFolder + "/updateId.txt", value);
-                }
-                catch (Exception ex)
-                {
-                    writeToDeviceLog(ex);
-                }
-            }
-        }
+        public static string UpdateID = "";
 
         public enum GooglePlayServicesEnum { good, old, notinstalled }
 
@@ -141,6 +114,11 @@ namespace TalraFen
         {
             try
             {
+                // A first start has no content yet: the modules and their images are downloaded.
+                if (jsonObject == null && !File.Exists(PersonalFolder + "/jsonData.txt"))
+                {
+                    getApplicationContent();
+                }
                 if (jsonObject == null && File.Exists(PersonalFolder + "/jsonData.txt"))
                 {
                     jsonObject = JObject.Parse(File.ReadAllText(PersonalFolder + "/jsonData.txt"));
@@ -161,6 +139,7 @@ namespace TalraFen
                 {
                     selectedLanguage = File.ReadAllText(PersonalFolder + "/language.txt").Trim();
                 }
+                UpdateID = File.Exists(PersonalFolder + "/updateId.txt") ? File.ReadAllText(PersonalFolder + "/updateId.txt").Trim() : "";
                 if (NameImageProfil == null && File.Exists(PersonalFolder + "/profileImage.jpg"))
                 {
                     NameImageProfil = PersonalFolder + "/profileImage.jpg";
@@ -704,7 +683,8 @@ namespace TalraFen
 
         /// <summary>
         /// The parametric labels of a module: entries of "label_name" and one text per language.
-        /// An empty list when the module has none.
+        /// Those of the module's content, else the client's custom labels of the module (kept in
+        /// clientLabels.txt by checkClientLabelData). An empty list when the module has none.
         /// </summary>
         public static JToken getParametricsLabels(string moduleId)
         {
@@ -720,6 +700,14 @@ namespace TalraFen
                             return content["parametricLabels"];
                         }
                         break;
+                    }
+                }
+                if (File.Exists(PersonalFolder + "/clientLabels.txt"))
+                {
+                    JToken customLabels = JObject.Parse(File.ReadAllText(PersonalFolder + "/clientLabels.txt"))[moduleId];
+                    if (customLabels != null)
+                    {
+                        return customLabels;
                     }
                 }
             }

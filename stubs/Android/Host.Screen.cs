@@ -1,5 +1,5 @@
 // Stand-in for the Android device: the screen as text, and the launcher's commands (tap, type, item, page,
-// button, back, start, push, wait, screen).
+// button, back, start, push, boot, wait, screen).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -75,7 +75,9 @@ namespace Android.Runtime
                         {
                             var overlays = OverlayList();
                             overlays.Reverse();
-                            if (!overlays.Any(o => o.Press(rest)) && !NotificationManager.Tap(rest)) throw new ArgumentException("no button \"" + rest + "\"");
+                            // With nothing open over it, the text is pressed in the top activity (a bar entry without an id).
+                            if (!overlays.Any(o => o.Press(rest)) && !NotificationManager.Tap(rest) && (overlays.Count > 0 || Top?.ContentView?.Press(rest) != true))
+                                throw new ArgumentException("no button \"" + rest + "\"");
                         });
                         break;
                     case "back": RunOnMain(Back); break;
@@ -95,6 +97,7 @@ namespace Android.Runtime
                             SendBroadcast(intent);
                             break;
                         }
+                    case "boot": Boot(); break;
                     case "wait": case "screen": break;
                     default: throw new ArgumentException("unknown command " + cmd);
                 }
