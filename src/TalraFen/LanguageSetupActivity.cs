@@ -315,6 +315,7 @@ namespace TalraFen
 					Utils.checkClientLabelData();
 				}
 				Utils.loadApplicationData();
+				Utils.startReqAndRepUpdate();
 				Utils.manageGeoMarketingService(this);
 
 				RunOnUiThread(() =>
