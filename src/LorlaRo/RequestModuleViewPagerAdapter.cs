@@ -69,13 +69,14 @@ namespace TalraFen
         LinearLayout bottomPartLayout,layoutprev,layouttitle,linearnext;
         TextView txtPrev, txtTitle, txtNext;
         /// <summary>
-        /// Only the position survives in Arguments; context and moduleId are not stored, so
-        /// moduleId on the fragment stays -1 unless set elsewhere.
+        /// Only the position survives in Arguments; context is not stored, and moduleId is kept
+        /// on the fragment for the new report.
         /// </summary>
         public static GenericViewPagerFragment newInstance(int position, Activity context, Android.Support.V4.View.ViewPager viewpgr, int _moduleId)
         {
             GenericViewPagerFragment fragment = new GenericViewPagerFragment();
             GenericViewPagerFragment.viewpager = viewpgr;
+            fragment.moduleId = _moduleId;
             try
             {
                 Bundle args = new Bundle();

@@ -208,13 +208,11 @@ namespace TalraFen
 					imagesJson[i.ToString()] = new JObject { { "name", images[i].ServerName }, { "data", Convert.ToBase64String(stream.ToArray()) } };
 				}
 			}
-			// The keys are those the posts are read back with; a report opened without a module is
-			// about the request-report module itself.
-			int moduleId = Intent.GetIntExtra("moduleId", -1);
+			// The keys are those the posts are read back with.
 			JObject body = new JObject
 			{
 				{ "type", RequestType },
-				{ "module", moduleId >= 0 ? moduleId.ToString() : Utils.CheckRequestReport() },
+				{ "module", Intent.GetIntExtra("moduleId", -1).ToString() },
 				{ "contentId", Intent.GetStringExtra("contentId") ?? "" },
 				{ "categoryId", categoryId },
 				{ "title", title },

@@ -63,13 +63,15 @@ namespace Android.Runtime
         }
 
         /// <summary>Queues the start (activities start after the caller's current callback, as on Android).
-        /// An intent naming no activity of the app goes to another app: it's recorded in ExternalIntents.</summary>
+        /// An intent naming no activity of the app goes to another app: it's recorded in ExternalIntents (and answered, when
+        /// it's for a result, by AnswerForResult).</summary>
         public static void StartActivity(Activity from, Intent intent, int requestCode)
         {
             var type = intent.Component?.Resolve();
             if (type == null || !typeof(Activity).IsAssignableFrom(type))
             {
                 lock (ExternalIntents) ExternalIntents.Add(intent.ToString());
+                if (from != null && requestCode >= 0) Post(() => AnswerForResult(from, intent, requestCode));
                 return;
             }
             Post(() => Navigate(from, intent, type, requestCode));
