@@ -629,6 +629,7 @@ namespace TalraFen
 				Initialize ();
 				//popolate the answer 
 				PopulateAnswers (); 
+				setLastAnswerForDeletion ();
 				// Clears the input, so after a send the typed text is gone.
 				editTextMessage.Text = String.Empty; 
 				// Set slider image      

@@ -1,4 +1,4 @@
-// Stand-in for the Android device: the screen as text, and the launcher's commands (tap, type, item, page,
+// Stand-in for the Android device: the screen as text, and the launcher's commands (tap, type, item, pull, page,
 // button, back, start, push, wait, screen).
 using System;
 using System.Collections.Generic;
@@ -40,8 +40,17 @@ namespace Android.Runtime
             if (id == 0) throw new ArgumentException("no Resource.Id." + idName);
             var overlays = OverlayList();
             overlays.Reverse();
-            foreach (var o in overlays) { var v = o.Content?.FindViewById(id); if (v != null) return v; }
-            return Top?.ContentView?.FindViewById(id) ?? throw new ArgumentException("no view #" + idName + " on the screen");
+            foreach (var o in overlays) { var v = Shown(o.Content, id) ?? o.Content?.FindViewById(id); if (v != null) return v; }
+            return Shown(Top?.ContentView, id) ?? Top?.ContentView?.FindViewById(id) ?? throw new ArgumentException("no view #" + idName + " on the screen");
+        }
+
+        /// <summary>The first view of this id that shows (it and its parents visible), as a finger finds it among list rows.</summary>
+        static View Shown(View view, int id)
+        {
+            if (view == null || view.Visibility != ViewStates.Visible) return null;
+            if (view.Id == id) return view;
+            for (int i = 0; view is ViewGroup g && i < g.ChildCount; i++) { var v = Shown(g.GetChildAt(i), id); if (v != null) return v; }
+            return null;
         }
 
         static T FindView<T>(string idName) where T : View
@@ -69,6 +78,7 @@ namespace Android.Runtime
                         RunOnMain(() => FindView<Android.Widget.TextView>(Arg(words, 1)).Text = rest.Substring(words[1].Length).TrimStart());
                         break;
                     case "item": RunOnMain(() => FindView<Android.Widget.AdapterView>(Arg(words, 1)).TapItem(int.Parse(Arg(words, 2)))); break;
+                    case "pull": RunOnMain(() => FindView<Android.Widget.AbsListView>(Arg(words, 1)).Pull(int.Parse(Arg(words, 2)))); break;
                     case "page": RunOnMain(() => FindView<Android.Support.V4.View.ViewPager>(Arg(words, 1)).CurrentItem = int.Parse(Arg(words, 2))); break;
                     case "button":
                         RunOnMain(() =>

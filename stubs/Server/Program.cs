@@ -231,14 +231,15 @@ static class Routes
             });
             return J(new JsonObject { ["categories"] = new JsonArray(categories.ToArray()) });
         }));
-        // A user's requests or reports (user, type, limit, offset in the query or the body), newest first, with answers.
+        // A user's requests or reports (user, type, lang, limit, offset in the query or the body), newest first, each with
+        // its last answersLimit answers (oldest first); older ones come from request-get-answers.
         app.MapMethods("/api/request-report/all/{moduleId}", new[] { "GET", "POST" }, async (string moduleId, HttpRequest r) => { var b = await Body(r); return store.Run(db =>
         {
-            string client = ClientOfModule(db, moduleId), user = S(b["user"] ?? b["userId"]), type = S(b["type"]);
+            string client = ClientOfModule(db, moduleId), user = S(b["user"] ?? b["userId"]), type = S(b["type"]), lang = S(b["lang"]);
             var found = db["requests"].Where(q => S(q.Value["client"]) == client && S(q.Value["hidden"]) != "true"
-                    && (user == "" || S(q.Value["user"]) == user) && (type == "" || S(q.Value["type"]) == type))
+                    && (user == "" || S(q.Value["user"]) == user) && (type == "" || S(q.Value["type"]) == type) && (lang == "" || S(q.Value["lang"]) == lang))
                 .OrderByDescending(q => int.Parse(q.Key)).Skip(Int(b["offset"])).Take(Int(b["limit"]) > 0 ? Int(b["limit"]) : int.MaxValue);
-            return J(new JsonObject { ["requests"] = new JsonArray(found.Select(q => (JsonNode)RequestOut(db, q.Key)).ToArray()) });
+            return J(new JsonObject { ["requests"] = new JsonArray(found.Select(q => (JsonNode)RequestOut(db, q.Key, Int(b["answersLimit"]))).ToArray()) });
         }); });
         app.MapMethods("/api/request-report/request-get-answers/{requestId}", new[] { "GET", "POST" }, async (string requestId, HttpRequest r) => { var b = await Body(r); return store.Run(db =>
         {
@@ -261,7 +262,7 @@ static class Routes
                 ["id"] = id, ["client"] = client, ["user"] = userId, ["type"] = type, ["status"] = "rr_open", ["title"] = S(b["title"]),
                 ["lang"] = lang != "" ? lang : S(c["settings"]["settings"][0]["languages"][0]["shortName"]), ["date"] = Now(),
                 ["module"] = module, ["moduleTitle"] = S(c["modules"].AsArray().FirstOrDefault(m => S(m["id"]) == module)?["name"]),
-                ["contentId"] = S(b["contentId"]), ["contentTitle"] = S(b["contentTitle"]), ["categoryId"] = S(b["categoryId"] ?? b["category"]),
+                ["contentId"] = S(b["contentId"]), ["contentTitle"] = S(b["contentTitle"]) != "" ? S(b["contentTitle"]) : ContentTitle(c, module, lang, S(b["contentId"])), ["categoryId"] = S(b["categoryId"] ?? b["category"]),
                 ["gps"] = S(b["gps"]), ["hidden"] = false
             };
             db.Save("requests");
@@ -473,17 +474,32 @@ static class Routes
         return data;
     }
 
+    /// <summary>The title (or name) of the module's content with this id, in the language (the first one when it has none).</summary>
+    static string ContentTitle(JsonObject client, string moduleId, string lang, string contentId)
+    {
+        var content = client["modules"].AsArray().FirstOrDefault(m => S(m["id"]) == moduleId)?["fields_content"] as JsonObject;
+        var items = new Stack<JsonNode>(new[] { contentId == "" || content == null ? null : content[lang] ?? content.FirstOrDefault().Value });
+        while (items.Count > 0)
+        {
+            var n = items.Pop();
+            if (n is JsonObject o && S(o["id"]) == contentId && (o["title"] ?? o["name"]) != null) return S(o["title"] ?? o["name"]);
+            foreach (var child in n is JsonObject obj ? obj.Select(p => p.Value) : n as JsonArray ?? Enumerable.Empty<JsonNode>()) items.Push(child);
+        }
+        return "";
+    }
+
     static IEnumerable<JsonObject> Answers(Db db, string requestId) =>
         db["answers"].Select(a => a.Value.AsObject()).Where(a => S(a["request"]) == requestId);
 
     static JsonObject UserAnswer(Db db, string userId, string answerId) =>
         db["answers"][answerId] is JsonObject a && S(db["requests"][S(a["request"])]?["user"]) == userId ? a : null;
 
-    static JsonObject RequestOut(Db db, string id)
+    static JsonObject RequestOut(Db db, string id, int answersLimit)
     {
         var o = db["requests"][id].DeepClone().AsObject();
         o["date"] = PhpDate(S(o["date"]), "UTC");
-        o["answers"] = new JsonArray(Answers(db, id).OrderBy(a => Int(a["id"])).Select(a => (JsonNode)AnswerOut(a)).ToArray());
+        var answers = Answers(db, id).OrderByDescending(a => Int(a["id"])).Take(answersLimit > 0 ? answersLimit : int.MaxValue).Reverse();
+        o["answers"] = new JsonArray(answers.Select(a => (JsonNode)AnswerOut(a)).ToArray());
         return o;
     }
 

@@ -35,6 +35,13 @@ namespace PullToRefresharp.Android.Widget
 
         public void OnRefreshCompleted() { IsRefreshing = false; }
 
+        /// <summary>A finger pulling down past the top starts the refresh.</summary>
+        protected override bool OverScrollBy(int deltaX, int deltaY, int scrollX, int scrollY, int scrollRangeX, int scrollRangeY, int maxOverScrollX, int maxOverScrollY, bool isTouchEvent)
+        {
+            if (isTouchEvent && deltaY < 0 && scrollY == 0) ForceRefresh();
+            return base.OverScrollBy(deltaX, deltaY, scrollX, scrollY, scrollRangeX, scrollRangeY, maxOverScrollX, maxOverScrollY, isTouchEvent);
+        }
+
         /// <summary>While refreshing, the header shows above the list.</summary>
         public override void Describe(StringBuilder sb, int depth)
         {

@@ -200,8 +200,17 @@ namespace Android.Widget
         public bool IsItemChecked(int position) { return checkedItems.Contains(position); }
         public void ClearChoices() { checkedItems.Clear(); }
         public void SmoothScrollToPosition(int position) { }
-        /// <summary>A finger pulling the list deltaY pixels past its end (positive past the bottom).</summary>
-        public bool Pull(int deltaY) { return OverScrollBy(0, deltaY, 0, ScrollY, 0, 0, 0, 0, true); }
+        /// <summary>A finger pulling the list deltaY pixels past its end (positive past the bottom), in moves of 20 pixels.</summary>
+        public bool Pull(int deltaY)
+        {
+            bool past = false;
+            for (int step; deltaY != 0; deltaY -= step)
+            {
+                step = Math.Sign(deltaY) * Math.Min(Math.Abs(deltaY), 20);
+                past |= OverScrollBy(0, step, 0, ScrollY, 0, 0, 0, 0, true);
+            }
+            return past;
+        }
         /// <summary>Builds the rows again through the adapter.</summary>
         public void InvalidateViews() { RequestRows(); }
         public override bool PerformItemClick(View view, int position, long id)
