@@ -64,8 +64,7 @@ namespace Android.Runtime
         }
 
         /// <summary>Queues the start (activities start after the caller's current callback, as on Android).
-        /// An intent naming no activity of the app goes to another app: it's recorded in ExternalIntents (and answered, when
-        /// it's for a result, by AnswerForResult).</summary>
+        /// An intent naming no activity of the app goes to another app: it's recorded in ExternalIntents.</summary>
         public static void StartActivity(Activity from, Intent intent, int requestCode)
         {
             var type = intent.Component?.Resolve();
@@ -82,13 +81,16 @@ namespace Android.Runtime
 
         /// <summary>Another app answers an intent for a result; ours stops meanwhile. A gallery pick (GET_CONTENT or
         /// PICK, alone or in a chooser) answers the next file of the setting pick=FILE[,FILE...], entered in the media
-        /// provider, with its content URI; with none left, or for any other intent, the user came back: cancelled.</summary>
+        /// provider, with its content URI; with none left, the camera (IMAGE_CAPTURE, alone or among the chooser's
+        /// initial intents) writes the file of the setting camera=FILE to its output; else the user came back: cancelled.</summary>
         static void AnswerForResult(Activity from, Intent intent, int requestCode)
         {
             if (from.IsDestroyed) return;
             var target = intent.Action == Intent.ActionChooser ? intent.GetParcelableExtra(Intent.ExtraIntent) as Intent : intent;
-            string pick;
-            lock (Settings) Settings.TryGetValue("pick", out pick);
+            var camera = (intent.Extras.Values.GetValueOrDefault(Intent.ExtraInitialIntents) as Android.OS.IParcelable[] ?? new[] { target })
+                .OfType<Intent>().FirstOrDefault(i => i.Action == Android.Provider.MediaStore.ActionImageCapture);
+            string pick, shot;
+            lock (Settings) { Settings.TryGetValue("pick", out pick); Settings.TryGetValue("camera", out shot); }
             var files = pick != null ? pick.Split(',') : new string[0];
             var result = Result.Canceled;
             Intent data = null;
@@ -97,6 +99,12 @@ namespace Android.Runtime
                 var values = new ContentValues();
                 values.Put(Android.Provider.MediaStore.Images.Media.InterfaceConsts.Data, System.IO.Path.GetFullPath(files[picked++]));
                 data = new Intent().SetData(from.ContentResolver.Insert(Android.Provider.MediaStore.Images.Media.ExternalContentUri, values));
+                result = Result.Ok;
+            }
+            else if (camera != null && shot != null && camera.GetParcelableExtra(Android.Provider.MediaStore.ExtraOutput) is Android.Net.Uri output)
+            {
+                System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(output.Path));
+                System.IO.File.Copy(shot, output.Path, true);
                 result = Result.Ok;
             }
             from.pendingResults.Add(() => from.PerformActivityResult(requestCode, result, data));
