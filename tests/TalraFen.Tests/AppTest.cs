@@ -11,19 +11,18 @@ namespace TalraFen.Tests
 {
     /// <summary>
     /// Runs the app through the Android stand-in against the replacement server, started once in this process.
-    /// The app's personal folder ($HOME) is a folder of its own, emptied before each start.
+    /// The app's personal folder ($HOME) is a folder of its own; a fresh start empties it and gives the server
+    /// its seed data again, so that no test sees what another one stored.
     /// </summary>
     public abstract class AppTest
     {
         protected static readonly string Home = Path.Combine(Path.GetTempPath(), "talrafen-tests-" + Environment.ProcessId);
-        protected static readonly WebApplication Server;
+        protected static WebApplication Server;
 
         static AppTest()
         {
             Directory.CreateDirectory(Home);
             Environment.SetEnvironmentVariable("HOME", Home);
-            Server = ServerHost.Start(Path.Combine(Home, "server"));
-            WebRequest.DefaultWebProxy = new WebProxy(ServerHost.Url(Server));
         }
 
         /// <summary>Starts the app as the launcher does, in a new process (none of the app's state kept in memory),
@@ -36,9 +35,14 @@ namespace TalraFen.Tests
             Utils.selectedLanguage = "";
             Utils.userId = null;
             Utils.downloadRR = false;
-            if (fresh)
-                foreach (var entry in new DirectoryInfo(Home).EnumerateFileSystemInfos().Where(e => e.Name != "server"))
+            if (fresh || Server == null)
+            {
+                Server?.StopAsync().Wait();
+                foreach (var entry in new DirectoryInfo(Home).EnumerateFileSystemInfos())
                     if (entry is DirectoryInfo dir) dir.Delete(true); else entry.Delete();
+                Server = ServerHost.Start(Path.Combine(Home, "server"));
+                WebRequest.DefaultWebProxy = new WebProxy(ServerHost.Url(Server));
+            }
             Host.Launch(Assembly.Load("TalraFen"), settings.Select(s => s.Split('=', 2)).ToDictionary(kv => kv[0], kv => kv[1]));
             return Host.Screen();
         }
