@@ -20,8 +20,6 @@ namespace Android.Runtime
         /// <summary>Starts the app: its Application, then the activity marked MainLauncher; waits until idle.</summary>
         public static void Launch(Assembly app, IDictionary<string, string> settings)
         {
-            // A new start is a new process of the app: a fresh load of its assembly, whose classes start over.
-            if (AppAssembly != null) app = new System.Runtime.Loader.AssemblyLoadContext(null).LoadFromAssemblyPath(app.Location);
             AppAssembly = app;
             Settings.Clear();
             if (settings != null) foreach (var kv in settings) Settings[kv.Key] = kv.Value;

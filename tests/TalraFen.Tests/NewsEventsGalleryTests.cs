@@ -19,19 +19,37 @@ namespace TalraFen.Tests
             return Do("tap languageBtnOk");
         }
 
-        static string OpenNewsArticle(int index)
+        /// <summary>The number of the list's row that shows this text (other tests may add items before it).</summary>
+        static int Row(string screen, string text)
         {
-            Assert.Contains("== HomePageModuelActivity ==", Register("i5-news-" + index));
+            int row = -1;
+            foreach (var line in screen.Split('\n'))
+            {
+                if (line.Trim().StartsWith("row ")) row = int.Parse(line.Trim().Substring(4));
+                else if (row >= 0 && line.Contains(text)) return row;
+            }
+            throw new Xunit.Sdk.XunitException("No row shows " + text);
+        }
+
+        static string OpenNewsArticle(string device, string title)
+        {
+            Assert.Contains("== HomePageModuelActivity ==", Register(device));
             var list = Do("tap homePageModuelBtn2");
             Assert.Contains("TextView #TxtNewsDate \"2025-05-02\"", list);
-            Assert.Contains("TextView #txtNewsTitle \"New terrace\"", list);
-            return Do("item listview " + index);
+            return Do("item listview " + Row(list, "\"" + title + "\""));
+        }
+
+        static string OpenEvent(string device, string title)
+        {
+            Register(device);
+            var list = Do("tap homePageModuelBtn3");
+            return Do("item eventsList " + Row(list, "\"" + title + "\""));
         }
 
         [Fact]
         public void NewsArticleShowsItsPicturesBodyAndLinkAndPagesToTheNext()
         {
-            var article = OpenNewsArticle(0);
+            var article = OpenNewsArticle("i5-news-article", "Summer opening");
             Assert.Contains("== NewsModuleSubcategoryActivity ==", article);
             Assert.Contains("TextView #newsitemTitle \"Summer opening\"", article);
             Assert.Contains("TextView #nextTitle \"New terrace\"", article);
@@ -40,7 +58,7 @@ namespace TalraFen.Tests
 
             Assert.Contains("[intent] android.intent.action.VIEW data=http://www.talrafen.example/summer", Do("tap txtLinkImg1"));
 
-            var next = Do("page viewPager 1");
+            var next = Do("tap imgNextimg");
             Assert.Contains("TextView #newsitemTitle \"New terrace\"", next);
             Assert.Contains("TextView #previoustitle \"Summer opening\"", next);
         }
@@ -49,7 +67,7 @@ namespace TalraFen.Tests
         public void LongNewsBodyFillsThePageAndTheSetupGoesOn()
         {
             // A line of 200 words is two blocks of 100 words; the share buttons after it are wired.
-            var article = OpenNewsArticle(1);
+            var article = OpenNewsArticle("i5-news-long", "New terrace");
             Assert.Contains("JustifiedTextView \"Twenty new seats wait for you", article);
             Assert.Contains("a long day of work.\"", article);
             Assert.Equal(2, article.Split("JustifiedTextView").Length - 1);
@@ -59,7 +77,7 @@ namespace TalraFen.Tests
         [Fact]
         public void SharingAPictureHandsItToEachNetworksApp()
         {
-            OpenNewsArticle(0);
+            OpenNewsArticle("i5-news-share", "Summer opening");
             foreach (var (button, package) in new[] { ("imgFacebook", "com.facebook.katana"), ("imgGooglePLus", "com.google.android.apps.plus"), ("imgTwitter", "com.twitter.android"), ("imgLinkedin", "com.linkedin.android") })
                 Assert.Contains("[intent] android.intent.action.SEND type=image/* package=" + package + " android.intent.extra.STREAM=file://" + Path.Combine(Home, "Images", "News", "c.png"), Do("tap " + button));
         }
@@ -67,7 +85,7 @@ namespace TalraFen.Tests
         [Fact]
         public void FullScreenGalleryShowsThePicturesOfANewsItemAnEventAndAProduct()
         {
-            OpenNewsArticle(0);
+            OpenNewsArticle("i5-news-gallery", "Summer opening");
             var gallery = Do("tap NewsImgLayout");
             Assert.Contains("== FullScreenGalleryActivity ==", gallery);
             Assert.Contains("TextView #positionTransition \"1\"", gallery);
@@ -77,16 +95,14 @@ namespace TalraFen.Tests
             Do("back");
             Do("tap btnHomeMenu");
             Do("button Home");
-            Do("tap homePageModuelBtn3");
-            Do("item eventsList 0");
+            Do("item eventsList " + Row(Do("tap homePageModuelBtn3"), "\"Tasting evening\""));
             Assert.Contains("TextView #divider \" / 1\"", Do("tap imageLayoutEvent"));
 
             Do("back");
             Do("tap topbar_dec_btn");
             Do("button Home");
-            Do("tap homePageModuelBtn5");
-            Do("item listView 0");
-            Do("item listviewContent 0");
+            Do("item listView " + Row(Do("tap homePageModuelBtn5"), "\"Wines\""));
+            Do("item listviewContent " + Row(Do("screen"), "\"Red wine\""));
             gallery = Do("tap imageLayoutClick");
             Assert.Contains("== FullScreenGalleryActivity ==", gallery);
             Assert.Contains("TextView #divider \" / 1\"", gallery);
@@ -98,8 +114,7 @@ namespace TalraFen.Tests
             Register("i5-events-confirm");
             var list = Do("tap homePageModuelBtn3");
             Assert.Contains("TextView #EventsItemHeading \"20/06/2026 -- 19:00 - 22:00\"", list);
-            Assert.Contains("TextView #EventsItemSubHeading \"Tasting evening\"", list);
-            Do("item eventsList 0");
+            Do("item eventsList " + Row(list, "\"Tasting evening\""));
 
             var form = Do("tap btnPageEventsConfirmation");
             Assert.Contains("EditText #txtName \"Anna Rossi\"", form);
@@ -123,9 +138,7 @@ namespace TalraFen.Tests
         [Fact]
         public void SetAlertAddsTheEventToTheCalendarOnce()
         {
-            Register("i5-events-alert");
-            Do("tap homePageModuelBtn3");
-            Do("item eventsList 0");
+            OpenEvent("i5-events-alert", "Tasting evening");
             Assert.Contains("[toast] Event added", Do("tap btnPageEventsSetAlert"));
             Assert.Contains("[toast] This event has already been added.", Do("tap btnPageEventsSetAlert"));
         }
@@ -133,15 +146,12 @@ namespace TalraFen.Tests
         [Fact]
         public void EventArrowsPageAndOnlyAConfirmableEventOffersConfirmation()
         {
-            Register("i5-events-arrows");
-            Do("tap homePageModuelBtn3");
-            Assert.Contains("TextView #txtNextTitle \"Cooking class\"", Do("item eventsList 0"));
+            Assert.Contains("TextView #txtNextTitle \"Cooking class\"", OpenEvent("i5-events-arrows", "Tasting evening"));
             var next = Do("tap imgNext");
-            Assert.Contains("ViewPager #eventsViewPager page 1/2", next);
             Assert.Contains("TextView #txtPageEventsSubTitle \"Cooking class\"", next);
             Assert.DoesNotContain("btnPageEventsConfirmation", next);
             var prev = Do("tap imgPrev");
-            Assert.Contains("ViewPager #eventsViewPager page 0/2", prev);
+            Assert.Contains("TextView #txtPageEventsSubTitle \"Tasting evening\"", prev);
             Assert.Contains("Button #btnPageEventsConfirmation", prev);
         }
 

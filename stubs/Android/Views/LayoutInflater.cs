@@ -100,9 +100,8 @@ namespace Android.Views
             Type type;
             lock (types)
             {
-                // The app's classes are those of its current load (a new start loads it anew).
-                if (types.TryGetValue(tag, out type) && (type.Assembly == typeof(View).Assembly || type.Assembly == Host.AppAssembly)) return type;
-                var all = AppDomain.CurrentDomain.GetAssemblies().Where(a => a.GetName().Name != Host.AppAssembly?.GetName().Name).Concat(new[] { Host.AppAssembly }).Where(a => a != null).Distinct()
+                if (types.TryGetValue(tag, out type)) return type;
+                var all = AppDomain.CurrentDomain.GetAssemblies().Concat(new[] { Host.AppAssembly }).Where(a => a != null).Distinct()
                     .SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); } })
                     .Where(t => typeof(View).IsAssignableFrom(t) && !t.IsAbstract).ToList();
                 if (tag.Contains('.'))
