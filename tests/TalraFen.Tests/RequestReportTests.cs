@@ -130,6 +130,30 @@ namespace TalraFen.Tests
         }
 
         [Fact]
+        public void ARequestFromTheContactPageIsAboutTheModuleAndItsChatSaysSo()
+        {
+            Register("00000000000008a7");
+            Do("tap homePageModuelBtn4");
+            Do("tap imgReqRep");
+            Do("type txtTitle Parking");
+            Do("type editTextMessage Is there parking?");
+            Do("tap btnRRSend");
+            var request = Stored("requests", "title", "Parking");
+            Assert.Equal("5", request["module"].ToString());
+            Assert.Equal("", request["contentId"].ToString());
+
+            Do("button News");
+            Do("tap btnMenu");
+            Do("item listMenu 2");
+            var screen = Do("item RequestListView 0");
+            Assert.Contains("#txtTopTitle \"Parking\"", screen);
+            Assert.Contains("#textInfoModuleRequest \"Contact\"", screen);
+            Assert.Contains("\"Is there parking?\"", screen);
+            // The user's own answer is the last: it can be deleted.
+            Assert.Contains("#btndDeleteMessage \"Delete\"\n", screen);
+        }
+
+        [Fact]
         public void TheChatShowsTheLastAnswersMarksTheBusinessOnesReadAndPullsOlderOnes()
         {
             string user = Register("00000000000008a4");
