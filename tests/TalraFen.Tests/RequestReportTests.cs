@@ -48,6 +48,18 @@ namespace TalraFen.Tests
             JsonNode.Parse(File.ReadAllText(Path.Combine(Home, "server", file + ".json"))).AsObject()
                 .Select(p => p.Value.AsObject()).LastOrDefault(o => o[field]?.ToString() == value);
 
+        /// <summary>The number of the row of a list on the screen that shows this text.</summary>
+        static int Row(string screen, string list, string text)
+        {
+            int row = -1;
+            foreach (var line in screen.Substring(screen.IndexOf("#" + list + " rows:")).Split('\n').Skip(1))
+            {
+                if (line.Trim().StartsWith("row ")) row = int.Parse(line.Trim().Substring(4));
+                else if (line.Contains("\"" + text + "\"")) return row;
+            }
+            return -1;
+        }
+
         static int Rows(string screen, string list) =>
             int.Parse(screen.Split('\n').First(l => l.Contains("#" + list + " rows: ")).Split("rows: ")[1]);
 
@@ -106,8 +118,8 @@ namespace TalraFen.Tests
         public void ANewRequestFromANewsItemIsSentAboutItAndListed()
         {
             Register("00000000000008a3");
-            Do("tap homePageModuelBtn2");
-            Do("item listview 0");
+            // Other tests may add news before it.
+            Do("item listview " + Row(Do("tap homePageModuelBtn2"), "listview", "Summer opening"));
             var screen = Do("tap imgReportRequest");
             Assert.Contains("== RequestModuleContentActivity ==", screen);
             Assert.Contains("\"Information\"", screen);
