@@ -48,6 +48,18 @@ namespace TalraFen.Tests
             JsonNode.Parse(File.ReadAllText(Path.Combine(Home, "server", file + ".json"))).AsObject()
                 .Select(p => p.Value.AsObject()).LastOrDefault(o => o[field]?.ToString() == value);
 
+        /// <summary>The number of the row of a list on the screen that shows this text.</summary>
+        static int Row(string screen, string list, string text)
+        {
+            int row = -1;
+            foreach (var line in screen.Substring(screen.IndexOf("#" + list + " rows:")).Split('\n').Skip(1))
+            {
+                if (line.Trim().StartsWith("row ")) row = int.Parse(line.Trim().Substring(4));
+                else if (line.Contains("\"" + text + "\"")) return row;
+            }
+            return -1;
+        }
+
         static int Rows(string screen, string list) =>
             int.Parse(screen.Split('\n').First(l => l.Contains("#" + list + " rows: ")).Split("rows: ")[1]);
 
@@ -106,8 +118,8 @@ namespace TalraFen.Tests
         public void ANewRequestFromANewsItemIsSentAboutItAndListed()
         {
             Register("00000000000008a3");
-            Do("tap homePageModuelBtn2");
-            Do("item listview 0");
+            // Other tests may add news before it.
+            Do("item listview " + Row(Do("tap homePageModuelBtn2"), "listview", "Summer opening"));
             var screen = Do("tap imgReportRequest");
             Assert.Contains("== RequestModuleContentActivity ==", screen);
             Assert.Contains("\"Information\"", screen);
@@ -127,6 +139,30 @@ namespace TalraFen.Tests
             Assert.Equal("Summer opening", request["contentTitle"].ToString());
             Assert.Equal("1", request["categoryId"].ToString());
             Assert.Equal("Open on Sunday?", Stored("answers", "request", request["id"].ToString())["description"].ToString());
+        }
+
+        [Fact]
+        public void ARequestFromTheContactPageIsAboutTheModuleAndItsChatSaysSo()
+        {
+            Register("00000000000008a7");
+            Do("tap homePageModuelBtn4");
+            Do("tap imgReqRep");
+            Do("type txtTitle Parking");
+            Do("type editTextMessage Is there parking?");
+            Do("tap btnRRSend");
+            var request = Stored("requests", "title", "Parking");
+            Assert.Equal("5", request["module"].ToString());
+            Assert.Equal("", request["contentId"].ToString());
+
+            Do("button News");
+            Do("tap btnMenu");
+            Do("item listMenu 2");
+            var screen = Do("item RequestListView 0");
+            Assert.Contains("#txtTopTitle \"Parking\"", screen);
+            Assert.Contains("#textInfoModuleRequest \"Contact\"", screen);
+            Assert.Contains("\"Is there parking?\"", screen);
+            // The user's own answer is the last: it can be deleted.
+            Assert.Contains("#btndDeleteMessage \"Delete\"\n", screen);
         }
 
         [Fact]
