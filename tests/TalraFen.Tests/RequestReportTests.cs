@@ -13,9 +13,6 @@ namespace TalraFen.Tests
         /// <summary>A new user registers on this device (its own id, so its own user on the server); gives the user id.</summary>
         static string Register(string device, params string[] settings)
         {
-            // A new install is a new process: no user is left from an earlier start in this one.
-            Utils.userId = null;
-            Utils.userInfoJsonObject = null;
             Start(true, settings.Append("android_id=" + device).ToArray());
             Do("tap regNortaLixLayout");
             Do("type setupNameTxt Ann");
