@@ -256,20 +256,7 @@ namespace TalraFen
 		{
 			try
 			{
-				App._dir = new Java.IO.File(Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryPictures), "nortalix");
-				if (!App._dir.Exists())
-				{
-					App._dir.Mkdirs();
-				}
-				Intent gallery = new Intent();
-				gallery.SetType("image/*");
-				gallery.SetAction(Intent.ActionGetContent);
-				Intent camera = new Intent(MediaStore.ActionImageCapture);
-				App._file = new Java.IO.File(App._dir, String.Format("myPhoto_{0}.jpg", Guid.NewGuid()));
-				camera.PutExtra(MediaStore.ExtraOutput, Android.Net.Uri.FromFile(App._file));
-				Intent chooserIntent = Intent.CreateChooser(gallery, "Select photo");
-				chooserIntent.PutExtra(Intent.ExtraInitialIntents, new Intent[] { camera });
-				StartActivityForResult(chooserIntent, 0);
+				startPhotoChooser();
 			}
 			catch (Exception ex)
 			{
