@@ -125,8 +125,10 @@ namespace TalraFen.Tests
             Assert.DoesNotContain("[dialog]", Do("tap btnPopupOk"));
 
             string userId = File.ReadAllText(Path.Combine(Home, "userid.txt")).Trim();
-            var stored = File.ReadAllText(Path.Combine(Home, "server", "confirmations.json"));
-            Assert.Contains("\"user\": \"" + userId + "\"", stored);
+            var stored = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(Path.Combine(Home, "server", "confirmations.json"))).AsObject()
+                .Select(c => c.Value).Single(c => c["user"].ToString() == userId);
+            Assert.Equal("111", stored["event"].ToString());
+            Assert.Equal(2, stored["peopleNumber"].GetValue<int>());
             Assert.Contains("Via Dante 5", File.ReadAllText(Path.Combine(Home, "userInfoJson.txt")));
 
             // The refreshed details fill the next form; the server refuses a second confirmation.
