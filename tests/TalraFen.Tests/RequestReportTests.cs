@@ -13,9 +13,6 @@ namespace TalraFen.Tests
         /// <summary>A new user registers on this device (its own id, so its own user on the server); gives the user id.</summary>
         static string Register(string device, params string[] settings)
         {
-            // A new install is a new process: no user is left from an earlier start in this one.
-            Utils.userId = null;
-            Utils.userInfoJsonObject = null;
             Start(true, settings.Append("android_id=" + device).ToArray());
             Do("tap regNortaLixLayout");
             Do("type setupNameTxt Ann");
@@ -47,6 +44,18 @@ namespace TalraFen.Tests
         static JsonObject Stored(string file, string field, string value) =>
             JsonNode.Parse(File.ReadAllText(Path.Combine(Home, "server", file + ".json"))).AsObject()
                 .Select(p => p.Value.AsObject()).LastOrDefault(o => o[field]?.ToString() == value);
+
+        /// <summary>The number of the row of a list on the screen that shows this text.</summary>
+        static int Row(string screen, string list, string text)
+        {
+            int row = -1;
+            foreach (var line in screen.Substring(screen.IndexOf("#" + list + " rows:")).Split('\n').Skip(1))
+            {
+                if (line.Trim().StartsWith("row ")) row = int.Parse(line.Trim().Substring(4));
+                else if (line.Contains("\"" + text + "\"")) return row;
+            }
+            return -1;
+        }
 
         static int Rows(string screen, string list) =>
             int.Parse(screen.Split('\n').First(l => l.Contains("#" + list + " rows: ")).Split("rows: ")[1]);
@@ -106,8 +115,8 @@ namespace TalraFen.Tests
         public void ANewRequestFromANewsItemIsSentAboutItAndListed()
         {
             Register("00000000000008a3");
-            Do("tap homePageModuelBtn2");
-            Do("item listview 0");
+            // Other tests may add news before it.
+            Do("item listview " + Row(Do("tap homePageModuelBtn2"), "listview", "Summer opening"));
             var screen = Do("tap imgReportRequest");
             Assert.Contains("== RequestModuleContentActivity ==", screen);
             Assert.Contains("\"Information\"", screen);
@@ -127,6 +136,30 @@ namespace TalraFen.Tests
             Assert.Equal("Summer opening", request["contentTitle"].ToString());
             Assert.Equal("1", request["categoryId"].ToString());
             Assert.Equal("Open on Sunday?", Stored("answers", "request", request["id"].ToString())["description"].ToString());
+        }
+
+        [Fact]
+        public void ARequestFromTheContactPageIsAboutTheModuleAndItsChatSaysSo()
+        {
+            Register("00000000000008a7");
+            Do("tap homePageModuelBtn4");
+            Do("tap imgReqRep");
+            Do("type txtTitle Parking");
+            Do("type editTextMessage Is there parking?");
+            Do("tap btnRRSend");
+            var request = Stored("requests", "title", "Parking");
+            Assert.Equal("5", request["module"].ToString());
+            Assert.Equal("", request["contentId"].ToString());
+
+            Do("button News");
+            Do("tap btnMenu");
+            Do("item listMenu 2");
+            var screen = Do("item RequestListView 0");
+            Assert.Contains("#txtTopTitle \"Parking\"", screen);
+            Assert.Contains("#textInfoModuleRequest \"Contact\"", screen);
+            Assert.Contains("\"Is there parking?\"", screen);
+            // The user's own answer is the last: it can be deleted.
+            Assert.Contains("#btndDeleteMessage \"Delete\"\n", screen);
         }
 
         [Fact]
