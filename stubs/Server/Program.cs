@@ -77,14 +77,15 @@ static class Routes
             return Ok(new() { ["lastUpdate"] = Record(db, id, "settings", c["settings"].DeepClone()) });
         }); });
 
-        // Client modules: the main menu is the modules in their order; lastUpdate is the last recorded update.
+        // Client modules: the main menu is the modules in their order, but those kept out of it ("inMenu": false);
+        // lastUpdate is the last recorded update.
         app.MapGet("/api/client/{id}/modules", (string id) => store.Run(db =>
         {
             if (Client(db, id) is not JsonObject c) return Fail(404, "No such client");
             var modules = c["modules"].AsArray();
             return J(new JsonObject
             {
-                ["main_menu"] = new JsonArray(modules.Select(m => (JsonNode)new JsonObject { ["id"] = m["id"].DeepClone(), ["type"] = S(m["type"]), ["name"] = S(m["name"]) }).ToArray()),
+                ["main_menu"] = new JsonArray(modules.Where(m => m["inMenu"]?.GetValue<bool>() != false).Select(m => (JsonNode)new JsonObject { ["id"] = m["id"].DeepClone(), ["type"] = S(m["type"]), ["name"] = S(m["name"]) }).ToArray()),
                 ["client_modules"] = modules.DeepClone(),
                 ["lastUpdate"] = LastUpdate(db, id)
             });
