@@ -29,12 +29,19 @@ namespace TalraFen.Tests
         /// after a first install when fresh, and returns the screen.</summary>
         protected static string Start(bool fresh, params string[] settings)
         {
+            // The screens of the earlier process go, and their fragments with them, which listen to static events.
+            if (Host.AppAssembly != null)
+            {
+                Host.RunOnMain(() => Host.Stack.ToList().ForEach(a => a.Finish()));
+                Host.WaitIdle();
+            }
             Utils.jsonObject = null;
             Utils.clientSettingsJsonObject = null;
             Utils.userInfoJsonObject = null;
             Utils.selectedLanguage = "";
             Utils.userId = null;
             Utils.downloadRR = false;
+            Utils.BasketItems.Clear();
             if (fresh || Server == null)
             {
                 Server?.StopAsync().Wait();
