@@ -44,9 +44,9 @@ namespace TalraFen
         {
             try
             {
-                if (null != basketItems)
+                if (null != BasketItems)
                 {
-                    foreach (OrderBasketItem item in basketItems)
+                    foreach (OrderBasketItem item in BasketItems)
                     {
                         if (item.ProductId.Equals(productId))
                         {
@@ -75,9 +75,9 @@ namespace TalraFen
             int total = 0;
             try
             {
-                if (null != basketItems)
+                if (null != BasketItems)
                 {
-                    foreach (OrderBasketItem item in basketItems)
+                    foreach (OrderBasketItem item in BasketItems)
                     {
                         if (item.ProductId.Equals(productId))
                         {

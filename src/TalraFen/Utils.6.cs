@@ -43,13 +43,7 @@ namespace TalraFen
         public static List<ClientModules> clients;
         public static string PIN;
 
-        private static List<OrderBasketItem> basketItems = new List<OrderBasketItem>();
-
-        public static List<OrderBasketItem> BasketItems
-        {
-            get { return basketItems; }
-            set { basketItems = value; }
-        }
+        public static List<OrderBasketItem> BasketItems = new List<OrderBasketItem>();
 
         // Requests and reports: the first pages as received, and the pages loaded after them.
         public static JObject requestReportCategories;
