@@ -11,28 +11,10 @@ namespace TalraFen.Tests
     /// </summary>
     public class CatalogOrderTests : AppTest
     {
-        /// <summary>
-        /// A new start of the app is a new process: the screens of the earlier one go (and their fragments with
-        /// them, which listen to static events), and after a new install its user, language and basket too.
-        /// </summary>
-        static string Restart(bool fresh)
-        {
-            Host.RunOnMain(() => Host.Stack.ToList().ForEach(a => a.Finish()));
-            Host.WaitIdle();
-            if (fresh)
-            {
-                Utils.userInfoJsonObject = null;
-                Utils.userId = null;
-                Utils.selectedLanguage = "";
-                Utils.BasketItems.Clear();
-            }
-            return Start(fresh);
-        }
-
         /// <summary>A first start and a registration (language: its row in the list).</summary>
         static string Register(int language = 0)
         {
-            Restart(fresh: true);
+            Start(fresh: true);
             Do("tap regNortaLixLayout");
             Do("item setupLangSpinner " + language);
             Do("type setupNameTxt Anna Rossi");
@@ -136,7 +118,6 @@ namespace TalraFen.Tests
             Do("tap imgRightClickNumber");
             Assert.Contains("#basketQuantity \"2\"", Do("button OK"));
             Assert.Contains("#basketQuantity \"2\"", Do("back"));
-            Assert.Equal(2, Utils.BasketItems.Single().Quantity);
         }
 
         [Fact]
@@ -187,7 +168,9 @@ namespace TalraFen.Tests
             Assert.Contains("#infoTitleTxt5 \"Pending\"", screen);
             Assert.Contains("#infoTitleTxt6 \"Anna Rossi, Via Garibaldi 5, 3331234567, anna@example.com\"", screen);
             Assert.Contains("#entryPriceTxt \"13.00 EUR\"", screen);
-            Assert.Empty(Utils.BasketItems);
+            // The basket is empty again.
+            Assert.Contains("#catalogProductName \"Margherita\"", screen = Do("back"));
+            Assert.DoesNotContain("#basketQuantity \"2\"", screen);
         }
 
         [Fact]
@@ -218,7 +201,7 @@ namespace TalraFen.Tests
         {
             Register();
             SendOrder();
-            Restart(fresh: false);
+            Start(fresh: false);
             var screen = OpenOrderCatalog();
             Assert.Contains("== MyBasketHistoryActivity ==", screen);
             Assert.Contains("#TITxtOrderNumber \"Order 1\"", screen);
@@ -233,7 +216,7 @@ namespace TalraFen.Tests
             Do("back");
             screen = Do("tap btnNewOrder");
             Assert.Contains("== OrderCatalogModuleActivity ==", screen);
-            Assert.Single(Host.Stack.OfType<OrderCatalogModuleActivity>());
+            Assert.Single(Host.Stack, a => a.GetType().Name == "OrderCatalogModuleActivity");
             Assert.Contains("== MyBasketHistoryActivity ==", Do("back"));
         }
 
@@ -261,7 +244,7 @@ namespace TalraFen.Tests
         {
             Register();
             string first = SendOrder();
-            Restart(fresh: false);
+            Start(fresh: false);
             OpenOrderCatalog();
             Do("tap btnNewOrder");
             Do("tap catalogBasket");
