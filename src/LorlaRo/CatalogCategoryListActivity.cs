@@ -176,7 +176,7 @@ namespace TalraFen
 					inf.Name = jsonMainMenuTok["name"].ToString();
 					inf.Type = jsonMainMenuTok["type"].ToString();
 
-					itemsTop.Add (inf);
+					if (!inf.Type.Equals("home-page")) itemsTop.Add (inf);
 				}
 				}
 
@@ -200,7 +200,7 @@ namespace TalraFen
 					iconTextLabel.SetTextSize(Android.Util.ComplexUnitType.Px, (float)Utils.fromDpToPx(12));
 					iconTextLabel.SetTypeface(TypeFaces.getTypeface(this, "Verdana.ttf"), TypefaceStyle.Normal);
 					iconTextLabel.Gravity = GravityFlags.CenterHorizontal;
-					buttonCount++;
+					if (!jTok["type"].ToString().Equals("home-page")) buttonCount++;
 					bottomBarIcon.SetBackgroundResource (Resource.Drawable.home_bottom_border);
 
 					//menu type
@@ -446,9 +446,9 @@ namespace TalraFen
 				}
 			}
 
-				// The first five main_menu entries are the bottom tabs, so only the rest go into
-				// the slide-out menu; with five or fewer entries the menu keeps just the fixed
-				// items added below.
+				// The first five main_menu entries other than home-page are the bottom tabs, so
+				// only the rest go into the slide-out menu; with five or fewer entries the menu
+				// keeps just the fixed items added below.
 				if (itemsTop.Count >= 5)
 				{
 					itemsTop.RemoveRange(0, 5);
@@ -648,7 +648,7 @@ namespace TalraFen
 					iconTextLabel.SetTextSize(Android.Util.ComplexUnitType.Px, (float)Utils.fromDpToPx(12));
 					iconTextLabel.SetTypeface(TypeFaces.getTypeface(this, "Verdana.ttf"), TypefaceStyle.Normal);
 					iconTextLabel.Gravity = GravityFlags.CenterHorizontal;
-					buttonCount++;
+					if (!jTok["type"].ToString().Equals("home-page")) buttonCount++;
 					bottomBarIcon.SetBackgroundResource (Resource.Drawable.home_bottom_border);
 
 					//menu type

@@ -592,7 +592,8 @@ namespace TalraFen
 				{
 					if (tableItems != null && tableItems.Count > 0)
 					{
-						player.CueVideo(tableItems[0].Heading);
+						VIDEO_ID = tableItems[0].Heading;
+						player.CueVideo(VIDEO_ID);
 					}
 				}
 				else
