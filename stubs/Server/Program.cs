@@ -49,6 +49,8 @@ public static class ServerHost
             }
         });
         Routes.Map(app, store);
+        Directions.Map(app);
+        FacebookPicture.Map(app);
         app.Start();
         return app;
     }
