@@ -16,15 +16,7 @@ namespace TalraFen
 		{
 			if (String.IsNullOrEmpty(strIn))
 				return false;
-			try
-			{
-				return Regex.IsMatch(strIn.Trim(), @"^[a-z0-9._%+\-]+@([a-z0-9]([a-z0-9\-]*[a-z0-9])?\.)+[a-z]{2,}$",
-					RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(250));
-			}
-			catch (RegexMatchTimeoutException)
-			{
-				return false;
-			}
+			return Regex.IsMatch(strIn.Trim(), @"^[a-z0-9._%+\-]+@([a-z0-9]([a-z0-9\-]*[a-z0-9])?\.)+[a-z]{2,}$", RegexOptions.IgnoreCase);
 		}
 	}
 }
