@@ -175,6 +175,7 @@ namespace TalraFen
 					TopMenuListInfo inf = new TopMenuListInfo();
 					inf.Name = jsonMainMenuTok["name"].ToString();
 					inf.Type = jsonMainMenuTok["type"].ToString();
+					inf.Id = jsonMainMenuTok["id"].ToString();
 
 					if (!inf.Type.Equals("home-page")) itemsTop.Add (inf);
 				}
@@ -1111,13 +1112,13 @@ namespace TalraFen
 				{
 					
 				int moduleId = 1;
-				// The slide-out list holds main_menu entries from index 5 on, so position 0 maps
-				// to main_menu[5]; the fixed invite, settings and content items sit after them and
-				// are handled above, so they never reach this lookup. If TryParse fails, moduleId
-				// becomes 0, not 1.
-				Int32.TryParse(Utils.jsonObject["main_menu"][e.Position + 5]["id"].ToString(), out moduleId);
+				// The slide-out list holds the main_menu entries after the five bottom tabs, each
+				// with its id and type; the fixed invite, settings and content items sit after them
+				// and are handled above, so they never reach this lookup. If TryParse fails,
+				// moduleId becomes 0, not 1.
+				Int32.TryParse(itemsTop[e.Position].Id, out moduleId);
 
-				switch (Utils.jsonObject["main_menu"][e.Position + 5]["type"].ToString ()) {
+				switch (itemsTop[e.Position].Type) {
 				case "contact":
 					Intent newIntent = new Intent (this, typeof(ContactModuleActivity));
 					newIntent.SetFlags (ActivityFlags.ReorderToFront);
