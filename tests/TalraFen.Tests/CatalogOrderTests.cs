@@ -1,5 +1,4 @@
 using System.Globalization;
-using System.Text.Json.Nodes;
 using Android.Runtime;
 using Xunit;
 
@@ -11,26 +10,11 @@ namespace TalraFen.Tests
     /// </summary>
     public class CatalogOrderTests : AppTest
     {
-        /// <summary>A first start and a registration (language: its row in the list).</summary>
-        static string Register(int language = 0)
-        {
-            Start(fresh: true);
-            Do("tap regNortaLixLayout");
-            Do("item setupLangSpinner " + language);
-            Do("type setupNameTxt Anna Rossi");
-            Do("type setupEmailTxt anna@example.com");
-            Do("type setupMobileTxt 3331234567");
-            Do("type setupAddressTxt Via Po 2");
-            Do("tap settingsPrivacyCheckBox");
-            return Do("tap languageBtnOk");
-        }
-
         /// <summary>From the home page: the catalog, its side menu, and the menu's order catalog entry.</summary>
         static string OpenOrderCatalog()
         {
             Do("tap homePageModuelBtn5");
-            Do("tap backbutton");
-            return Do("item menulistViewID 1");
+            return Do("item menulistViewID " + Row(Do("tap backbutton"), "menulistViewID", "Order"));
         }
 
         /// <summary>Two Margherita Normal (6.50) through the row's basket button, then the basket.</summary>
@@ -55,17 +39,17 @@ namespace TalraFen.Tests
         static string[] SavedOrders() =>
             Directory.GetFiles(Path.Combine(Home, "Orders")).Select(Path.GetFileName).OrderBy(n => int.Parse(n.Split('-')[0])).ToArray();
 
-        static JsonNode ServerFile(string name) => JsonNode.Parse(File.ReadAllText(Path.Combine(Home, "server", name + ".json")));
-
         [Fact]
         public void SimpleCatalogListsCategoriesPagesThemAndShowsAProduct()
         {
-            Register();
+            Register("anna@example.com");
             var screen = Do("tap homePageModuelBtn5");
             Assert.Contains("== CatalogCategoryListActivity ==", screen);
             Assert.Contains("#catalogListHeading \"Wines\"", screen);
             Assert.Contains("#catalogListHeading \"Oils\"", screen);
             Assert.Contains("ImageView #catalogListThumb (image)", screen);
+            // The bottom bar's five places: the modules after the home page, the catalog the fifth.
+            Assert.Contains("TextView \"Contact\"\n    LinearLayout\n      TextView \"Catalog\"", screen);
 
             screen = Do("item listView 1");
             Assert.Contains("== CatalogModuleActivity ==", screen);
@@ -90,7 +74,7 @@ namespace TalraFen.Tests
         [Fact]
         public void OrderCatalogPutsTheChosenPriceLinesIntoTheBasket()
         {
-            Register();
+            Register("anna@example.com");
             var screen = OpenOrderCatalog();
             Assert.Contains("== OrderCatalogModuleActivity ==", screen);
             Assert.Contains("#order_catalog_next_cat \"Drinks\"", screen);
@@ -123,7 +107,7 @@ namespace TalraFen.Tests
         [Fact]
         public void BasketChangesQuantitiesDeletesLinesAndRefusesToSendWhenEmpty()
         {
-            Register();
+            Register("anna@example.com");
             var screen = FillBasket();
             Assert.Contains("== MyBasketModuleActivity ==", screen);
             Assert.Contains("#entryProdName \"Margherita - Normal\"", screen);
@@ -147,20 +131,20 @@ namespace TalraFen.Tests
         [Fact]
         public void SendingAnOrderPostsTheUserAndTheOrderAndShowsItPending()
         {
-            Register();
-            string userId = File.ReadAllText(Path.Combine(Home, "userid.txt")).Trim();
+            Register("anna@example.com");
+            string userId = UserId;
             FillBasket();
             Do("tap basketStep1AddressTxt");
             Do("type txtAddress Via Garibaldi 5");
             Do("tap sexFCheckbox");
             Assert.Contains("\"Anna Rossi, Via Garibaldi 5, 3331234567, anna@example.com\"", Do("tap btnPopupOk"));
-            Assert.Equal("Via Garibaldi 5", ServerFile("users")[userId]["address"].ToString());
-            Assert.Equal("female", ServerFile("users")[userId]["gender"].ToString());
+            Assert.Equal("Via Garibaldi 5", Stored("users")[userId]["address"].ToString());
+            Assert.Equal("female", Stored("users")[userId]["gender"].ToString());
 
             var screen = Do("tap basketConfirmBtn");
             string orderId = SavedOrders().Single().Split('-')[0];
             Assert.Equal(orderId + "-2.txt", SavedOrders().Single());
-            var order = ServerFile("orders")[orderId];
+            var order = Stored("orders")[orderId];
             Assert.Equal(userId, order["user"].ToString());
             Assert.Equal(6.5, (double)order["orderItems"][0]["price"]);
             Assert.Equal(13.0, (double)order["totalPrice"]);
@@ -176,7 +160,7 @@ namespace TalraFen.Tests
         [Fact]
         public void OrderStatusGoesToTheServerAndAStatusPushMovesTheOrder()
         {
-            Register();
+            Register("anna@example.com");
             string orderId = SendOrder();
             Assert.Contains("[notification] TalraFen: Your order is confirmed",
                 Do("push orderId=" + orderId + " status=oco_confirmed moduleId=7 catalogId=1 message=Your order is confirmed date=13-12-2026 20:15:00"));
@@ -188,7 +172,7 @@ namespace TalraFen.Tests
             Assert.Contains("#infoTitleTxt8 \"13-12-2026 20:15\"", screen);
 
             Do("tap btnCancel");
-            Assert.Equal("oco_canceled", ServerFile("orders")[orderId]["status"].ToString());
+            Assert.Equal("oco_canceled", Stored("orders")[orderId]["status"].ToString());
             Do("push orderId=" + orderId + " status=oco_canceled moduleId=7 catalogId=1 message=Cancelled as asked date=13-12-2026 20:20:00");
             Do("button TalraFen");
             screen = Do("button Press here to cancel it permanently");
@@ -199,7 +183,7 @@ namespace TalraFen.Tests
         [Fact]
         public void OrderHistoryListsTheOrdersOpensOneAndStartsANewOrderOnce()
         {
-            Register();
+            Register("anna@example.com");
             SendOrder();
             Start(fresh: false);
             var screen = OpenOrderCatalog();
@@ -226,9 +210,11 @@ namespace TalraFen.Tests
             var culture = Host.RunOnMain(() => CultureInfo.CurrentCulture);
             try
             {
-                Register(language: 1);
+                FillRegistration("anna@example.com");
+                Do("item setupLangSpinner 1");
+                Do("tap languageBtnOk");
                 string orderId = SendOrder();
-                var order = ServerFile("orders")[orderId];
+                var order = Stored("orders")[orderId];
                 Assert.Equal(6.5, (double)order["orderItems"][0]["price"]);
                 Assert.Equal(13.0, (double)order["totalPrice"]);
                 Assert.Contains("#entryPriceTxt \"13,00 EUR\"", Do("screen"));
@@ -242,7 +228,7 @@ namespace TalraFen.Tests
         [Fact]
         public void EachOrderOfTheDeviceGetsItsOwnNumber()
         {
-            Register();
+            Register("anna@example.com");
             string first = SendOrder();
             Start(fresh: false);
             OpenOrderCatalog();
@@ -254,8 +240,8 @@ namespace TalraFen.Tests
             Do("tap basketConfirmBtn");
             string second = SavedOrders().Last().Split('-')[0];
             Assert.NotEqual(first, second);
-            var orders = ServerFile("orders");
-            string userId = File.ReadAllText(Path.Combine(Home, "userid.txt")).Trim();
+            var orders = Stored("orders");
+            string userId = UserId;
             Assert.Equal(userId + "_1", orders[first]["deviceOrdNum"].ToString());
             Assert.Equal(userId + "_2", orders[second]["deviceOrdNum"].ToString());
         }

@@ -13,13 +13,8 @@ namespace TalraFen.Tests
         /// contact module from the home page; returns the screen.</summary>
         static string OpenContact(int language, params string[] settings)
         {
-            Start(true, settings);
-            Do("tap regNortaLixLayout");
+            FillRegistration("carla@example.com", settings);
             Do("item setupLangSpinner " + language);
-            Do("type setupNameTxt Carla Contatti");
-            // The app's state of an earlier test in this process may have the box ticked already.
-            if (Do("type setupEmailTxt carla@example.com").Contains("CheckBox #settingsPrivacyCheckBox [ ]"))
-                Do("tap settingsPrivacyCheckBox");
             Do("tap languageBtnOk");
             return Do("tap homePageModuelBtn4");
         }
@@ -169,7 +164,8 @@ namespace TalraFen.Tests
 
             screen = Do("start ContactNavigationActivity address=Via Roma 1, Milano");
             Assert.Contains("== ContactNavigationActivity ==", screen);
-            Assert.Contains("Map markers: \"You are here\" (45.07,7.68), \"We are here\" (45.4642,9.19)", screen);
+            // The directions service's route: the line from the fix to the address.
+            Assert.Contains("Map markers: \"You are here\" (45.07,7.68), \"We are here\" (45.4642,9.19); route: 2 points", screen);
         }
 
         [Fact]

@@ -1,6 +1,5 @@
 using System.Net.Http;
 using System.Text.Json.Nodes;
-using System.Text.RegularExpressions;
 using Server;
 using Xunit;
 
@@ -14,16 +13,8 @@ namespace TalraFen.Tests
     {
         const string AgentEmail = "agent@talrafen.example";
 
-        /// <summary>A fresh start with the pick setting naming two pictures; registers a user with this e-mail.</summary>
-        static string Register(string email)
-        {
-            Start(true, "pick=" + Picture("shop.png") + "," + Picture("garden.png"));
-            Do("tap regNortaLixLayout");
-            Do("type setupNameTxt Anna Rossi");
-            Do("type setupEmailTxt " + email);
-            Do("tap settingsPrivacyCheckBox");
-            return Do("tap languageBtnOk");
-        }
+        /// <summary>The pick setting naming two pictures.</summary>
+        static string Pick => "pick=" + Picture("shop.png") + "," + Picture("garden.png");
 
         /// <summary>A picture in the device's folder (a seed image), its path.</summary>
         static string Picture(string name)
@@ -40,14 +31,6 @@ namespace TalraFen.Tests
         {
             Do("tap homePageModuelBtn2");
             return Do("tap btnMenu");
-        }
-
-        /// <summary>The number of the row of a list on the screen that shows this text.</summary>
-        static int Row(string screen, string list, string text)
-        {
-            string rows = screen.Substring(screen.IndexOf("#" + list + " rows:", StringComparison.Ordinal));
-            var match = Regex.Matches(rows, @"row (\d+)\n((?!\s*row \d).*\n)*?.*""" + Regex.Escape(text) + "\"").First();
-            return int.Parse(match.Groups[1].Value);
         }
 
         /// <summary>From the side menu, the PIN popup for this client and PIN, confirmed.</summary>
@@ -122,7 +105,7 @@ namespace TalraFen.Tests
         [Fact]
         public void AddingAndEditingContentKeepsItForTheClientToSend()
         {
-            Register(AgentEmail);
+            Register(AgentEmail, Pick);
             EnterLoader("Bar Roma", "1234");
             Do("tap btnAddNew");
             Do("type txtTitleAdd Spring menu");
@@ -154,7 +137,7 @@ namespace TalraFen.Tests
             var news = Get("/api/client/69/modules")["client_modules"].AsArray().First(m => m["id"].ToString() == "3");
             try
             {
-                Register(AgentEmail);
+                Register(AgentEmail, Pick);
                 EnterLoader("Bar Roma", "1234");
                 AddContent("Spring menu");
                 var screen = Do("tap btnSend");
@@ -200,7 +183,7 @@ namespace TalraFen.Tests
             var news = Get("/api/client/69/modules")["client_modules"].AsArray().First(m => m["id"].ToString() == "3");
             try
             {
-                Register(AgentEmail);
+                Register(AgentEmail, Pick);
                 var screen = EnterLoader("Caffe Nord", "1234");
                 Assert.Contains("No content to send!", Do("tap btnSend"));
                 Do("button OK");

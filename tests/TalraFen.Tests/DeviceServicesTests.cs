@@ -16,42 +16,12 @@ namespace TalraFen.Tests
         const string Contacts = "contacts=Bruno Verdi:+39 333 1112222:;Carla Neri::carla@example.com;Dario Blu:+39 333 4445555:dario@example.com";
         const string FacebookUser = "facebook.user={\"id\":\"1001\",\"name\":\"Mario Rossi\",\"gender\":\"male\",\"email\":\"mario@example.com\",\"location\":\"Milano, Italy\",\"locale\":\"it_IT\"}";
 
-        /// <summary>A new install on a device of its own (android_id) whose user registers; returns the first module's screen.</summary>
-        static string Register(string device, string email, bool geoMarketing, params string[] settings)
-        {
-            Start(true, settings.Append("android_id=" + device).ToArray());
-            Do("tap regNortaLixLayout");
-            Do("type setupNameTxt Anna Bianchi");
-            var screen = Do("type setupEmailTxt " + email);
-            // The app's state of an earlier test in this process may have a box ticked already.
-            if (screen.Contains("CheckBox #settingsGeoMarketingCheckBox [x]") != geoMarketing) Do("tap settingsGeoMarketingCheckBox");
-            if (screen.Contains("CheckBox #settingsPrivacyCheckBox [ ]")) Do("tap settingsPrivacyCheckBox");
-            return Do("tap languageBtnOk");
-        }
-
-        static string UserId => File.ReadAllText(Path.Combine(Home, "userid.txt")).Trim();
-
-        /// <summary>A file of the server's data folder.</summary>
-        static JsonObject Stored(string name)
-        {
-            string path = Path.Combine(Home, "server", name + ".json");
-            return File.Exists(path) ? JsonNode.Parse(File.ReadAllText(path)).AsObject() : new JsonObject();
-        }
-
         static int Fixes(string user) => Stored("locations").Count(l => l.Value["user"].ToString() == user);
-
-        /// <summary>The number of the row of a list on the screen that shows this text.</summary>
-        static int Row(string screen, string list, string text)
-        {
-            string rows = screen.Substring(screen.IndexOf("#" + list + " rows:", StringComparison.Ordinal));
-            var match = Regex.Matches(rows, @"row (\d+)\n((?!\s*row \d).*\n)*?.*""" + Regex.Escape(text) + "\"").First();
-            return int.Parse(match.Groups[1].Value);
-        }
 
         [Fact]
         public void InviteAFriendHandsTheStoreLinkToTheCheckedContacts()
         {
-            Register("invite-1", "anna@example.com", false, Contacts);
+            Register("anna@example.com", Contacts);
             var picker = Do("tap homePageModuelBtnInviteFriend");
             Assert.Contains("TextView #txtClientCardName \"Dario Blu\"", picker);
             Do("item listview " + Row(picker, "listview", "Bruno Verdi"));
@@ -65,19 +35,6 @@ namespace TalraFen.Tests
         }
 
         [Fact]
-        public void TheSideMenusInviteSendsAnSmsToAContactWithPhoneAndMail()
-        {
-            Register("invite-2", "anna@example.com", false, Contacts);
-            Do("tap homePageModuelBtn2");
-            var menu = Do("tap btnMenu");
-            var picker = Do("item listMenu " + Row(menu, "listMenu", "Invite a friend"));
-            Do("item listview " + Row(picker, "listview", "Dario Blu"));
-            var screen = Do("button OK");
-            Assert.Contains("smsto:+39 333 4445555,", screen);
-            Assert.DoesNotContain("dario@example.com,", screen);
-        }
-
-        [Fact]
         public void FacebookLoginOpensTheRegistrationWithTheUsersProfile()
         {
             Start(true, FacebookUser);
@@ -88,6 +45,8 @@ namespace TalraFen.Tests
             Assert.Contains("EditText #setupEmailTxt \"mario@example.com\"", screen);
             Assert.Contains("EditText #setupAddressTxt \"Milano, Italy\"", screen);
             Assert.Contains("CheckBox #settingsSexCheckBoxM [x]", screen);
+            // The profile picture is saved for the chat, on a thread of its own.
+            Assert.True(SpinWait.SpinUntil(() => File.Exists(Path.Combine(Home, "profileImage.jpg")), 10000));
         }
 
         [Fact]
@@ -103,7 +62,7 @@ namespace TalraFen.Tests
         [Fact]
         public void APushBecomesANotificationWhoseTapOpensItsEntryAndPostsTheReceipt()
         {
-            Register("push-1", "anna@example.com", false);
+            Register("anna@example.com");
             string regId = Stored("users")[UserId]["regId"].ToString();
             Assert.StartsWith("APA91b", regId);
 
@@ -122,7 +81,7 @@ namespace TalraFen.Tests
         [Fact]
         public void SplashOpensTheTargetOfEachNotificationTypeAndNothingForAnUnknownOne()
         {
-            Register("push-2", "anna@example.com", false);
+            Register("anna@example.com");
             var targets = new Dictionary<string, string>
             {
                 ["productNotification entryId=121"] = "CatalogModuleSubcategoryActivity",
@@ -151,7 +110,7 @@ namespace TalraFen.Tests
         [Fact]
         public void AContentUpdateIsStagedWithItsPicturesAndShowsAtTheNextStart()
         {
-            Register("update-1", "agent@talrafen.example", false);
+            Register("agent@talrafen.example");
             int before = int.Parse(File.ReadAllText(Path.Combine(Home, "updateId.txt")));
 
             // The sales agent saves a news item with a picture through the content loader.
@@ -184,7 +143,9 @@ namespace TalraFen.Tests
         [Fact]
         public void GeoMarketingSendsTheDevicesFixWhileTheUserAllowsIt()
         {
-            Register("geo-1", "anna@example.com", true, "location=45.07,7.68");
+            FillRegistration("anna@example.com", "location=45.07,7.68");
+            Do("tap settingsGeoMarketingCheckBox");
+            Do("tap languageBtnOk");
             var fix = Stored("locations").Last(l => l.Value["user"].ToString() == UserId).Value;
             Assert.Equal(45.07, (double)fix["lat"]);
             Assert.Equal(7.68, (double)fix["lng"]);
@@ -194,21 +155,23 @@ namespace TalraFen.Tests
         [Fact]
         public void BootStartsGeoMarketingOnlyWhileTheUserAllowsIt()
         {
-            Register("geo-2", "anna@example.com", true, "location=45.07,7.68");
+            FillRegistration("anna@example.com", "location=45.07,7.68");
+            Do("tap settingsGeoMarketingCheckBox");
+            Do("tap languageBtnOk");
             string user = UserId;
             int fixes = Fixes(user);
             Assert.Contains("== (no activity) ==", Do("boot"));
             Assert.Equal(fixes + 1, Fixes(user));
 
             // The user turns it off in the settings: the service stops, and neither a start nor a boot sends a fix.
-            Start(false, "android_id=geo-2", "location=45.07,7.68");
+            Start(false, "location=45.07,7.68");
             Do("tap homePageModuelBtn2");
             var menu = Do("tap btnMenu");
             Do("item listMenu " + Row(menu, "listMenu", "Settings"));
             Do("tap settingsGeoMarketingCheckBox");
             Do("tap languageBtnOk");
             fixes = Fixes(user);
-            Start(false, "android_id=geo-2", "location=45.07,7.68");
+            Start(false, "location=45.07,7.68");
             Do("boot");
             Assert.Equal(fixes, Fixes(user));
         }

@@ -4,52 +4,25 @@ namespace TalraFen.Tests
 {
     public class NewsEventsGalleryTests : AppTest
     {
-        /// <summary>A new user of this device registers in English and lands on the home page.</summary>
-        static string Register(string device)
+        static string OpenNewsArticle(string title)
         {
-            Start(fresh: true, "android_id=" + device);
-            Do("tap regNortaLixLayout");
-            Do("type setupNameTxt Anna Rossi");
-            Do("type setupEmailTxt anna@example.com");
-            Do("type setupMobileTxt 3331234567");
-            Do("type setupAddressTxt Via Po 2");
-            Do("type setupCountryTxt Italy");
-            Do("tap settingsSexCheckBoxF");
-            Do("tap settingsPrivacyCheckBox");
-            return Do("tap languageBtnOk");
-        }
-
-        /// <summary>The number of the list's row that shows this text (other tests may add items before it).</summary>
-        static int Row(string screen, string text)
-        {
-            int row = -1;
-            foreach (var line in screen.Split('\n'))
-            {
-                if (line.Trim().StartsWith("row ")) row = int.Parse(line.Trim().Substring(4));
-                else if (row >= 0 && line.Contains(text)) return row;
-            }
-            throw new Xunit.Sdk.XunitException("No row shows " + text);
-        }
-
-        static string OpenNewsArticle(string device, string title)
-        {
-            Assert.Contains("== HomePageModuelActivity ==", Register(device));
+            Assert.Contains("== HomePageModuelActivity ==", Register("anna@example.com"));
             var list = Do("tap homePageModuelBtn2");
             Assert.Contains("TextView #TxtNewsDate \"2025-05-02\"", list);
-            return Do("item listview " + Row(list, "\"" + title + "\""));
+            return Do("item listview " + Row(list, "listview", title));
         }
 
-        static string OpenEvent(string device, string title)
+        static string OpenEvent(string title)
         {
-            Register(device);
+            Register("anna@example.com");
             var list = Do("tap homePageModuelBtn3");
-            return Do("item eventsList " + Row(list, "\"" + title + "\""));
+            return Do("item eventsList " + Row(list, "eventsList", title));
         }
 
         [Fact]
         public void NewsArticleShowsItsPicturesBodyAndLinkAndPagesToTheNext()
         {
-            var article = OpenNewsArticle("i5-news-article", "Summer opening");
+            var article = OpenNewsArticle("Summer opening");
             Assert.Contains("== NewsModuleSubcategoryActivity ==", article);
             Assert.Contains("TextView #newsitemTitle \"Summer opening\"", article);
             Assert.Contains("TextView #nextTitle \"New terrace\"", article);
@@ -67,7 +40,7 @@ namespace TalraFen.Tests
         public void LongNewsBodyFillsThePageAndTheSetupGoesOn()
         {
             // A line of 200 words is two blocks of 100 words; the share buttons after it are wired.
-            var article = OpenNewsArticle("i5-news-long", "New terrace");
+            var article = OpenNewsArticle("New terrace");
             Assert.Contains("JustifiedTextView \"Twenty new seats wait for you", article);
             Assert.Contains("a long day of work.\"", article);
             Assert.Equal(2, article.Split("JustifiedTextView").Length - 1);
@@ -77,7 +50,7 @@ namespace TalraFen.Tests
         [Fact]
         public void SharingAPictureHandsItToEachNetworksApp()
         {
-            OpenNewsArticle("i5-news-share", "Summer opening");
+            OpenNewsArticle("Summer opening");
             foreach (var (button, package) in new[] { ("imgFacebook", "com.facebook.katana"), ("imgGooglePLus", "com.google.android.apps.plus"), ("imgTwitter", "com.twitter.android"), ("imgLinkedin", "com.linkedin.android") })
                 Assert.Contains("[intent] android.intent.action.SEND type=image/* package=" + package + " android.intent.extra.STREAM=file://" + Path.Combine(Home, "Images", "News", "c.png"), Do("tap " + button));
         }
@@ -85,7 +58,7 @@ namespace TalraFen.Tests
         [Fact]
         public void FullScreenGalleryShowsThePicturesOfANewsItemAnEventAndAProduct()
         {
-            OpenNewsArticle("i5-news-gallery", "Summer opening");
+            OpenNewsArticle("Summer opening");
             var gallery = Do("tap NewsImgLayout");
             Assert.Contains("== FullScreenGalleryActivity ==", gallery);
             Assert.Contains("TextView #positionTransition \"1\"", gallery);
@@ -95,14 +68,14 @@ namespace TalraFen.Tests
             Do("back");
             Do("tap btnHomeMenu");
             Do("button Home");
-            Do("item eventsList " + Row(Do("tap homePageModuelBtn3"), "\"Tasting evening\""));
+            Do("item eventsList " + Row(Do("tap homePageModuelBtn3"), "eventsList", "Tasting evening"));
             Assert.Contains("TextView #divider \" / 1\"", Do("tap imageLayoutEvent"));
 
             Do("back");
             Do("tap topbar_dec_btn");
             Do("button Home");
-            Do("item listView " + Row(Do("tap homePageModuelBtn5"), "\"Wines\""));
-            Do("item listviewContent " + Row(Do("screen"), "\"Red wine\""));
+            Do("item listView " + Row(Do("tap homePageModuelBtn5"), "listView", "Wines"));
+            Do("item listviewContent " + Row(Do("screen"), "listviewContent", "Red wine"));
             gallery = Do("tap imageLayoutClick");
             Assert.Contains("== FullScreenGalleryActivity ==", gallery);
             Assert.Contains("TextView #divider \" / 1\"", gallery);
@@ -111,10 +84,12 @@ namespace TalraFen.Tests
         [Fact]
         public void EventConfirmationIsPostedOnceAndRefreshesTheUser()
         {
-            Register("i5-events-confirm");
+            FillRegistration("anna@example.com");
+            Do("tap settingsSexCheckBoxF");
+            Do("tap languageBtnOk");
             var list = Do("tap homePageModuelBtn3");
             Assert.Contains("TextView #EventsItemHeading \"20/06/2026 -- 19:00 - 22:00\"", list);
-            Do("item eventsList " + Row(list, "\"Tasting evening\""));
+            Do("item eventsList " + Row(list, "eventsList", "Tasting evening"));
 
             var form = Do("tap btnPageEventsConfirmation");
             Assert.Contains("EditText #txtName \"Anna Rossi\"", form);
@@ -124,9 +99,7 @@ namespace TalraFen.Tests
             Do("type txtNrPeople 2");
             Assert.DoesNotContain("[dialog]", Do("tap btnPopupOk"));
 
-            string userId = File.ReadAllText(Path.Combine(Home, "userid.txt")).Trim();
-            var stored = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(Path.Combine(Home, "server", "confirmations.json"))).AsObject()
-                .Select(c => c.Value).Single(c => c["user"].ToString() == userId);
+            var stored = Stored("confirmations", "user", UserId);
             Assert.Equal("111", stored["event"].ToString());
             Assert.Equal(2, stored["peopleNumber"].GetValue<int>());
             Assert.Contains("Via Dante 5", File.ReadAllText(Path.Combine(Home, "userInfoJson.txt")));
@@ -140,7 +113,7 @@ namespace TalraFen.Tests
         [Fact]
         public void SetAlertAddsTheEventToTheCalendarOnce()
         {
-            OpenEvent("i5-events-alert", "Tasting evening");
+            OpenEvent("Tasting evening");
             Assert.Contains("[toast] Event added", Do("tap btnPageEventsSetAlert"));
             Assert.Contains("[toast] This event has already been added.", Do("tap btnPageEventsSetAlert"));
         }
@@ -148,7 +121,7 @@ namespace TalraFen.Tests
         [Fact]
         public void EventArrowsPageAndOnlyAConfirmableEventOffersConfirmation()
         {
-            Assert.Contains("TextView #txtNextTitle \"Cooking class\"", OpenEvent("i5-events-arrows", "Tasting evening"));
+            Assert.Contains("TextView #txtNextTitle \"Cooking class\"", OpenEvent("Tasting evening"));
             var next = Do("tap imgNext");
             Assert.Contains("TextView #txtPageEventsSubTitle \"Cooking class\"", next);
             Assert.DoesNotContain("btnPageEventsConfirmation", next);
@@ -160,7 +133,7 @@ namespace TalraFen.Tests
         [Fact]
         public void PhotoGalleryShowsPagesOfSixAndTheTappedPhotoLargeAndSharesIt()
         {
-            Register("i5-photos");
+            Register("anna@example.com");
             Do("tap homePageModuelBtn2");
             Do("tap btnMenu");
             var gallery = Do("button Gallery");
@@ -181,12 +154,14 @@ namespace TalraFen.Tests
         [Fact]
         public void VideoGalleryCuesTheTappedVideoAndSharesItsLink()
         {
-            Register("i5-videos");
+            Register("anna@example.com");
             var videos = Do("start VideoGalleryModuleActivity moduleId=10");
             Assert.Contains("YouTubePlayerView #youtube_player_view2 cued tF3kq9Lm2Xa", videos);
             Assert.Contains("TextView #videogallerydesc \"The grape harvest\"", videos);
-            Assert.Contains("cued Pz8vR1nW4Qe", Do("item VideoGalleryListView 1"));
             Do("tap linearShare");
+            // Before any row is tapped, the share sends the cued video's link.
+            Assert.Contains("android.intent.extra.TEXT=http://www.youtube.com/watch?v=tF3kq9Lm2Xa", Do("tap shareTwiter"));
+            Assert.Contains("cued Pz8vR1nW4Qe", Do("item VideoGalleryListView 1"));
             Assert.Contains("[intent] android.intent.action.SEND type=text/plain package=com.twitter.android android.intent.extra.TEXT=http://www.youtube.com/watch?v=Pz8vR1nW4Qe", Do("tap shareTwiter"));
         }
     }

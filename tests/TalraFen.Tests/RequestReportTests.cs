@@ -10,18 +10,6 @@ namespace TalraFen.Tests
     {
         static readonly string Picture = Path.Combine(AppContext.BaseDirectory, "seed", "images", "69", "a.png");
 
-        /// <summary>A new user registers on this device (its own id, so its own user on the server); gives the user id.</summary>
-        static string Register(string device, params string[] settings)
-        {
-            Start(true, settings.Append("android_id=" + device).ToArray());
-            Do("tap regNortaLixLayout");
-            Do("type setupNameTxt Ann");
-            Do("type setupEmailTxt ann@example.com");
-            Do("tap settingsPrivacyCheckBox");
-            Do("tap languageBtnOk");
-            return File.ReadAllText(Path.Combine(Home, "userid.txt"));
-        }
-
         /// <summary>From the first module (the home page): News, then Requests in its side menu.</summary>
         static string OpenRequests()
         {
@@ -40,23 +28,6 @@ namespace TalraFen.Tests
         static string NewRequest(string user, string title, string lang = "en") =>
             Post("/api/request-report/new/" + user, "{\"type\":\"request\",\"module\":\"3\",\"contentId\":\"101\",\"title\":\"" + title + "\",\"description\":\"About " + title + "\",\"lang\":\"" + lang + "\"}")["id"].ToString();
 
-        /// <summary>The last object of a server data file whose field has this value.</summary>
-        static JsonObject Stored(string file, string field, string value) =>
-            JsonNode.Parse(File.ReadAllText(Path.Combine(Home, "server", file + ".json"))).AsObject()
-                .Select(p => p.Value.AsObject()).LastOrDefault(o => o[field]?.ToString() == value);
-
-        /// <summary>The number of the row of a list on the screen that shows this text.</summary>
-        static int Row(string screen, string list, string text)
-        {
-            int row = -1;
-            foreach (var line in screen.Substring(screen.IndexOf("#" + list + " rows:")).Split('\n').Skip(1))
-            {
-                if (line.Trim().StartsWith("row ")) row = int.Parse(line.Trim().Substring(4));
-                else if (line.Contains("\"" + text + "\"")) return row;
-            }
-            return -1;
-        }
-
         static int Rows(string screen, string list) =>
             int.Parse(screen.Split('\n').First(l => l.Contains("#" + list + " rows: ")).Split("rows: ")[1]);
 
@@ -69,13 +40,14 @@ namespace TalraFen.Tests
         [Fact]
         public void ListsShowTheUsersRequestsInItsLanguageAndLoadMorePastTheEnd()
         {
-            string user = Register("00000000000008a1");
+            Register("ann@example.com");
+            string user = UserId;
             // Right after registration the module opens (its posts are fetched), empty.
             Assert.Contains("#RequestListView rows: 0", OpenRequests());
             for (int i = 1; i <= 11; i++) NewRequest(user, "Q" + i);
             NewRequest(user, "Domanda", "it");
 
-            Start(false, "android_id=00000000000008a1");
+            Start(false);
             var screen = OpenRequests();
             Assert.Equal(10, Rows(screen, "RequestListView"));
             Assert.Contains("#textTitle \"Q11\"", screen);
@@ -91,7 +63,7 @@ namespace TalraFen.Tests
         [Fact]
         public void ANewReportWithAPictureIsSentForTheModuleAndListed()
         {
-            Register("00000000000008a2", "pick=" + Picture, "location=45.07,7.68");
+            Register("ann@example.com", "pick=" + Picture, "location=45.07,7.68");
             OpenRequests();
             Do("page contentPage 1");
             var screen = Do("tap BtnAddNew");
@@ -114,7 +86,7 @@ namespace TalraFen.Tests
         [Fact]
         public void ANewRequestFromANewsItemIsSentAboutItAndListed()
         {
-            Register("00000000000008a3");
+            Register("ann@example.com");
             // Other tests may add news before it.
             Do("item listview " + Row(Do("tap homePageModuelBtn2"), "listview", "Summer opening"));
             var screen = Do("tap imgReportRequest");
@@ -141,7 +113,7 @@ namespace TalraFen.Tests
         [Fact]
         public void ARequestFromTheContactPageIsAboutTheModuleAndItsChatSaysSo()
         {
-            Register("00000000000008a7");
+            Register("ann@example.com");
             Do("tap homePageModuelBtn4");
             Do("tap imgReqRep");
             Do("type txtTitle Parking");
@@ -165,12 +137,13 @@ namespace TalraFen.Tests
         [Fact]
         public void TheChatShowsTheLastAnswersMarksTheBusinessOnesReadAndPullsOlderOnes()
         {
-            string user = Register("00000000000008a4");
+            Register("ann@example.com");
+            string user = UserId;
             string id = NewRequest(user, "Parking");
             for (int i = 1; i <= 6; i++)
                 Post("/api/request-report/answer/0", "{\"request_report_id\":\"" + id + "\",\"description\":\"Reply " + i + "\",\"sender\":\"web\"}");
 
-            Start(false, "android_id=00000000000008a4");
+            Start(false);
             var screen = OpenChat(0);
             Assert.Contains("#txtTopTitle \"Parking\"", screen);
             Assert.Contains("#reqRepChatTextStatus \"Open\"", screen);
@@ -192,9 +165,10 @@ namespace TalraFen.Tests
         [Fact]
         public void AnAnswerWithACameraPictureIsSentShownFullScreenAndDeleted()
         {
-            string user = Register("00000000000008a5");
+            Register("ann@example.com");
+            string user = UserId;
             string id = NewRequest(user, "Delivery");
-            Start(false, "android_id=00000000000008a5", "camera=" + Picture);
+            Start(false, "camera=" + Picture);
             OpenChat(0);
             Assert.Contains("[toast] The message can not be empty!", Do("tap btnSendMessage"));
             Assert.Contains("#lnLyPhotosSliderContainer", Do("tap btnGetPicture"));
@@ -222,10 +196,11 @@ namespace TalraFen.Tests
         [Fact]
         public void AHiddenConversationLeavesTheList()
         {
-            string user = Register("00000000000008a6");
+            Register("ann@example.com");
+            string user = UserId;
             NewRequest(user, "Kept");
             string id = NewRequest(user, "Gone");
-            Start(false, "android_id=00000000000008a6");
+            Start(false);
             Assert.Contains("#txtTopTitle \"Gone\"", OpenChat(0));
             Assert.Contains("[dialog] Remove message?", Do("tap imgDeleteChat"));
             var screen = Do("button OK");

@@ -40,7 +40,7 @@ namespace TalraFen.Tests
             Assert.Contains("== HomePageModuelActivity ==", screen);
             Assert.Contains("\"BENVENUTI\"", screen);
             Assert.Equal("it", File.ReadAllText(Path.Combine(Home, "language.txt")));
-            var user = ServerUser("lucia.4a2@example.com");
+            var user = Stored("users", "email", "lucia.4a2@example.com");
             Assert.Equal(user["id"].ToString(), File.ReadAllText(Path.Combine(Home, "userid.txt")));
             Assert.Equal("00000000000004a2", user["imei"].ToString());
             var saved = JsonNode.Parse(File.ReadAllText(Path.Combine(Home, "userInfoJson.txt")));
@@ -52,7 +52,7 @@ namespace TalraFen.Tests
         [Fact]
         public void NextStartOpensTheFirstModuleAndUpdatesTheRequests()
         {
-            Register("00000000000004a3", "next.4a3@example.com");
+            Register("next.4a3@example.com", "android_id=00000000000004a3");
             var screen = Start(fresh: false, "android_id=00000000000004a3");
             Assert.Contains("== HomePageModuelActivity ==", screen);
             Assert.Contains("\"WELCOME\"", screen);
@@ -67,7 +67,7 @@ namespace TalraFen.Tests
         [Fact]
         public void NextStartOpensTheFirstModuleWhateverItsType()
         {
-            Register("00000000000004a4", "first.4a4@example.com");
+            Register("first.4a4@example.com", "android_id=00000000000004a4");
             var path = Path.Combine(Home, "jsonData.txt");
             var screens = new Dictionary<string, string>
             {
@@ -92,7 +92,7 @@ namespace TalraFen.Tests
         [Fact]
         public void MenusOpenTheModulesAndTheSettingsChangeTheLanguage()
         {
-            Register("00000000000004a5", "menus.4a5@example.com");
+            Register("menus.4a5@example.com");
             Do("tap homePageModuelBtn2");
             // The bottom bar: the first five modules after the home page.
             var screen = Do("button Events");
@@ -108,19 +108,19 @@ namespace TalraFen.Tests
             Do("tap btnMenu");
             screen = Do("button Settings");
             Assert.Contains("TextView #topBarTxtTitle \"Settings\"", screen);
-            Assert.Contains("EditText #setupNameTxt \"Test User\"", screen);
+            Assert.Contains("EditText #setupNameTxt \"Anna Rossi\"", screen);
 
             Do("item setupLangSpinner 1");
             screen = Do("tap languageBtnOk");
             Assert.Contains("\"BENVENUTI\"", screen);
             Assert.Contains("TextView #txtTitle \"Notizie\"", Do("tap homePageModuelBtn2"));
-            Assert.Equal("it", ServerUser("menus.4a5@example.com")["lang"].ToString());
+            Assert.Equal("it", Stored("users", "email", "menus.4a5@example.com")["lang"].ToString());
         }
 
         [Fact]
         public void HomePageShowsItsTextsColoursImageAndButtons()
         {
-            var screen = Register("00000000000004a6", "home.4a6@example.com");
+            var screen = Register("home.4a6@example.com");
             Assert.Contains("ImageView #homePageModuelImg1 (image)", screen);
             Assert.Contains("TextView #homePageModuelTVTitle1 \"WELCOME\"", screen);
             Assert.Contains("TextView #homePageModuelTVBottomTitle2 \"EVERY DAY\"", screen);
@@ -137,7 +137,7 @@ namespace TalraFen.Tests
         [Fact]
         public void PageModuleShowsThePageAndItsImages()
         {
-            Register("00000000000004a7", "page.4a7@example.com");
+            Register("page.4a7@example.com");
             var screen = Do("tap homePageModuelBtn1");
             Assert.Contains("== PageModuleActivity ==", screen);
             Assert.Contains("TextView #pageModuleTitle \"About us\"", screen);
@@ -150,7 +150,7 @@ namespace TalraFen.Tests
         [Fact]
         public void CustomLabelsNameTheOrderFields()
         {
-            Register("00000000000004a8", "labels.4a8@example.com");
+            Register("labels.4a8@example.com");
             Assert.Contains("\"oco_item\"", File.ReadAllText(Path.Combine(Home, "clientLabels.txt")));
             Do("tap homePageModuelBtn1");
             Do("tap btnMenu");
@@ -164,7 +164,7 @@ namespace TalraFen.Tests
         [Fact]
         public void SettingsModuleStartedByTheHostReadsTheLanguages()
         {
-            Register("00000000000004a9", "settings.4a9@example.com");
+            Register("settings.4a9@example.com");
             var screen = Do("start SettingsModuleActivity");
             Assert.Contains("== SettingsModuleActivity ==", screen);
             Assert.DoesNotContain("[crash]", screen);
@@ -192,7 +192,7 @@ namespace TalraFen.Tests
         [Fact]
         public void SettingsUpdateTheRegisteredUserAndASalesAgentGetsTheContentLoader()
         {
-            Register("00000000000004ab", "agent@talrafen.example");
+            Register("agent@talrafen.example");
             string id = File.ReadAllText(Path.Combine(Home, "userid.txt"));
             Do("tap homePageModuelBtn1");
             var screen = Do("tap btnMenu");
@@ -200,30 +200,12 @@ namespace TalraFen.Tests
             screen = Do("button Settings");
             Assert.Contains("Button #languageBtnInvite \"Invite a friend\"", screen);
             Assert.DoesNotContain("#loginFb", screen);
-            Do("type setupMobileTxt 3331234567");
+            Do("type setupMobileTxt 3339876543");
             Do("tap languageBtnOk");
             Assert.Equal(id, File.ReadAllText(Path.Combine(Home, "userid.txt")));
-            var user = ServerUser("agent@talrafen.example");
+            var user = Stored("users", "email", "agent@talrafen.example");
             Assert.Equal(id, user["id"].ToString());
-            Assert.Equal("3331234567", user["mobileNumber"].ToString());
-        }
-
-        /// <summary>A new install registered in English with the device id and e-mail; returns the first module's screen.</summary>
-        static string Register(string androidId, string email)
-        {
-            Start(fresh: true, "android_id=" + androidId);
-            Do("tap regNortaLixLayout");
-            Do("type setupNameTxt Test User");
-            Do("type setupEmailTxt " + email);
-            Do("tap settingsPrivacyCheckBox");
-            return Do("tap languageBtnOk");
-        }
-
-        /// <summary>The user the server keeps with this e-mail.</summary>
-        static JsonNode ServerUser(string email)
-        {
-            var users = JsonNode.Parse(File.ReadAllText(Path.Combine(Home, "server", "users.json"))).AsObject();
-            return users.Select(u => u.Value).Last(u => u["email"]?.ToString() == email);
+            Assert.Equal("3339876543", user["mobileNumber"].ToString());
         }
     }
 }
