@@ -7,7 +7,6 @@ using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Hosting.Server;
 using Microsoft.AspNetCore.Hosting.Server.Features;
 using Microsoft.AspNetCore.StaticFiles;
-using Microsoft.AspNetCore.WebUtilities;
 
 namespace Server;
 
@@ -116,15 +115,8 @@ static class Routes
         app.MapGet("/api/custom-labels/{id}", (string id) => store.Run(db =>
             Client(db, id) is JsonObject c ? J(c["labels"] ?? new JsonObject()) : Fail(404, "No such client")));
 
-        app.MapGet("/api/application-updated/{id}", (string id) => store.Run(db =>
-        {
-            if (Client(db, id) == null) return Fail(404, "No such client");
-            int last = LastUpdate(db, id);
-            return J(new JsonObject { ["lastUpdate"] = last, ["date"] = last > 0 ? S(db["updates"][last.ToString()]["date"]) : "" });
-        }));
-
         // Updates recorded after the posted {"lastUpdate":N}, oldest first.
-        app.MapMethods("/api/get-updates/{id}", new[] { "GET", "POST" }, async (string id, HttpRequest r) => { var b = await Body(r); return store.Run(db =>
+        app.MapPost("/api/get-updates/{id}", async (string id, HttpRequest r) => { var b = await Body(r); return store.Run(db =>
         {
             int after = Int(b["lastUpdate"]);
             var updates = db["updates"].Where(u => S(u.Value["client"]) == id && int.Parse(u.Key) > after).OrderBy(u => int.Parse(u.Key))
@@ -207,8 +199,6 @@ static class Routes
             db.Save("orders");
             return Ok(new() { ["orderId"] = id });
         }); });
-        app.MapGet("/api/order-catalog/order/{id}", (string id) => store.Run(db =>
-            db["orders"][id] is JsonObject o ? J(o) : Fail(404, "No such order")));
         app.MapPost("/api/order-catalog/order/{id}", async (string id, HttpRequest r) => { var b = await Body(r); return store.Run(db =>
         {
             if (db["orders"][id] is not JsonObject order) return Fail(404, "No such order");
@@ -232,38 +222,38 @@ static class Routes
             });
             return J(new JsonObject { ["categories"] = new JsonArray(categories.ToArray()) });
         }));
-        // A user's requests or reports (user, type, lang, limit, offset in the query or the body), newest first, each with
+        // A user's requests or reports (userId, type, lang, limit, offset in the body), newest first, each with
         // its last answersLimit answers (oldest first); older ones come from request-get-answers.
-        app.MapMethods("/api/request-report/all/{moduleId}", new[] { "GET", "POST" }, async (string moduleId, HttpRequest r) => { var b = await Body(r); return store.Run(db =>
+        app.MapPost("/api/request-report/all/{moduleId}", async (string moduleId, HttpRequest r) => { var b = await Body(r); return store.Run(db =>
         {
-            string client = ClientOfModule(db, moduleId), user = S(b["user"] ?? b["userId"]), type = S(b["type"]), lang = S(b["lang"]);
+            string client = ClientOfModule(db, moduleId), user = S(b["userId"]), type = S(b["type"]), lang = S(b["lang"]);
             var found = db["requests"].Where(q => S(q.Value["client"]) == client && S(q.Value["hidden"]) != "true"
-                    && (user == "" || S(q.Value["user"]) == user) && (type == "" || S(q.Value["type"]) == type) && (lang == "" || S(q.Value["lang"]) == lang))
+                    && S(q.Value["user"]) == user && (type == "" || S(q.Value["type"]) == type) && (lang == "" || S(q.Value["lang"]) == lang))
                 .OrderByDescending(q => int.Parse(q.Key)).Skip(Int(b["offset"])).Take(Int(b["limit"]) > 0 ? Int(b["limit"]) : int.MaxValue);
             return J(new JsonObject { ["requests"] = new JsonArray(found.Select(q => (JsonNode)RequestOut(db, q.Key, Int(b["answersLimit"]))).ToArray()) });
         }); });
-        app.MapMethods("/api/request-report/request-get-answers/{requestId}", new[] { "GET", "POST" }, async (string requestId, HttpRequest r) => { var b = await Body(r); return store.Run(db =>
+        app.MapPost("/api/request-report/request-get-answers/{requestId}", async (string requestId, HttpRequest r) => { var b = await Body(r); return store.Run(db =>
         {
             if (db["requests"][requestId] == null) return Fail(404, "No such request");
             var answers = Answers(db, requestId).OrderByDescending(a => Int(a["id"])).Skip(Int(b["offset"])).Take(Int(b["limit"]) > 0 ? Int(b["limit"]) : int.MaxValue);
             return J(new JsonObject { ["answers"] = new JsonArray(answers.Select(a => (JsonNode)AnswerOut(a)).ToArray()) });
         }); });
-        // A new request (about a content: module, contentId) or report (category); its description is the first answer.
+        // A new request (about a content: module, contentId) or report (categoryId); its description is the first answer.
         app.MapPost("/api/request-report/new/{userId}", async (string userId, HttpRequest r) => { var b = await Body(r); return store.Run(db =>
         {
             if (db["users"][userId] is not JsonObject user) return Fail(404, "No such user");
-            string type = S(b["type"]) == "" ? "request" : S(b["type"]), module = S(b["module"] ?? b["moduleId"]);
+            string type = S(b["type"]) == "" ? "request" : S(b["type"]), module = S(b["module"]);
             if (type != "request" && type != "report") return Fail(400, "type is request or report");
             string client = ClientOfModule(db, module) ?? S(user["client_id"]);
             if (Client(db, client) is not JsonObject c) return Fail(400, "module wanted");
-            string lang = S(b["lang"] ?? user["lang"] ?? user["language"]);
+            string lang = S(b["lang"] ?? user["lang"]);
             int id = db.Next("requests");
             db["requests"][id.ToString()] = new JsonObject
             {
                 ["id"] = id, ["client"] = client, ["user"] = userId, ["type"] = type, ["status"] = "rr_open", ["title"] = S(b["title"]),
                 ["lang"] = lang != "" ? lang : S(c["settings"]["settings"][0]["languages"][0]["shortName"]), ["date"] = Now(),
                 ["module"] = module, ["moduleTitle"] = S(c["modules"].AsArray().FirstOrDefault(m => S(m["id"]) == module)?["name"]),
-                ["contentId"] = S(b["contentId"]), ["contentTitle"] = S(b["contentTitle"]) != "" ? S(b["contentTitle"]) : ContentTitle(c, module, lang, S(b["contentId"])), ["categoryId"] = S(b["categoryId"] ?? b["category"]),
+                ["contentId"] = S(b["contentId"]), ["contentTitle"] = ContentTitle(c, module, lang, S(b["contentId"])), ["categoryId"] = S(b["categoryId"]),
                 ["gps"] = S(b["gps"]), ["hidden"] = false
             };
             db.Save("requests");
@@ -288,7 +278,7 @@ static class Routes
             return Ok();
         }); });
         // The user takes back an answer of their own.
-        app.MapMethods("/api/request-report/delete/{userId}", new[] { "DELETE", "POST" }, async (string userId, HttpRequest r) => { var b = await Body(r); return store.Run(db =>
+        app.MapDelete("/api/request-report/delete/{userId}", async (string userId, HttpRequest r) => { var b = await Body(r); return store.Run(db =>
         {
             string id = S(b["answer_id"]);
             if (UserAnswer(db, userId, id) is not JsonObject answer || S(answer["sender"]) != "app") return Fail(404, "No such answer");
@@ -336,10 +326,10 @@ static class Routes
                     modules[S(m["id"])] = S(m["name"]);
             return J(modules);
         }));
-        // A sales agent's PIN (header "Pin" or body "pin") for the user (body "user"); any agent's when no user is given.
+        // A sales agent's PIN (body "pin") for the user (body "userId").
         app.MapPost("/api/content-loader/auth-agent", async (HttpRequest r) => { var b = await Body(r); return store.Run(db =>
         {
-            var agent = Agent(db, S(b["user"] ?? b["userId"]), r.Headers["Pin"].ToString() is { Length: > 0 } pin ? pin : S(b["pin"]));
+            var agent = Agent(db, S(b["userId"]), S(b["pin"]));
             return agent == null ? Fail(401, "Wrong PIN") : Ok(new() { ["agent"] = S(agent["name"]) });
         }); });
         // An agent's content for a news or events module: added as (or replacing, by "id") an item in every language.
@@ -401,21 +391,13 @@ static class Routes
 
     public static IResult Fail(int status, string message) => J(new JsonObject { ["success"] = false, ["message"] = message }, status);
 
-    /// <summary>The query's fields, then the body's: a JSON object (whatever its content type), or a form.</summary>
+    /// <summary>The body's fields: a JSON object (whatever its content type).</summary>
     static async Task<JsonObject> Body(HttpRequest r)
     {
-        var o = new JsonObject();
-        foreach (var q in r.Query) o[q.Key] = q.Value.ToString();
         string text = (await new StreamReader(r.Body).ReadToEndAsync()).Trim();
-        if (text.StartsWith('{'))
-        {
-            var body = JsonNode.Parse(text).AsObject();
-            foreach (var p in body.ToList()) { body.Remove(p.Key); o[p.Key] = p.Value; }
-        }
-        else if (r.HasFormContentType)
-            foreach (var f in QueryHelpers.ParseQuery(text)) o[f.Key] = f.Value.ToString();
-        else if (text.Length > 0) throw new FormatException("A JSON object is wanted");
-        return o;
+        if (text.StartsWith('{')) return JsonNode.Parse(text).AsObject();
+        if (text.Length > 0) throw new FormatException("A JSON object is wanted");
+        return new JsonObject();
     }
 
     static string S(JsonNode n) => n == null ? "" : n is JsonValue ? n.ToString() : n.ToJsonString();
@@ -439,12 +421,12 @@ static class Routes
             .SelectMany(m => m["fields_content"].AsObject().Select(l => l.Value[list] as JsonArray ?? new JsonArray()))
             .SelectMany(items => items).FirstOrDefault(i => S(i?["id"]) == id) as JsonObject;
 
-    /// <summary>The agent whose e-mail is the user's (any agent when no user is given) and whose PIN is this.</summary>
+    /// <summary>The agent whose e-mail is the user's and whose PIN is this.</summary>
     static JsonNode Agent(Db db, string userId, string pin)
     {
-        string email = userId == "" ? null : S(db["users"][userId]?["email"]);
+        string email = S(db["users"][userId]?["email"]);
         return db["clients"].SelectMany(c => c.Value["agents"]?.AsArray() ?? new JsonArray())
-            .FirstOrDefault(a => pin != "" && S(a["pin"]) == pin && (email == null || (email != "" && S(a["email"]).Equals(email, StringComparison.OrdinalIgnoreCase))));
+            .FirstOrDefault(a => pin != "" && S(a["pin"]) == pin && email != "" && S(a["email"]).Equals(email, StringComparison.OrdinalIgnoreCase));
     }
 
     static void SetAgent(Db db, JsonObject user) =>
