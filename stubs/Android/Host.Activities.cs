@@ -13,7 +13,7 @@ namespace Android.Runtime
         public static Application Application { get; private set; }
         /// <summary>The activity on top of the back stack, or null.</summary>
         public static Activity Top { get { lock (Stack) return Stack.LastOrDefault(); } }
-        /// <summary>Receivers registered with Context.RegisterReceiver.</summary>
+        /// <summary>Receivers registered at run time, with their filters.</summary>
         public static readonly List<Tuple<BroadcastReceiver, IntentFilter>> Receivers = new List<Tuple<BroadcastReceiver, IntentFilter>>();
         static readonly Dictionary<Type, Service> services = new Dictionary<Type, Service>();
 

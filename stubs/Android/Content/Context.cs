@@ -2,32 +2,24 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Android.OS;
 using Android.Runtime;
 
 namespace Android.Content
 {
     public abstract partial class Context : Java.Lang.Object
     {
-        public const string ActivityService = "activity", AlarmService = "alarm", AudioService = "audio",
-            ClipboardService = "clipboard", ConnectivityService = "connectivity", InputMethodService = "input_method",
+        public const string ConnectivityService = "connectivity",
             LayoutInflaterService = "layout_inflater", LocationService = "location", NotificationService = "notification",
-            PowerService = "power", TelephonyService = "phone", VibratorService = "vibrator", WifiService = "wifi",
-            WindowService = "window", DownloadService = "download", SensorService = "sensor";
+            WindowService = "window";
 
         public virtual void StartActivity(Intent intent) { Host.StartActivity(this as App.Activity, intent, -1); }
-        public void StartActivity(Type type) { StartActivity(new Intent(this, type)); }
         public virtual ComponentName StartService(Intent service) { return Host.StartService(this, service); }
         public virtual bool StopService(Intent service) { return Host.StopService(service); }
         public virtual void SendBroadcast(Intent intent) { Host.SendBroadcast(intent); }
-        public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter) { lock (Host.Receivers) Host.Receivers.Add(Tuple.Create(receiver, filter)); return null; }
-        public virtual void UnregisterReceiver(BroadcastReceiver receiver) { lock (Host.Receivers) Host.Receivers.RemoveAll(r => r.Item1 == receiver); }
 
         public virtual Context ApplicationContext => Host.Application;
         public virtual string PackageName => Host.Manifest.Package;
         public virtual PM.PackageManager PackageManager => PM.PackageManager.Instance;
-        public virtual PM.ApplicationInfo ApplicationInfo => PackageManager.GetApplicationInfo(PackageName, 0);
-        public virtual Looper MainLooper => Looper.MainLooper;
 
         public virtual ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode) { return SharedPreferences.Get(name); }
 
@@ -35,11 +27,7 @@ namespace Android.Content
         static readonly Dictionary<string, string> serviceTypes = new Dictionary<string, string>
         {
             { LocationService, "Android.Locations.LocationManager" }, { ConnectivityService, "Android.Net.ConnectivityManager" },
-            { WindowService, "Android.Views.IWindowManager" }, { InputMethodService, "Android.Views.InputMethods.InputMethodManager" },
-            { TelephonyService, "Android.Telephony.TelephonyManager" }, { WifiService, "Android.Net.Wifi.WifiManager" },
-            { AudioService, "Android.Media.AudioManager" }, { VibratorService, "Android.OS.Vibrator" },
-            { NotificationService, "Android.App.NotificationManager" }, { ClipboardService, "Android.Content.ClipboardManager" },
-            { AlarmService, "Android.App.AlarmManager" }, { PowerService, "Android.OS.PowerManager" },
+            { WindowService, "Android.Views.IWindowManager" }, { NotificationService, "Android.App.NotificationManager" },
         };
 
         /// <summary>The layout inflater for this context; other services are one object each, made from the
@@ -67,17 +55,13 @@ namespace Android.Content
     public partial class ContextWrapper : Context
     {
         public ContextWrapper() { }
-        public ContextWrapper(Context context) { BaseContext = context; }
-        public Context BaseContext { get; private set; }
-        protected virtual void AttachBaseContext(Context @base) { BaseContext = @base; }
     }
 
-    public enum FileCreationMode { Private = 0, WorldReadable = 1, WorldWriteable = 2, Append = 32768, MultiProcess = 4 }
+    public enum FileCreationMode { Private = 0 }
 
     public partial class ComponentName : Java.Lang.Object
     {
         public ComponentName(string pkg, string cls) { PackageName = pkg; ClassName = cls; }
-        public ComponentName(Context pkg, string cls) : this(pkg?.PackageName, cls) { }
         public ComponentName(Context pkg, Type cls) : this(pkg?.PackageName, cls.FullName) { Type = cls; }
         public string PackageName { get; }
         public string ClassName { get; }

@@ -50,11 +50,6 @@ namespace Android.OS
             }
         }
 
-        internal void Remove(Func<object, Action, bool> match)
-        {
-            lock (entries) entries.RemoveAll(e => match(e.Token, e.Action));
-        }
-
         /// <summary>When work was last queued (Environment.TickCount64).</summary>
         internal long LastEnqueue { get; private set; }
         /// <summary>True while an entry runs.</summary>
@@ -86,14 +81,7 @@ namespace Android.OS
     public partial class Message : Java.Lang.Object
     {
         public int What { get; set; }
-        public int Arg1 { get; set; }
-        public int Arg2 { get; set; }
-        public Java.Lang.Object Obj { get; set; }
         public Handler Target { get; set; }
-        public Bundle Data { get; set; } = new Bundle();
-        public static Message Obtain() { return new Message(); }
-        public static Message Obtain(Handler h, int what) { return new Message { Target = h, What = what }; }
-        public void SendToTarget() { Target.SendMessage(this); }
     }
 
     public partial class Handler : Java.Lang.Object
@@ -105,31 +93,15 @@ namespace Android.OS
 
         readonly ICallback callback;
 
-        /// <summary>A handler on this thread's looper (the main thread's, when this thread has none).</summary>
-        public Handler() : this(Looper.MyLooper() ?? Looper.MainLooper, null) { }
         public Handler(ICallback callback) : this(Looper.MyLooper() ?? Looper.MainLooper, callback) { }
         public Handler(Looper looper) : this(looper, null) { }
         public Handler(Looper looper, ICallback callback) { Looper = looper; this.callback = callback; }
-        public Handler(Action<Message> handler) : this(new ActionCallback(handler)) { }
 
         public Looper Looper { get; }
 
-        public bool Post(Action action) { return PostDelayed(action, 0); }
-        public bool Post(Java.Lang.IRunnable r) { return PostDelayed(r, 0); }
         public bool PostDelayed(Action action, long delayMillis) { Looper.Enqueue(action, delayMillis, action); return true; }
-        public bool PostDelayed(Java.Lang.IRunnable r, long delayMillis) { Looper.Enqueue(r.Run, delayMillis, r); return true; }
-        public bool PostAtFrontOfQueue(Action action) { return Post(action); }
-        public void RemoveCallbacks(Action action) { Looper.Remove((t, a) => Equals(t, action)); }
-        public void RemoveCallbacks(Java.Lang.IRunnable r) { Looper.Remove((t, a) => ReferenceEquals(t, r)); }
-        public void RemoveCallbacksAndMessages(Java.Lang.Object token) { Looper.Remove((t, a) => token == null ? t is Action || t is Java.Lang.IRunnable || (t as Message)?.Target == this : ReferenceEquals(t, token) || (t as Message)?.Obj == token); }
-        public void RemoveMessages(int what) { Looper.Remove((t, a) => t is Message m && m.Target == this && m.What == what); }
 
-        public Message ObtainMessage() { return new Message { Target = this }; }
-        public Message ObtainMessage(int what) { return new Message { Target = this, What = what }; }
-        public Message ObtainMessage(int what, Java.Lang.Object obj) { return new Message { Target = this, What = what, Obj = obj }; }
         public bool SendEmptyMessage(int what) { return SendMessageDelayed(new Message { What = what }, 0); }
-        public bool SendEmptyMessageDelayed(int what, long delayMillis) { return SendMessageDelayed(new Message { What = what }, delayMillis); }
-        public bool SendMessage(Message msg) { return SendMessageDelayed(msg, 0); }
         public bool SendMessageDelayed(Message msg, long delayMillis)
         {
             msg.Target = this;
@@ -139,12 +111,5 @@ namespace Android.OS
 
         public virtual void DispatchMessage(Message msg) { if (callback == null || !callback.HandleMessage(msg)) HandleMessage(msg); }
         public virtual void HandleMessage(Message msg) { }
-
-        class ActionCallback : Java.Lang.Object, ICallback
-        {
-            readonly Action<Message> handler;
-            public ActionCallback(Action<Message> handler) { this.handler = handler; }
-            public bool HandleMessage(Message msg) { handler(msg); return true; }
-        }
     }
 }
