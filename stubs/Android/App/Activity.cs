@@ -11,16 +11,12 @@ namespace Android.App
     public partial class Activity : ContextThemeWrapper
     {
         public Activity() { }
-        protected Activity(IntPtr javaReference, JniHandleOwnership transfer) { }
 
         public Intent Intent { get; set; }
         /// <summary>The root of the content view, or null before SetContentView.</summary>
         public View ContentView { get; private set; }
         public bool IsFinishing { get; internal set; }
         public bool IsDestroyed { get; internal set; }
-        public Application Application => Host.Application;
-        public string Title { get; set; }
-        public void SetTitle(int titleId) { Title = Resources.GetString(titleId); }
 
         // What Host keeps of this activity: its state, who waits for its result, results waiting for it.
         internal bool resumed, stopped;
@@ -41,9 +37,7 @@ namespace Android.App
         protected virtual void OnDestroy() { }
         protected virtual void OnNewIntent(Intent intent) { }
         protected virtual void OnSaveInstanceState(Bundle outState) { }
-        protected virtual void OnRestoreInstanceState(Bundle savedInstanceState) { }
         protected virtual void OnActivityResult(int requestCode, [GeneratedEnum] Result resultCode, Intent data) { }
-        protected virtual void OnUserLeaveHint() { }
         public virtual void OnWindowFocusChanged(bool hasFocus) { }
         public virtual void OnBackPressed() { Finish(); }
 
@@ -63,12 +57,9 @@ namespace Android.App
         public void SetResult([GeneratedEnum] Result resultCode) { SetResult(resultCode, null); }
         public void SetResult([GeneratedEnum] Result resultCode, Intent data) { this.resultCode = resultCode; resultData = data; }
         public virtual void StartActivityForResult(Intent intent, int requestCode) { Host.StartActivity(this, intent, requestCode); }
-        public void StartActivityForResult(Type type, int requestCode) { StartActivityForResult(new Intent(this, type), requestCode); }
 
         /// <summary>Runs the action now on the main thread, else queues it there.</summary>
         public void RunOnUiThread(Action action) { if (Host.IsMainThread) action(); else Host.Post(action); }
-        public void RunOnUiThread(Java.Lang.IRunnable action) { RunOnUiThread(action.Run); }
-        public virtual void OverridePendingTransition(int enterAnim, int exitAnim) { }
 
         public virtual LayoutInflater LayoutInflater => LayoutInflater.From(this);
         public virtual void SetContentView(int layoutResId) { SetContentView(LayoutInflater.Inflate(layoutResId, null)); }
@@ -77,7 +68,7 @@ namespace Android.App
         public View FindViewById(int id) { return ContentView?.FindViewById(id); }
     }
 
-    public enum Result { Canceled = 0, Ok = -1, FirstUser = 1 }
+    public enum Result { Canceled = 0, Ok = -1 }
 }
 
 namespace Android.Views

@@ -19,8 +19,6 @@ namespace Android.App
         IDialogInterfaceOnCancelListener cancelListener;
 
         public Dialog(Context context) { Context = context; }
-        public Dialog(Context context, int themeResId) : this(context) { }
-        protected Dialog(Context context, bool cancelable, EventHandler cancelHandler) : this(context) { this.cancelable = cancelable; if (cancelHandler != null) CancelEvent += cancelHandler; }
 
         public Context Context { get; }
         public bool IsShowing { get; private set; }
@@ -28,17 +26,8 @@ namespace Android.App
         public event EventHandler DismissEvent, CancelEvent, ShowEvent;
 
         public virtual void SetTitle(string title) { this.title = title; }
-        public void SetTitle(int titleId) { SetTitle(Context.Resources.GetString(titleId)); }
-        public virtual void SetContentView(int layoutResID) { content = LayoutInflater.From(Context).Inflate(layoutResID, null); }
-        public virtual void SetContentView(View view) { content = view; }
-        public T FindViewById<T>(int id) where T : View { return content?.FindViewById<T>(id); }
-        public View FindViewById(int id) { return content?.FindViewById(id); }
         public void SetCancelable(bool flag) { cancelable = flag; }
         public void SetCanceledOnTouchOutside(bool cancel) { }
-        public bool RequestWindowFeature(int featureId) { return true; }
-        public void SetOnDismissListener(IDialogInterfaceOnDismissListener listener) { dismissListener = listener; }
-        public void SetOnCancelListener(IDialogInterfaceOnCancelListener listener) { cancelListener = listener; }
-        public LayoutInflater LayoutInflater => LayoutInflater.From(Context);
         Window window;
         public Window Window => window ?? (window = new Window(Context));
 
@@ -76,8 +65,6 @@ namespace Android.App
             Dismiss();
         }
 
-        public void Hide() { lock (Host.Overlays) Host.Overlays.Remove(this); }
-
         /// <summary>Back on a shown dialog cancels it, when it may be cancelled.</summary>
         public virtual void OnBackPressed() { if (cancelable) Cancel(); }
 
@@ -102,17 +89,13 @@ namespace Android.App
         int checkedItem = -1;
         readonly SortedDictionary<int, Tuple<string, EventHandler<DialogClickEventArgs>>> buttons = new SortedDictionary<int, Tuple<string, EventHandler<DialogClickEventArgs>>>();
         protected internal AlertDialog(Context context) : base(context) { }
-        protected AlertDialog(Context context, int themeResId) : base(context) { }
 
         public void SetMessage(string message) { this.message = message; }
-        public void SetIcon(int resId) { }
         public void SetView(View view) { content = view; }
         public void SetView(View view, int viewSpacingLeft, int viewSpacingTop, int viewSpacingRight, int viewSpacingBottom) { content = view; }
         public void SetButton(int whichButton, string text, EventHandler<DialogClickEventArgs> handler) { buttons[whichButton] = Tuple.Create(text, handler); }
         public void SetButton(string text, EventHandler<DialogClickEventArgs> handler) { SetButton(DialogInterface.ButtonPositive, text, handler); }
         public void SetButton2(string text, EventHandler<DialogClickEventArgs> handler) { SetButton(DialogInterface.ButtonNegative, text, handler); }
-        public void SetButton3(string text, EventHandler<DialogClickEventArgs> handler) { SetButton(DialogInterface.ButtonNeutral, text, handler); }
-        internal void SetItems(string[] items, int checkedItem, EventHandler<DialogClickEventArgs> handler) { this.items = items; this.checkedItem = checkedItem; itemsHandler = handler; }
 
         public override void Describe(StringBuilder sb, int depth)
         {
@@ -144,7 +127,6 @@ namespace Android.App
         {
             readonly AlertDialog dialog;
             public Builder(Context context) { Context = context; dialog = new AlertDialog(context); }
-            public Builder(Context context, int themeResId) : this(context) { }
             public Context Context { get; }
 
             string Text(int resId) { return Context.Resources.GetString(resId); }
@@ -152,31 +134,20 @@ namespace Android.App
             public Builder SetTitle(int titleId) { return SetTitle(Text(titleId)); }
             public Builder SetMessage(string message) { dialog.SetMessage(message); return this; }
             public Builder SetMessage(int messageId) { return SetMessage(Text(messageId)); }
-            public Builder SetIcon(int iconId) { return this; }
             public Builder SetView(View view) { dialog.SetView(view); return this; }
-            public Builder SetView(int layoutResId) { dialog.SetView(LayoutInflater.From(Context).Inflate(layoutResId, null)); return this; }
-            public Builder SetCancelable(bool cancelable) { dialog.SetCancelable(cancelable); return this; }
             public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) { dialog.SetButton(DialogInterface.ButtonPositive, text, handler); return this; }
             public Builder SetPositiveButton(int textId, EventHandler<DialogClickEventArgs> handler) { return SetPositiveButton(Text(textId), handler); }
             public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) { dialog.SetButton(DialogInterface.ButtonNegative, text, handler); return this; }
-            public Builder SetNegativeButton(int textId, EventHandler<DialogClickEventArgs> handler) { return SetNegativeButton(Text(textId), handler); }
-            public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) { dialog.SetButton(DialogInterface.ButtonNeutral, text, handler); return this; }
-            public Builder SetNeutralButton(int textId, EventHandler<DialogClickEventArgs> handler) { return SetNeutralButton(Text(textId), handler); }
-            public Builder SetItems(string[] items, EventHandler<DialogClickEventArgs> handler) { dialog.SetItems(items, -1, handler); return this; }
-            public Builder SetSingleChoiceItems(string[] items, int checkedItem, EventHandler<DialogClickEventArgs> handler) { dialog.SetItems(items, Math.Max(0, checkedItem), handler); return this; }
-            public Builder SetOnCancelListener(IDialogInterfaceOnCancelListener listener) { dialog.SetOnCancelListener(listener); return this; }
-            public Builder SetOnDismissListener(IDialogInterfaceOnDismissListener listener) { dialog.SetOnDismissListener(listener); return this; }
             public AlertDialog Create() { return dialog; }
             public AlertDialog Show() { dialog.Show(); return dialog; }
         }
     }
 
-    public enum ProgressDialogStyle { Spinner = 0, Horizontal = 1 }
+    public enum ProgressDialogStyle { Horizontal = 1 }
 
     public partial class ProgressDialog : AlertDialog
     {
         public ProgressDialog(Context context) : base(context) { }
-        public ProgressDialog(Context context, int theme) : base(context) { }
 
         public static ProgressDialog Show(Context context, string title, string message) { return Show(context, title, message, false, false); }
         public static ProgressDialog Show(Context context, string title, string message, bool indeterminate) { return Show(context, title, message, indeterminate, false); }
@@ -193,8 +164,6 @@ namespace Android.App
         public bool Indeterminate { get; set; }
         public int Max { get; set; } = 100;
         public int Progress { get; set; }
-        public void SetProgressStyle(ProgressDialogStyle style) { Style = style; }
-        public void IncrementProgressBy(int diff) { Progress += diff; }
         ProgressDialogStyle Style;
 
         public override void Describe(StringBuilder sb, int depth)
@@ -214,16 +183,12 @@ namespace Android.App
             SetButton(DialogInterface.ButtonNegative, "Cancel", null);
         }
         public DateTime Date { get; set; }
-        public void UpdateDate(int year, int monthOfYear, int dayOfMonth) { Date = new DateTime(year, monthOfYear + 1, dayOfMonth); }
         public override void Describe(StringBuilder sb, int depth) { Line(sb, depth, "[date] " + Date.ToString("yyyy-MM-dd") + " [Cancel] [OK]"); }
 
         public partial class DateSetEventArgs : EventArgs
         {
             public DateSetEventArgs(DateTime date) { Date = date; }
             public DateTime Date { get; }
-            public int Year => Date.Year;
-            public int MonthOfYear => Date.Month - 1;
-            public int DayOfMonth => Date.Day;
         }
     }
 
@@ -238,7 +203,6 @@ namespace Android.App
         }
         public int HourOfDay { get; set; }
         public int Minute { get; set; }
-        public void UpdateTime(int hourOfDay, int minuteOfHour) { HourOfDay = hourOfDay; Minute = minuteOfHour; }
         public override void Describe(StringBuilder sb, int depth) { Line(sb, depth, "[time] " + HourOfDay + ":" + Minute.ToString("00") + " [Cancel] [OK]"); }
 
         public partial class TimeSetEventArgs : EventArgs

@@ -1,5 +1,5 @@
 // Stand-in for the Android support library v4 (Android.Support.V4.App): fragments, their manager and the
-// fragment pager adapters; a fragment's lifecycle follows its activity's (or parent fragment's).
+// fragment state pager adapter; a fragment's lifecycle follows its activity's (or parent fragment's).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,7 +16,6 @@ namespace Android.Support.V4.App
     public partial class FragmentActivity : Activity
     {
         public FragmentActivity() { SupportFragmentManager = new FragmentManager(this, null); }
-        protected FragmentActivity(IntPtr javaReference, JniHandleOwnership transfer) : this() { }
 
         public FragmentManager SupportFragmentManager { get; }
         readonly List<Fragment> requestFragments = new List<Fragment>();
@@ -56,28 +55,17 @@ namespace Android.Support.V4.App
         FragmentManager child;
 
         public Fragment() { }
-        protected Fragment(IntPtr javaReference, JniHandleOwnership transfer) { }
 
         public FragmentActivity Activity { get; internal set; }
-        public Context Context => Activity;
         public View View { get; internal set; }
         public Bundle Arguments { get; set; }
         public FragmentManager FragmentManager { get; internal set; }
         public FragmentManager ChildFragmentManager => child ?? (child = new FragmentManager(Activity, this));
-        public Fragment ParentFragment => FragmentManager?.parent;
         public string Tag { get; internal set; }
-        public int Id => containerId;
         public bool IsAdded { get; internal set; }
         public bool IsHidden { get; internal set; }
         public bool IsRemoving { get; internal set; }
-        public bool IsDetached { get; internal set; }
-        public bool IsResumed => state == Resumed;
-        public bool IsVisible => IsAdded && !IsHidden && View != null;
         public bool RetainInstance { get; set; }
-        public bool UserVisibleHint { get; set; } = true;
-        public bool HasOptionsMenu { get; private set; }
-        public void SetHasOptionsMenu(bool hasMenu) { HasOptionsMenu = hasMenu; }
-        public virtual void SetMenuVisibility(bool menuVisible) { }
         public Android.Content.Res.Resources Resources => Activity.Resources;
         public string GetString(int resId) { return Resources.GetString(resId); }
         public LayoutInflater LayoutInflater => LayoutInflater.From(Activity);
@@ -99,7 +87,6 @@ namespace Android.Support.V4.App
         public virtual void OnDestroy() { }
         public virtual void OnDetach() { }
         public virtual void OnSaveInstanceState(Bundle outState) { }
-        public virtual void OnHiddenChanged(bool hidden) { }
         public virtual void OnActivityResult(int requestCode, int resultCode, Intent data) { }
 
         /// <summary>Runs the callbacks from this fragment's state to the new one, one step at a time.</summary>
@@ -161,11 +148,8 @@ namespace Android.Support.V4.App
 
         internal FragmentManager(FragmentActivity activity, Fragment parent) { this.activity = activity; this.parent = parent; state = parent?.state ?? 0; }
 
-        public IList<Fragment> Fragments => added.ToList();
-        public int BackStackEntryCount => backStack.Count;
         public FragmentTransaction BeginTransaction() { return new FragmentTransaction(this); }
         public Fragment FindFragmentByTag(string tag) { return added.LastOrDefault(f => f.Tag == tag); }
-        public Fragment FindFragmentById(int id) { return added.LastOrDefault(f => f.containerId == id); }
         internal readonly List<Action> pending = new List<Action>();
         /// <summary>Runs the committed transactions now, as FragmentActivity.OnStart does.</summary>
         public bool ExecutePendingTransactions()
@@ -175,7 +159,6 @@ namespace Android.Support.V4.App
             foreach (var run in runs) run();
             return runs.Count > 0;
         }
-        public void PopBackStack() { Host.Post(() => PopBackStackImmediate()); }
         public bool PopBackStackImmediate()
         {
             if (backStack.Count == 0) return false;
@@ -208,14 +191,6 @@ namespace Android.Support.V4.App
             f.IsAdded = false;
         }
 
-        internal void SetHidden(Fragment f, bool hidden)
-        {
-            if (f.IsHidden == hidden) return;
-            f.IsHidden = hidden;
-            if (f.View != null) f.View.Visibility = hidden ? ViewStates.Gone : ViewStates.Visible;
-            f.OnHiddenChanged(hidden);
-        }
-
         internal void AddToBackStack(FragmentTransaction t) { backStack.Push(t); }
         internal IEnumerable<Fragment> InContainer(int containerId) { return added.Where(f => f.containerId == containerId).ToList(); }
     }
@@ -231,13 +206,6 @@ namespace Android.Support.V4.App
 
         FragmentTransaction Op(Action run, Action undo) { doOps.Add(run); undoOps.Insert(0, undo); return this; }
 
-        public FragmentTransaction Add(int containerViewId, Fragment fragment) { return Add(containerViewId, fragment, null); }
-        public FragmentTransaction Add(Fragment fragment, string tag) { return Add(0, fragment, tag); }
-        public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag)
-        {
-            return Op(() => manager.Add(fragment, containerViewId, null, tag), () => manager.Remove(fragment));
-        }
-        public FragmentTransaction Replace(int containerViewId, Fragment fragment) { return Replace(containerViewId, fragment, null); }
         public FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag)
         {
             List<Fragment> old = null;
@@ -252,17 +220,8 @@ namespace Android.Support.V4.App
                 foreach (var f in old) manager.Add(f, f.containerId, null, f.Tag);
             });
         }
-        public FragmentTransaction Remove(Fragment fragment) { return Op(() => manager.Remove(fragment), () => manager.Add(fragment, fragment.containerId, null, fragment.Tag)); }
-        public FragmentTransaction Show(Fragment fragment) { return Op(() => manager.SetHidden(fragment, false), () => manager.SetHidden(fragment, true)); }
-        public FragmentTransaction Hide(Fragment fragment) { return Op(() => manager.SetHidden(fragment, true), () => manager.SetHidden(fragment, false)); }
-        public FragmentTransaction AddToBackStack(string name) { toBackStack = true; return this; }
-        public FragmentTransaction SetTransition(int transit) { return this; }
-        public FragmentTransaction SetCustomAnimations(int enter, int exit) { return this; }
-        public FragmentTransaction SetCustomAnimations(int enter, int exit, int popEnter, int popExit) { return this; }
 
         public int Commit() { manager.pending.Add(Run); Host.Post(() => manager.ExecutePendingTransactions()); return 0; }
-        public int CommitAllowingStateLoss() { return Commit(); }
-        public void CommitNow() { Run(); }
 
         void Run()
         {
@@ -284,27 +243,6 @@ namespace Android.Support.V4.App
         public override Java.Lang.Object InstantiateItem(ViewGroup container, int position)
         {
             var fragment = GetItem(position);
-            manager.Add(fragment, 0, container, null);
-            return fragment;
-        }
-
-        public override void DestroyItem(ViewGroup container, int position, Java.Lang.Object @object) { manager.Remove((Fragment)@object); }
-        public override bool IsViewFromObject(View view, Java.Lang.Object @object) { return ((Fragment)@object).View == view; }
-    }
-
-    /// <summary>As FragmentStatePagerAdapter, but a page's fragment is kept (its view only is destroyed) and reused.</summary>
-    public abstract partial class FragmentPagerAdapter : Android.Support.V4.View.PagerAdapter
-    {
-        readonly FragmentManager manager;
-        readonly Dictionary<long, Fragment> made = new Dictionary<long, Fragment>();
-        protected FragmentPagerAdapter(FragmentManager fm) { manager = fm; }
-        public abstract Fragment GetItem(int position);
-        public virtual long GetItemId(int position) { return position; }
-
-        public override Java.Lang.Object InstantiateItem(ViewGroup container, int position)
-        {
-            Fragment fragment;
-            if (!made.TryGetValue(GetItemId(position), out fragment)) made[GetItemId(position)] = fragment = GetItem(position);
             manager.Add(fragment, 0, container, null);
             return fragment;
         }

@@ -29,8 +29,6 @@ namespace Android.Support.V4.View
         public virtual void FinishUpdate(ViewGroup container) { }
         public virtual void SetPrimaryItem(ViewGroup container, int position, Java.Lang.Object @object) { }
         public virtual int GetItemPosition(Java.Lang.Object @object) { return PositionUnchanged; }
-        /// <summary>Tells the pager showing this adapter to check its page again.</summary>
-        public virtual void NotifyDataSetChanged() { DataSetChanged?.Invoke(this, EventArgs.Empty); }
         internal event EventHandler DataSetChanged;
     }
 
