@@ -18,7 +18,6 @@ namespace Android.Content
         ContentProviderOperation() { }
 
         public static Builder NewInsert(Android.Net.Uri uri) { return new Builder(Kind.Insert, uri); }
-        public static Builder NewUpdate(Android.Net.Uri uri) { return new Builder(Kind.Update, uri); }
         public static Builder NewDelete(Android.Net.Uri uri) { return new Builder(Kind.Delete, uri); }
 
         public partial class Builder : Java.Lang.Object
@@ -27,7 +26,6 @@ namespace Android.Content
             internal Builder(Kind type, Android.Net.Uri uri) { op.Type = type; op.Uri = uri; }
 
             public Builder WithValue(string key, object value) { op.Values.Values[key] = value is bool b ? (b ? 1 : 0) : value; return this; }
-            public Builder WithValues(ContentValues values) { foreach (var kv in values.Values) op.Values.Values[kv.Key] = kv.Value; return this; }
             /// <summary>The key gets the id of the row that the operation at that index inserted.</summary>
             public Builder WithValueBackReference(string key, int previousResult) { op.BackReferences[key] = previousResult; return this; }
             public Builder WithSelection(string selection, string[] selectionArgs) { op.Selection = selection; op.SelectionArgs = selectionArgs; return this; }

@@ -10,27 +10,14 @@ namespace Android.Content
 {
     public partial interface ISharedPreferences : Android.Runtime.IJavaObject
     {
-        IDictionary<string, object> All { get; }
-        bool Contains(string key);
         ISharedPreferencesEditor Edit();
-        bool GetBoolean(string key, bool defValue);
-        float GetFloat(string key, float defValue);
-        int GetInt(string key, int defValue);
-        long GetLong(string key, long defValue);
         string GetString(string key, string defValue);
     }
 
     public partial interface ISharedPreferencesEditor : Android.Runtime.IJavaObject
     {
-        ISharedPreferencesEditor PutBoolean(string key, bool value);
-        ISharedPreferencesEditor PutFloat(string key, float value);
-        ISharedPreferencesEditor PutInt(string key, int value);
-        ISharedPreferencesEditor PutLong(string key, long value);
         ISharedPreferencesEditor PutString(string key, string value);
-        ISharedPreferencesEditor Remove(string key);
-        ISharedPreferencesEditor Clear();
         bool Commit();
-        void Apply();
     }
 
     /// <summary>One preferences file: shared_prefs/NAME under the personal folder, a line "key\ttype\tvalue" per value.</summary>
@@ -68,12 +55,6 @@ namespace Android.Content
         }
 
         T Read<T>(string key, T defValue) { lock (values) { object v; return values.TryGetValue(key, out v) && v is T ? (T)v : defValue; } }
-        public IDictionary<string, object> All { get { lock (values) return new Dictionary<string, object>(values); } }
-        public bool Contains(string key) { lock (values) return values.ContainsKey(key); }
-        public bool GetBoolean(string key, bool defValue) { return Read(key, defValue); }
-        public float GetFloat(string key, float defValue) { return Read(key, defValue); }
-        public int GetInt(string key, int defValue) { return Read(key, defValue); }
-        public long GetLong(string key, long defValue) { return Read(key, defValue); }
         public string GetString(string key, string defValue) { return Read(key, defValue); }
         public ISharedPreferencesEditor Edit() { return new Editor(this); }
 
@@ -91,14 +72,7 @@ namespace Android.Content
             bool clear;
             public Editor(SharedPreferences prefs) { this.prefs = prefs; }
             ISharedPreferencesEditor Put(string key, object value) { changes[key] = value; return this; }
-            public ISharedPreferencesEditor PutBoolean(string key, bool value) { return Put(key, value); }
-            public ISharedPreferencesEditor PutFloat(string key, float value) { return Put(key, value); }
-            public ISharedPreferencesEditor PutInt(string key, int value) { return Put(key, value); }
-            public ISharedPreferencesEditor PutLong(string key, long value) { return Put(key, value); }
             public ISharedPreferencesEditor PutString(string key, string value) { return Put(key, value); }
-            public ISharedPreferencesEditor Remove(string key) { return Put(key, null); }
-            public ISharedPreferencesEditor Clear() { clear = true; return this; }
-            public void Apply() { Commit(); }
             public bool Commit()
             {
                 lock (prefs.values)
@@ -117,9 +91,5 @@ namespace Android.Preferences
 {
     public static partial class PreferenceManager
     {
-        public static Android.Content.ISharedPreferences GetDefaultSharedPreferences(Android.Content.Context context)
-        {
-            return context.GetSharedPreferences(context.PackageName + "_preferences", Android.Content.FileCreationMode.Private);
-        }
     }
 }

@@ -8,22 +8,12 @@ namespace Android.Database
     public interface ICursor : IDisposable
     {
         int Count { get; }
-        int Position { get; }
-        int ColumnCount { get; }
-        string[] GetColumnNames();
-        bool IsClosed { get; }
-        bool IsAfterLast { get; }
         bool MoveToFirst();
         bool MoveToNext();
-        bool MoveToPosition(int position);
         int GetColumnIndex(string columnName);
         int GetColumnIndexOrThrow(string columnName);
         string GetString(int columnIndex);
-        int GetInt(int columnIndex);
-        long GetLong(int columnIndex);
         byte[] GetBlob(int columnIndex);
-        bool IsNull(int columnIndex);
-        void Close();
     }
 
     public partial class MatrixCursor : Java.Lang.Object, ICursor
@@ -36,10 +26,7 @@ namespace Android.Database
 
         public int Count => rows.Count;
         public int Position { get; private set; } = -1;
-        public int ColumnCount => columns.Length;
-        public string[] GetColumnNames() { return columns; }
         public bool IsClosed { get; private set; }
-        public bool IsAfterLast => Position >= rows.Count;
         public bool MoveToFirst() { return MoveToPosition(0); }
         public bool MoveToNext() { return MoveToPosition(Position + 1); }
         public bool MoveToPosition(int position)
@@ -67,14 +54,7 @@ namespace Android.Database
             var v = Get(columnIndex);
             return v == null ? null : v is byte[] ? null : Convert.ToString(v, CultureInfo.InvariantCulture);
         }
-        public int GetInt(int columnIndex) { return (int)GetLong(columnIndex); }
-        public long GetLong(int columnIndex)
-        {
-            var v = Get(columnIndex);
-            return v == null ? 0 : long.TryParse(Convert.ToString(v, CultureInfo.InvariantCulture), NumberStyles.Integer, CultureInfo.InvariantCulture, out var l) ? l : 0;
-        }
         public byte[] GetBlob(int columnIndex) { return Get(columnIndex) as byte[]; }
-        public bool IsNull(int columnIndex) { return Get(columnIndex) == null; }
         public void Close() { IsClosed = true; }
         public override void Dispose() { Close(); }
     }

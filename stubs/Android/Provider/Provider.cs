@@ -9,8 +9,6 @@ namespace Android.Provider
 {
     public static partial class ContactsContract
     {
-        public const string Authority = "com.android.contacts";
-
         public static partial class Contacts
         {
             public static readonly Uri ContentUri = Uri.Parse("content://com.android.contacts/contacts");
@@ -18,7 +16,6 @@ namespace Android.Provider
             {
                 public const string Id = "_id";
                 public const string DisplayName = "display_name";
-                public const string HasPhoneNumber = "has_phone_number";
             }
         }
 
@@ -27,10 +24,8 @@ namespace Android.Provider
             public static readonly Uri ContentUri = Uri.Parse("content://com.android.contacts/raw_contacts");
             public static partial class InterfaceConsts
             {
-                public const string Id = "_id";
                 public const string AccountName = "account_name";
                 public const string AccountType = "account_type";
-                public const string ContactId = "contact_id";
             }
         }
 
@@ -39,17 +34,14 @@ namespace Android.Provider
             public static readonly Uri ContentUri = Uri.Parse("content://com.android.contacts/data");
             public static partial class InterfaceConsts
             {
-                public const string Id = "_id";
                 public const string RawContactId = "raw_contact_id";
                 public const string Mimetype = "mimetype";
-                public const string Data1 = "data1";
-                public const string Data2 = "data2";
             }
         }
 
         public static partial class CommonDataKinds
         {
-            public enum PhoneDataKind { Custom = 0, Home = 1, Mobile = 2, Work = 3, FaxWork = 4, FaxHome = 5, Pager = 6, Other = 7, Callback = 8, Car = 9, CompanyMain = 10 }
+            public enum PhoneDataKind { Callback = 8, CompanyMain = 10 }
 
             public static partial class StructuredName
             {
@@ -102,13 +94,6 @@ namespace Android.Provider
 
     public static partial class CalendarContract
     {
-        public const string Authority = "com.android.calendar";
-
-        public static partial class Calendars
-        {
-            public static readonly Uri ContentUri = Uri.Parse("content://com.android.calendar/calendars");
-        }
-
         public static partial class Events
         {
             public static readonly Uri ContentUri = Uri.Parse("content://com.android.calendar/events");
@@ -127,9 +112,7 @@ namespace Android.Provider
                 public static readonly Uri ExternalContentUri = Uri.Parse("content://media/external/images/media");
                 public static partial class InterfaceConsts
                 {
-                    public const string Id = "_id";
                     public const string Data = "_data";
-                    public const string DisplayName = "_display_name";
                 }
             }
         }

@@ -22,14 +22,12 @@ namespace Android.Content.PM
             return new ApplicationInfo { PackageName = packageName, Label = Host.Manifest.Label };
         }
         public virtual string GetApplicationLabel(ApplicationInfo info) { return info.Label; }
-        public virtual IList<ResolveInfo> QueryIntentActivities(Intent intent, PackageInfoFlags flags) { return new List<ResolveInfo>(); }
 
         const string YouTube = "com.google.android.youtube";
         static void Own(string packageName) { if (packageName != Host.Manifest.Package) throw new NameNotFoundException(packageName); }
 
         public partial class NameNotFoundException : Android.Util.AndroidException
         {
-            public NameNotFoundException() { }
             public NameNotFoundException(string name) : base(name) { }
         }
 
@@ -51,24 +49,17 @@ namespace Android.Content.PM
         internal string Label;
     }
 
-    public partial class ResolveInfo : Java.Lang.Object { }
-
     public partial class Signature : Java.Lang.Object
     {
         readonly byte[] bytes;
-        public Signature(byte[] signature) { bytes = signature; }
         public byte[] ToByteArray() { return bytes; }
     }
 
     [Flags]
-    public enum PackageInfoFlags { Activities = 1, Receivers = 2, Services = 4, Providers = 8, Instrumentation = 16, Signatures = 64, MetaData = 128, Permissions = 4096 }
+    public enum PackageInfoFlags { Signatures = 64 }
 
-    public enum ScreenOrientation { Unspecified = -1, Landscape = 0, Portrait = 1, User = 2, Behind = 3, Sensor = 4, Nosensor = 5, SensorLandscape = 6, SensorPortrait = 7, FullSensor = 10, Locked = 14 }
+    public enum ScreenOrientation { Portrait = 1 }
 
     [Flags]
-    public enum ConfigChanges { Mcc = 1, Mnc = 2, Locale = 4, Touchscreen = 8, Keyboard = 16, KeyboardHidden = 32, Navigation = 64, Orientation = 128, ScreenLayout = 256, UiMode = 512, ScreenSize = 1024, SmallestScreenSize = 2048, LayoutDirection = 8192, FontScale = 1073741824 }
-
-    public enum LaunchMode { Multiple = 0, SingleTop = 1, SingleTask = 2, SingleInstance = 3 }
-
-    public enum Permission { Denied = -1, Granted = 0 }
+    public enum ConfigChanges { ScreenSize = 1024 }
 }

@@ -153,7 +153,6 @@ namespace Android.Content.Res
 
         public partial class NotFoundException : Exception
         {
-            public NotFoundException() { }
             public NotFoundException(string name) : base(name) { }
         }
 
