@@ -12,18 +12,7 @@ namespace Android.Graphics
         public Color(int r, int g, int b) : this(r, g, b, 255) { }
         public Color(int r, int g, int b, int a) { argb = (a & 255) << 24 | (r & 255) << 16 | (g & 255) << 8 | (b & 255); }
 
-        public byte A => (byte)(argb >> 24);
-        public byte R => (byte)(argb >> 16);
-        public byte G => (byte)(argb >> 8);
-        public byte B => (byte)argb;
-        public int ToArgb() { return argb; }
-
-        public static Color Argb(int a, int r, int g, int b) { return new Color(r, g, b, a); }
         public static Color Rgb(int r, int g, int b) { return new Color(r, g, b); }
-        public static int GetAlphaComponent(int color) { return (color >> 24) & 255; }
-        public static int GetRedComponent(int color) { return (color >> 16) & 255; }
-        public static int GetGreenComponent(int color) { return (color >> 8) & 255; }
-        public static int GetBlueComponent(int color) { return color & 255; }
 
         /// <summary>Reads #RRGGBB, #AARRGGBB or a colour name, as Android does.</summary>
         public static Color ParseColor(string colorString)
@@ -43,23 +32,14 @@ namespace Android.Graphics
         }
 
         public static implicit operator int(Color c) { return c.argb; }
-        public static bool operator ==(Color a, Color b) { return a.argb == b.argb; }
-        public static bool operator !=(Color a, Color b) { return a.argb != b.argb; }
         public override bool Equals(object obj) { return obj is Color c && c.argb == argb; }
         public override int GetHashCode() { return argb; }
         public override string ToString() { return "#" + ((uint)argb).ToString("X8"); }
 
         public static Color Transparent => new Color(0);
         public static Color Black => new Color(unchecked((int)0xFF000000));
-        public static Color White => new Color(unchecked((int)0xFFFFFFFF));
         public static Color Red => new Color(unchecked((int)0xFFFF0000));
-        public static Color Green => new Color(unchecked((int)0xFF00FF00));
         public static Color Blue => new Color(unchecked((int)0xFF0000FF));
-        public static Color Yellow => new Color(unchecked((int)0xFFFFFF00));
-        public static Color Gray => new Color(unchecked((int)0xFF888888));
-        public static Color LightGray => new Color(unchecked((int)0xFFCCCCCC));
-        public static Color DarkGray => new Color(unchecked((int)0xFF444444));
-        public static Color Orange => new Color(unchecked((int)0xFFFFA500));
         public static Color AliceBlue => new Color(unchecked((int)0xFFF0F8FF));
     }
 }

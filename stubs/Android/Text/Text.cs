@@ -9,14 +9,11 @@ namespace Android.Text
     [Flags]
     public enum InputTypes
     {
-        Null = 0, ClassText = 1, ClassNumber = 2, ClassPhone = 3, ClassDatetime = 4,
-        NumberVariationPassword = 16, TextVariationEmailAddress = 32, TextVariationPassword = 128, TextVariationVisiblePassword = 144,
-        NumberFlagSigned = 4096, NumberFlagDecimal = 8192, TextFlagCapSentences = 16384, TextFlagMultiLine = 131072,
+        ClassNumber = 2,
     }
 
     public partial class TextPaint : Paint
     {
-        public TextPaint() { }
         public TextPaint(PaintFlags flags) : base(flags) { }
     }
 

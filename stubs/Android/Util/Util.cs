@@ -5,10 +5,8 @@ namespace Android.Util
 {
     public static partial class Log
     {
-        public static int Debug(string tag, string msg) { return Write("D", tag, msg); }
         public static int Error(string tag, string msg) { return Write("E", tag, msg); }
         public static int Info(string tag, string msg) { return Write("I", tag, msg); }
-        public static int Verbose(string tag, string msg) { return Write("V", tag, msg); }
         public static int Warn(string tag, string msg) { return Write("W", tag, msg); }
 
         static int Write(string priority, string tag, string msg)
@@ -19,23 +17,7 @@ namespace Android.Util
         }
     }
 
-    public enum ComplexUnitType { Px = 0, Dip = 1, Sp = 2, Pt = 3, In = 4, Mm = 5 }
-
-    public partial class TypedValue : Java.Lang.Object
-    {
-        public static float ApplyDimension(ComplexUnitType unit, float value, DisplayMetrics metrics)
-        {
-            switch (unit)
-            {
-                case ComplexUnitType.Dip: return value * metrics.Density;
-                case ComplexUnitType.Sp: return value * metrics.ScaledDensity;
-                case ComplexUnitType.Pt: return value * metrics.Xdpi / 72;
-                case ComplexUnitType.In: return value * metrics.Xdpi;
-                case ComplexUnitType.Mm: return value * metrics.Xdpi / 25.4f;
-                default: return value;
-            }
-        }
-    }
+    public enum ComplexUnitType { Px = 0, Dip = 1, Sp = 2 }
 
     public interface IAttributeSet { }
 

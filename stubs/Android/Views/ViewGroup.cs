@@ -41,7 +41,6 @@ namespace Android.Views
             foreach (var c in Children) { var v = c.FindViewById(id); if (v != null) return v; }
             return null;
         }
-        public override bool HasFocus { get { if (IsFocused) return true; foreach (var c in Children) if (c.HasFocus) return true; return false; } }
 
         /// <summary>A finger on a layout that listens to nothing lands on the first shown view in it that listens.</summary>
         public override bool Tap()

@@ -47,21 +47,21 @@ namespace Android.Views
     [Flags]
     public enum SoftInput
     {
-        StateUnspecified = 0, StateUnchanged = 1, StateHidden = 2, StateAlwaysHidden = 3, StateVisible = 4, StateAlwaysVisible = 5,
-        AdjustUnspecified = 0, AdjustResize = 16, AdjustPan = 32, AdjustNothing = 48,
+        StateAlwaysHidden = 3,
+        AdjustPan = 32,
     }
 
     [Flags]
     public enum GravityFlags
     {
-        NoGravity = 0, AxisSpecified = 1, AxisPullBefore = 2, AxisPullAfter = 4, AxisClip = 8,
-        CenterHorizontal = 1, Left = 3, Right = 5, FillHorizontal = 7, HorizontalGravityMask = 7,
-        CenterVertical = 16, Top = 48, Bottom = 80, FillVertical = 112, VerticalGravityMask = 112,
-        Center = 17, Fill = 119, ClipHorizontal = 8, ClipVertical = 128,
-        RelativeLayoutDirection = 8388608, Start = 8388611, End = 8388613, RelativeHorizontalGravityMask = 8388615,
+        NoGravity = 0,
+        CenterHorizontal = 1, Right = 5,
+        Top = 48,
+        Center = 17,
+        Start = 8388611,
     }
 
-    public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3, Outside = 4, PointerDown = 5, PointerUp = 6, Mask = 255 }
+    public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3 }
 
     /// <summary>A touch event: its action and where it happened.</summary>
     public partial class MotionEvent : Java.Lang.Object

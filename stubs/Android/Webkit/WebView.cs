@@ -7,7 +7,6 @@ namespace Android.Webkit
 {
     public partial class WebView : ViewGroup
     {
-        public WebView(Context context) : base(context) { }
         public WebView(Context context, IAttributeSet attrs) : base(context) { }
 
         public WebSettings Settings { get; } = new WebSettings();
@@ -24,7 +23,7 @@ namespace Android.Webkit
 
     public partial class WebSettings : Java.Lang.Object
     {
-        public enum RenderPriority { Normal, High, Low }
+        public enum RenderPriority { Normal, High }
 
         internal WebSettings() { }
         public RenderPriority Priority { get; private set; }

@@ -14,7 +14,6 @@ namespace Android.Widget
     public partial interface IAdapter
     {
         int Count { get; }
-        Java.Lang.Object GetItem(int position);
         long GetItemId(int position);
         View GetView(int position, View convertView, ViewGroup parent);
     }
@@ -30,7 +29,6 @@ namespace Android.Widget
     public abstract partial class BaseAdapter : Java.Lang.Object, IListAdapter, ISpinnerAdapter
     {
         public abstract int Count { get; }
-        public abstract Java.Lang.Object GetItem(int position);
         public abstract long GetItemId(int position);
         public abstract View GetView(int position, View convertView, ViewGroup parent);
         /// <summary>Tells the views showing this adapter to build their rows again.</summary>
@@ -41,7 +39,6 @@ namespace Android.Widget
     public abstract partial class BaseAdapter<T> : BaseAdapter
     {
         public abstract T this[int position] { get; }
-        public override Java.Lang.Object GetItem(int position) { return this[position] as Java.Lang.Object; }
     }
 
     public abstract partial class AdapterView : ViewGroup
@@ -72,26 +69,12 @@ namespace Android.Widget
             ItemClick(this, new ItemClickEventArgs(this, view, position, id));
             return true;
         }
-        public virtual bool PerformItemLongClick(View view, int position, long id)
-        {
-            if (ItemLongClick == null) return false;
-            var e = new ItemLongClickEventArgs(true, this, view, position, id);
-            ItemLongClick(this, e);
-            return e.Handled;
-        }
         /// <summary>A finger's tap on row position (a footer after the adapter's rows): raises ItemClick.</summary>
         public virtual bool TapItem(int position)
         {
             LayoutRows();
             if (position < 0 || position >= rows.Count) throw new ArgumentOutOfRangeException(nameof(position), "no row " + position + " in " + this);
             return PerformItemClick(rows[position], position, GetItemIdAtPosition(position));
-        }
-        /// <summary>A long press on row position: raises ItemLongClick.</summary>
-        public virtual bool LongTapItem(int position)
-        {
-            LayoutRows();
-            if (position < 0 || position >= rows.Count) throw new ArgumentOutOfRangeException(nameof(position), "no row " + position + " in " + this);
-            return PerformItemLongClick(rows[position], position, GetItemIdAtPosition(position));
         }
         protected void OnItemSelected(View view, int position, long id) { ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, view, position, id)); }
 
@@ -160,12 +143,7 @@ namespace Android.Widget
         }
         public partial class ItemLongClickEventArgs : EventArgs
         {
-            public ItemLongClickEventArgs(bool handled, AdapterView parent, View view, int position, long id) { Handled = handled; Parent = parent; View = view; Position = position; Id = id; }
-            public bool Handled { get; set; }
-            public AdapterView Parent { get; }
-            public View View { get; }
             public int Position { get; }
-            public long Id { get; }
         }
         public partial class ItemSelectedEventArgs : EventArgs
         {
@@ -185,7 +163,7 @@ namespace Android.Widget
         public override IAdapter RawAdapter { get { return adapter; } set { Adapter = (T)value; } }
     }
 
-    public enum ChoiceMode { None = 0, Single = 1, Multiple = 2, MultipleModal = 3 }
+    public enum ChoiceMode { None = 0, Single = 1 }
 
     public abstract partial class AbsListView : AdapterView<IListAdapter>
     {
@@ -276,7 +254,6 @@ namespace Android.Widget
             this.objects = new List<T>(objects);
         }
         public override int Count => objects.Count;
-        public override Java.Lang.Object GetItem(int position) { return objects[position] as Java.Lang.Object; }
         public override long GetItemId(int position) { return position; }
         public void SetDropDownViewResource(int resource) { dropDownResource = resource; }
         public override View GetView(int position, View convertView, ViewGroup parent)

@@ -48,7 +48,7 @@ namespace Android.Widget
             return "\"" + s + "\"";
         }
 
-        public enum BufferType { Normal = 0, Spannable = 1, Editable = 2 }
+        public enum BufferType { Normal = 0 }
     }
 
     public partial class EditText : TextView

@@ -31,20 +31,11 @@ namespace Android.Views.Animations
             public Animation Animation { get; }
         }
 
-        public class AnimationRepeatEventArgs : EventArgs
-        {
-            public AnimationRepeatEventArgs(Animation animation) { Animation = animation; }
-            public Animation Animation { get; }
-        }
-
         IAnimationListener listener;
         int run;        // counts the starts, so a cancelled run's posted end is dropped
         bool running;
 
         public long Duration { get; set; }
-        public long StartOffset { get; set; }
-        public bool FillAfter { get; set; }
-        public bool FillBefore { get; set; }
         public int RepeatCount { get; set; }
         public RepeatMode RepeatMode { get; set; } = RepeatMode.Restart;
         public bool HasStarted { get; private set; }
@@ -52,7 +43,6 @@ namespace Android.Views.Animations
 
         public event EventHandler<AnimationStartEventArgs> AnimationStart;
         public event EventHandler<AnimationEndEventArgs> AnimationEnd;
-        public event EventHandler<AnimationRepeatEventArgs> AnimationRepeat;
 
         public void SetAnimationListener(IAnimationListener listener) { this.listener = listener; }
 
@@ -74,8 +64,6 @@ namespace Android.Views.Animations
             });
         }
 
-        public void StartNow() { Start(); }
-
         /// <summary>Ends a running animation at once.</summary>
         public void Cancel()
         {
@@ -83,8 +71,6 @@ namespace Android.Views.Animations
             run++;
             End();
         }
-
-        public void Reset() { HasStarted = false; HasEnded = false; }
 
         void End()
         {
