@@ -6,7 +6,6 @@ namespace Java.Interop
     [AttributeUsage(AttributeTargets.Method | AttributeTargets.Constructor)]
     public partial class ExportAttribute : Attribute
     {
-        public ExportAttribute() { }
         public ExportAttribute(string name) { Name = name; }
         public string Name { get; }
     }

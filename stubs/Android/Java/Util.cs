@@ -63,7 +63,5 @@ namespace Java.Util
         {
             return (int)zone.GetUtcOffset(DateTimeOffset.FromUnixTimeMilliseconds(date)).TotalMilliseconds;
         }
-
-        public int RawOffset => (int)zone.BaseUtcOffset.TotalMilliseconds;
     }
 }

@@ -3,7 +3,6 @@ namespace Android.Util
 {
     public partial class AndroidException : Java.Lang.Exception
     {
-        public AndroidException() { }
         public AndroidException(string message) : base(message) { }
     }
 }
