@@ -14,7 +14,7 @@ using Xamarin.FacebookBinding.Model;
 
 namespace Xamarin.FacebookBinding
 {
-    public enum SessionState { Created, CreatedTokenLoaded, Opening, Opened, OpenedTokenUpdated, ClosedLoginFailed, Closed }
+    public enum SessionState { Created, CreatedTokenLoaded, Opening, Opened, OpenedTokenUpdated, ClosedLoginFailed }
 
     public partial class Session : Java.Lang.Object
     {
@@ -115,7 +115,6 @@ namespace Xamarin.FacebookBinding.Model
 
     public interface IGraphUser : IGraphObject
     {
-        string Id { get; set; }
         string Name { get; set; }
     }
 
@@ -139,7 +138,6 @@ namespace Xamarin.FacebookBinding.Model
     internal class GraphUser : GraphObject, IGraphUser
     {
         public GraphUser(JsonObject state) : base(state, "GraphUser") { }
-        public string Id { get => GetProperty("id")?.ToString(); set => State["id"] = value; }
         public string Name { get => GetProperty("name")?.ToString(); set => State["name"] = value; }
     }
 
@@ -159,7 +157,6 @@ namespace Xamarin.FacebookBinding.Widget
     {
         public interface IUserInfoChangedCallback { void OnUserInfoFetched(IGraphUser user); }
 
-        public LoginButton(Context context) : base(context) { Click += delegate { LogIn(); }; }
         public LoginButton(Context context, IAttributeSet attrs) : base(context, attrs) { Click += delegate { LogIn(); }; }
 
         public IUserInfoChangedCallback UserInfoChangedCallback { get; set; }

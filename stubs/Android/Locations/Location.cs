@@ -14,7 +14,7 @@ using Android.Runtime;
 
 namespace Android.Locations
 {
-    public enum Availability { OutOfService = 0, TemporarilyUnavailable = 1, Available = 2 }
+    public enum Availability { }
 
     public interface ILocationListener
     {
@@ -47,14 +47,12 @@ namespace Android.Locations
 
     public partial class GpsStatus : Java.Lang.Object
     {
-        public int TimeToFirstFix { get; internal set; }
     }
 
     public partial class LocationManager : Java.Lang.Object
     {
         public const string GpsProvider = "gps";
         public const string NetworkProvider = "network";
-        public const string PassiveProvider = "passive";
 
         readonly List<ILocationListener> listeners = new List<ILocationListener>();
 
@@ -66,8 +64,6 @@ namespace Android.Locations
         }
 
         public bool IsProviderEnabled(string provider) { return Fix != null && (provider == GpsProvider || provider == NetworkProvider); }
-
-        public Location GetLastKnownLocation(string provider) { return IsProviderEnabled(provider) ? MakeLocation(provider) : null; }
 
         public GpsStatus GetGpsStatus(GpsStatus status) { return status ?? new GpsStatus(); }
 
@@ -125,7 +121,6 @@ namespace Android.Locations
     public partial class Geocoder : Java.Lang.Object
     {
         public Geocoder(Context context) { }
-        public static bool IsPresent => true;
 
         static List<(string address, double lat, double lon)> Answers()
         {

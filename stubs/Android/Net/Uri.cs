@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Text;
 
 namespace Android.Net
 {
@@ -20,20 +19,6 @@ namespace Android.Net
 
         public static Uri FromFile(Java.IO.File file) { return Parse("file://" + file.AbsolutePath); }
 
-        /// <summary>Escapes all but letters, digits and _-!.~'()*, as Android does.</summary>
-        public static string Encode(string s)
-        {
-            if (s == null) return null;
-            var sb = new StringBuilder();
-            foreach (var b in Encoding.UTF8.GetBytes(s))
-            {
-                char c = (char)b;
-                if (b < 128 && (char.IsLetterOrDigit(c) || "_-!.~'()*".IndexOf(c) >= 0)) sb.Append(c);
-                else sb.Append('%').Append(b.ToString("X2"));
-            }
-            return sb.ToString();
-        }
-
         int SchemeEnd
         {
             get
@@ -45,7 +30,6 @@ namespace Android.Net
         bool Hierarchical => SchemeEnd < 0 || (SchemeEnd + 1 < uriString.Length && uriString[SchemeEnd + 1] == '/');
 
         public string Scheme => SchemeEnd < 0 ? null : uriString.Substring(0, SchemeEnd);
-        public string SchemeSpecificPart => Cut(uriString.Substring(SchemeEnd + 1), "#");
         public string Authority
         {
             get

@@ -11,8 +11,6 @@ namespace PullToRefresharp.Android.Views
         event EventHandler RefreshActivated;
         /// <summary>Ends the refresh: the header goes back up.</summary>
         void OnRefreshCompleted();
-        /// <summary>Starts a refresh as a pull does.</summary>
-        void ForceRefresh();
     }
 }
 
@@ -20,7 +18,6 @@ namespace PullToRefresharp.Android.Widget
 {
     public partial class ListView : global::Android.Widget.ListView, Views.IPullToRefresharpView
     {
-        public ListView(Context context) : base(context) { }
         public ListView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
         public event EventHandler RefreshActivated;

@@ -16,10 +16,6 @@ namespace PushSharp.Client
 
     public static partial class PushClient
     {
-        /// <summary>The device has Google Play services and the manifest has what GCM needs.</summary>
-        public static void CheckDevice(Context context) { }
-        public static void CheckManifest(Context context) { }
-
         /// <summary>The id of the last registration, kept in the preferences as the real library keeps it.</summary>
         public static string GetRegistrationId(Context context) { return Preferences(context).GetString("regId", ""); }
         internal static void SetRegistrationId(Context context, string id) { Preferences(context).Edit().PutString("regId", id).Commit(); }

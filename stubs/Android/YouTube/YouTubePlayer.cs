@@ -7,7 +7,6 @@ namespace Com.Google.Android.Youtube.Player
 {
     public interface IYouTubePlayerProvider
     {
-        void Initialize(string developerKey, IYouTubePlayerOnInitializedListener listener);
     }
 
     public interface IYouTubePlayerOnInitializedListener
@@ -39,7 +38,6 @@ namespace Com.Google.Android.Youtube.Player
     {
         Player player;
 
-        public YouTubePlayerView(Context context) : base(context) { Click += delegate { player?.Play(); }; }
         public YouTubePlayerView(Context context, IAttributeSet attrs) : base(context, attrs) { Click += delegate { player?.Play(); }; }
 
         /// <summary>Gives the listener a player once the view's turn on the main thread comes, as the real service answers later.</summary>
