@@ -13,8 +13,6 @@ namespace Android.Runtime
         public static Application Application { get; private set; }
         /// <summary>The activity on top of the back stack, or null.</summary>
         public static Activity Top { get { lock (Stack) return Stack.LastOrDefault(); } }
-        /// <summary>Receivers registered at run time, with their filters.</summary>
-        public static readonly List<Tuple<BroadcastReceiver, IntentFilter>> Receivers = new List<Tuple<BroadcastReceiver, IntentFilter>>();
         static readonly Dictionary<Type, Service> services = new Dictionary<Type, Service>();
 
         /// <summary>Starts the app: its Application, then the activity marked MainLauncher; waits until idle.</summary>
@@ -29,7 +27,7 @@ namespace Android.Runtime
                 lock (Overlays) Overlays.Clear();
                 // A new start of the app: the services of an earlier one stop, preferences are read again.
                 foreach (var s in services.Values) try { s.OnDestroy(); } catch (Exception ex) { Crash(ex); }
-                Toasts.Clear(); ExternalIntents.Clear(); Receivers.Clear(); services.Clear(); NotificationManager.Shown.Clear();
+                Toasts.Clear(); ExternalIntents.Clear(); services.Clear(); NotificationManager.Shown.Clear();
                 picked = 0;
                 lock (Crashes) Crashes.Clear();
                 SharedPreferences.Forget();
@@ -55,7 +53,7 @@ namespace Android.Runtime
                 lock (Stack) Stack.Clear();
                 lock (Overlays) Overlays.Clear();
                 foreach (var s in services.Values) try { s.OnDestroy(); } catch (Exception ex) { Crash(ex); }
-                Receivers.Clear(); services.Clear(); NotificationManager.Shown.Clear();
+                services.Clear(); NotificationManager.Shown.Clear();
             });
             SendBroadcast(new Intent(Intent.ActionBootCompleted));
         }
@@ -267,8 +265,8 @@ namespace Android.Runtime
             Post(s.OnDestroy);
         }
 
-        /// <summary>Delivers the intent on the main thread to the receivers registered for its action and to the
-        /// app's BroadcastReceiver classes whose [IntentFilter] has it (or the one the intent names).</summary>
+        /// <summary>Delivers the intent on the main thread to the app's BroadcastReceiver classes whose [IntentFilter]
+        /// has it (or the one the intent names).</summary>
         public static void SendBroadcast(Intent intent)
         {
             Post(() =>
@@ -277,9 +275,6 @@ namespace Android.Runtime
                 var types = AppAssembly.GetTypes().Where(t => typeof(BroadcastReceiver).IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters
                     && (t == named || named == null && t.GetCustomAttributes<IntentFilterAttribute>().Any(f => f.Actions.Contains(intent.Action))));
                 foreach (var t in types) ((BroadcastReceiver)Create(t)).OnReceive(Application, intent);
-                List<BroadcastReceiver> registered;
-                lock (Receivers) registered = Receivers.Where(r => named == null && r.Item2.HasAction(intent.Action)).Select(r => r.Item1).ToList();
-                foreach (var r in registered) r.OnReceive(Application, intent);
             });
         }
     }

@@ -15,8 +15,6 @@ namespace Android.App
     {
         internal View content;
         bool created, cancelable = true;
-        IDialogInterfaceOnDismissListener dismissListener;
-        IDialogInterfaceOnCancelListener cancelListener;
 
         public Dialog(Context context) { Context = context; }
 
@@ -54,14 +52,12 @@ namespace Android.App
             lock (Host.Overlays) Host.Overlays.Remove(this);
             OnStop();
             DismissEvent?.Invoke(this, EventArgs.Empty);
-            dismissListener?.OnDismiss(this);
         }
 
         public virtual void Cancel()
         {
             if (!IsShowing) return;
             CancelEvent?.Invoke(this, EventArgs.Empty);
-            cancelListener?.OnCancel(this);
             Dismiss();
         }
 
@@ -84,9 +80,6 @@ namespace Android.App
     public partial class AlertDialog : Dialog
     {
         protected string message;
-        string[] items;
-        EventHandler<DialogClickEventArgs> itemsHandler;
-        int checkedItem = -1;
         readonly SortedDictionary<int, Tuple<string, EventHandler<DialogClickEventArgs>>> buttons = new SortedDictionary<int, Tuple<string, EventHandler<DialogClickEventArgs>>>();
         protected internal AlertDialog(Context context) : base(context) { }
 
@@ -101,24 +94,17 @@ namespace Android.App
         {
             Line(sb, depth, "[dialog]" + (string.IsNullOrEmpty(title) ? "" : " " + title));
             if (!string.IsNullOrEmpty(message)) Line(sb, depth + 1, message);
-            if (items != null) for (int i = 0; i < items.Length; i++) Line(sb, depth + 1, (checkedItem < 0 ? "- " : i == checkedItem ? "(*) " : "( ) ") + items[i]);
             content?.Describe(sb, depth + 1);
             // Negative, neutral, positive: the order Android lays them out in.
             if (buttons.Count > 0) Line(sb, depth + 1, string.Join(" ", buttons.Select(b => "[" + b.Value.Item1 + "]")));
         }
 
-        /// <summary>A button runs its handler and closes the dialog; a list entry runs the list's handler
-        /// (a single-choice list stays open); else what shows the text in its view is pressed.</summary>
+        /// <summary>A button runs its handler and closes the dialog; else what shows the text in its view is pressed.</summary>
         public override bool Press(string text)
         {
             foreach (var b in buttons)
                 if (Same(b.Value.Item1, text)) { b.Value.Item2?.Invoke(this, new DialogClickEventArgs(b.Key)); Dismiss(); return true; }
-            int i = items == null ? -1 : Array.FindIndex(items, s => Same(s, text));
-            if (i < 0) return base.Press(text);
-            if (checkedItem >= 0) checkedItem = i;
-            itemsHandler?.Invoke(this, new DialogClickEventArgs(i));
-            if (checkedItem < 0) Dismiss();
-            return true;
+            return base.Press(text);
         }
 
         static bool Same(string a, string b) { return string.Equals(a?.Trim(), b?.Trim(), StringComparison.OrdinalIgnoreCase); }

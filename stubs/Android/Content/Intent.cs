@@ -98,10 +98,4 @@ namespace Android.Content
         ReorderToFront = 0x00020000,
         ClearTask = 0x00008000,
     }
-
-    public partial class IntentFilter : Java.Lang.Object
-    {
-        readonly List<string> actions = new List<string>();
-        public bool HasAction(string action) { return actions.Contains(action); }
-    }
 }
