@@ -109,7 +109,7 @@ namespace LorlaRo
                     {
                        // Cached under the bare file name, so two items sharing a name share one
                        // bitmap; 10 is passed as the corner value.
-                       bitmapsList.Add(item.ImageName, Utils.getRoundedCornerImage(Bitmap.CreateScaledBitmap(Utils.decodeSampledBitmapFromFile(Consts.CATALOG_SIMPLE_MODULE_IMG_PATH + "/" + item.ImageName, Utils.fromDpToPx(width), Utils.fromDpToPx(width)), Utils.fromDpToPx(width), Utils.fromDpToPx(width), true), 10));
+                       bitmapsList.Add(item.ImageName, Utils.getRoundedCornerImage(Bitmap.CreateScaledBitmap(Utils.decodeSampledBitmapFromFile(Consts.CATALOG_SIMPLE_MODULE_IMG_PATH + "/" + item.ImageName, Utils.fromDpToPx(width), Utils.fromDpToPx(newImageSize)), Utils.fromDpToPx(width), Utils.fromDpToPx(newImageSize), true), 10));
                     }
                 }
 
