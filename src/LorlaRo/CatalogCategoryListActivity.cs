@@ -912,8 +912,9 @@ namespace TalraFen
 					// so the digits and separators do not depend on the device locale.
 					string dateRead = DateTime.Now.ToString ("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
 
-					// The request and response run synchronously on the UI thread, so a slow
-					// server delays the screen; any network or parse error is only logged.
+					// The request and response run on a worker thread, so a slow server does
+					// not delay the screen; any network or parse error is only logged.
+					ThreadPool.QueueUserWorkItem (o => { try {
 					HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create (Consts.API_POST_NOTIFICATION_URL + notificationId);
 					httpWebRequest.ContentType = "application/json";
 					httpWebRequest.Method = "POST";
@@ -939,6 +940,9 @@ namespace TalraFen
 							}
 						}
 					}
+					} catch (Exception exc) {
+						Utils.writeToDeviceLog (exc);
+					} });
 				}
 				} catch (Exception e) {
 					Utils.writeToDeviceLog (e);
