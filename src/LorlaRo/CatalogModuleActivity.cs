@@ -99,10 +99,9 @@ namespace LorlaRo
 						string displayLanguageCode = String.Empty;
 						string availableLanguageCode = Utils.getAvailableLanguage(currentPageModuleJToken["fields_content"]);
 						// The user's chosen language wins over the first language the module
-						// offers. The lookup then assumes that the chosen language exists under
-						// fields_content; if it is missing, the indexing throws and is caught by
-						// the outer catch.
-						if (Utils.selectedLanguage != String.Empty) {
+						// offers when it exists under fields_content; otherwise the available
+						// language is used.
+						if (Utils.selectedLanguage != String.Empty && currentPageModuleJToken["fields_content"][Utils.selectedLanguage] != null) {
 							displayLanguageCode = Utils.selectedLanguage;
 						} else {
 							displayLanguageCode = availableLanguageCode;
@@ -135,7 +134,7 @@ namespace LorlaRo
 							}	
 							
 							// display image slider dots
-							for (int i = 0; i < categoriesJToken.Count(); i++) {
+							for (int i = 0; categoriesJToken != null && i < categoriesJToken.Count(); i++) {
 								LayoutInflater layoutInflater1 = (LayoutInflater)GetSystemService (Context.LayoutInflaterService);
 								entryLayout = layoutInflater1.Inflate (Resource.Layout.SliderImg, idxSliderImgs, false);
 								ImageView sliderBtn = entryLayout.FindViewById<ImageView>(Resource.Id.sliderBtn);
@@ -845,7 +844,7 @@ namespace LorlaRo
 					if (currentPageModuleJToken["fields_content"] != null) {
 						string displayLanguageCode = String.Empty;
 						string availableLanguageCode = Utils.getAvailableLanguage(currentPageModuleJToken["fields_content"]);
-						if (Utils.selectedLanguage != String.Empty) {
+						if (Utils.selectedLanguage != String.Empty && currentPageModuleJToken["fields_content"][Utils.selectedLanguage] != null) {
 							displayLanguageCode = Utils.selectedLanguage;
 						} else {
 							displayLanguageCode = availableLanguageCode;
@@ -876,7 +875,7 @@ namespace LorlaRo
 							
 							// display image slider dots
 							idxSliderImgs.RemoveAllViews();
-							for (int i = 0; i < categoriesJToken.Count(); i++) {
+							for (int i = 0; categoriesJToken != null && i < categoriesJToken.Count(); i++) {
 								LayoutInflater layoutInflater1 = (LayoutInflater)GetSystemService (Context.LayoutInflaterService);
 								entryLayout = layoutInflater1.Inflate (Resource.Layout.SliderImg, idxSliderImgs, false);
 								ImageView sliderBtn = entryLayout.FindViewById<ImageView>(Resource.Id.sliderBtn);
@@ -1203,13 +1202,14 @@ namespace LorlaRo
 					// yyyy-MM-dd HH:mm:ss using local device time; for example, 2 PM on March 5
 					// gives "2024-03-05 14:00:00". The body is built by concatenating strings.
 					var dateNow = DateTime.Now.ToString ("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+					ThreadPool.QueueUserWorkItem(o => {
+					try {
 					var request = (HttpWebRequest)WebRequest.Create (Consts.API_POST_NOTIFICATION_URL + notificationId);
 					request.ContentType = "application/json";
 					request.Method = "POST";
 					
-					// The request and the response are both handled synchronously inside OnResume,
-					// on the UI thread. Any network or parse error is caught and logged, and the
-					// screen still shows.
+					// The request and the response are handled on a worker thread. Any network or
+					// parse error is caught and logged, and the screen still shows.
 					using (var streamWriter = new StreamWriter (request.GetRequestStream ())) {
 						string json = "{\"dateRead\":\"" + dateNow + "\"}";
 						
@@ -1227,7 +1227,11 @@ namespace LorlaRo
 								}
 							}
 						}
-					}				
+					}
+					} catch (Exception ex) {
+						Utils.writeToDeviceLog(ex);
+					}
+					});
 					
 				}
 			}catch(Exception ex){ 
