@@ -131,11 +131,13 @@ namespace LorlaRo
 					// both stay empty.
 					if(mImageNum > 0)
 					{
-						txtPrevtitle.Text = categJToken.ElementAt(mImageNum - 1).First()["name"].ToString();
+						txtPrevtitle.Text = categJToken.ElementAt(mImageNum - 1).First()["name"] != null
+							? categJToken.ElementAt(mImageNum - 1).First()["name"].ToString() : string.Empty;
 					}
 					if(mImageNum < categJToken.Count() - 1)
 					{
-						txtNextTitle.Text = categJToken.ElementAt(mImageNum + 1).First()["name"].ToString();
+						txtNextTitle.Text = categJToken.ElementAt(mImageNum + 1).First()["name"] != null
+							? categJToken.ElementAt(mImageNum + 1).First()["name"].ToString() : string.Empty;
 					}
 
 					string currentCatProductId = string.Empty;
