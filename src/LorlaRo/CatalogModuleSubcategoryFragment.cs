@@ -342,7 +342,7 @@ namespace LorlaRo
 					// non-empty. Each one becomes its own inflated row, in JSON order.
 					if(productsJToken[mImageNum]["customFields"] != null && productsJToken[mImageNum]["customFields"].HasValues){
 						foreach (var itm in productsJToken[mImageNum]["customFields"]){
-							if(itm != null && ((itm["label"]).ToString() != string.Empty) && ((itm["value"]).ToString() != string.Empty)){
+							if(itm != null && itm["label"] != null && itm["value"] != null && ((itm["label"]).ToString() != string.Empty) && ((itm["value"]).ToString() != string.Empty)){
 								var label = (itm["label"] != null) ? itm["label"].ToString() : string.Empty;
 								var text = (itm["value"] != null) ? itm["value"].ToString() : string.Empty;
 
