@@ -1084,12 +1084,14 @@ namespace LorlaRo
 			base.OnResume ();
 			try {
 				// Intent is replaced in OnNewIntent, so this reads the latest launch. Marking the
-				// notification read makes a blocking HTTP POST on the UI thread, and any failure
+				// notification read makes an HTTP POST on a pool thread, and any failure
 				// is only logged.
 				bool fromNotification = this.Intent.GetBooleanExtra ("fromNotification", false);
 				if (fromNotification) {
 					string notId = this.Intent.GetStringExtra ("notificationId");
 					string currentDate = DateTime.Now.ToString ("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+					System.Threading.ThreadPool.QueueUserWorkItem (state => {
+					try {
 					HttpWebRequest webReq = (HttpWebRequest)WebRequest.Create (Consts.API_POST_NOTIFICATION_URL + notId);
 					webReq.ContentType = "application/json";
 					webReq.Method = "POST";
@@ -1111,6 +1113,10 @@ namespace LorlaRo
 							}
 						}
 					}
+					} catch (Exception ex) {
+						Utils.writeToDeviceLog (ex);
+					}
+					});
 				}
 			} catch (Exception ex) {
 				Utils.writeToDeviceLog (ex);
@@ -1254,10 +1260,16 @@ namespace LorlaRo
 								alert.SetPositiveButton (yesLanguage, (sender1, e1) => {
 									// ActionCall dials without opening the dialer and needs the
 									// CALL_PHONE permission. An exception raised inside this
-									// dialog callback is not caught by the try around it.
+									// dialog callback is handled here.
 									Intent callIntent = new Intent (Intent.ActionCall);
 									callIntent.SetData (Android.Net.Uri.Parse ("tel:" + numberToCall.Trim ()));
-									StartActivity (callIntent);
+									try {
+										StartActivity (callIntent);
+									} catch (ActivityNotFoundException) {
+										Toast.MakeText(this, "No Application Available", ToastLength.Short).Show();
+									} catch (Exception ex) {
+										Utils.writeToDeviceLog (ex);
+									}
 								});
 
 								alert.SetNegativeButton ("No", (sender1, e1) => {
@@ -1290,7 +1302,13 @@ namespace LorlaRo
 									alert.SetPositiveButton ("Yes", (sender1, e1) => {
 										Intent callIntent = new Intent (Intent.ActionCall);
 										callIntent.SetData (Android.Net.Uri.Parse ("tel:" + numberToCall.Trim ()));
-										StartActivity (callIntent);
+										try {
+											StartActivity (callIntent);
+										} catch (ActivityNotFoundException) {
+											Toast.MakeText(this, "No Application Available", ToastLength.Short).Show();
+										} catch (Exception ex) {
+											Utils.writeToDeviceLog (ex);
+										}
 									});
 
 									alert.SetNegativeButton ("No", (sender1, e1) => {
@@ -1455,7 +1473,11 @@ namespace LorlaRo
 									smsIntent.AddCategory (Intent.CategoryDefault);
 									smsIntent.SetType ("vnd.android-dir/mms-sms");
 									smsIntent.SetData (Android.Net.Uri.Parse ("sms:" + numberToCall.Trim ()));
-									StartActivity (smsIntent);
+									try {
+										StartActivity (smsIntent);
+									} catch (ActivityNotFoundException) {
+										Toast.MakeText(this, "No Application Available", ToastLength.Short).Show();
+									}
 								};
 							}
 						} catch (ActivityNotFoundException) {
