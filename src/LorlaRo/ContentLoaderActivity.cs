@@ -1014,7 +1014,7 @@ namespace LorlaRo
 							// index in Utils.clients as ClientIndex. That index is only valid
 							// while the list keeps its current order.
 							Intent nextAct = new Intent (this, typeof (ContentLoaderActivity));
-							nextAct.SetFlags(ActivityFlags.ReorderToFront);
+							nextAct.SetFlags(ActivityFlags.ClearTop);
 							nextAct.PutExtra("nameClient", clientName);
 							nextAct.PutExtra ("ClientIndex", clIndex);
 							StartActivity (nextAct);
