@@ -890,6 +890,8 @@ namespace LorlaRo
 											
 										// notificationId is appended to the URL as given. A null
 										// extra turns into the base URL with nothing appended.
+										ThreadPool.QueueUserWorkItem (o => {
+										try {
 										var httpWebRequest = (HttpWebRequest)WebRequest.Create (Consts.API_POST_NOTIFICATION_URL + notificationId);
 										httpWebRequest.ContentType = "application/json";
 										httpWebRequest.Method = "POST";
@@ -910,6 +912,10 @@ namespace LorlaRo
 														}
 												}
 										}
+										} catch (Exception ex) {
+												Utils.writeToDeviceLog (ex);
+										}
+										});
 								}
 						} catch (Exception ex) {
 								Utils.writeToDeviceLog(ex);
