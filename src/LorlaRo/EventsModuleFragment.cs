@@ -100,6 +100,7 @@ namespace LorlaRo
 		private bool networkEnabled;
 		private bool popIsShowing;
 		private bool apper = true;
+		private bool confirmationSent;
 
 		public EventsModuleFragment() { }
 
@@ -217,8 +218,9 @@ namespace LorlaRo
 			base.OnSaveInstanceState(outState);
 			try
 			{
-				// popIsShowing is set when the popup is shown and cleared when it is dismissed or
-				// when sending starts. When it is false, no field values are saved.
+				// popIsShowing is set when the popup is shown, cleared when it is dismissed or
+				// when sending starts, and set again when sending fails with the popup still
+				// open. When it is false, no field values are saved.
 				if (popIsShowing)
 				{
 					//save the selected data
@@ -1732,7 +1734,8 @@ namespace LorlaRo
 
 		/// <summary>
 		/// Checks the form and sends the confirmation. Only the first missing or invalid field is
-		/// reported: as a red hint for empty text, or as a dialog for email and gender.
+		/// reported: as a red hint for empty text, or as a dialog for email, gender and a
+		/// non-numeric people count.
 		/// </summary>
 		void OnBtnOkClick(Object sender, EventArgs e, AlertDialog popupWindowConfirm)
 		{
@@ -1774,6 +1777,7 @@ namespace LorlaRo
 				String insertedDate = editDate.Text.Trim();
 				String insertedHour = editHour.Text.Trim();
 				RegexUtilities reUtilities = new RegexUtilities();
+				int parsedPeople;
 				if (string.IsNullOrEmpty(insertedName))
 				{
 					txtName.Hint = error1;
@@ -1807,13 +1811,19 @@ namespace LorlaRo
 					txtNrPeople.Hint = error7;
 					txtNrPeople.SetHintTextColor(Android.Graphics.Color.ParseColor("#ff0000"));
 				}
+				else if (!int.TryParse(nrOfPeopleStr, out parsedPeople))
+				{
+					Utils.displayError(error7, this.Activity);
+				}
 				else
 				{
+					string selectedGender = sexMChBox.Checked ? "male" : "female";
 					// This local dialog hides the progressDialog1 field used by the directions
 					// timer.
 					ProgressDialog progressDialog1 = Android.App.ProgressDialog.Show(this.Activity, "", "Attendere", false);
 					// The network calls run on a pool thread. The dialogs are closed through the
-					// UI thread only on the path where the post was made.
+					// UI thread only on the path where the post was made; the popup only when it
+					// was sent.
 					ThreadPool.QueueUserWorkItem(state =>
 					{
 						try
@@ -1826,13 +1836,19 @@ namespace LorlaRo
 							}
 							else
 							{
-								// gender holds only what the cached user info set. Ticking a box
-								// in the popup does not change it.
-								PostEventConfirmation(insertedName, insertedAddress, insertedMobile, insertedEmail, gender, nrOfPeopleStr, detailsStr, insertedDate, insertedHour);
+								// selectedGender is taken from the box ticked in the popup.
+								PostEventConfirmation(insertedName, insertedAddress, insertedMobile, insertedEmail, selectedGender, nrOfPeopleStr, detailsStr, insertedDate, insertedHour);
 								this.Activity.RunOnUiThread(() =>
 								{
 									progressDialog1.Dismiss();
-									popupWindowConfirm.Dismiss();
+									if (confirmationSent)
+									{
+										popupWindowConfirm.Dismiss();
+									}
+									else
+									{
+										popIsShowing = true;
+									}
 								});
 							}
 						}
@@ -1870,6 +1886,7 @@ namespace LorlaRo
 		/// </summary>
 		private void PostEventConfirmation(string name, string address, string phone, string email, string genders, string nrpeopleText, string note, string date, string hour)
 		{
+			confirmationSent = false;
 			try
 			{
 				HttpWebRequest request = (HttpWebRequest)WebRequest.Create(Consts.EVENT_CONFIRMATION + eventId + "/" + Utils.userId);
@@ -1905,6 +1922,7 @@ namespace LorlaRo
 						var result = streamReader.ReadToEnd();
 						JObject jsonObject = JObject.Parse(result);
 					}
+					confirmationSent = true;
 				}
 				//get user details - update personal data json file
 				string str = Utils.getJsonStringFromWebService(Consts.API_POST_USER_URL + "/" + Utils.userId, this.Activity);
