@@ -1043,6 +1043,10 @@ namespace LorlaRo
                     // keeps the digits and separators the same whatever the device locale is.
                     var currentDate = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
 
+                    System.Threading.ThreadPool.QueueUserWorkItem(state =>
+                    {
+                        try
+                        {
                     // notificationId is appended directly to the endpoint URL. A missing extra
                     // gives the base URL alone.
                     var httpWebRequest = (HttpWebRequest)WebRequest.Create(Consts.API_POST_NOTIFICATION_URL + notificationId);
@@ -1070,6 +1074,12 @@ namespace LorlaRo
                             }
                         }
                     }
+                        }
+                        catch (Exception ex)
+                        {
+                            Utils.writeToDeviceLog(ex);
+                        }
+                    });
 
                 }
             }
