@@ -115,6 +115,8 @@ namespace TalraFen
                             contactNumber = pCur.GetString(pCur.GetColumnIndex(ContactsContract.CommonDataKinds.Phone.InterfaceConsts.Data1));
                             break;
                         }
+                        context.StopManagingCursor(pCur);
+                        pCur.Close();
 
                         emailCur = context.ManagedQuery(ContactsContract.CommonDataKinds.Email.ContentUri, null,
                                   ContactsContract.CommonDataKinds.Email.InterfaceConsts.ContactId + " = ?", new String[] { contactId }, null);
@@ -127,6 +129,8 @@ namespace TalraFen
                             string emailType = emailCur.GetString(
                                           emailCur.GetColumnIndex(ContactsContract.CommonDataKinds.Email.InterfaceConsts.Data2));
                         }
+                        context.StopManagingCursor(emailCur);
+                        emailCur.Close();
 
                         // Null phone or mail is stored as an empty string so the later
                         // IsNullOrEmpty checks and "@" test work on every item.
@@ -166,7 +170,7 @@ namespace TalraFen
                                     }
 
                                     // An item with neither phone nor mail adds an empty entry,
-                                    // which ends up as an empty phone entry after the split below.
+                                    // which the split below skips.
                                     selected.Add(selectedValue);
                                     // Rejoined on every checked item; only the final value after
                                     // the loop is used.
@@ -184,7 +188,7 @@ namespace TalraFen
                                     // triggers each send method.
                                     selMail = selMail + word + ",";
                                 }
-                                else
+                                else if (word != string.Empty)
                                 {
                                     selPhone = selPhone + word + ",";
                                 }

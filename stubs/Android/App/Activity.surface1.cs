@@ -9,5 +9,6 @@ namespace Android.App
         {
             return ContentResolver.Query(uri, projection, selection, selectionArgs, sortOrder);
         }
+        public void StopManagingCursor(ICursor c) { }
     }
 }

@@ -14,6 +14,7 @@ namespace Android.Database
         int GetColumnIndexOrThrow(string columnName);
         string GetString(int columnIndex);
         byte[] GetBlob(int columnIndex);
+        void Close();
     }
 
     public partial class MatrixCursor : Java.Lang.Object, ICursor
