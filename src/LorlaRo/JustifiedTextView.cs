@@ -27,6 +27,8 @@ namespace TalraFen
 		float lineHeight = 57f;
 		float leftPadding;
 		float rightPadding;
+		float baseLeftPadding;
+		float baseRightPadding;
 		float wordSpacing = 15f;
 		float lineSpacing = 15f;
 
@@ -48,13 +50,12 @@ namespace TalraFen
 
 			base.OnMeasure(widthMeasureSpec, heightMeasureSpec);
 
-			// The asset font is loaded only when a font has already been set through setFont, and
-			// it then replaces that font.
-			if (font != null)
+			// The asset font is loaded only when no font has been set through setFont.
+			if (font == null)
 			{
 				font = Typeface.CreateFromAsset(Context.Assets, "font/Trykker-Regular.ttf");
-				textPaint.SetTypeface(font);
 			}
+			textPaint.SetTypeface(font);
 			textPaint.Color = textColor;
 			// Uses the previous measure's padding values, which already include 3 onBirim each.
 			int desiredWidth = (int)this.getLeftPadding() + (int)this.getRightPadding() + SuggestedMinimumWidth;
@@ -66,8 +67,8 @@ namespace TalraFen
 			onBirim = 1f / 108f * w;
 
 			lineHeight = textSize + lineSpacing;
-			leftPadding = 3f * onBirim + this.getLeftPadding();
-			rightPadding = 3f * onBirim + this.getRightPadding();
+			leftPadding = 3f * onBirim + baseLeftPadding;
+			rightPadding = 3f * onBirim + baseRightPadding;
 
 			textPaint.TextSize = textSize;
 
@@ -85,18 +86,17 @@ namespace TalraFen
 				foreach (string word in words)
 				{
 					float wordWidth = textPaint.MeasureText(word) + wordSpacing;
-					// The word that overflows is still added to the current line, and the leftover
-					// width is shared between the gaps. A line holding a single word divides by
-					// zero here.
-					if (lineWidth + wordWidth + line.getWords().Count * wordSpacing > w)
+					// The word that overflows starts the next line, and the leftover width of the
+					// closed line is shared between its gaps.
+					if (lineWidth + wordWidth + line.getWords().Count * wordSpacing > w && line.getWords().Count > 0)
 					{
-						line.addWord(word);
-						textWidth += textPaint.MeasureText(word);
-						line.setSpacing((w - textWidth - leftPadding - rightPadding) / (line.getWords().Count - 1));
+						line.setSpacing(line.getWords().Count > 1 ? (w - textWidth - leftPadding - rightPadding) / (line.getWords().Count - 1) : wordSpacing);
 						linesCollection.Add(line);
 						line = new Line();
-						textWidth = 0;
-						lineWidth = leftPadding + rightPadding;
+						line.setSpacing(wordSpacing);
+						line.addWord(word);
+						textWidth = textPaint.MeasureText(word);
+						lineWidth = leftPadding + rightPadding + wordWidth;
 					}
 					else
 					{
@@ -143,6 +143,8 @@ namespace TalraFen
 		public void setText(String text)
 		{
 			this.text = text;
+			RequestLayout();
+			Invalidate();
 		}
 
 		public Typeface getFont()
@@ -173,6 +175,7 @@ namespace TalraFen
 		public void setLeftPadding(float leftPadding)
 		{
 			this.leftPadding = leftPadding;
+			this.baseLeftPadding = leftPadding;
 		}
 
 		public float getRightPadding()
@@ -183,6 +186,7 @@ namespace TalraFen
 		public void setRightPadding(float rightPadding)
 		{
 			this.rightPadding = rightPadding;
+			this.baseRightPadding = rightPadding;
 		}
 
 		public void setWordSpacing(float wordSpacing)
