@@ -219,8 +219,6 @@ namespace LorlaRo
 						i.PutExtra("moduleId", moduleId);
 
 						StartActivity(i);
-
-						StartActivity(i);
 					}
 				};
 
