@@ -677,7 +677,7 @@ namespace LorlaRo
                 {
                     this.basketBottomContentLayout.RemoveAllViews();
                 }
-                if (orderId != -1)
+                if (orderId > 0)
                 {
 
                     if (System.IO.Directory.Exists(Utils.PersonalFolder + "/Orders"))
@@ -1176,7 +1176,7 @@ namespace LorlaRo
                 {
                     this.basketBottomContentLayout.RemoveAllViews();
                 }
-                if (orderId != -1)
+                if (orderId > 0)
                 {
 
                     if (System.IO.Directory.Exists(Utils.PersonalFolder + "/Orders"))
@@ -2941,11 +2941,11 @@ namespace LorlaRo
                 {
 
                     orderItems += "{";
-                    orderItems += "\"price\": " + Utils.BasketItems[i].Price + ", ";
+                    orderItems += "\"price\": " + Utils.BasketItems[i].Price.ToString(CultureInfo.InvariantCulture) + ", ";
                     orderItems += "\"priceId\": " + Utils.BasketItems[i].PriceId + ", ";
                     orderItems += "\"qty\": " + Utils.BasketItems[i].Quantity + ", ";
                     orderItems += "\"currency\": \"" + Utils.BasketItems[i].Currency + "\", ";
-                    orderItems += "\"title\": \"" + Utils.BasketItems[i].Title + "\", ";
+                    orderItems += "\"title\": \"" + escapeJson(Utils.BasketItems[i].Title) + "\", ";
                     orderItems += "\"product\": " + Utils.BasketItems[i].ProductId;
                     orderItems += "}";
                     if (i < Utils.BasketItems.Count - 1)
@@ -3025,7 +3025,7 @@ namespace LorlaRo
                 request.Method = "POST";
                 using (var streamWriter = new StreamWriter(request.GetRequestStream()))
                 {
-                    string json = "{\"deviceOrdNum\": \"" + deviceOrdNum + "\", \"totalQty\": " + totalQty + ", \"totalPrice\": " + totalPrice + ", \"currency\": \"" + currency + "\", \"orderTime\": \"" + orderTime + "\", \"userRequestedTime\": \"" + deliveryTime + "\", \"userRequestedEndTime\": \"" + endDeliveryTime + "\", \"deliveryAddress\": \"" + deliveryAddress + "\", \"status\": \"" + status + "\", \"catalog\": " + catalog + ", \"user\": " + user + ", \"orderItems\": " + orderItems + "}";
+                    string json = "{\"deviceOrdNum\": \"" + deviceOrdNum + "\", \"totalQty\": " + totalQty + ", \"totalPrice\": " + totalPrice.ToString(CultureInfo.InvariantCulture) + ", \"currency\": \"" + escapeJson(currency) + "\", \"orderTime\": \"" + orderTime + "\", \"userRequestedTime\": \"" + deliveryTime + "\", \"userRequestedEndTime\": \"" + endDeliveryTime + "\", \"deliveryAddress\": \"" + escapeJson(deliveryAddress) + "\", \"status\": \"" + status + "\", \"catalog\": " + catalog + ", \"user\": " + user + ", \"orderItems\": " + orderItems + "}";
 
                     streamWriter.Write(json);
                     streamWriter.Flush();
@@ -3061,7 +3061,14 @@ namespace LorlaRo
             catch (Exception exc)
             {
                 Utils.writeToDeviceLog(exc);
+                Utils.displayMessage("Error", exc.Message, this);
             }
+        }
+
+        private static string escapeJson(string value)
+        {
+            string quoted = Newtonsoft.Json.JsonConvert.ToString(value ?? string.Empty);
+            return quoted.Substring(1, quoted.Length - 2);
         }
 
         private void sendOrderThroughAPIStep4(string deviceOrdNum, string status, string orderId)
@@ -3121,8 +3128,8 @@ namespace LorlaRo
                         OrderBasketItem item = new OrderBasketItem();
                         if (productPrice["price"] != null)
                         {
-                            int productPricePrice;
-                            int.TryParse(productPrice["price"].ToString(), out productPricePrice);
+                            double productPricePrice;
+                            double.TryParse(productPrice["price"].ToString(), out productPricePrice);
 
                             item.Price = productPricePrice;
                         }
