@@ -123,15 +123,13 @@ namespace LorlaRo
                                 if (newsItem != null) {
                                     EventsListItem item = new EventsListItem ();
                                     char[] delimiterChars = { ' ' };
-                                    // If an item has no "date" object, this line throws before the
-                                    // null check on the next line is reached, and the outer catch
-                                    // stops the rest of OnCreate.
-                                    string dateTemp = (string)newsItem ["date"] ["date"].ToString();
+                                    // An item with no "date" object gets an empty date text.
+                                    string dateTemp = newsItem ["date"] != null && newsItem ["date"] ["date"] != null ? newsItem ["date"] ["date"].ToString() : string.Empty;
                                     string[] words = dateTemp.Split (delimiterChars);
                                   
                                     // Only the text before the first space is kept. For example, a
                                     // value "A B" shows as "A".
-                                    item.Heading = newsItem ["date"] ["date"] != null ? words[0].ToString(CultureInfo.InvariantCulture) : string.Empty;
+                                    item.Heading = dateTemp != string.Empty ? words[0].ToString(CultureInfo.InvariantCulture) : string.Empty;
                                     item.SubHeading = newsItem ["title"] != null ? newsItem ["title"].ToString () : string.Empty;
                                     item.ImageName = string.Empty;
                                     // Only the first image of a news item is used as the list
@@ -894,10 +892,10 @@ namespace LorlaRo
                                 {
                                     EventsListItem item = new EventsListItem();
                                     char[] delimiterChars = { ' ' };
-                                    string dateTemp = (string)newsItem["date"]["date"].ToString();
+                                    string dateTemp = newsItem["date"] != null && newsItem["date"]["date"] != null ? newsItem["date"]["date"].ToString() : string.Empty;
                                     string[] words = dateTemp.Split(delimiterChars);
                                     
-                                    item.Heading = newsItem["date"]["date"] != null ? words[0].ToString(CultureInfo.InvariantCulture) : string.Empty;
+                                    item.Heading = dateTemp != string.Empty ? words[0].ToString(CultureInfo.InvariantCulture) : string.Empty;
                                     item.SubHeading = newsItem["title"] != null ? newsItem["title"].ToString() : string.Empty;
                                     item.ImageName = string.Empty;
                                     
@@ -1273,6 +1271,10 @@ namespace LorlaRo
                     // culture so digits and separators do not follow the device locale.
                     string dateRead = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
 
+                    ThreadPool.QueueUserWorkItem(delegate
+                    {
+                        try
+                        {
                     var request = (HttpWebRequest)HttpWebRequest.Create(Consts.API_POST_NOTIFICATION_URL + notificationId);
                     request.ContentType = "application/json";
                     request.Method = "POST";
@@ -1303,6 +1305,12 @@ namespace LorlaRo
                             }
                         }
                     }
+                        }
+                        catch (System.Exception ex)
+                        {
+                            Utils.writeToDeviceLog(ex);
+                        }
+                    });
                 }
             } catch (System.Exception e) {
                 Utils.writeToDeviceLog(e);
