@@ -261,11 +261,9 @@ namespace LorlaRo
 
 					idcontent = newsArrayJToken[mImageNum]["id"] != null ? newsArrayJToken[mImageNum]["id"].ToString() : string.Empty;
 					txtTitle.Text = newsArrayJToken[mImageNum]["title"] != null ? newsArrayJToken[mImageNum]["title"].ToString() : string.Empty;
-					// This reads url.mask before the null check on url below, so an article
-					// without a url object throws here and the rest of the setup is skipped and
-					// only logged.
-					linkMask.Text = newsArrayJToken[mImageNum]["url"]["mask"] != null ? newsArrayJToken[mImageNum]["url"]["mask"].ToString() : string.Empty;
-					linkUrl = newsArrayJToken[mImageNum]["url"]["link"] != null ? newsArrayJToken[mImageNum]["url"]["link"].ToString() : string.Empty;
+					// An article without a url object leaves the mask and link empty.
+					linkMask.Text = newsArrayJToken[mImageNum]["url"] != null && newsArrayJToken[mImageNum]["url"]["mask"] != null ? newsArrayJToken[mImageNum]["url"]["mask"].ToString() : string.Empty;
+					linkUrl = newsArrayJToken[mImageNum]["url"] != null && newsArrayJToken[mImageNum]["url"]["link"] != null ? newsArrayJToken[mImageNum]["url"]["link"].ToString() : string.Empty;
 					// Touch handlers are added with +=, so each call of this method attaches one
 					// more copy.
 					linkMask.Touch += OnTouchLinkUrl;
