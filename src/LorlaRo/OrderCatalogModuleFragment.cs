@@ -375,11 +375,12 @@ namespace LorlaRo
                             {
                                 b.Background.ClearColorFilter();
 
-                                // Only options with a positive quantity are sent to the basket;
-                                // zero entries are skipped.
+                                // Options with a positive quantity, or already in the basket, are
+                                // sent to the basket; other zero entries are skipped.
                                 foreach(OrderBasketItem obItem in prodList)
                                 {
-                                    if (obItem.Quantity > 0)
+                                    if (obItem.Quantity > 0 ||
+                                        Utils.getCurrentProductQuantity(obItem.ProductId, obItem.PriceId) > 0)
                                     {
                                         Utils.addProductIntoBasket(obItem);
                                     }
