@@ -639,7 +639,9 @@ namespace LorlaRo
 				JToken productsArrayJToken = JToken.Parse(productsArrayString);
 				if (productsArrayJToken != null && productsArrayJToken.Count() > 0)
 				{
+					shareImageList.Clear();
 					nmAdapter = new OrderCatalogModuleSubcategoryPagerAdapter(this.SupportFragmentManager, this, catalogModuleSubcategoryviewpager, productsArrayJToken, categoryName, moduleId, requestReportList, showRequest);
+					nmAdapter.BtnShareImage += new OrderCatalogModuleSubcategoryPagerAdapter.ImageIdDelegateDuplicate(SetImageid);
 					catalogModuleSubcategoryviewpager.Adapter = nmAdapter;
 					catalogModuleSubcategoryviewpager.SetPageTransformer(true, new DepthPageTransformer());
 					if (productIndex < productsArrayJToken.Count())
@@ -1347,6 +1349,10 @@ namespace LorlaRo
 					// HH:mm:ss stamp the same on any device locale.
 					string dateReadMessage = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
 
+					ThreadPool.QueueUserWorkItem(state =>
+					{
+						try
+						{
 					HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(Consts.API_POST_NOTIFICATION_URL + notificationServerId);
 					httpWebRequest.ContentType = "application/json";
 					httpWebRequest.Method = "POST";
@@ -1373,6 +1379,12 @@ namespace LorlaRo
 							}
 						}
 					}
+						}
+						catch (Exception ex)
+						{
+							Utils.writeToDeviceLog(ex);
+						}
+					});
 				}
 			}
 			catch (Exception ex)
