@@ -414,7 +414,7 @@ namespace LorlaRo
 						{
 							// A custom field is shown only when both its label and value are
 							// non-empty.
-							if(jt != null && jt["label"].ToString() != string.Empty && jt["value"].ToString() != string.Empty)
+							if(jt != null && jt["label"] != null && jt["value"] != null && jt["label"].ToString() != string.Empty && jt["value"].ToString() != string.Empty)
 							{
 								// prSpacing becomes 14 once any custom field is shown.
 								prSpacing = 14;
