@@ -1476,8 +1476,8 @@ namespace LorlaRo
                 // Convert.ToInt32 throw, and the catch below logs it, so nothing opens.
                 int moduleId = System.Convert.ToInt32(id);
 
-                // "request-report" has no case here, so tapping that tab leaves the user on this
-                // screen.
+                // A "request-report" tab brings this screen back to the front with that module's
+                // id, and OnNewIntent rebuilds it for that module.
                 switch (type)
                 {
                     case "contact":
@@ -1548,6 +1548,15 @@ namespace LorlaRo
 
                         intentPhotoGaleryActivity.PutExtra("moduleId", moduleId);
                         StartActivity(intentPhotoGaleryActivity);
+
+                        break;
+
+                    case "request-report":
+                        var intentRequestModuleActivity = new Intent(this, typeof(RequestModuleActivity));
+                        intentRequestModuleActivity.SetFlags(ActivityFlags.ReorderToFront);
+
+                        intentRequestModuleActivity.PutExtra("moduleId", moduleId);
+                        StartActivity(intentRequestModuleActivity);
 
                         break;
                 }
