@@ -199,10 +199,9 @@ namespace TalraFen
 					if (requestListItem [0].Type == "request") {
 						// we set the text according with the type related with request
 						topBarTxtTitle.Text = requestListItem [0].Title;
-						// ContentTitle stays null if the try in Initialize failed, so ToString
-						// here can throw; the outer catch then logs it and skips the rest of
-						// OnCreate.
-						if (String.IsNullOrEmpty (requestListItem [0].ContentTitle.ToString ())) {
+						// ContentTitle stays null if the try in Initialize failed; the module
+						// title is shown then.
+						if (String.IsNullOrEmpty (requestListItem [0].ContentTitle)) {
 							textChatModuleRequest.Text = requestListItem [0].ModuleTitle;
 						} else {
 							textChatModuleRequest.Text = requestListItem [0].ContentTitle;
@@ -372,12 +371,12 @@ namespace TalraFen
 										if (repOrReq) {
 											reqType = Utils.RequestReportType.report;
 										}
-										// Page size 5, offset = answers already shown. Example: 2
+										// Page size 5, offset = initial answers plus all pulled ones. Example: 2
 										// initial answers, so the first pull asks for offset 2; if
 										// 5 come back the list holds 7 and the next pull asks for
 										// offset 7.
 										reqAnswerLoadedMore.AddRange (Utils.getRequestReportAnswersList (apiMethod,
-												moduleId.ToString (), 5, allLoadedAnswers.Count, reqType));
+												moduleId.ToString (), 5, requestListItem [0].ListAnswer.Count + reqAnswerLoadedMore.Count, reqType));
 										// Rebuilt each time from the initial answers plus every
 										// page loaded so far, so earlier pages are not lost and
 										// nothing is added twice.
@@ -402,6 +401,10 @@ namespace TalraFen
 									}
 									catch (Exception ex) {
 										Utils.writeToDeviceLog (ex);
+										RunOnUiThread (() => 
+											{
+												((IPullToRefresharpView)ptr_lvChatAnswers).OnRefreshCompleted ();
+											});
 									}
 								});
 						}
@@ -827,6 +830,10 @@ namespace TalraFen
 						} else if (Utils.selectedLanguage == "en") {
 							editTextMessage.Hint = "Write a message";
 						}
+						editTextMessage.Enabled = true;
+						btnSendMessage.Enabled = true;
+						btnSendMessage.Focusable = true;
+						btnSendMessage.Clickable = true;
 					}					
 				}
 			}
@@ -1064,6 +1071,7 @@ namespace TalraFen
 										{															
 											alertDialog.Dismiss ();
 										});
+									try {
 									// Delete in the web service
 									string url = Consts.API_HIDE_REQUEST_REPORT + moduleId.ToString();
 									var webRequest = WebRequest.Create(url);
@@ -1094,6 +1102,14 @@ namespace TalraFen
 											// Finish
 											Finish ();
 										});
+									}
+									catch (Exception exWeb) {
+										Utils.writeToDeviceLog (exWeb);
+										RunOnUiThread (() => 
+											{
+												progressDialog.Dismiss ();
+											});
+									}
 								});
 						}
 						catch (Exception ex) {
