@@ -177,7 +177,7 @@ namespace LorlaRo
 								// A missing or non-numeric moduleId extra leaves 0 here; the item
 								// branches look up their own module id instead.
 								int moduleIdIntForModule;
-								string notifNotifTypeString =  Intent.GetStringExtra("notifTypeString");
+								string notifNotifTypeString =  Intent.GetStringExtra("notifTypeString") ?? string.Empty;
 								string notifEntryIndex =  Intent.GetStringExtra("notifEntryIndex");
 								string notifNotificationId = Intent.GetStringExtra("notificationId");
 
@@ -187,8 +187,8 @@ namespace LorlaRo
 								RunOnUiThread (() =>
 								{
 									Intent intent = null;
-									// Throws if the notifTypeString extra is missing; the outer
-									// catch logs it and no screen opens.
+									// A missing notifTypeString extra reads as empty, so no
+									// branch matches and no screen opens.
 									if (notifNotifTypeString.Equals("productNotification"))
 									{
 										int productIndex = -1;
