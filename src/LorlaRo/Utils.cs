@@ -121,6 +121,7 @@ namespace LorlaRo
                                                             continue;
                                                         }
                                                         Console.WriteLine(Consts.NEWS_MODULE_IMG_PATH + "/" + imgName);
+                                                        System.Exception downloadError = null;
                                                         // The download runs on a pool thread, but WaitOne
                                                         // below blocks this thread until it signals. Images
                                                         // are therefore fetched one at a time, in list
@@ -152,16 +153,17 @@ namespace LorlaRo
                                                             }
                                                             catch (System.Exception ex)
                                                             {
+                                                                downloadError = ex;
                                                                 resetEvent.Set();
-                                                                // This throw happens on the pool thread, so the
-                                                                // caller's catch blocks never see it.
-                                                                throw ex;
+                                                                // The error is rethrown on the waiting thread below,
+                                                                // so the caller's catch blocks see it.
                                                             }
                                                         });
                                                         // There is no timeout, so a stalled connection
                                                         // blocks this thread for as long as the download
                                                         // hangs.
                                                         resetEvent.WaitOne();
+                                                        if (downloadError != null) throw downloadError;
                                                         Console.WriteLine(" ");
                                                     }
                                                     // Only the first news entry with a matching id and
@@ -213,6 +215,7 @@ namespace LorlaRo
                                                             continue;
                                                         }
                                                         Console.WriteLine(Consts.EVENTS_MODULE_IMG_PATH + "/" + imgName);
+                                                        System.Exception downloadError = null;
                                                         // The download is blocking and sequential, the same
                                                         // as in the news branch; see the comments there.
                                                         ManualResetEvent resetEvent = new ManualResetEvent(false);
@@ -233,13 +236,14 @@ namespace LorlaRo
                                                             }
                                                             catch (System.Exception ex)
                                                             {
-                                                                // The event is set before rethrowing, so WaitOne
-                                                                // below returns even when the download fails.
+                                                                // The error is stored before the event is set, so
+                                                                // WaitOne below returns even when the download fails.
+                                                                downloadError = ex;
                                                                 resetEvent.Set();
-                                                                throw ex;
                                                             }
                                                         });
                                                         resetEvent.WaitOne();
+                                                        if (downloadError != null) throw downloadError;
                                                         Console.WriteLine(" ");
                                                     }
                                                 }
@@ -294,6 +298,7 @@ namespace LorlaRo
                                                                     continue;
                                                                 }
                                                                 Console.WriteLine(Consts.CATALOG_SIMPLE_MODULE_IMG_PATH + "/" + imgName);
+                                                                System.Exception downloadError = null;
                                                                 // The download is blocking and sequential, the same
                                                                 // as in the news branch.
                                                                 ManualResetEvent resetEvent = new ManualResetEvent(false);
@@ -314,13 +319,14 @@ namespace LorlaRo
                                                                     }
                                                                     catch (System.Exception ex)
                                                                     {
-                                                                        // The event is set before rethrowing, so WaitOne
-                                                                        // below returns even when the download fails.
+                                                                        // The error is stored before the event is set, so
+                                                                        // WaitOne below returns even when the download fails.
+                                                                        downloadError = ex;
                                                                         resetEvent.Set();
-                                                                        throw ex;
                                                                     }
                                                                 });
                                                                 resetEvent.WaitOne();
+                                                                if (downloadError != null) throw downloadError;
                                                                 Console.WriteLine(" ");
                                                             }
                                                         }
@@ -382,6 +388,7 @@ namespace LorlaRo
                                                                     continue;
                                                                 }
                                                                 Console.WriteLine(Consts.ORDER_CATALOG_SIMPLE_MODULE_IMG_PATH + "/" + imgName);
+                                                                System.Exception downloadError = null;
                                                                 // The download is blocking and sequential, the same
                                                                 // as in the news branch.
                                                                 ManualResetEvent resetEvent = new ManualResetEvent(false);
@@ -402,13 +409,14 @@ namespace LorlaRo
                                                                     }
                                                                     catch (System.Exception ex)
                                                                     {
-                                                                        // The event is set before rethrowing, so WaitOne
-                                                                        // below returns even when the download fails.
+                                                                        // The error is stored before the event is set, so
+                                                                        // WaitOne below returns even when the download fails.
+                                                                        downloadError = ex;
                                                                         resetEvent.Set();
-                                                                        throw ex;
                                                                     }
                                                                 });
                                                                 resetEvent.WaitOne();
+                                                                if (downloadError != null) throw downloadError;
                                                                 Console.WriteLine(" ");
                                                             }
                                                         }
@@ -465,6 +473,7 @@ namespace LorlaRo
                                                         break;
                                                     }
                                                     Console.WriteLine(Consts.PHOTO_MODULE_IMG_PATH + "/" + imgName);
+                                                    System.Exception downloadError = null;
                                                     // The download is blocking, the same as in the news
                                                     // branch.
                                                     ManualResetEvent resetEvent = new ManualResetEvent(false);
@@ -485,13 +494,14 @@ namespace LorlaRo
                                                         }
                                                         catch (System.Exception ex)
                                                         {
-                                                            // The event is set before rethrowing, so WaitOne
-                                                            // below returns even when the download fails.
+                                                            // The error is stored before the event is set, so
+                                                            // WaitOne below returns even when the download fails.
+                                                            downloadError = ex;
                                                             resetEvent.Set();
-                                                            throw ex;
                                                         }
                                                     });
                                                     resetEvent.WaitOne();
+                                                    if (downloadError != null) throw downloadError;
                                                     Console.WriteLine(" ");
                                                     // Only the first photo with this id is downloaded.
                                                     break;
