@@ -1273,8 +1273,8 @@ namespace LorlaRo
 
             View newView2 = popupWindow.ContentView;
             // PopupWindow ignores the anchor view except for its window token. This call uses the
-            // unattached newView as the anchor.
-            popupWindowPin.ShowAtLocation(newView, GravityFlags.Center, 0, 0);
+            // activity's decor view as the anchor.
+            popupWindowPin.ShowAtLocation(Window.DecorView, GravityFlags.Center, 0, 0);
 
             //--Read Files is exists
             Utils.clients = (List<ClientModules>)Utils.LoadClientModules4Loader();
