@@ -26,10 +26,12 @@ namespace TalraFen
             {
                 if (!string.IsNullOrEmpty(notificationId))
                 {
-                    // The request runs on a new thread, so exceptions thrown inside it are not
-                    // caught by the surrounding try block.
+                    // The request runs on a new thread, so exceptions thrown inside it are caught
+                    // and logged there, not by the surrounding try block.
                     Thread thread = new Thread(() =>
                     {
+                        try
+                        {
                         // Invariant culture keeps the timestamp format fixed whatever the device
                         // locale, e.g. "2015-03-07 14:05:09".
                         var date = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
@@ -60,6 +62,11 @@ namespace TalraFen
                                     }
                                 }
                             }
+                        }
+                        }
+                        catch (Exception ex)
+                        {
+                            Utils.writeToDeviceLog(ex);
                         }
                     });
                     thread.Start();
