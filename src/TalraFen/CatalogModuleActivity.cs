@@ -115,10 +115,10 @@ namespace TalraFen
 					string language = "";
 					string availableLanguage =
 						Utils.getAvailableLanguage(currentPageModuleJToken["fields_content"]);
-					// A language the user picked overrides the first one the module offers.
-					// Content loads only when the module offers some language and the chosen one
-					// is non-empty.
-					if (Utils.selectedLanguage != "")
+					// A language the user picked overrides the first one the module offers when
+					// the module has content for it. Content loads only when the module offers
+					// some language and the chosen one is non-empty.
+					if (Utils.selectedLanguage != "" && currentPageModuleJToken["fields_content"][Utils.selectedLanguage] != null)
 					{
 						language = Utils.selectedLanguage;
 					}
@@ -164,7 +164,7 @@ namespace TalraFen
 
 					// One dot per category. The dot at categIndex starts highlighted, the rest
 					// keep the layout's default image.
-					for (int i = 0; i < categoriesJToken.Count(); i++)
+					for (int i = 0; categoriesJToken != null && i < categoriesJToken.Count(); i++)
 					{
 						LayoutInflater layoutInflater1 =
 							(LayoutInflater)GetSystemService(Context.LayoutInflaterService);
@@ -744,7 +744,7 @@ namespace TalraFen
 					outState.PutBoolean("showPopUpContentSave", false);
 				}
 
-				outState.PutBoolean("showPopUpContentSave", false);
+				outState.PutBoolean("showPopUpContentSave", showPopUpContent);
 				// The current page is saved so a re-created screen reopens on the same category.
 				outState.PutInt("curentImageItem", viewPager.CurrentItem);
 			}
@@ -1118,7 +1118,7 @@ namespace TalraFen
 					string language = "";
 					string availableLanguage =
 						Utils.getAvailableLanguage(currentPageModuleJToken["fields_content"]);
-					if (Utils.selectedLanguage != "")
+					if (Utils.selectedLanguage != "" && currentPageModuleJToken["fields_content"][Utils.selectedLanguage] != null)
 					{
 						language = Utils.selectedLanguage;
 					}
@@ -1154,7 +1154,7 @@ namespace TalraFen
 						// Dots from the previous module are cleared before the new set is
 						// inflated.
 						idxSliderImgs.RemoveAllViews();
-						for (int i = 0; i < categoriesJToken.Count(); i++)
+						for (int i = 0; categoriesJToken != null && i < categoriesJToken.Count(); i++)
 						{
 							LayoutInflater layoutInflater =
 								(LayoutInflater)GetSystemService(Context.LayoutInflaterService);
