@@ -117,11 +117,11 @@ namespace TalraFen
                 // cleared just above so a reused view shows nothing stale.
                 if (mImageNum > 0)
                 {
-                    txtPrevtitle.Text = categJToken.ElementAt(mImageNum - 1).First()["name"].ToString();
+                    txtPrevtitle.Text = categJToken.ElementAt(mImageNum - 1).First()["name"] != null ? categJToken.ElementAt(mImageNum - 1).First()["name"].ToString() : "";
                 }
                 if (mImageNum < categJToken.Count() - 1)
                 {
-                    txtNextTitle.Text = categJToken.ElementAt(mImageNum + 1).First()["name"].ToString();
+                    txtNextTitle.Text = categJToken.ElementAt(mImageNum + 1).First()["name"] != null ? categJToken.ElementAt(mImageNum + 1).First()["name"].ToString() : "";
                 }
 
                 string currentProdArayName = "";
@@ -138,7 +138,7 @@ namespace TalraFen
                         {
                             // Null entries are skipped, so list positions can drift from the JSON
                             // array indices when nulls are present.
-                            if (prodItem != null)
+                            if (prodItem != null && prodItem.Type != JTokenType.Null)
                             {
                                 string name = prodItem["name"] != null ? prodItem["name"].ToString() : "";
                                 string subTitle = prodItem["subTitle"] != null ? prodItem["subTitle"].ToString() : "";
