@@ -296,6 +296,17 @@ namespace TalraFen
 
         }
 
+        //Pause
+        protected override void OnPause()
+        {
+            base.OnPause();
+
+            if (_locationManager != null)
+            {
+                _locationManager.RemoveUpdates(this);
+            }
+        }
+
         /**
          * To see if GPS is on or off
          */
@@ -473,7 +484,7 @@ namespace TalraFen
                         _map.AddMarker(markerPoint);
                     }
 
-                    ShowRoute();
+                    ThreadPool.QueueUserWorkItem(x => ShowRoute());
                 }
             }
             catch
@@ -521,7 +532,8 @@ namespace TalraFen
                     // other non-OK codes. Such a throw ends in the empty outer catch.
                     if (httpWebResponse.StatusCode != HttpStatusCode.OK)
                     {
-                        Utils.displayMessage("Error fetching data", "Server returned status code:" + httpWebResponse.StatusCode, this);
+                        string statusMsg = "Server returned status code:" + httpWebResponse.StatusCode;
+                        this.RunOnUiThread(() => { Utils.displayMessage("Error fetching data", statusMsg, this); });
 
                         return;
                     }
@@ -531,7 +543,7 @@ namespace TalraFen
                         string strResponse = streamReader.ReadToEnd();
                         if (string.IsNullOrEmpty(strResponse))
                         {
-                            Utils.displayError("Response is empty:", this);
+                            this.RunOnUiThread(() => { Utils.displayError("Response is empty:", this); });
 
                             return;
                         }
@@ -544,7 +556,7 @@ namespace TalraFen
                         // stops here.
                         if (!xmlResponse.GetElementsByTagName("status")[0].InnerText.ToLower().Equals("ok"))
                         {
-                            Utils.displayError("Route could not be found", this);
+                            this.RunOnUiThread(() => { Utils.displayError("Route could not be found", this); });
 
                             return;
                         }
@@ -553,25 +565,34 @@ namespace TalraFen
                         // child holding the encoded points text.
                         var decodedPoints = Utils.DecodePolylinePoints(xmlResponse.GetElementsByTagName("route")[0].SelectSingleNode("./overview_polyline").FirstChild.InnerText).ToArray();
 
-                        //Remove existing route
-                        if (route != null)
-                        {
-                            route.Remove();
-                        }
-
-                        // A red line, 2 pixels wide.
-                        using (PolylineOptions routeOptions = new PolylineOptions().InvokeColor(Android.Graphics.Color.Red).InvokeWidth(2))
-                        {
-                            routeOptions.Add(decodedPoints);
-                            route = _map.AddPolyline(routeOptions);
-                        }
-
                         // The first bounds element in the response supplies both corners to
                         // updateCameraView.
                         XmlNode boundsNode = xmlResponse.GetElementsByTagName("bounds")[0];
 
-                        //Update Camera view
-                        this.updateCameraView(boundsNode);
+                        this.RunOnUiThread(() =>
+                        {
+                            try
+                            {
+                                //Remove existing route
+                                if (route != null)
+                                {
+                                    route.Remove();
+                                }
+
+                                // A red line, 2 pixels wide.
+                                using (PolylineOptions routeOptions = new PolylineOptions().InvokeColor(Android.Graphics.Color.Red).InvokeWidth(2))
+                                {
+                                    routeOptions.Add(decodedPoints);
+                                    route = _map.AddPolyline(routeOptions);
+                                }
+
+                                //Update Camera view
+                                this.updateCameraView(boundsNode);
+                            }
+                            catch
+                            {
+                            }
+                        });
                     }
                 }
             }
