@@ -1130,7 +1130,7 @@ namespace TalraFen
                 // Reads the side-menu popupWindow field, so the side menu must have been opened
                 // before this method is called.
                 View view2 = popupWindow.ContentView;
-                popupWindowPin.ShowAtLocation(popupView, GravityFlags.Center, 0, 0);
+                popupWindowPin.ShowAtLocation(Window.DecorView, GravityFlags.Center, 0, 0);
 
                 // Reloads the saved client list each time the popup opens. A null result is
                 // replaced by an empty list so that the adapter and the later Add calls work.
@@ -1225,11 +1225,10 @@ namespace TalraFen
                                 ClientModules c = Utils.clients.Single(cl => cl.Clientname.ToLower().Equals(clientName.ToLower()));
                                 int index = Utils.clients.IndexOf(c);
 
-                                // With ReorderToFront an existing ContentLoaderActivity is brought
-                                // forward rather than created, and its OnCreate does not run
-                                // again.
+                                // With ClearTop the existing ContentLoaderActivity is finished and a
+                                // new one created, so OnCreate runs again with these extras.
                                 Intent intent1 = new Intent(this, typeof(ContentLoaderActivity));
-                                intent1.SetFlags(ActivityFlags.ReorderToFront);
+                                intent1.SetFlags(ActivityFlags.ClearTop);
                                 intent1.PutExtra("nameClient", clientName);
                                 intent1.PutExtra("ClientIndex", index);
                                 this.StartActivity(intent1);

@@ -10,6 +10,7 @@ namespace Android.Views
     {
         public Window(Context context) { Context = context; Attributes = new WindowManagerLayoutParams(); }
         public Context Context { get; }
+        public View DecorView => (Context as Android.App.Activity)?.ContentView;
         public WindowManagerLayoutParams Attributes { get; set; }
         public Drawable BackgroundDrawable { get; private set; }
         public SoftInput SoftInputMode { get; private set; }
