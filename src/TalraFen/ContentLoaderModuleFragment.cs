@@ -157,10 +157,10 @@ namespace TalraFen
 			btnAddNew.SetTypeface (TypeFaces.getTypeface(Activity,Consts.appMainFont),Android.Graphics.TypefaceStyle.Normal);
 			btnSend.SetTypeface (TypeFaces.getTypeface(Activity,Consts.appMainFont),Android.Graphics.TypefaceStyle.Normal);
 
-			// Adding reacts to Touch, not Click, so each touch event, including down and up,
-			// starts ContentAddActivity.
+			// Adding reacts to Touch, not Click.
 			btnAddNew.Touch+= new EventHandler<View.TouchEventArgs>(OnBtnAddTouch);
 			btnSend.Click+= new EventHandler(OnBtnSaveClick);
+			// The handler acts only on the up event, so one tap starts ContentAddActivity once.
 			}catch(Exception e){
 			Utils.writeToDeviceLog(e);
 			}
@@ -190,6 +190,8 @@ namespace TalraFen
 		}
 
 		void OnBtnAddTouch (object sender, View.TouchEventArgs e){
+			if (e.Event.Action != MotionEventActions.Up)
+				return;
 			Intent intent=new Intent(Activity,typeof(ContentAddActivity));
 			intent.PutExtra("typeModule",ContentLoaderModuleFragment.names[mImageNum].Name);
 			intent.PutExtra("moduleId",ContentLoaderModuleFragment.names[mImageNum].Id);
@@ -224,6 +226,8 @@ namespace TalraFen
 		public override void OnDestroy ()
 		{
 			base.OnDestroy ();
+			if (context == Activity)
+				context = null;
 			GC.Collect ();
 		}
 		void OnListModulesClick(object sender, AdapterView.ItemClickEventArgs  e){
@@ -242,8 +246,9 @@ namespace TalraFen
 
 		private void uploadAllContent ()
 		{
+			var activity = Activity;
 			if (!Utils.testForInternet()) {
-				Utils.displayMessage ("Attenzione!", "Nessun accesso a internet.",context);
+				Utils.displayMessage ("Attenzione!", "Nessun accesso a internet.",activity);
 				return;
 			}
 			if ((Utils.clients [clientIndex].Modules != null) && (Utils.clients [clientIndex].Modules.Count > 0)) {
@@ -251,7 +256,7 @@ namespace TalraFen
 				// type shown on this page; the status match ignores case.
 				List<ContentLoadModule> toSendList = Utils.clients [clientIndex].Modules.Where (m => m.Status.ToLower ().Equals ("to send")).ToList ();
 				if ((toSendList != null) && (toSendList.Count > 0)) {
-					var progressDialog = ProgressDialog.Show (context, "", "Upload...", false);
+					var progressDialog = ProgressDialog.Show (activity, "", "Upload...", false);
 					// Uploads run one at a time on a pool thread; the network calls inside this
 					// loop must not run on the UI thread.
 					System.Threading.ThreadPool.QueueUserWorkItem((state)=>{
@@ -268,20 +273,20 @@ namespace TalraFen
 						}
 						 // Client modules are saved once after the whole batch, so a crash during
 						 // the loop loses the status changes made so far.
-						 Utils.SaveClientModules4Loader(context);
+						 Utils.SaveClientModules4Loader(activity);
 
 						// List refresh and dialog dismissal touch views, so they are marshalled
 						// back to the UI thread.
-						context.RunOnUiThread (() => {
+						activity.RunOnUiThread (() => {
 							this.RefreshListView ();
 							progressDialog.Dismiss ();
 						});
 					});
 				} else {
-					Utils.displayMessage ("Attention", "All content was send!",context);
+					Utils.displayMessage ("Attention", "All content was send!",activity);
 				}
 			} else {
-				Utils.displayMessage ("Attention", "No content to send!",context);
+				Utils.displayMessage ("Attention", "No content to send!",activity);
 			}
 		}
 
@@ -296,10 +301,9 @@ namespace TalraFen
 			request.Method = "POST";
 			string contentId=string.Empty;
 			using (var streamWriter = new StreamWriter (request.GetRequestStream ())) {
-							// The JSON body is built by string concatenation, so field values are
-							// inserted without escaping; a quote in a title or description changes
-							// the body's structure.
-							var sendString = "{\"id\":\""+module.IdSend+"\",\"client\":\""+Utils.clients[clientIndex].Clientname+"\",\"status\":\"to send\",\"moduleType\":\""+module.ModuleID+"\",\"title\": \""+module.Title+"\",\"subtitle\": \""+ module.Subtitle + "\", \"description\": \"" + module.Description + "\",\"images\":{";
+							// The JSON body is built by string concatenation; text fields are
+							// escaped before they are inserted.
+							var sendString = "{\"id\":\""+module.IdSend+"\",\"client\":\""+JsonEscape(Utils.clients[clientIndex].Clientname)+"\",\"status\":\"to send\",\"moduleType\":\""+module.ModuleID+"\",\"title\": \""+JsonEscape(module.Title)+"\",\"subtitle\": \""+ JsonEscape(module.Subtitle) + "\", \"description\": \"" + JsonEscape(module.Description) + "\",\"images\":{";
 							string images = string.Empty;
 
 						// Images are keyed "0", "1", ... in list order; a picture with no local
@@ -363,6 +367,11 @@ namespace TalraFen
 						Utils.writeToDeviceLog(e);
 					}
 					return "";
+		}
+
+		private static string JsonEscape(string value) {
+			string quoted = Newtonsoft.Json.JsonConvert.ToString(value ?? string.Empty);
+			return quoted.Substring(1, quoted.Length - 2);
 		}
 
 		public byte[] getBytesFromBitmap(Bitmap bitmap) {
