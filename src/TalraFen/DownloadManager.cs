@@ -427,6 +427,7 @@ namespace TalraFen
 	{
 		// Clears the earlier picks so addresses from a previous invite are not sent again.
 		selected.Clear();
+		selectedContactsIds.Clear();
 		selMail = "";
 		selPhone = "";
 			try
@@ -572,6 +573,8 @@ namespace TalraFen
 						butSearch = v.FindViewById<Android.Widget.Button>(Resource.Id.buttonSearch1);
 						// Both lists start with the same first 50 contacts. The adapter is built
 						// on resultAvailableFirst, while paging later grows resultAvailable.
+						resultAvailableFirst.Clear();
+						resultAvailable.Clear();
 						resultAvailableFirst.AddRange(result.Take(nrofItems));
 						resultAvailable.AddRange(result.Take(nrofItems));
 						contactListAdapter = new ListContactAdapter(context, resultAvailableFirst, selectedContactsIds);
@@ -622,7 +625,7 @@ namespace TalraFen
                                 {
                                     for (int i = 0; i < result.Count; i++)
                                     {
-                                        if (result[i].Name.ToLower().Contains(editSearch.Text.ToString().ToLower()))
+                                        if ((result[i].Name ?? "").ToLower().Contains(editSearch.Text.ToString().ToLower()))
                                         {
                                             resultSearch.Add(new ContactsList { Id = result[i].Id, Name = result[i].Name, Phone = result[i].Phone ?? "", Mail = result[i].Mail ?? "" });
                                         }
@@ -734,13 +737,13 @@ namespace TalraFen
 				{
 					try
 					{
-						resultAvailable.Clear();
-						
-						resultAvailable.AddRange(result.Take(lastIndex+nrofItems));
+						List<ContactsList> loaded = result.Take(lastIndex+nrofItems).ToList();
 						// Adapter changes and the scroll total reset run on the UI thread.
 						context.RunOnUiThread(() =>
 						{
 							accumulatedDeltaYReports = 0;
+							resultAvailable.Clear();
+							resultAvailable.AddRange(loaded);
 							contactListAdapter.Items = resultAvailable ;
 							contactListAdapter.NotifyDataSetChanged();
 							footerReports.Visibility = Android.Views.ViewStates.Gone;
