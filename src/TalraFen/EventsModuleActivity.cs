@@ -105,9 +105,9 @@ namespace TalraFen
                         currentlySelectedLanguage = availableLanguage;
                     }
 
-                    // Both must be non-empty before the title and events are read for the chosen
-                    // language.
-                    if (availableLanguage != "" && currentlySelectedLanguage != "")
+                    // Both must be non-empty, and the module must hold the chosen language, before
+                    // the title and events are read for it.
+                    if (availableLanguage != "" && currentlySelectedLanguage != "" && currentPageModuleJToken["fields_content"][currentlySelectedLanguage] != null)
                     {
                         String pageTitle = currentPageModuleJToken["fields_content"][currentlySelectedLanguage]["title"].ToString();
                         txtTitle.SetText(pageTitle, TextView.BufferType.Normal);
