@@ -538,7 +538,7 @@ namespace TalraFen
 						// line breaks are turned into HTML breaks because setText receives markup.
 						foreach (String arr in Utils.ListTextView(BodyText))
 						{
-							J = new JustifiedTextView(context, null);
+							J = new JustifiedTextView(Activity, null);
 							J.setText(arr.Replace("\r\n", "<br />"));
 							linearTextBody.AddView(J);
 						}
@@ -550,10 +550,10 @@ namespace TalraFen
 
 					// TryParseExact leaves DateTime.MinValue in the out field when the string is
 					// empty or malformed, so a missing date shows as 01/01/0001.
-					DateTime.TryParseExact(eventsJToken[mImageNum]["eventStart"]["date"] != null ? eventsJToken[mImageNum]["eventStart"]["date"].ToString() : "",
+					DateTime.TryParseExact(eventsJToken[mImageNum]["eventStart"] != null && eventsJToken[mImageNum]["eventStart"]["date"] != null ? eventsJToken[mImageNum]["eventStart"]["date"].ToString() : "",
 					                       "yyyy-MM-dd HH:mm:ss", CultureInfo.CurrentCulture.DateTimeFormat, System.Globalization.DateTimeStyles.None, out eventStartDate);
 
-					DateTime.TryParseExact(eventsJToken[mImageNum]["eventEnd"]["date"] != null ? eventsJToken[mImageNum]["eventEnd"]["date"].ToString() : "",
+					DateTime.TryParseExact(eventsJToken[mImageNum]["eventEnd"] != null && eventsJToken[mImageNum]["eventEnd"]["date"] != null ? eventsJToken[mImageNum]["eventEnd"]["date"].ToString() : "",
 					                       "yyyy-MM-dd HH:mm:ss", CultureInfo.CurrentCulture.DateTimeFormat, System.Globalization.DateTimeStyles.None, out eventEndDate);
 					string timeString = "";
 					// Comparing the formatted day strings decides between a one-line "date --
@@ -918,6 +918,8 @@ namespace TalraFen
 		public override void OnDestroy()
 		{
 			base.OnDestroy();
+			if (context == Activity)
+				context = null;
 			try
 			{
 				if (imgItem != null)
@@ -988,7 +990,7 @@ namespace TalraFen
 					}
 					else
 					{
-						Toast.MakeText(context, messageNoImage, ToastLength.Short).Show();
+						Toast.MakeText(Activity, messageNoImage, ToastLength.Short).Show();
 					}
 				}
 			}
@@ -1019,7 +1021,7 @@ namespace TalraFen
 					}
 					else
 					{
-						Toast.MakeText(context, messageNoImage, ToastLength.Short).Show();
+						Toast.MakeText(Activity, messageNoImage, ToastLength.Short).Show();
 					}
 				}
 			}
@@ -1050,7 +1052,7 @@ namespace TalraFen
 					}
 					else
 					{
-						Toast.MakeText(context, messageNoImage, ToastLength.Short).Show();
+						Toast.MakeText(Activity, messageNoImage, ToastLength.Short).Show();
 					}
 				}
 			}
@@ -1081,7 +1083,7 @@ namespace TalraFen
 					}
 					else
 					{
-						Toast.MakeText(context, messageNoImage, ToastLength.Short).Show();
+						Toast.MakeText(Activity, messageNoImage, ToastLength.Short).Show();
 					}
 				}
 			}
@@ -1968,6 +1970,11 @@ namespace TalraFen
 					catch (Exception ex)
 					{
 						Utils.writeToDeviceLog(ex);
+						Activity.RunOnUiThread(() =>
+						{
+							progressDialog1.Dismiss();
+							popIsShowing = true;
+						});
 					}
 				});
 			}
@@ -2005,15 +2012,15 @@ namespace TalraFen
 				}
 				using (var streamWriter = new StreamWriter(httpWebRequestUpload.GetRequestStream()))
 				{
-					// The body is built by hand. Quotes or backslashes in user text are not
-					// escaped, and peopleNumber is written as a bare number.
-					string json = "{\"name\":" + "\"" + name + "\""
-						+ ",\"address\":" + "\"" + address + "\""
-						+ ",\"mobileNumber\":" + "\"" + phone + "\""
-						+ ",\"email\":" + "\"" + email + "\""
-						+ ",\"gender\":" + "\"" + genders + "\""
+					// The body is built by hand. User text is written as escaped JSON strings,
+					// and peopleNumber is written as a bare number.
+					string json = "{\"name\":" + Newtonsoft.Json.JsonConvert.ToString(name)
+						+ ",\"address\":" + Newtonsoft.Json.JsonConvert.ToString(address)
+						+ ",\"mobileNumber\":" + Newtonsoft.Json.JsonConvert.ToString(phone)
+						+ ",\"email\":" + Newtonsoft.Json.JsonConvert.ToString(email)
+						+ ",\"gender\":" + Newtonsoft.Json.JsonConvert.ToString(genders)
 						+ ",\"peopleNumber\":" + nrpeople
-						+ ",\"note\":" + "\"" + note + "\""
+						+ ",\"note\":" + Newtonsoft.Json.JsonConvert.ToString(note)
 
 						+ "}";
 					streamWriter.Write(json);
@@ -2038,10 +2045,11 @@ namespace TalraFen
 			catch(Exception ex) {
 				Utils.writeToDeviceLog(ex.ToString());
 				// An HTTP 400 from the server is treated as an already-confirmed participation.
-				// Other failures are only logged.
+				// All failures are logged and passed on to the caller.
 				if(ex.ToString().Contains("Bad Request")){
 					Utils.displayError("Partecipazione all’evento già confermata!", Activity);
 				}
+				throw;
 			}
 
 
