@@ -38,8 +38,10 @@ namespace TalraFen
                 
                 Bundle args = new Bundle();
                 args.PutInt(IMAGE_DATA_EXTRA, imageNum);
-                // Only the index goes into the bundle; the list and section type live in static
-                // fields and are not restored from Arguments after the process is recreated.
+                // The list and section type live in static fields and are also kept in the bundle
+                // so they are restored from Arguments after the process is recreated.
+                args.PutStringArrayList("imagesNames", imagesList);
+                args.PutString("moduleType", mdlType);
                 imagesNames = imagesList;
                 moduleType = mdlType;
                 f.Arguments = args;
@@ -61,6 +63,15 @@ namespace TalraFen
                 // Without arguments the index is -1, so the counter shows 1 and the list lookup in
                 // OnActivityCreated throws and is logged.
                 mImageNum = Arguments != null ? Arguments.GetInt(IMAGE_DATA_EXTRA) : -1;
+                if (Arguments != null && Arguments.ContainsKey("imagesNames"))
+                {
+                    IList<String> savedNames = Arguments.GetStringArrayList("imagesNames");
+                    if (savedNames != null)
+                    {
+                        imagesNames = new List<String>(savedNames);
+                    }
+                    moduleType = Arguments.GetString("moduleType");
+                }
             }
             catch (Exception e)
             {
