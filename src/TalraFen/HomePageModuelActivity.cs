@@ -124,32 +124,31 @@ namespace TalraFen
 						string firstCenterTextColor = "#ffffff";
 						string secondCenterTextColor = "#ffffff";
 
-						// Each field key is read with ToString() directly, so a missing key throws
-						// here and the outer catch abandons the rest of OnCreate, including the
-						// menu buttons.
-						if (!string.IsNullOrEmpty(currentPageModuleJToken["fields_content"][firstCorrectLanguageKey]["topTextFirstColor"].ToString()))
+						// Each field key is read through a string cast, so a missing key counts
+						// as empty and keeps its default.
+						if (!string.IsNullOrEmpty((string)currentPageModuleJToken["fields_content"][firstCorrectLanguageKey]["topTextFirstColor"]))
 						{
 							firstTopTitleColor = "#" + currentPageModuleJToken["fields_content"][firstCorrectLanguageKey]["topTextFirstColor"].ToString();
 						}
 
-						if (!string.IsNullOrEmpty(currentPageModuleJToken["fields_content"][firstCorrectLanguageKey]["topTextSecondColor"].ToString()))
+						if (!string.IsNullOrEmpty((string)currentPageModuleJToken["fields_content"][firstCorrectLanguageKey]["topTextSecondColor"]))
 						{
 							secondTopTitleColor = "#" + currentPageModuleJToken["fields_content"][firstCorrectLanguageKey]["topTextSecondColor"].ToString();
 						}
 
-						if (!string.IsNullOrEmpty(currentPageModuleJToken["fields_content"][firstCorrectLanguageKey]["centerTextFirstColor"].ToString()))
+						if (!string.IsNullOrEmpty((string)currentPageModuleJToken["fields_content"][firstCorrectLanguageKey]["centerTextFirstColor"]))
 						{
 							firstCenterTextColor = "#" + currentPageModuleJToken["fields_content"][firstCorrectLanguageKey]["centerTextFirstColor"].ToString();
 						}
 
-						if (!string.IsNullOrEmpty(currentPageModuleJToken["fields_content"][firstCorrectLanguageKey]["centerTextSecondColor"].ToString()))
+						if (!string.IsNullOrEmpty((string)currentPageModuleJToken["fields_content"][firstCorrectLanguageKey]["centerTextSecondColor"]))
 						{
 							secondCenterTextColor = "#" + currentPageModuleJToken["fields_content"][firstCorrectLanguageKey]["centerTextSecondColor"].ToString();
 						}
 
 						// The top titles block is hidden only when both top texts are empty.
 						bool isTopTitlesSet = false;
-						if (!string.IsNullOrEmpty(currentPageModuleJToken["fields_content"][firstCorrectLanguageKey]["topTextFirst"].ToString()))
+						if (!string.IsNullOrEmpty((string)currentPageModuleJToken["fields_content"][firstCorrectLanguageKey]["topTextFirst"]))
 						{							
 							topFirsTitleTextView.Text = currentPageModuleJToken["fields_content"][firstCorrectLanguageKey]["topTextFirst"].ToString().ToUpper();
 							isTopTitlesSet = true;
@@ -159,7 +158,7 @@ namespace TalraFen
 							topFirsTitleTextView.Text = "";
 						}
 
-						if (!string.IsNullOrEmpty(currentPageModuleJToken["fields_content"][firstCorrectLanguageKey]["topTextSecond"].ToString()))
+						if (!string.IsNullOrEmpty((string)currentPageModuleJToken["fields_content"][firstCorrectLanguageKey]["topTextSecond"]))
 						{							
 							topSecondsTitleTextView.Text = currentPageModuleJToken["fields_content"][firstCorrectLanguageKey]["topTextSecond"].ToString().ToUpper();											
 							isTopTitlesSet = true;
@@ -184,7 +183,7 @@ namespace TalraFen
 						// The bottom titles block follows the same rule as the top one, using the
 						// two center texts.
 						bool isBottomTitlesSet = false;
-						if (!string.IsNullOrEmpty(currentPageModuleJToken["fields_content"][firstCorrectLanguageKey]["centerTextFirst"].ToString()))
+						if (!string.IsNullOrEmpty((string)currentPageModuleJToken["fields_content"][firstCorrectLanguageKey]["centerTextFirst"]))
 						{														
 							bottomFirstTitleTextView.Text = currentPageModuleJToken["fields_content"][firstCorrectLanguageKey]["centerTextFirst"].ToString().ToUpper();
 							isBottomTitlesSet = true;
@@ -194,7 +193,7 @@ namespace TalraFen
 							bottomFirstTitleTextView.Text = "";
 						}
 
-						if (!string.IsNullOrEmpty(currentPageModuleJToken["fields_content"][firstCorrectLanguageKey]["centerTextSecond"].ToString()))
+						if (!string.IsNullOrEmpty((string)currentPageModuleJToken["fields_content"][firstCorrectLanguageKey]["centerTextSecond"]))
 						{														
 							bottomSecondTitleTextView.Text = currentPageModuleJToken["fields_content"][firstCorrectLanguageKey]["centerTextSecond"].ToString().ToUpper();
 							isBottomTitlesSet = true;
