@@ -117,6 +117,7 @@ namespace TalraFen
 				LocationResolver.locationResult.gotLocation(locationInfo);
 
 				LocationResolver.locationManager.RemoveUpdates(this);
+				LocationResolver.locationManager.RemoveUpdates(LocationResolver.locationListenerNetwork);
 			}
 
 			public void OnProviderDisabled(string provider)
