@@ -271,7 +271,7 @@ namespace TalraFen
                 }
 
                // After a failed login the key hashes are printed again, and the session is
-               // reopened with the login UI allowed.
+               // reopened only from a cached token, without showing the login UI.
                if (session != null && session.State == SessionState.ClosedLoginFailed)
                 {
 
@@ -285,7 +285,7 @@ namespace TalraFen
                             System.Console.WriteLine("KeyHash: " + Base64.EncodeToString(md.Digest(), Base64Flags.Default));
                         }
 
-                        Session.OpenActiveSession(this, true, callback);
+                        Session.OpenActiveSession(this, false, callback);
 
                     }
                     catch (PackageManager.NameNotFoundException) { }
