@@ -137,11 +137,9 @@ namespace TalraFen
 									// This splits the date value on spaces and keeps the first
 									// part. For example, "2015-03-01 10:00:00" becomes
 									// "2015-03-01".
-									string[] dateParts = eventsJToken ["date"] ["date"].ToString().Split(' ');
-									// The null check comes after ToString on the same token. A
-									// news item with no "date" object will throw before this line
-									// is reached.
-									item.Heading = eventsJToken ["date"] ["date"] != null ? dateParts[0].ToString(CultureInfo.InvariantCulture) : "";
+									string[] dateParts = eventsJToken ["date"] != null && eventsJToken ["date"] ["date"] != null ? eventsJToken ["date"] ["date"].ToString().Split(' ') : null;
+									// A news item with no "date" object gets an empty heading.
+									item.Heading = dateParts != null ? dateParts[0].ToString(CultureInfo.InvariantCulture) : "";
 									item.SubHeading = eventsJToken ["title"] != null ? eventsJToken ["title"].ToString () : "";
 									item.ImageName = "";
 									// Only the first image is shown. Items with no images get an
@@ -951,8 +949,8 @@ namespace TalraFen
 
 								if (eventsJToken != null) {
 									EventsListItem item = new EventsListItem ();
-									string[] dateParts = eventsJToken ["date"] ["date"].ToString().Split(' ');
-									item.Heading = eventsJToken ["date"] ["date"] != null ? dateParts[0].ToString(CultureInfo.InvariantCulture) : "";
+									string[] dateParts = eventsJToken ["date"] != null && eventsJToken ["date"] ["date"] != null ? eventsJToken ["date"] ["date"].ToString().Split(' ') : null;
+									item.Heading = dateParts != null ? dateParts[0].ToString(CultureInfo.InvariantCulture) : "";
 									item.SubHeading = eventsJToken ["title"] != null ? eventsJToken ["title"].ToString () : "";
 									item.ImageName = "";
 									if (eventsJToken ["images"] != null && eventsJToken ["images"].HasValues && 
