@@ -215,11 +215,9 @@ namespace TalraFen
                     idcontent = newsArrayJToken[mImageNum]["id"] != null ? newsArrayJToken[mImageNum]["id"].ToString() : "";
                     txtTitle.Text = newsArrayJToken[mImageNum]["title"] != null ? newsArrayJToken[mImageNum]["title"].ToString() : "";
 
-                    // This reads "url" before the null check further down, so an item without a
-                    // "url" object throws here and, through the outer catch, skips everything
-                    // after it, including the title, body and click handlers.
-                    linkMask.Text = newsArrayJToken[mImageNum]["url"]["mask"] != null ? newsArrayJToken[mImageNum]["url"]["mask"].ToString() : "";
-                    linkUrl = newsArrayJToken[mImageNum]["url"]["link"] != null ? newsArrayJToken[mImageNum]["url"]["link"].ToString() : "";
+                    // An item without a "url" object leaves the link mask and url empty.
+                    linkMask.Text = newsArrayJToken[mImageNum]["url"] != null && newsArrayJToken[mImageNum]["url"]["mask"] != null ? newsArrayJToken[mImageNum]["url"]["mask"].ToString() : "";
+                    linkUrl = newsArrayJToken[mImageNum]["url"] != null && newsArrayJToken[mImageNum]["url"]["link"] != null ? newsArrayJToken[mImageNum]["url"]["link"].ToString() : "";
                     // Touch handlers are added with += every time this runs, so if the view
                     // survives a second OnActivityCreated the handlers stack and each tap opens
                     // the link more than once.
@@ -263,7 +261,7 @@ namespace TalraFen
                     // breaks become HTML breaks since setText appears to take markup.
                     foreach (var str in Utils.ListTextView(txt))
                     {
-                        J = new JustifiedTextView(context, null);
+                        J = new JustifiedTextView(Activity, null);
                         J.setText(str.Replace("\r\n", "<br />"));
                         txtContentPage.AddView(J);
                     }
@@ -422,7 +420,7 @@ namespace TalraFen
                     }
                     else
                     {
-                        Toast.MakeText(context, messageNoImage, ToastLength.Short).Show();
+                        Toast.MakeText(Activity, messageNoImage, ToastLength.Short).Show();
                     }
                 }
             }
@@ -454,7 +452,7 @@ namespace TalraFen
                     }
                     else
                     {
-                        Toast.MakeText(context, messageNoImage, ToastLength.Short).Show();
+                        Toast.MakeText(Activity, messageNoImage, ToastLength.Short).Show();
                     }
                 }
             }
@@ -486,7 +484,7 @@ namespace TalraFen
                     }
                     else
                     {
-                        Toast.MakeText(context, messageNoImage, ToastLength.Short).Show();
+                        Toast.MakeText(Activity, messageNoImage, ToastLength.Short).Show();
                     }
                 }
             }
@@ -519,7 +517,7 @@ namespace TalraFen
                     }
                     else
                     {
-                        Toast.MakeText(context, messageNoImage, ToastLength.Short).Show();
+                        Toast.MakeText(Activity, messageNoImage, ToastLength.Short).Show();
                     }
                 }
             }
@@ -643,6 +641,10 @@ namespace TalraFen
             if (txtContentTitle != null)
             {
                 txtContentTitle = null;
+            }
+            if (context != null && context == Activity)
+            {
+                context = null;
             }
             System.GC.Collect();
         }
