@@ -126,9 +126,8 @@ namespace TalraFen
                                 }
 
                                 // This loop runs even when the adapter was not created. If
-                                // categories is null, the Count call throws and the remaining
-                                // setup is skipped.
-                                for (int i = 0; i < categoriesJToken.Count(); i++)
+                                // categories is null, no dots are added.
+                                for (int i = 0; categoriesJToken != null && i < categoriesJToken.Count(); i++)
                                 {
                                     LayoutInflater inflater = (LayoutInflater)GetSystemService(Context.LayoutInflaterService);
 
