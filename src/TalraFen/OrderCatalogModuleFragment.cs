@@ -305,11 +305,11 @@ namespace TalraFen
 							if (e2.Event.Action == MotionEventActions.Up)
 							{
 								btn.Background.ClearColorFilter();
-								// Only options with a positive quantity are sent to the basket,
-								// and each one is sent once per confirm.
+								// Options with a positive quantity, or already in the basket, are
+								// sent to the basket, and each one is sent once per confirm.
 								foreach (var current in prodList)
 								{
-									if (current.Quantity > 0)
+									if (current.Quantity > 0 || Utils.getCurrentProductQuantity(current.ProductId, current.PriceId) > 0)
 										Utils.addProductIntoBasket(current);
 								}
 

@@ -647,12 +647,12 @@ namespace TalraFen
 						if (e2.Event.Action == MotionEventActions.Cancel) {
 							btnConf.Background.ClearColorFilter ();
 						}	
-						// On release, only rows with a positive quantity are added; after that the
-						// basket count is read back from Utils for display.
+						// On release, rows with a positive quantity, or already in the basket, are
+						// sent; after that the basket count is read back from Utils for display.
 						if (e2.Event.Action == MotionEventActions.Up) {
 							btnConf.Background.ClearColorFilter ();
 							foreach (OrderBasketItem prItemInList in prodList) {
-								if (prItemInList.Quantity > 0) {
+								if (prItemInList.Quantity > 0 || Utils.getCurrentProductQuantity (prItemInList.ProductId, prItemInList.PriceId) > 0) {
 									Utils.addProductIntoBasket (prItemInList);
 								}
 							}

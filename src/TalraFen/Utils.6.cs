@@ -614,7 +614,8 @@ namespace TalraFen
 
         /// <summary>
         /// Puts the item in the basket, or sets the quantity of the line with the same product and
-        /// price: the order dialogs start from the quantity already in the basket.
+        /// price (a zero quantity removes it): the order dialogs start from the quantity already in
+        /// the basket.
         /// </summary>
         public static void addProductIntoBasket(OrderBasketItem item)
         {
@@ -624,7 +625,11 @@ namespace TalraFen
                 {
                     if (basketItem.ProductId == item.ProductId && basketItem.PriceId == item.PriceId)
                     {
-                        basketItem.Quantity = item.Quantity;
+                        // A zero quantity takes the line out of the basket.
+                        if (item.Quantity > 0)
+                            basketItem.Quantity = item.Quantity;
+                        else
+                            BasketItems.Remove(basketItem);
                         return;
                     }
                 }
