@@ -726,6 +726,7 @@ namespace TalraFen {
 				var categoryName = intent.GetStringExtra ("categoryName")!=null?intent.GetStringExtra ("categoryName"):"";
 				string pageTitle = intent.GetStringExtra ("pageTitle")!=null?intent.GetStringExtra ("pageTitle"):"";
 				PopulateListRequestAndReporting ();
+				shareImageList.Clear ();
 				txtTitle.Text = pageTitle;
 				int productIndex = intent.GetIntExtra ("productIndex", 0);
 				string productsArrayString = intent.GetStringExtra ("productsArrayString");
@@ -739,6 +740,7 @@ namespace TalraFen {
 
 					catalogModuleSubcategoryviewpager.Adapter = nmAdapter;
 					catalogModuleSubcategoryviewpager.SetPageTransformer (true, new DepthPageTransformer ());
+					nmAdapter.BtnShareImage += SetImageid;
 
 					if (productIndex < productsArrayJToken.Count ()) {
 						catalogModuleSubcategoryviewpager.CurrentItem = productIndex;
