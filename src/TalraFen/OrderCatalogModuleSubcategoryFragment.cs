@@ -178,7 +178,7 @@ namespace TalraFen
 				// slider shows only images already on the device.
 				var imagesArrayList = productsJToken[mImageNum]["images"];
 				sliderImages = new List<string> ();
-				foreach (var imageInList in imagesArrayList) {
+				foreach (var imageInList in imagesArrayList ?? new JArray ()) {
 					if (imageInList != null) {
 						string nameImg = imageInList ["name"].ToString ();
 						if (File.Exists (Consts.ORDER_CATALOG_SIMPLE_MODULE_IMG_PATH + "/" + nameImg)) {
@@ -323,7 +323,7 @@ namespace TalraFen
 					if (productsJToken [mImageNum] ["customFields"] != null && productsJToken [mImageNum] ["customFields"].HasValues) {
 						foreach(Newtonsoft.Json.Linq.JToken customField in productsJToken [mImageNum] ["customFields"]) {
 							// Both label and value must be non-empty for a row to be added.
-							if (customField != null && ((customField["label"]).ToString () != "") && ((customField["value"]).ToString () != "")) {
+							if (customField != null && customField["label"] != null && customField["value"] != null && ((customField["label"]).ToString () != "") && ((customField["value"]).ToString () != "")) {
 							string label = customField["label"] != null ? (customField["label"]).ToString () : "";
 							string value = customField["value"] != null ? (customField["value"]).ToString () : "";
 							View content = inflater.Inflate(Resource.Layout.custom_time_field_cell, catalogModuleProductFragmentContentLayout, false);
@@ -725,7 +725,7 @@ namespace TalraFen
 					if(!string.IsNullOrEmpty(imageName)) {
 						Utils.shareImage ("facebook", Consts.ORDER_CATALOG_SIMPLE_MODULE_IMG_PATH + "/" + imageName, Activity);
 					} else {
-						Toast.MakeText(context, messageNoImage, ToastLength.Short).Show ();
+						Toast.MakeText(Activity, messageNoImage, ToastLength.Short).Show ();
 					}
 				}
 			} catch (Exception ex) { 
@@ -747,7 +747,7 @@ namespace TalraFen
 					if(!string.IsNullOrEmpty(imageName)) {
 						Utils.shareImage ("brivinix", Consts.ORDER_CATALOG_SIMPLE_MODULE_IMG_PATH + "/" + imageName, Activity);
 					} else {
-						Toast.MakeText(context, messageNoImage, ToastLength.Short).Show ();
+						Toast.MakeText(Activity, messageNoImage, ToastLength.Short).Show ();
 					}
 				}
 			} catch (Exception ex) { 
@@ -769,7 +769,7 @@ namespace TalraFen
 					if(!string.IsNullOrEmpty(imageName)) {
 						Utils.shareImage ("twitter", Consts.ORDER_CATALOG_SIMPLE_MODULE_IMG_PATH + "/" + imageName, Activity);
 					} else {
-						Toast.MakeText(context, messageNoImage, ToastLength.Short).Show ();
+						Toast.MakeText(Activity, messageNoImage, ToastLength.Short).Show ();
 					}
 				}
 			} catch (Exception ex) {
@@ -791,7 +791,7 @@ namespace TalraFen
 					if(!string.IsNullOrEmpty(imageName)) {
 						Utils.shareImage ("linkedin", Consts.ORDER_CATALOG_SIMPLE_MODULE_IMG_PATH + "/" + imageName, Activity);
 					} else {
-						Toast.MakeText(context, messageNoImage, ToastLength.Short).Show ();
+						Toast.MakeText(Activity, messageNoImage, ToastLength.Short).Show ();
 					}
 				}
 			} catch (Exception ex) { 
@@ -806,6 +806,8 @@ namespace TalraFen
 
 		public override void OnDestroy() {
 			base.OnDestroy();
+			if (context == Activity)
+				context = null;
 			System.GC.Collect();
 		}
 
