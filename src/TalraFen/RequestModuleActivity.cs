@@ -535,6 +535,8 @@ namespace TalraFen
 				contentPage.Adapter = reAdapter;
 
 	
+				txtTitle.Text = Utils.ModuleName (currentPageModuleJToken ["id"].ToString ());
+
 				// The old buttons must be removed first, or the bar would collect a second set of
 				// entries.
 				if (this.bottomBar != null) {
