@@ -23,7 +23,8 @@ namespace TalraFen
         /// Walks client_modules and downloads every referenced image into the folder for its module
         /// type. Each download runs on a pool thread, but the caller blocks until it finishes, so
         /// images are fetched strictly one at a time. The calling thread is held for the whole run
-        /// and should not be the UI thread.
+        /// and should not be the UI thread. Each copy goes to a ".part" file first, so a broken copy
+        /// never counts as present, and a failed download is logged and skipped.
         /// </summary>
         private static void saveSliderImages(string jsonString, IProgress<DownloadProgress> progressReporter)
 		{
@@ -101,10 +102,12 @@ namespace TalraFen
 													{
 														// Copy the images
 														Stream stream = new Java.Net.URL(Consts.SITE_ADDRESS + imgPath + Uri.EscapeUriString(imgName)).OpenStream();
-														using (var streamItem = File.Create(Consts.HOME_PAGE_MODULE_IMG_PATH + @"/" + imgName))
+														string partPath = Consts.HOME_PAGE_MODULE_IMG_PATH + @"/" + imgName + ".part";
+														using (var streamItem = File.Create(partPath))
 														{
 															stream.CopyTo(streamItem);
 														}
+														File.Move(partPath, Consts.HOME_PAGE_MODULE_IMG_PATH + @"/" + imgName);
 														// This counter is shared by every download. The wait
 														// below serialises the increments, so they do not
 														// race.
@@ -124,11 +127,11 @@ namespace TalraFen
 												catch (System.Exception ex)
 												{
 													resetEvent.Set();
-													// This rethrow happens on a pool thread, not the
-													// caller's, so the outer catch never sees it. An
+													// This runs on a pool thread, not the caller's, so
+													// the error is logged here instead of rethrown. An
 													// unhandled exception on a pool thread usually ends
 													// the process.
-													throw;
+													Utils.writeToDeviceLog(ex);
 												}
 											});
 
@@ -176,10 +179,12 @@ namespace TalraFen
 													{
 														// Copy the images
 														Stream stream = new Java.Net.URL(Consts.SITE_ADDRESS + imgPath + Uri.EscapeUriString(imgName)).OpenStream();
-														using (var streamItem = File.Create(Consts.PAGE_MODULE_IMG_PATH + @"/" + imgName))
+														string partPath = Consts.PAGE_MODULE_IMG_PATH + @"/" + imgName + ".part";
+														using (var streamItem = File.Create(partPath))
 														{
 															stream.CopyTo(streamItem);
 														}
+														File.Move(partPath, Consts.PAGE_MODULE_IMG_PATH + @"/" + imgName);
 														receivedImages += 1;
 														if (progressReporter != null)
 														{
@@ -192,7 +197,7 @@ namespace TalraFen
 												catch (System.Exception ex)
 												{
 													resetEvent.Set();
-													throw;
+													Utils.writeToDeviceLog(ex);
 												}
 											});
 
@@ -242,10 +247,12 @@ namespace TalraFen
 													{
 														// Copy the images
 														Stream stream = new Java.Net.URL(Consts.SITE_ADDRESS + imgPath + Uri.EscapeUriString(imgName)).OpenStream();
-														using (var streamItem = File.Create(Consts.CATALOG_SIMPLE_MODULE_IMG_PATH + @"/" + imgName))
+														string partPath = Consts.CATALOG_SIMPLE_MODULE_IMG_PATH + @"/" + imgName + ".part";
+														using (var streamItem = File.Create(partPath))
 														{
 															stream.CopyTo(streamItem);
 														}
+														File.Move(partPath, Consts.CATALOG_SIMPLE_MODULE_IMG_PATH + @"/" + imgName);
 														receivedImages += 1;
 														if (progressReporter != null)
 														{
@@ -260,7 +267,6 @@ namespace TalraFen
 												{
 													Utils.writeToDeviceLog(e);
 													resetEvent.Set();
-													throw;
 												}
 											});
 
@@ -304,10 +310,12 @@ namespace TalraFen
 																{
 																	// Copy the images
 																	Stream stream = new Java.Net.URL(Consts.SITE_ADDRESS + imgPath + Uri.EscapeUriString(imgName)).OpenStream();
-																	using (var streamItem = File.Create(Consts.CATALOG_SIMPLE_MODULE_IMG_PATH + @"/" + imgName))
+																	string partPath = Consts.CATALOG_SIMPLE_MODULE_IMG_PATH + @"/" + imgName + ".part";
+																	using (var streamItem = File.Create(partPath))
 																	{
 																		stream.CopyTo(streamItem);
 																	}
+																	File.Move(partPath, Consts.CATALOG_SIMPLE_MODULE_IMG_PATH + @"/" + imgName);
 																	receivedImages += 1;
 
 																	if (progressReporter != null)
@@ -323,7 +331,6 @@ namespace TalraFen
 															{
 																Utils.writeToDeviceLog(e);
 																resetEvent.Set();
-																throw;
 															}
 														});
 
@@ -379,10 +386,12 @@ namespace TalraFen
 																{
 																	// Copy the images
 																	Stream stream = new Java.Net.URL(Consts.SITE_ADDRESS + imgPath + Uri.EscapeUriString(imgName)).OpenStream();
-																	using (var streamItem = File.Create(Consts.ORDER_CATALOG_SIMPLE_MODULE_IMG_PATH + @"/" + imgName))
+																	string partPath = Consts.ORDER_CATALOG_SIMPLE_MODULE_IMG_PATH + @"/" + imgName + ".part";
+																	using (var streamItem = File.Create(partPath))
 																	{
 																		stream.CopyTo(streamItem);
 																	}
+																	File.Move(partPath, Consts.ORDER_CATALOG_SIMPLE_MODULE_IMG_PATH + @"/" + imgName);
 																	receivedImages += 1;
 
 																	if (progressReporter != null)
@@ -397,7 +406,7 @@ namespace TalraFen
 															catch (System.Exception ex)
 															{
 																resetEvent.Set();
-																throw;
+																Utils.writeToDeviceLog(ex);
 															}
 														});
 
@@ -446,10 +455,12 @@ namespace TalraFen
 														{
 															// Copy the images
 															Stream stream = new Java.Net.URL(Consts.SITE_ADDRESS + imgPath + Uri.EscapeUriString(imgName)).OpenStream();
-															using (var streamItem = File.Create(Consts.NEWS_MODULE_IMG_PATH + @"/" + imgName))
+															string partPath = Consts.NEWS_MODULE_IMG_PATH + @"/" + imgName + ".part";
+															using (var streamItem = File.Create(partPath))
 															{
 																stream.CopyTo(streamItem);
 															}
+															File.Move(partPath, Consts.NEWS_MODULE_IMG_PATH + @"/" + imgName);
 															receivedImages += 1;
 
 															if (progressReporter != null)
@@ -461,10 +472,10 @@ namespace TalraFen
 
 														resetEvent.Set();
 													}
-													catch (System.Exception)
+													catch (System.Exception ex)
 													{
 														resetEvent.Set();
-														throw;
+														Utils.writeToDeviceLog(ex);
 													}
 												});
 
@@ -511,10 +522,12 @@ namespace TalraFen
 														{
 															// Copy the images
 															Stream stream = new Java.Net.URL(Consts.SITE_ADDRESS + imgPath + Uri.EscapeUriString(imgName)).OpenStream();
-															using (var streamItem = File.Create(Consts.EVENTS_MODULE_IMG_PATH + @"/" + imgName))
+															string partPath = Consts.EVENTS_MODULE_IMG_PATH + @"/" + imgName + ".part";
+															using (var streamItem = File.Create(partPath))
 															{
 																stream.CopyTo(streamItem);
 															}
+															File.Move(partPath, Consts.EVENTS_MODULE_IMG_PATH + @"/" + imgName);
 															receivedImages += 1;
 
 															if (progressReporter != null)
@@ -528,7 +541,7 @@ namespace TalraFen
 													catch (System.Exception ex)
 													{
 														resetEvent.Set();
-														throw;
+														Utils.writeToDeviceLog(ex);
 													}
 												});
 
@@ -571,10 +584,12 @@ namespace TalraFen
 													{
 														// Copy the images
 														Stream stream = new Java.Net.URL(Consts.SITE_ADDRESS + imgPath + Uri.EscapeUriString(imgName)).OpenStream();
-														using (var streamItem = File.Create(Consts.PHOTO_MODULE_IMG_PATH + @"/" + imgName))
+														string partPath = Consts.PHOTO_MODULE_IMG_PATH + @"/" + imgName + ".part";
+														using (var streamItem = File.Create(partPath))
 														{
 															stream.CopyTo(streamItem);
 														}
+														File.Move(partPath, Consts.PHOTO_MODULE_IMG_PATH + @"/" + imgName);
 														receivedImages += 1;
 
 														if (progressReporter != null)
@@ -588,7 +603,7 @@ namespace TalraFen
 												catch (System.Exception ex)
 												{
 													resetEvent.Set();
-													throw;
+													Utils.writeToDeviceLog(ex);
 												}
 											});
 
