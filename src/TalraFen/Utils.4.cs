@@ -375,8 +375,8 @@ namespace TalraFen
                 if (!String.IsNullOrEmpty(picturesModulePath) && imagesToDownload != null && imagesToDownload.Count > 0)
                 {
                     // The download runs on a pool thread, but the caller blocks on this event
-                    // until it ends. The event is set on success and also before a failure is
-                    // rethrown, so WaitOne does not hang on the first failing image.
+                    // until it ends. The event is set on success and also before the worker
+                    // stops on a failure, so WaitOne does not hang on the first failing image.
                     ManualResetEvent resetEvent = new ManualResetEvent(false);
                     ThreadPool.QueueUserWorkItem(state =>
                     {
@@ -393,21 +393,23 @@ namespace TalraFen
                                     // given and must already be URL-safe and end where the name
                                     // begins. The input stream is not disposed here.
                                     System.IO.Stream inputStream = new Java.Net.URL(Consts.SITE_ADDRESS + item.ImagePath + System.Uri.EscapeUriString(item.ImageName)).OpenStream();
-                                    using (System.IO.FileStream outStream = System.IO.File.Create(imgFile))
+                                    string partPath = imgFile + ".part";
+                                    using (System.IO.FileStream outStream = System.IO.File.Create(partPath))
                                     {
                                         inputStream.CopyTo(outStream);
                                     }
+                                    System.IO.File.Move(partPath, imgFile);
                                 }
                             }
                             catch (Exception ex)
                             {
                                 resetEvent.Set();
                                 writeToDeviceLog(ex.ToString());
-                                // This rethrow happens on a thread-pool thread, so it does not
-                                // reach the caller's catch. The waiting caller resumes, the
+                                // The worker stops here without rethrowing, since nothing on a
+                                // thread-pool thread would catch it. The waiting caller resumes, the
                                 // remaining images in the list are not downloaded, and the
                                 // deletions below still run.
-                                throw;
+                                return;
                             }
                         }
                         resetEvent.Set();
@@ -486,17 +488,19 @@ namespace TalraFen
                                 if (imgFile != null && System.IO.File.Exists(imgFile) == false)
                                 {
                                     System.IO.Stream inputStream = new Java.Net.URL(Consts.SITE_ADDRESS + item.ImagePath + System.Uri.EscapeUriString(item.ImageName)).OpenStream();
-                                    using (System.IO.FileStream outStream = System.IO.File.Create(imgFile))
+                                    string partPath = imgFile + ".part";
+                                    using (System.IO.FileStream outStream = System.IO.File.Create(partPath))
                                     {
                                         inputStream.CopyTo(outStream);
                                     }
+                                    System.IO.File.Move(partPath, imgFile);
                                 }
                             }
                             catch (Exception ex)
                             {
                                 resetEvent.Set();
                                 writeToDeviceLog(ex.ToString());
-                                throw;
+                                return;
                             }
                         }
                         resetEvent.Set();
