@@ -117,6 +117,8 @@ namespace TalraFen
 							// In update data each category holds "image" directly, unlike the
 							// stored data, where it sits under category.First.
 							JToken categories = fieldContent.First["categories"];
+							if (categories == null)
+								continue;
 							foreach (JToken category in categories)
 							{
 								// Categories without an image, or with an empty one, are skipped
