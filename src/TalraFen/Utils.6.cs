@@ -1150,11 +1150,13 @@ namespace TalraFen
                             string imageFile = getImageFilePath(folder, answerRequest.Id + "-" + picture.ServerName);
                             if (imageFile != null && !File.Exists(imageFile))
                             {
+                                string partPath = imageFile + ".part";
                                 using (Stream stream = new Java.Net.URL(Consts.SITE_ADDRESS + image["path"] + System.Uri.EscapeUriString(picture.ServerName)).OpenStream())
-                                using (FileStream file = File.Create(imageFile))
+                                using (FileStream file = File.Create(partPath))
                                 {
                                     stream.CopyTo(file);
                                 }
+                                File.Move(partPath, imageFile);
                             }
                         }
                         catch (Exception ex)

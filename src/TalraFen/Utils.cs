@@ -90,8 +90,8 @@ namespace TalraFen
                                                         {
                                                             try
                                                             {
-                                                                // An existing file is kept as is. A partly written
-                                                                // file from an earlier failed copy would also count
+                                                                // An existing file is kept as is. Each copy goes to a
+                                                                // temporary file first, so a failed copy never counts
                                                                 // as present.
                                                                 if (!File.Exists(Consts.NEWS_MODULE_IMG_PATH + "/" + imgName))
                                                                 {
@@ -101,17 +101,19 @@ namespace TalraFen
                                                                     // between the path and the name.
                                                                     Java.Net.URL url = new Java.Net.URL(Consts.SITE_ADDRESS + imgPath + System.Uri.EscapeUriString(imgName));
                                                                     Stream _urlStream = url.OpenStream();
-                                                                    using (var fileStream = File.Create(Consts.NEWS_MODULE_IMG_PATH + "/" + imgName))
+                                                                    string partPath = Consts.NEWS_MODULE_IMG_PATH + "/" + imgName + ".part";
+                                                                    using (var fileStream = File.Create(partPath))
                                                                     {
                                                                         _urlStream.CopyTo(fileStream);
                                                                     }
+                                                                    File.Move(partPath, Consts.NEWS_MODULE_IMG_PATH + "/" + imgName);
                                                                 }
                                                                 resetEvent.Set();
                                                             }
                                                             catch (System.Exception e)
                                                             {
                                                                 resetEvent.Set();
-                                                                throw e;
+                                                                Console.WriteLine(e);
                                                             }
                                                         });
                                                         // Blocks until the worker signals, so only one
@@ -183,17 +185,19 @@ namespace TalraFen
                                                                 {
                                                                     Java.Net.URL url = new Java.Net.URL(Consts.SITE_ADDRESS + imgPath + System.Uri.EscapeUriString(imgName));
                                                                     Stream _urlStream = url.OpenStream();
-                                                                    using (var fileStream = File.Create(Consts.EVENTS_MODULE_IMG_PATH + "/" + imgName))
+                                                                    string partPath = Consts.EVENTS_MODULE_IMG_PATH + "/" + imgName + ".part";
+                                                                    using (var fileStream = File.Create(partPath))
                                                                     {
                                                                         _urlStream.CopyTo(fileStream);
                                                                     }
+                                                                    File.Move(partPath, Consts.EVENTS_MODULE_IMG_PATH + "/" + imgName);
                                                                 }
                                                                 resetEvent.Set();
                                                             }
                                                             catch (System.Exception e)
                                                             {
                                                                 resetEvent.Set();
-                                                                throw e;
+                                                                Console.WriteLine(e);
                                                             }
                                                         });
                                                         resetEvent.WaitOne();
@@ -265,17 +269,19 @@ namespace TalraFen
                                                                         {
                                                                             Java.Net.URL url = new Java.Net.URL(Consts.SITE_ADDRESS + imgPath + System.Uri.EscapeUriString(imgName));
                                                                             Stream _urlStream = url.OpenStream();
-                                                                            using (var fileStream = File.Create(Consts.CATALOG_SIMPLE_MODULE_IMG_PATH + "/" + imgName))
+                                                                            string partPath = Consts.CATALOG_SIMPLE_MODULE_IMG_PATH + "/" + imgName + ".part";
+                                                                            using (var fileStream = File.Create(partPath))
                                                                             {
                                                                                 _urlStream.CopyTo(fileStream);
                                                                             }
+                                                                            File.Move(partPath, Consts.CATALOG_SIMPLE_MODULE_IMG_PATH + "/" + imgName);
                                                                         }
                                                                         resetEvent.Set();
                                                                     }
                                                                     catch (System.Exception e)
                                                                     {
                                                                         resetEvent.Set();
-                                                                        throw e;
+                                                                        Console.WriteLine(e);
                                                                     }
                                                                 });
                                                                 resetEvent.WaitOne();
@@ -351,17 +357,19 @@ namespace TalraFen
                                                                         {
                                                                             Java.Net.URL url = new Java.Net.URL(Consts.SITE_ADDRESS + imgPath + System.Uri.EscapeUriString(imgName));
                                                                             Stream _urlStream = url.OpenStream();
-                                                                            using (var fileStream = File.Create(Consts.ORDER_CATALOG_SIMPLE_MODULE_IMG_PATH + "/" + imgName))
+                                                                            string partPath = Consts.ORDER_CATALOG_SIMPLE_MODULE_IMG_PATH + "/" + imgName + ".part";
+                                                                            using (var fileStream = File.Create(partPath))
                                                                             {
                                                                                 _urlStream.CopyTo(fileStream);
                                                                             }
+                                                                            File.Move(partPath, Consts.ORDER_CATALOG_SIMPLE_MODULE_IMG_PATH + "/" + imgName);
                                                                         }
                                                                         resetEvent.Set();
                                                                     }
                                                                     catch (System.Exception e)
                                                                     {
                                                                         resetEvent.Set();
-                                                                        throw e;
+                                                                        Console.WriteLine(e);
                                                                     }
                                                                 });
                                                                 resetEvent.WaitOne();
@@ -432,17 +440,19 @@ namespace TalraFen
                                                             {
                                                                 Java.Net.URL url = new Java.Net.URL(Consts.SITE_ADDRESS + imgPath + System.Uri.EscapeUriString(imgName));
                                                                 Stream _urlStream = url.OpenStream();
-                                                                using (var fileStream = File.Create(Consts.PHOTO_MODULE_IMG_PATH + "/" + imgName))
+                                                                string partPath = Consts.PHOTO_MODULE_IMG_PATH + "/" + imgName + ".part";
+                                                                using (var fileStream = File.Create(partPath))
                                                                 {
                                                                     _urlStream.CopyTo(fileStream);
                                                                 }
+                                                                File.Move(partPath, Consts.PHOTO_MODULE_IMG_PATH + "/" + imgName);
                                                             }
                                                             resetEvent.Set();
                                                         }
                                                         catch (System.Exception e)
                                                         {
                                                             resetEvent.Set();
-                                                            throw e;
+                                                            Console.WriteLine(e);
                                                         }
                                                     });
                                                     resetEvent.WaitOne();
@@ -650,6 +660,7 @@ namespace TalraFen
                                         if (md != null && parametricLabels != null && newParametricLabels != null)
                                         {
                                             parametricLabels.Replace(newParametricLabels);
+                                            File.WriteAllText(PersonalFolder + "/jsonData.txt", jo.ToString());
                                         }
                                         if (md != null && categories != null && newCategories != null)
                                         {
