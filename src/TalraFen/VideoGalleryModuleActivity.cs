@@ -1497,7 +1497,7 @@ namespace TalraFen
 
 			var _popupWindow = popupWindow.ContentView;
 
-			popupWindowPin.ShowAtLocation(popupView, GravityFlags.Center, 0, 0);
+			popupWindowPin.ShowAtLocation(Window.DecorView, GravityFlags.Center, 0, 0);
 			// A null result from the loader is replaced by an empty list, so the adapter, the add
 			// and the index lookups below can always work on Utils.clients.
 			Utils.clients = Utils.LoadClientModules4Loader();
