@@ -90,14 +90,14 @@ namespace TalraFen
 					options.InJustDecodeBounds =  true;
 					BitmapFactory.DecodeFile(Consts.CATALOG_SIMPLE_MODULE_IMG_PATH+"/"+item.ImageName, options);
 
-					// Thumbnails are a quarter of the screen width, scaled square then rounded
-					// with radius 10.
+					// Thumbnails are a quarter of the screen width, scaled to the image's
+					// proportions then rounded with radius 10.
 					int newImageWidth = ((int)Utils.getScreenWidth (context)) / 4;
 					int newImageHeight = Utils.getNewImageSize (options.OutWidth, options.OutHeight, newImageWidth);
 
 					if (newImageWidth > 0 && newImageHeight > 0)
 					{						
-						bitmapsList.Add(item.ImageName, Utils.getRoundedCornerImage(Bitmap.CreateScaledBitmap(Utils.decodeSampledBitmapFromFile(Consts.CATALOG_SIMPLE_MODULE_IMG_PATH+"/"+item.ImageName, Utils.fromDpToPx(newImageWidth), Utils.fromDpToPx(newImageWidth)), Utils.fromDpToPx(newImageWidth), Utils.fromDpToPx(newImageWidth), true), 10));
+						bitmapsList.Add(item.ImageName, Utils.getRoundedCornerImage(Bitmap.CreateScaledBitmap(Utils.decodeSampledBitmapFromFile(Consts.CATALOG_SIMPLE_MODULE_IMG_PATH+"/"+item.ImageName, Utils.fromDpToPx(newImageWidth), Utils.fromDpToPx(newImageHeight)), Utils.fromDpToPx(newImageWidth), Utils.fromDpToPx(newImageHeight), true), 10));
 					}
 				}
 
