@@ -1536,7 +1536,7 @@ namespace TalraFen
                         alertDialog.Show();
                     } else {
                         // This catch only covers code that runs right away. The StartActivity
-                        // calls inside the dialog callbacks run later, outside this try.
+                        // calls inside the dialog callbacks run later and have their own try.
                         try {
                             if (phoneList.Count == 1) {
                                 string yesString = "Yes";
@@ -1561,7 +1561,13 @@ namespace TalraFen
                                         var uri = Android.Net.Uri.Parse("tel:"+numberToCall.Trim());
                                         var intent = new Intent(Intent.ActionCall);
                                         intent.SetData(uri);
-                                        StartActivity(intent); 
+                                        try {
+                                            StartActivity(intent);
+                                        } catch (ActivityNotFoundException) {
+                                            Toast.MakeText (this, "No Application Available", ToastLength.Short).Show ();
+                                        } catch (Exception ex) {
+                                            Utils.writeToDeviceLog (ex);
+                                        }
                                     });
                                 myDialog.SetNegativeButton("No", (sender1, e1) =>
                                     {
@@ -1600,7 +1606,13 @@ namespace TalraFen
                                                 var uri = Android.Net.Uri.Parse("tel:"+numberToCall.Trim());
                                                 var intent = new Intent(Intent.ActionCall);
                                                 intent.SetData(uri);
-                                                StartActivity(intent); 
+                                                try {
+                                                    StartActivity(intent);
+                                                } catch (ActivityNotFoundException) {
+                                                    Toast.MakeText (this, "No Application Available", ToastLength.Short).Show ();
+                                                } catch (Exception ex) {
+                                                    Utils.writeToDeviceLog (ex);
+                                                }
                                             });
                                         myDialog1.SetNegativeButton("No", (sender1, e1) =>
                                             {
@@ -1910,7 +1922,11 @@ namespace TalraFen
                                         smsIntent.AddCategory (Intent.CategoryDefault);
                                         smsIntent.SetType ("vnd.android-dir/mms-sms");
                                         smsIntent.SetData (Android.Net.Uri.Parse ("sms:" + numberToCall.Trim()));
-                                        StartActivity (smsIntent); 
+                                        try {
+                                            StartActivity (smsIntent);
+                                        } catch (ActivityNotFoundException) {
+                                            Toast.MakeText (this, "No Application Available", ToastLength.Short).Show ();
+                                        }
                                     };
                         }
                         } catch (ActivityNotFoundException) {
