@@ -476,8 +476,8 @@ namespace TalraFen
         {
             public void OnLocationChanged(Android.Locations.Location location)
             {
-                // GPS fix only removes this listener; a later network fix can still report a
-                // second result.
+                // A GPS fix also ends the network request, so one fix is reported from either
+                // source.
                 LocationResolver.timer.Cancel();
                 Android.Locations.GpsStatus gpsStatus = LocationResolver.locationManager.GetGpsStatus(null);
                 LocationInfo locationInfo = new LocationInfo();
@@ -486,6 +486,7 @@ namespace TalraFen
                 locationInfo.IsFromGps = location.Provider.ToLower().Equals("gps") ? true : false;
                 LocationResolver.locationResult.gotLocation(locationInfo);
                 LocationResolver.locationManager.RemoveUpdates(this);
+                LocationResolver.locationManager.RemoveUpdates(LocationResolver.locationListenerNetwork);
             }
             public void OnProviderDisabled(string provider)
             {
