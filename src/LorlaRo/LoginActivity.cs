@@ -288,8 +288,8 @@ namespace TalraFen
 					StartActivity(intent);
 				}	
 
-				// After a failed login the active session is reopened with UI allowed and the same
-				// callback, so the next attempt comes back through OnSessionStateChange.
+				// After a failed login the active session is reopened only from a cached token,
+				// without showing the login UI, with the same callback.
 				if (session.State == SessionState.ClosedLoginFailed) {
 					// when login fails, it opens the session 
 					try {
@@ -299,7 +299,7 @@ namespace TalraFen
 							md.Update(signature.ToByteArray());
 							Console.WriteLine("KeyHash:", Base64.EncodeToString(md.Digest(), Base64Flags.Default));
 						}
-						Session.OpenActiveSession(this, true, callback);
+						Session.OpenActiveSession(this, false, callback);
 					} catch (PackageManager.NameNotFoundException e) {  
 					} catch (NoSuchAlgorithmException e) {
 					}
@@ -433,7 +433,7 @@ namespace TalraFen
 
 		/// <summary>
 		/// The list and module type go into static fields shared by every instance, so the last
-		/// call decides what all fragments show. Only the position is kept in Arguments.
+		/// call decides what all fragments show. The list and module type are also kept in Arguments.
 		/// </summary>
 		public static FullScreenGalleryFragment newInstance(int imageNum, List<string> imagesList, string mdlType){
 			var f = new FullScreenGalleryFragment();
@@ -442,6 +442,8 @@ namespace TalraFen
 				Bundle args = new Bundle();
 
 				args.PutInt(IMAGE_DATA_EXTRA, imageNum);
+				args.PutStringArrayList("imagesNames", imagesList);
+				args.PutString("moduleType", mdlType);
 				imagesNames = imagesList;
 
 				moduleType = mdlType;
@@ -461,6 +463,10 @@ namespace TalraFen
 				// A value of -1 marks a missing position. Indexing imagesNames with it later
 				// throws, the catch logs it, and the image stays empty.
 				mImageNum = Arguments != null ? Arguments.GetInt(IMAGE_DATA_EXTRA) : -1;
+				if (Arguments != null && Arguments.GetStringArrayList("imagesNames") != null) {
+					imagesNames = new List<String>(Arguments.GetStringArrayList("imagesNames"));
+					moduleType = Arguments.GetString("moduleType");
+				}
 			}catch(Exception e)
 			{
 				Utils.writeToDeviceLog (e);

@@ -21,6 +21,8 @@ namespace Android.OS
         public int GetInt(string key, int defaultValue) { return Read(key, defaultValue); }
         public void PutBoolean(string key, bool value) { Values[key] = value; }
         public bool GetBoolean(string key) { return Read(key, false); }
+        public void PutStringArrayList(string key, IList<string> value) { Values[key] = value; }
+        public IList<string> GetStringArrayList(string key) { return Read<IList<string>>(key, null); }
 
         public override string ToString() { return "Bundle[{" + string.Join(", ", Values.Select(kv => kv.Key + "=" + Host.Text(kv.Value))) + "}]"; }
     }
