@@ -3565,7 +3565,7 @@
                                      "\"orderTime\": \"" + orderTime + "\", " +
                                      "\"userRequestedTime\": \"" + deliveryTime + "\", " +
                                      "\"userRequestedEndTime\": \"" + endDeliveryTime + "\", " +
-                                     "\"deliveryAddress\": \"" + deliveryAddress + "\", " +
+                                     "\"deliveryAddress\": " + JsonConvert.ToString(deliveryAddress) + ", " +
                                      "\"status\": \"" + status + "\", " +
                                      "\"catalog\": " + catalog + ", " +
                                      "\"user\": " + user + ", " +
@@ -3582,8 +3582,8 @@
               Utils.writeToDeviceLog(exArr);
             }
 
-            // A non-2xx reply throws WebException. The outer catch then logs it, no file is
-            // written, and the basket is kept.
+            // A non-2xx reply throws WebException. The outer catch then logs and shows it, no
+            // file is written, and the basket is kept.
             var httpResponse = (HttpWebResponse)request.GetResponse();
 
             using (var streamReader = new StreamReader(httpResponse.GetResponseStream()))
@@ -3615,6 +3615,7 @@
         catch (Exception ex)
         {
           Utils.writeToDeviceLog(ex);
+          Utils.displayMessage("Error", ex.Message, this);
         }
       }
 
