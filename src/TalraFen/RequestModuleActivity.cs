@@ -1024,7 +1024,8 @@ namespace TalraFen
 
 		/// <summary>
 		/// Handles taps on the bottom bar. A non-numeric id makes Convert.ToInt32 throw, which is
-		/// only logged. "request-report" and other unlisted types do nothing here.
+		/// only logged. "request-report" opens that module here through OnNewIntent while
+		/// Utils.downloadRR is set; other unlisted types do nothing here.
 		/// </summary>
 		private void OnBottomBarTouch (object sender, EventArgs e, string type, string id)
 		{
@@ -1084,6 +1085,20 @@ namespace TalraFen
 					photoGaleryModuleActivity.SetFlags (ActivityFlags.ReorderToFront);
 					photoGaleryModuleActivity.PutExtra ("moduleId", moduleId);
 					StartActivity (photoGaleryModuleActivity);
+					break;
+				case "request-report":
+					// Another request-report module opens in this screen through OnNewIntent, while
+					// Utils.downloadRR is set, as from the side menu.
+					if (Utils.downloadRR) {
+						Intent requestModuleActivity = new Intent (this, typeof(RequestModuleActivity));
+						requestModuleActivity.SetFlags (ActivityFlags.ReorderToFront);
+						requestModuleActivity.PutExtra ("moduleId", moduleId);
+						StartActivity (requestModuleActivity);
+					} else if (Utils.selectedLanguage == "it") {
+						Toast.MakeText(this, "Si prega di riprovare piu' tardi. Grazie!", ToastLength.Long).Show();
+					} else {
+						Toast.MakeText(this, "Please try again later!", ToastLength.Long).Show();
+					}
 					break;
 				} 
 			} catch (Exception ex) {
