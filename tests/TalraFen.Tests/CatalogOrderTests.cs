@@ -102,6 +102,13 @@ namespace TalraFen.Tests
             Do("tap imgRightClickNumber");
             Assert.Contains("#basketQuantity \"2\"", Do("button OK"));
             Assert.Contains("#basketQuantity \"2\"", Do("back"));
+
+            // Lowered to zero in the row's dialog, the line leaves the basket.
+            Do("tap catalogBasket");
+            Do("tap synop_subproduct_left_div_img_click");
+            Do("tap synop_subproduct_left_div_img_click");
+            Assert.DoesNotContain("#basketQuantity \"2\"", Do("button OK"));
+            Assert.Empty(Utils.BasketItems);
         }
 
         [Fact]

@@ -139,7 +139,7 @@ namespace TalraFen.Tests
             {
                 Register(AgentEmail, Pick);
                 EnterLoader("Bar Roma", "1234");
-                AddContent("Spring menu");
+                AddContent("The \"Spring\" menu");
                 var screen = Do("tap btnSend");
                 Assert.Contains("#txtRecordStatus \"Sent\"", screen);
 
@@ -147,7 +147,7 @@ namespace TalraFen.Tests
                 Assert.Equal("Sent", content.Status);
                 var item = Get("/api/client/69/modules")["client_modules"].AsArray().First(m => m["id"].ToString() == "3")["fields_content"]["en"]["news"]
                     .AsArray().Single(i => i["id"].ToString() == content.IdSend);
-                Assert.Equal(("Spring menu", "New dishes", "Six new dishes from April."), (item["title"].ToString(), item["bodyTitle"].ToString(), item["bodyText"].ToString()));
+                Assert.Equal(("The \"Spring\" menu", "New dishes", "Six new dishes from April."), (item["title"].ToString(), item["bodyTitle"].ToString(), item["bodyText"].ToString()));
                 // Each picture is stored under the name the app gave it, and the app keeps the server's ids.
                 Assert.Equal(content.Pictures.Select(p => (p.Id, p.ServerName)), item["images"].AsArray().Select(i => (i["id"].ToString(), i["name"].ToString())));
                 Assert.Equal(2, content.Pictures.Select(p => p.ServerName).Distinct().Count());

@@ -20,6 +20,14 @@ namespace TalraFen.Tests
             Assert.Contains("\"client_modules\"", File.ReadAllText(Path.Combine(Home, "jsonData.txt")));
             Assert.True(File.Exists(Path.Combine(Home, "Images", "HomePage", "a.png")));
             Assert.Equal("en", Host.Top.Intent.GetStringExtra("currentLanguage"));
+
+            // A picture the server lacks is left out: the start goes on and fetches the others.
+            File.Delete(Path.Combine(Home, "server", "images", "69", "c.png"));
+            File.Delete(Path.Combine(Home, "jsonData.txt"));
+            Directory.Delete(Path.Combine(Home, "Images"), true);
+            Assert.Contains("== LoginActivity ==", Start(fresh: false));
+            Assert.True(File.Exists(Path.Combine(Home, "Images", "PhotoGallery", "b.png")));
+            Assert.False(File.Exists(Path.Combine(Home, "Images", "News", "c.png")));
         }
 
         [Fact]
