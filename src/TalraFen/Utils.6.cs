@@ -614,7 +614,8 @@ namespace TalraFen
 
         /// <summary>
         /// Puts the item in the basket, or sets the quantity of the line with the same product and
-        /// price: the order dialogs start from the quantity already in the basket.
+        /// price (a zero quantity removes it): the order dialogs start from the quantity already in
+        /// the basket.
         /// </summary>
         public static void addProductIntoBasket(OrderBasketItem item)
         {
@@ -624,7 +625,11 @@ namespace TalraFen
                 {
                     if (basketItem.ProductId == item.ProductId && basketItem.PriceId == item.PriceId)
                     {
-                        basketItem.Quantity = item.Quantity;
+                        // A zero quantity takes the line out of the basket.
+                        if (item.Quantity > 0)
+                            basketItem.Quantity = item.Quantity;
+                        else
+                            BasketItems.Remove(basketItem);
                         return;
                     }
                 }
@@ -1145,11 +1150,13 @@ namespace TalraFen
                             string imageFile = getImageFilePath(folder, answerRequest.Id + "-" + picture.ServerName);
                             if (imageFile != null && !File.Exists(imageFile))
                             {
+                                string partPath = imageFile + ".part";
                                 using (Stream stream = new Java.Net.URL(Consts.SITE_ADDRESS + image["path"] + System.Uri.EscapeUriString(picture.ServerName)).OpenStream())
-                                using (FileStream file = File.Create(imageFile))
+                                using (FileStream file = File.Create(partPath))
                                 {
                                     stream.CopyTo(file);
                                 }
+                                File.Move(partPath, imageFile);
                             }
                         }
                         catch (Exception ex)
