@@ -84,11 +84,11 @@ namespace TalraFen
 				}
 
 
-				string game = (string) Intent.GetStringExtra("productsArrayString");
+				string productsArrayString = (string) Intent.GetStringExtra("productsArrayString");
 				// "productsArrayString" must be a JSON array of products. A missing extra makes
 				// JToken.Parse throw, and the outer catch then logs the error and the screen stays
 				// unbuilt.
-				Newtonsoft.Json.Linq.JToken productsArrayJToken = JToken.Parse(game);
+				Newtonsoft.Json.Linq.JToken productsArrayJToken = JToken.Parse(productsArrayString);
 				if(productsArrayJToken != null)
 				{
 					if ((productsArrayJToken).Count () > 0) {
@@ -579,8 +579,8 @@ namespace TalraFen
 				txtTitle.Text = pageTitle;
 
 				int imageIndex = intent.GetIntExtra ("productIndex", 0);	
-				string game = (string) intent.GetStringExtra("productsArrayString");
-				Newtonsoft.Json.Linq.JToken productsArrayJToken = JToken.Parse(game);
+				string productsArrayString = (string) intent.GetStringExtra("productsArrayString");
+				Newtonsoft.Json.Linq.JToken productsArrayJToken = JToken.Parse(productsArrayString);
 				if(productsArrayJToken != null)
 				{
 					if ((productsArrayJToken).Count () > 0) {

@@ -51,7 +51,7 @@ namespace TalraFen
         /// </summary>
         public static CatalogSliderImageFragment newInstance(int imageNum, List<string> sliderImagesName, bool prev, ViewPager mainpgr, ScrollView scrollView, ViewPager viewpgslider, bool catalogtype)
         {
-            CatalogSliderImageFragment cmvf = new CatalogSliderImageFragment();
+            CatalogSliderImageFragment fragment = new CatalogSliderImageFragment();
             preview = prev;
             mainViewPager = mainpgr;
             scrollViewCatalogSubcateg = scrollView;
@@ -71,14 +71,14 @@ namespace TalraFen
                 Bundle args = new Bundle();
                 args.PutInt(IMAGE_DATA_EXTRA, imageNum);
                 args.PutString(STRINGIMAGE_DATA_EXTRA, sbItems.ToString());
-                cmvf.Arguments = args;
+                fragment.Arguments = args;
             }
             catch (Exception ex)
             {
                 Utils.writeToDeviceLog(ex);
             }
-            cmvf.RetainInstance = false;
-            return cmvf;
+            fragment.RetainInstance = false;
+            return fragment;
         }
 
 

@@ -1437,13 +1437,13 @@ namespace TalraFen
                     // The whole events array is serialized and passed with the index, so the
                     // details screen can show this event and its neighbours without reading the
                     // module configuration again.
-                    String currentlySelectedEternalEventsListSubcategoryRowArrayString = (eventsArrayJToken).ToString();
+                    String eventsArrayString = (eventsArrayJToken).ToString();
 
                     Intent eventsDtailsIntent = new Intent(this, typeof(EventsModuleSubcategoryActivity));
                     eventsDtailsIntent.SetFlags(ActivityFlags.ReorderToFront);
                     eventsDtailsIntent.PutExtra("moduleId", moduleId);
                     eventsDtailsIntent.PutExtra("eventIndex", e.Position);
-                    eventsDtailsIntent.PutExtra("eventsArrayString", currentlySelectedEternalEventsListSubcategoryRowArrayString);
+                    eventsDtailsIntent.PutExtra("eventsArrayString", eventsArrayString);
                     eventsDtailsIntent.PutExtra("pageTitle", txtTitle.Text);
                     this.StartActivity(eventsDtailsIntent);
                 }
@@ -1509,21 +1509,21 @@ namespace TalraFen
                 LayoutInflater layoutInflater = (LayoutInflater)GetSystemService(Context.LayoutInflaterService);
                 View view = layoutInflater.Inflate(Resource.Layout.pin_number_layout, null);
 
-                Button bdel;
+                Button cancelButton;
 
                 TextView txt1 = view.FindViewById<TextView>(Resource.Id.pintx1);
                 TextView textView2 = view.FindViewById<TextView>(Resource.Id.pintx2);
                 TextView textView3 = view.FindViewById<TextView>(Resource.Id.pintxt3);
                 pin = view.FindViewById<EditText>(Resource.Id.pinpin);
                 nameClient = view.FindViewById<EditText>(Resource.Id.adeedtxt2);
-                Button badd = view.FindViewById<Button>(Resource.Id.buttonpinok);
-                bdel = view.FindViewById<Button>(Resource.Id.buttonpinno);
+                Button okButton = view.FindViewById<Button>(Resource.Id.buttonpinok);
+                cancelButton = view.FindViewById<Button>(Resource.Id.buttonpinno);
                 ListView listClients = view.FindViewById<ListView>(Resource.Id.clientlist);
 
                 pin.SetTypeface(TypeFaces.getTypeface(this, Consts.appMainFont), TypefaceStyle.Normal);
                 nameClient.SetTypeface(TypeFaces.getTypeface(this, Consts.appMainFont), TypefaceStyle.Normal);
-                badd.SetTypeface(TypeFaces.getTypeface(this, Consts.appMainFont), TypefaceStyle.Normal);
-                bdel.SetTypeface(TypeFaces.getTypeface(this, Consts.appMainFont), TypefaceStyle.Normal);
+                okButton.SetTypeface(TypeFaces.getTypeface(this, Consts.appMainFont), TypefaceStyle.Normal);
+                cancelButton.SetTypeface(TypeFaces.getTypeface(this, Consts.appMainFont), TypefaceStyle.Normal);
                 txt1.SetTypeface(TypeFaces.getTypeface(this, Consts.appMainFont), TypefaceStyle.Normal);
                 textView2.SetTypeface(TypeFaces.getTypeface(this, Consts.appMainFont), TypefaceStyle.Normal);
                 textView3.SetTypeface(TypeFaces.getTypeface(this, Consts.appMainFont), TypefaceStyle.Normal);
@@ -1564,7 +1564,7 @@ namespace TalraFen
                     messageInternet = "No Internet Connection!";
                 }
 
-                bdel.Text = btnCancel;
+                cancelButton.Text = btnCancel;
 
                 AlertDialog popupWindowPin = new AlertDialog.Builder(this).Create();
                 popupWindowPin.Window.SetBackgroundDrawable(new Android.Graphics.Drawables.ColorDrawable(Android.Graphics.Color.Transparent));
@@ -1611,7 +1611,7 @@ namespace TalraFen
 
                 };
 
-                badd.Click += (sender3, e3) =>
+                okButton.Click += (sender3, e3) =>
                 {
                     // An empty PIN only gets a red hint here; the empty client name check below is
                     // the one that stops the action.
@@ -1651,8 +1651,8 @@ namespace TalraFen
 
                             // The index of the client in the saved list is passed to the content
                             // loader together with the name.
-                            ClientModules f1 = Utils.clients.Single(cl => cl.Clientname.ToLower().Equals(clientName.ToLower()) == true);
-                            int ind = Utils.clients.IndexOf(f1);
+                            ClientModules matchingClient = Utils.clients.Single(cl => cl.Clientname.ToLower().Equals(clientName.ToLower()) == true);
+                            int ind = Utils.clients.IndexOf(matchingClient);
 
                             Intent contentLoader = new Intent(this, typeof(ContentLoaderActivity));
                             contentLoader.SetFlags(ActivityFlags.ReorderToFront);
@@ -1684,7 +1684,7 @@ namespace TalraFen
                     showPopUpContent = false;
                 };
 
-                bdel.Click += (sender4, e4) =>
+                cancelButton.Click += (sender4, e4) =>
                 {
                     popupWindowPin.Dismiss();
                 };

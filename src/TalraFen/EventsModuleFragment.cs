@@ -123,7 +123,7 @@ namespace TalraFen
 
 
 		//Set Alert
-		private bool apper = true;
+		private bool sharePanelHidden = true;
 		private ImageView imgReqRep;
 		private static int _moduleId;
 		private string idcontent;

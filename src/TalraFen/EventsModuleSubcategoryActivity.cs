@@ -1599,12 +1599,12 @@ namespace TalraFen
                             // This lookup relies on the block above having left at least one
                             // client with this name. It is done after the save so the index passed
                             // on refers to the list as it was persisted.
-                            ClientModules clientOnID = Utils.clients.Single(cl => cl.Clientname.ToLower().Equals(clientName.ToLower()));
+                            ClientModules matchingClient = Utils.clients.Single(cl => cl.Clientname.ToLower().Equals(clientName.ToLower()));
                             // ClientIndex is the client's position in Utils.clients. The loader
                             // screen is only given this index and the name, so deleting or
                             // reordering entries before it reads the list would point it at a
                             // different client.
-                            int clientindex = Utils.clients.IndexOf(clientOnID);
+                            int clientindex = Utils.clients.IndexOf(matchingClient);
                             Intent intent = new Intent(this, typeof(ContentLoaderActivity));
                             intent.SetFlags(ActivityFlags.ReorderToFront);
                             intent.PutExtra("nameClient", clientName);

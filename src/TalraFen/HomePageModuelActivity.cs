@@ -48,15 +48,15 @@ namespace TalraFen
 				moduleId = Intent.GetIntExtra("moduleId", 1);
 
 
-				foreach (JToken cpmjt in Utils.jsonObject["client_modules"])
+				foreach (JToken moduleJToken in Utils.jsonObject["client_modules"])
 				{					
-					System.Console.WriteLine(cpmjt["id"]);
+					System.Console.WriteLine(moduleJToken["id"]);
 					// Ids are compared as strings, so a JSON id of 3 and "3" both match; if
 					// nothing matches, currentPageModuleJToken stays null and titles and image are
 					// skipped.
-					if (cpmjt["id"].ToString().Equals(moduleId.ToString()))
+					if (moduleJToken["id"].ToString().Equals(moduleId.ToString()))
 					{						
-						currentPageModuleJToken = cpmjt;
+						currentPageModuleJToken = moduleJToken;
 						break;
 					}
 				}

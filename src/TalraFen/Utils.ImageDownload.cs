@@ -785,9 +785,9 @@ namespace TalraFen
 							}
 							// The start index is wordCount rounded down to a multiple of 100. For
 							// 250 words it starts at 200 and takes words 200 to 249.
-							for (int remender = (wordCount - (wordCount % maxCharCount)); remender < wordCount; remender++)
+							for (int wordIndex = (wordCount - (wordCount % maxCharCount)); wordIndex < wordCount; wordIndex++)
 							{
-								res[temp] += words[remender] + " ";
+								res[temp] += words[wordIndex] + " ";
 							}
 
 							foreach (var word in res)
@@ -829,12 +829,12 @@ namespace TalraFen
 		{
 			try
 			{
-				PackageManager packareManager = ApplicationContextProvider.getContext().PackageManager;
-				String packagName = ApplicationContextProvider.getContext().PackageName;
-				ApplicationInfo applicationInfo = ApplicationContextProvider.getContext().PackageManager.GetApplicationInfo(packagName, 0);
+				PackageManager packageManager = ApplicationContextProvider.getContext().PackageManager;
+				String packageName = ApplicationContextProvider.getContext().PackageName;
+				ApplicationInfo applicationInfo = ApplicationContextProvider.getContext().PackageManager.GetApplicationInfo(packageName, 0);
 				// GetApplicationLabel returns a char sequence. It reaches this string return type
 				// through a conversion that is not defined in this file.
-				return applicationInfo != null ? packareManager.GetApplicationLabel(applicationInfo) : "Unknown";
+				return applicationInfo != null ? packageManager.GetApplicationLabel(applicationInfo) : "Unknown";
 			}
 			catch (System.Exception ex)
 			{

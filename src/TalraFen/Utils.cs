@@ -34,10 +34,10 @@ namespace TalraFen
                     {
                         // Set once the module with the matching id is found, so the outer loop
                         // stops after that one module.
-                        bool bigFucker = false;
+                        bool moduleFound = false;
                         if (module != null && module["id"] != null && module["id"].ToString().Equals(moduleId) && module["type"] != null)
                         {
-                            bigFucker = true;
+                            moduleFound = true;
                             string type = module["type"].ToString().ToLower();
 
                             if (type.Equals("news"))
@@ -471,7 +471,7 @@ namespace TalraFen
                                 }
                             }
                         }
-                        if (bigFucker)
+                        if (moduleFound)
                         {
                             break;
                         }
@@ -519,10 +519,10 @@ namespace TalraFen
                 {
                     foreach (JObject module in jo["client_modules"])
                     {
-                        bool bigFucker = false;
+                        bool moduleFound = false;
                         if (module != null && module["id"] != null && module["id"].ToString().Equals(moduleId) && module["type"] != null)
                         {
-                            bigFucker = true;
+                            moduleFound = true;
                             string type = module["type"].ToString().ToLower();
 
                             if (type.Equals("simple-catalog"))
@@ -744,7 +744,7 @@ namespace TalraFen
                         }
                         // The module with the matching id has been handled, whatever its type, so
                         // no further modules are scanned.
-                        if (bigFucker)
+                        if (moduleFound)
                         {
                             break;
                         }

@@ -43,11 +43,11 @@ namespace TalraFen
 		private FrameLayout frame;
 		private LinearLayout l12;
 		public MediaController mediaController;
-		private YouTubePlayerView vvv;
+		private YouTubePlayerView youTubePlayerView;
 		private ImageView imgshare;
 		private IYouTubePlayer youtubePlayer;
 		private bool hasyoutube;
-		private bool apper;
+		private bool sharePanelHidden;
 		private LinearLayout lyShare;
 		private AlertDialog alertDialog;
 		private LinearLayout linearShare;
@@ -72,8 +72,8 @@ namespace TalraFen
 				// entry's id.
 				var moduleId = Intent.GetIntExtra("moduleId", 1);
 
-				vvv = FindViewById<YouTubePlayerView>(Resource.Id.youtube_player_view2);
-				vvv.Initialize(API_KEY, this);
+				youTubePlayerView = FindViewById<YouTubePlayerView>(Resource.Id.youtube_player_view2);
+				youTubePlayerView.Initialize(API_KEY, this);
 
 				videoLayout = FindViewById<RelativeLayout>(Resource.Id.videoLayout);
 				l12 = FindViewById<LinearLayout>(Resource.Id.l12);
@@ -109,7 +109,7 @@ namespace TalraFen
 
 				lyShare = FindViewById<LinearLayout>(Resource.Id.lyshare);
 				lyShare.Visibility = ViewStates.Gone;
-				apper = true;
+				sharePanelHidden = true;
 				ImageView fb = FindViewById<ImageView>(Resource.Id.shareFacebook);
 				fb.Click += OnFacebookClick;
 				ImageView gle = FindViewById<ImageView>(Resource.Id.shareGoogle);
@@ -927,19 +927,19 @@ namespace TalraFen
 		{
 			// The share panel slides 400px to the right over 500ms and is then hidden. linearShare
 			// stays disabled until OnAniamtionEnd enables it again, so repeated touches during the
-			// slide do nothing. apper being true means the panel is hidden.
+			// slide do nothing. sharePanelHidden being true means the panel is hidden.
 			var translate = new TranslateAnimation(0f, 400f, 0f, 0f) { Duration = 500 };
 			translate.AnimationEnd += OnAniamtionEnd;
 			lyShare.StartAnimation(translate);
 			linearShare.Enabled = false;
 			lyShare.Visibility = ViewStates.Gone;
 			linearShare.Visibility = ViewStates.Visible;
-			apper = true;
+			sharePanelHidden = true;
 		}
 
 		/// <summary>
 		/// This mirrors OnEndShareClick: the panel slides in from 400px to the right while the
-		/// share button is hidden, and apper becomes false.
+		/// share button is hidden, and sharePanelHidden becomes false.
 		/// </summary>
 		private void OnShareClick(object sender, View.TouchEventArgs e)
 		{
@@ -949,7 +949,7 @@ namespace TalraFen
 			linearShare.Enabled = false;
 			translate.AnimationEnd += OnAniamtionEnd;
 			linearShare.Visibility = ViewStates.Gone;
-			apper = false;
+			sharePanelHidden = false;
 		}
 
 		private void OnAniamtionEnd(object sender, Animation.AnimationEndEventArgs e)
@@ -1419,7 +1419,7 @@ namespace TalraFen
 		/// </summary>
 		public void OnPlaying()
 		{
-			if (!apper)
+			if (!sharePanelHidden)
 			{
 				var translate = new TranslateAnimation(0f, 400f, 0f, 0f) { Duration = 500 };
 				translate.AnimationEnd += OnAniamtionEnd;
@@ -1427,7 +1427,7 @@ namespace TalraFen
 				linearShare.Enabled = false;
 				lyShare.Visibility = ViewStates.Gone;
 				linearShare.Visibility = ViewStates.Visible;
-				apper = true;
+				sharePanelHidden = true;
 			}
 		}
 
