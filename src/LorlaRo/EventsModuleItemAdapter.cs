@@ -41,7 +41,7 @@ namespace TalraFen
     {
         List<EventsListItem> items;
         Activity context;
-        Typeface neoSansProReg;
+        Typeface verdana;
         Dictionary<string, Bitmap> bitmapsList;
 
         public EventsModuleItemAdapter(Activity context, List<EventsListItem> items) 
@@ -49,7 +49,7 @@ namespace TalraFen
         {
             this.context = context;
             this.items = items;
-            this.neoSansProReg = TypeFaces.getTypeface(context, "Verdana.ttf");
+            this.verdana = TypeFaces.getTypeface(context, "Verdana.ttf");
             this.bitmapsList = new Dictionary<string, Bitmap>();
         }
 
@@ -88,8 +88,8 @@ namespace TalraFen
 				heading.Text = item.Heading;
 				price.Text = item.SubHeading;
 
-                heading.SetTypeface(neoSansProReg, TypefaceStyle.Bold);
-				price.SetTypeface(neoSansProReg, TypefaceStyle.Normal);
+                heading.SetTypeface(verdana, TypefaceStyle.Bold);
+				price.SetTypeface(verdana, TypefaceStyle.Normal);
 
 				if (itemImage != null)
 				{

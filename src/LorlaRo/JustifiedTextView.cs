@@ -21,7 +21,7 @@ namespace TalraFen
 		List<Line> linesCollection = new List<Line>();
 
 		float textSize = 42f;
-		float onBirim;
+		float widthUnit;
 		float w;
 		float h;
 		float lineHeight = 57f;
@@ -57,18 +57,18 @@ namespace TalraFen
 			}
 			textPaint.SetTypeface(font);
 			textPaint.Color = textColor;
-			// Uses the previous measure's padding values, which already include 3 onBirim each.
+			// Uses the previous measure's padding values, which already include 3 widthUnit each.
 			int desiredWidth = (int)this.getLeftPadding() + (int)this.getRightPadding() + SuggestedMinimumWidth;
 
 			w = ResolveSizeAndState(desiredWidth, widthMeasureSpec, 1);
 			h = MeasureSpec.GetSize(widthMeasureSpec);
 
-			// One onBirim is the width divided by 108, e.g. 1080 px wide gives 10.
-			onBirim = 1f / 108f * w;
+			// One widthUnit is the width divided by 108, e.g. 1080 px wide gives 10.
+			widthUnit = 1f / 108f * w;
 
 			lineHeight = textSize + lineSpacing;
-			leftPadding = 3f * onBirim + baseLeftPadding;
-			rightPadding = 3f * onBirim + baseRightPadding;
+			leftPadding = 3f * widthUnit + baseLeftPadding;
+			rightPadding = 3f * widthUnit + baseRightPadding;
 
 			textPaint.TextSize = textSize;
 
@@ -111,9 +111,9 @@ namespace TalraFen
 				linesCollection.Add(line);
 			}
 
-			// Height is one extra line plus 10 onBirim, e.g. 4 lines at lineHeight 57 with onBirim
+			// Height is one extra line plus 10 widthUnit, e.g. 4 lines at lineHeight 57 with widthUnit
 			// 10 gives 5*57+100 = 385.
-			SetMeasuredDimension((int)w, (int)((linesCollection.Count() + 1) * lineHeight + 10 * onBirim));
+			SetMeasuredDimension((int)w, (int)((linesCollection.Count() + 1) * lineHeight + 10 * widthUnit));
 		}
 
 		protected override void OnDraw(Canvas canvas)
@@ -122,7 +122,7 @@ namespace TalraFen
 			canvas.DrawLine(0, 10f, MeasuredWidth, 10f, textPaint);
 			float x;
 			// y is the text baseline, so the first line starts a full lineHeight down.
-			float y = lineHeight + onBirim;
+			float y = lineHeight + widthUnit;
 			foreach (Line line in linesCollection)
 			{
 				x = leftPadding;

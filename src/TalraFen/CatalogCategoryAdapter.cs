@@ -18,7 +18,7 @@ namespace TalraFen
 	public class CatalogCategoryAdapter : BaseAdapter<EventsListItem> {
 		List<EventsListItem> items;
 		Activity context;
-		Typeface neoSansProReg;
+		Typeface customJustifiedTextFont;
 
 		Dictionary<string, Bitmap> bitmapsList;
 
@@ -30,7 +30,7 @@ namespace TalraFen
 
 			bitmapsList = new Dictionary<string, Bitmap>();
 
-			neoSansProReg = TypeFaces.getTypeface (context, Consts.appCustomJustifiedTextFont);
+			customJustifiedTextFont = TypeFaces.getTypeface (context, Consts.appCustomJustifiedTextFont);
 		}
 
 		public override long GetItemId(int position)
@@ -73,8 +73,8 @@ namespace TalraFen
 				view.FindViewById<LinearLayout> (Resource.Id.catalogListTopBtnsLayout).Visibility = ViewStates.Gone;
 				ImageView iconImageView = view.FindViewById<ImageView> (Resource.Id.catalogListThumb);
 
-				titleTextView.SetTypeface (neoSansProReg, TypefaceStyle.Normal);
-				subTitleTextView.SetTypeface (neoSansProReg, TypefaceStyle.Normal);
+				titleTextView.SetTypeface (customJustifiedTextFont, TypefaceStyle.Normal);
+				subTitleTextView.SetTypeface (customJustifiedTextFont, TypefaceStyle.Normal);
 
 				if (iconImageView != null)
 				{				

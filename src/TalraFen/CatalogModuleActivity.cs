@@ -252,14 +252,14 @@ namespace TalraFen
 					System.Console.WriteLine(menuJToken1["type"]);
 					System.Console.WriteLine(menuJToken1["name"]);
 
-					var ics = new LinearLayout(this);
-					ics.Orientation = Orientation.Vertical;
+					var bottomBarLayout = new LinearLayout(this);
+					bottomBarLayout.Orientation = Orientation.Vertical;
 
-                    var icsParams =
+                    var bottomBarLayoutParams =
                         new LinearLayout.LayoutParams(LinearLayout.LayoutParams.MatchParent,
                             LinearLayout.LayoutParams.MatchParent, 1);
 
-					ics.LayoutParameters = icsParams;
+					bottomBarLayout.LayoutParameters = bottomBarLayoutParams;
 
 					var image = new ImageView(this);
 					var text = new TextView(this);
@@ -284,7 +284,7 @@ namespace TalraFen
 
 					item++;
 
-					ics.SetBackgroundResource(Resource.Drawable.selector_bottom_bar);
+					bottomBarLayout.SetBackgroundResource(Resource.Drawable.selector_bottom_bar);
 
 					// Home-page has no bottom-bar button. It is reachable from the side menu
 					// through getHomePageModuleMenuEntry.
@@ -302,26 +302,26 @@ namespace TalraFen
 						// variants.
 						if (menuJToken1["id"].ToString().Equals(moduleId.ToString()))
 						{
-							ics.Selected = true;
+							bottomBarLayout.Selected = true;
 
 							image.SetImageResource(Resource.Drawable.menu_page_selected);
 
 							text.Text = menuJToken1["name"].ToString();
 							text.SetTextColor(Resources.GetColor(Resource.Color.home_page_module_menu_text_selected));
 
-							ics.AddView(image);
-							ics.AddView(text);
+							bottomBarLayout.AddView(image);
+							bottomBarLayout.AddView(text);
 
 							var menuType = menuJToken1["type"].ToString();
 							var menuid = menuJToken1["id"].ToString();
 
 							// menuType and menuid are copied into locals so each button's click
 							// handler keeps its own entry's values.
-							ics.Click += delegate
+							bottomBarLayout.Click += delegate
 							{
-								OnBottomBarTouch(ics, null, menuType, menuid);
+								OnBottomBarTouch(bottomBarLayout, null, menuType, menuid);
 							};
-							bottomBar.AddView(ics);
+							bottomBar.AddView(bottomBarLayout);
 						}
 						else
 						{
@@ -330,40 +330,40 @@ namespace TalraFen
 							text.Text = menuJToken1["name"].ToString();
 							text.SetTextColor(Resources.GetColor(Resource.Color.home_page_module_menu_text));
 
-							ics.AddView(image);
-							ics.AddView(text);
+							bottomBarLayout.AddView(image);
+							bottomBarLayout.AddView(text);
 
 							var menuType = menuJToken1["type"].ToString();
 							var menuid = menuJToken1["id"].ToString();
 
-							ics.Click += delegate
+							bottomBarLayout.Click += delegate
 							{
-								OnBottomBarTouch(ics, null, menuType, menuid);
+								OnBottomBarTouch(bottomBarLayout, null, menuType, menuid);
 							};
-							bottomBar.AddView(ics);
+							bottomBar.AddView(bottomBarLayout);
 						}
 					}
 					else if (menuJToken1["type"].ToString().Equals("contact") && (item <= 5))
 					{ //Mail
 						if (menuJToken1["id"].ToString().Equals(moduleId.ToString()))
 						{
-							ics.Selected = true;
+							bottomBarLayout.Selected = true;
 							image.SetImageResource(Resource.Drawable.menu_mail_selected);
 
 							text.Text = menuJToken1["name"].ToString();
 							text.SetTextColor(Resources.GetColor(Resource.Color.home_page_module_menu_text_selected));
 
-							ics.AddView(image);
-							ics.AddView(text);
+							bottomBarLayout.AddView(image);
+							bottomBarLayout.AddView(text);
 
 							var menuType = menuJToken1["type"].ToString();
 							var menuid = menuJToken1["id"].ToString();
 
-							ics.Click += delegate
+							bottomBarLayout.Click += delegate
 							{
-								OnBottomBarTouch(ics, null, menuType, menuid);
+								OnBottomBarTouch(bottomBarLayout, null, menuType, menuid);
 							};
-							bottomBar.AddView(ics);
+							bottomBar.AddView(bottomBarLayout);
 						}
 						else
 						{
@@ -372,40 +372,40 @@ namespace TalraFen
 							text.Text = menuJToken1["name"].ToString();
 							text.SetTextColor(Resources.GetColor(Resource.Color.home_page_module_menu_text));
 
-							ics.AddView(image);
-							ics.AddView(text);
+							bottomBarLayout.AddView(image);
+							bottomBarLayout.AddView(text);
 
 							var menuType = menuJToken1["type"].ToString();
 							var menuid = menuJToken1["id"].ToString();
 
-							ics.Click += delegate
+							bottomBarLayout.Click += delegate
 							{
-								OnBottomBarTouch(ics, null, menuType, menuid);
+								OnBottomBarTouch(bottomBarLayout, null, menuType, menuid);
 							};
-							bottomBar.AddView(ics);
+							bottomBar.AddView(bottomBarLayout);
 						}
 					}
 					else if (menuJToken1["type"].ToString().Equals("news") && (item <= 5))
 					{ //News
 						if (menuJToken1["id"].ToString().Equals(moduleId.ToString()))
 						{
-							ics.Selected = true;
+							bottomBarLayout.Selected = true;
 							image.SetImageResource(Resource.Drawable.menu_news_selected);
 
 							text.Text = menuJToken1["name"].ToString();
 							text.SetTextColor(Resources.GetColor(Resource.Color.home_page_module_menu_text_selected));
 
-							ics.AddView(image);
-							ics.AddView(text);
+							bottomBarLayout.AddView(image);
+							bottomBarLayout.AddView(text);
 
 							var menuType = menuJToken1["type"].ToString();
 							var menuid = menuJToken1["id"].ToString();
 
-							ics.Click += delegate
+							bottomBarLayout.Click += delegate
 							{
-								OnBottomBarTouch(ics, null, menuType, menuid);
+								OnBottomBarTouch(bottomBarLayout, null, menuType, menuid);
 							};
-							bottomBar.AddView(ics);
+							bottomBar.AddView(bottomBarLayout);
 						}
 						else
 						{
@@ -414,40 +414,40 @@ namespace TalraFen
 							text.Text = menuJToken1["name"].ToString();
 							text.SetTextColor(Resources.GetColor(Resource.Color.home_page_module_menu_text));
 
-							ics.AddView(image);
-							ics.AddView(text);
+							bottomBarLayout.AddView(image);
+							bottomBarLayout.AddView(text);
 
 							var menuType = menuJToken1["type"].ToString();
 							var menuid = menuJToken1["id"].ToString();
 
-							ics.Click += delegate
+							bottomBarLayout.Click += delegate
 							{
-								OnBottomBarTouch(ics, null, menuType, menuid);
+								OnBottomBarTouch(bottomBarLayout, null, menuType, menuid);
 							};
-							bottomBar.AddView(ics);
+							bottomBar.AddView(bottomBarLayout);
 						}
 					}
 					else if (menuJToken1["type"].ToString().Equals("events") && (item <= 5))
 					{ //Event
 						if (menuJToken1["id"].ToString().Equals(moduleId.ToString()))
 						{
-							ics.Selected = true;
+							bottomBarLayout.Selected = true;
 							image.SetImageResource(Resource.Drawable.menu_event_selected);
 
 							text.Text = menuJToken1["name"].ToString();
 							text.SetTextColor(Resources.GetColor(Resource.Color.home_page_module_menu_text_selected));
 
-							ics.AddView(image);
-							ics.AddView(text);
+							bottomBarLayout.AddView(image);
+							bottomBarLayout.AddView(text);
 
 							var menuType = menuJToken1["type"].ToString();
 							var menuid = menuJToken1["id"].ToString();
 
-							ics.Click += delegate
+							bottomBarLayout.Click += delegate
 							{
-								OnBottomBarTouch(ics, null, menuType, menuid);
+								OnBottomBarTouch(bottomBarLayout, null, menuType, menuid);
 							};
-							bottomBar.AddView(ics);
+							bottomBar.AddView(bottomBarLayout);
 						}
 						else
 						{
@@ -456,40 +456,40 @@ namespace TalraFen
 							text.Text = menuJToken1["name"].ToString();
 							text.SetTextColor(Resources.GetColor(Resource.Color.home_page_module_menu_text));
 
-							ics.AddView(image);
-							ics.AddView(text);
+							bottomBarLayout.AddView(image);
+							bottomBarLayout.AddView(text);
 
 							var menuType = menuJToken1["type"].ToString();
 							var menuid = menuJToken1["id"].ToString();
 
-							ics.Click += delegate
+							bottomBarLayout.Click += delegate
 							{
-								OnBottomBarTouch(ics, null, menuType, menuid);
+								OnBottomBarTouch(bottomBarLayout, null, menuType, menuid);
 							};
-							bottomBar.AddView(ics);
+							bottomBar.AddView(bottomBarLayout);
 						}
 					}
 					else if (menuJToken1["type"].ToString().Equals("simple-catalog") && (item <= 5))
 					{ //Simple Catalog
 						if (menuJToken1["id"].ToString().Equals(moduleId.ToString()))
 						{
-							ics.Selected = true;
+							bottomBarLayout.Selected = true;
 							image.SetImageResource(Resource.Drawable.menu_catalog_selected);
 
 							text.Text = menuJToken1["name"].ToString();
 							text.SetTextColor(Resources.GetColor(Resource.Color.home_page_module_menu_text_selected));
 
-							ics.AddView(image);
-							ics.AddView(text);
+							bottomBarLayout.AddView(image);
+							bottomBarLayout.AddView(text);
 
 							var menuType = menuJToken1["type"].ToString();
 							var menuid = menuJToken1["id"].ToString();
 
-							ics.Click += delegate
+							bottomBarLayout.Click += delegate
 							{
-								OnBottomBarTouch(ics, null, menuType, menuid);
+								OnBottomBarTouch(bottomBarLayout, null, menuType, menuid);
 							};
-							bottomBar.AddView(ics);
+							bottomBar.AddView(bottomBarLayout);
 						}
 						else
 						{
@@ -498,40 +498,40 @@ namespace TalraFen
 							text.Text = menuJToken1["name"].ToString();
 							text.SetTextColor(Resources.GetColor(Resource.Color.home_page_module_menu_text));
 
-							ics.AddView(image);
-							ics.AddView(text);
+							bottomBarLayout.AddView(image);
+							bottomBarLayout.AddView(text);
 
 							var menuType = menuJToken1["type"].ToString();
 							var menuid = menuJToken1["id"].ToString();
 
-							ics.Click += delegate
+							bottomBarLayout.Click += delegate
 							{
-								OnBottomBarTouch(ics, null, menuType, menuid);
+								OnBottomBarTouch(bottomBarLayout, null, menuType, menuid);
 							};
-							bottomBar.AddView(ics);
+							bottomBar.AddView(bottomBarLayout);
 						}
 					}
 					else if (menuJToken1["type"].ToString().Equals("photos") && (item <= 5))
 					{ //Photo
 						if (menuJToken1["id"].ToString().Equals(moduleId.ToString()))
 						{
-							ics.Selected = true;
+							bottomBarLayout.Selected = true;
 							image.SetImageResource(Resource.Drawable.menu_photo_selected);
 
 							text.Text = menuJToken1["name"].ToString();
 							text.SetTextColor(Resources.GetColor(Resource.Color.home_page_module_menu_text_selected));
 
-							ics.AddView(image);
-							ics.AddView(text);
+							bottomBarLayout.AddView(image);
+							bottomBarLayout.AddView(text);
 
 							var menuType = menuJToken1["type"].ToString();
 							var menuid = menuJToken1["id"].ToString();
 
-							ics.Click += delegate
+							bottomBarLayout.Click += delegate
 							{
-								OnBottomBarTouch(ics, null, menuType, menuid);
+								OnBottomBarTouch(bottomBarLayout, null, menuType, menuid);
 							};
-							bottomBar.AddView(ics);
+							bottomBar.AddView(bottomBarLayout);
 						}
 						else
 						{
@@ -540,40 +540,40 @@ namespace TalraFen
 							text.Text = menuJToken1["name"].ToString();
 							text.SetTextColor(Resources.GetColor(Resource.Color.home_page_module_menu_text));
 
-							ics.AddView(image);
-							ics.AddView(text);
+							bottomBarLayout.AddView(image);
+							bottomBarLayout.AddView(text);
 
 							var menuType = menuJToken1["type"].ToString();
 							var menuid = menuJToken1["id"].ToString();
 
-							ics.Click += delegate
+							bottomBarLayout.Click += delegate
 							{
-								OnBottomBarTouch(ics, null, menuType, menuid);
+								OnBottomBarTouch(bottomBarLayout, null, menuType, menuid);
 							};
-							bottomBar.AddView(ics);
+							bottomBar.AddView(bottomBarLayout);
 						}
 					}
 					else if (menuJToken1["type"].ToString().Equals("order-catalog") && (item <= 5))
 					{ //Catalog Order
 						if (menuJToken1["id"].ToString().Equals(moduleId.ToString()))
 						{
-							ics.Selected = true;
+							bottomBarLayout.Selected = true;
 							image.SetImageResource(Resource.Drawable.menu_order_catalog_selected);
 
 							text.Text = menuJToken1["name"].ToString();
 							text.SetTextColor(Resources.GetColor(Resource.Color.home_page_module_menu_text_selected));
 
-							ics.AddView(image);
-							ics.AddView(text);
+							bottomBarLayout.AddView(image);
+							bottomBarLayout.AddView(text);
 
 							var menuType = menuJToken1["type"].ToString();
 							var menuid = menuJToken1["id"].ToString();
 
-							ics.Click += delegate
+							bottomBarLayout.Click += delegate
 							{
-								OnBottomBarTouch(ics, null, menuType, menuid);
+								OnBottomBarTouch(bottomBarLayout, null, menuType, menuid);
 							};
-							bottomBar.AddView(ics);
+							bottomBar.AddView(bottomBarLayout);
 						}
 						else
 						{
@@ -582,40 +582,40 @@ namespace TalraFen
 							text.Text = menuJToken1["name"].ToString();
 							text.SetTextColor(Resources.GetColor(Resource.Color.home_page_module_menu_text));
 
-							ics.AddView(image);
-							ics.AddView(text);
+							bottomBarLayout.AddView(image);
+							bottomBarLayout.AddView(text);
 
 							var menuType = menuJToken1["type"].ToString();
 							var menuid = menuJToken1["id"].ToString();
 
-							ics.Click += delegate
+							bottomBarLayout.Click += delegate
 							{
-								OnBottomBarTouch(ics, null, menuType, menuid);
+								OnBottomBarTouch(bottomBarLayout, null, menuType, menuid);
 							};
-							bottomBar.AddView(ics);
+							bottomBar.AddView(bottomBarLayout);
 						}
 					}
 					else if (menuJToken1["type"].ToString().Equals("request-report") && (item <= 5))
 					{ //Request
 						if (menuJToken1["id"].ToString().Equals(moduleId.ToString()))
 						{
-							ics.Selected = true;
+							bottomBarLayout.Selected = true;
 							image.SetImageResource(Resource.Drawable.menu_request_report_selected);
 
 							text.Text = menuJToken1["name"].ToString();
 							text.SetTextColor(Resources.GetColor(Resource.Color.home_page_module_menu_text_selected));
 
-							ics.AddView(image);
-							ics.AddView(text);
+							bottomBarLayout.AddView(image);
+							bottomBarLayout.AddView(text);
 
 							var menuType = menuJToken1["type"].ToString();
 							var menuid = menuJToken1["id"].ToString();
 
-							ics.Click += delegate
+							bottomBarLayout.Click += delegate
 							{
-								OnBottomBarTouch(ics, null, menuType, menuid);
+								OnBottomBarTouch(bottomBarLayout, null, menuType, menuid);
 							};
-							bottomBar.AddView(ics);
+							bottomBar.AddView(bottomBarLayout);
 						}
 						else
 						{
@@ -624,17 +624,17 @@ namespace TalraFen
 							text.Text = menuJToken1["name"].ToString();
 							text.SetTextColor(Resources.GetColor(Resource.Color.home_page_module_menu_text));
 
-							ics.AddView(image);
-							ics.AddView(text);
+							bottomBarLayout.AddView(image);
+							bottomBarLayout.AddView(text);
 
 							var menuType = menuJToken1["type"].ToString();
 							var menuid = menuJToken1["id"].ToString();
 
-							ics.Click += delegate
+							bottomBarLayout.Click += delegate
 							{
-								OnBottomBarTouch(ics, null, menuType, menuid);
+								OnBottomBarTouch(bottomBarLayout, null, menuType, menuid);
 							};
-							bottomBar.AddView(ics);
+							bottomBar.AddView(bottomBarLayout);
 						}
                     }
                 }
@@ -1223,15 +1223,15 @@ namespace TalraFen
 					System.Console.WriteLine(menuJToken["type"]);
 					System.Console.WriteLine(menuJToken["name"]);
 
-					LinearLayout ics = new LinearLayout(this);
+					LinearLayout bottomBarLayout = new LinearLayout(this);
 
-					ics.Orientation = Orientation.Vertical;
+					bottomBarLayout.Orientation = Orientation.Vertical;
 
-                    var icsParams =
+                    var bottomBarLayoutParams =
                             new LinearLayout.LayoutParams(LinearLayout.LayoutParams.MatchParent,
                                 LinearLayout.LayoutParams.MatchParent, 1);
 
-                    ics.LayoutParameters = icsParams;
+                    bottomBarLayout.LayoutParameters = bottomBarLayoutParams;
 
                     ImageView image = new ImageView(this);
 					TextView text = new TextView(this);
@@ -1255,7 +1255,7 @@ namespace TalraFen
 
 					item++;
 
-					ics.SetBackgroundResource(Resource.Drawable.selector_bottom_bar);
+					bottomBarLayout.SetBackgroundResource(Resource.Drawable.selector_bottom_bar);
 
 					if (menuJToken["type"].ToString().Equals("home-page"))
 					{
@@ -1265,24 +1265,24 @@ namespace TalraFen
 					{ //Text
 						if (menuJToken["id"].ToString().Equals(moduleId.ToString()))
 						{
-							ics.Selected = true;
+							bottomBarLayout.Selected = true;
 
 							image.SetImageResource(Resource.Drawable.menu_page_selected);
 
 							text.Text = menuJToken["name"].ToString();
 							text.SetTextColor(Resources.GetColor(Resource.Color.home_page_module_menu_text_selected));
 
-							ics.AddView(image);
-							ics.AddView(text);
+							bottomBarLayout.AddView(image);
+							bottomBarLayout.AddView(text);
 
 							var menuType = menuJToken["type"].ToString();
 							var menuid = menuJToken["id"].ToString();
 
-							ics.Click += delegate
+							bottomBarLayout.Click += delegate
 							{
-								OnBottomBarTouch(ics, null, menuType, menuid);
+								OnBottomBarTouch(bottomBarLayout, null, menuType, menuid);
 							};
-							bottomBar.AddView(ics);
+							bottomBar.AddView(bottomBarLayout);
 						}
 						else
 						{
@@ -1291,40 +1291,40 @@ namespace TalraFen
 							text.Text = menuJToken["name"].ToString();
 							text.SetTextColor(Resources.GetColor(Resource.Color.home_page_module_menu_text));
 
-							ics.AddView(image);
-							ics.AddView(text);
+							bottomBarLayout.AddView(image);
+							bottomBarLayout.AddView(text);
 
 							var menuType = menuJToken["type"].ToString();
 							var menuid = menuJToken["id"].ToString();
 
-							ics.Click += delegate
+							bottomBarLayout.Click += delegate
 							{
-								OnBottomBarTouch(ics, null, menuType, menuid);
+								OnBottomBarTouch(bottomBarLayout, null, menuType, menuid);
 							};
-							bottomBar.AddView(ics);
+							bottomBar.AddView(bottomBarLayout);
 						}
 					}
 					else if (menuJToken["type"].ToString().Equals("contact") && (item <= 5))
 					{ //Mail
 						if (menuJToken["id"].ToString().Equals(moduleId.ToString()))
 						{
-							ics.Selected = true;
+							bottomBarLayout.Selected = true;
 							image.SetImageResource(Resource.Drawable.menu_mail_selected);
 
 							text.Text = menuJToken["name"].ToString();
 							text.SetTextColor(Resources.GetColor(Resource.Color.home_page_module_menu_text_selected));
 
-							ics.AddView(image);
-							ics.AddView(text);
+							bottomBarLayout.AddView(image);
+							bottomBarLayout.AddView(text);
 
 							var menuType = menuJToken["type"].ToString();
 							var menuid = menuJToken["id"].ToString();
 
-							ics.Click += delegate
+							bottomBarLayout.Click += delegate
 							{
-								OnBottomBarTouch(ics, null, menuType, menuid);
+								OnBottomBarTouch(bottomBarLayout, null, menuType, menuid);
 							};
-							bottomBar.AddView(ics);
+							bottomBar.AddView(bottomBarLayout);
 						}
 						else
 						{
@@ -1333,40 +1333,40 @@ namespace TalraFen
 							text.Text = menuJToken["name"].ToString();
 							text.SetTextColor(Resources.GetColor(Resource.Color.home_page_module_menu_text));
 
-							ics.AddView(image);
-							ics.AddView(text);
+							bottomBarLayout.AddView(image);
+							bottomBarLayout.AddView(text);
 
 							var menuType = menuJToken["type"].ToString();
 							var menuid = menuJToken["id"].ToString();
 
-							ics.Click += delegate
+							bottomBarLayout.Click += delegate
 							{
-								OnBottomBarTouch(ics, null, menuType, menuid);
+								OnBottomBarTouch(bottomBarLayout, null, menuType, menuid);
 							};
-							bottomBar.AddView(ics);
+							bottomBar.AddView(bottomBarLayout);
 						}
 					}
 					else if (menuJToken["type"].ToString().Equals("news") && (item <= 5))
 					{ //News
 						if (menuJToken["id"].ToString().Equals(moduleId.ToString()))
 						{
-							ics.Selected = true;
+							bottomBarLayout.Selected = true;
 							image.SetImageResource(Resource.Drawable.menu_news_selected);
 
 							text.Text = menuJToken["name"].ToString();
 							text.SetTextColor(Resources.GetColor(Resource.Color.home_page_module_menu_text_selected));
 
-							ics.AddView(image);
-							ics.AddView(text);
+							bottomBarLayout.AddView(image);
+							bottomBarLayout.AddView(text);
 
 							var menuType = menuJToken["type"].ToString();
 							var menuid = menuJToken["id"].ToString();
 
-							ics.Click += delegate
+							bottomBarLayout.Click += delegate
 							{
-								OnBottomBarTouch(ics, null, menuType, menuid);
+								OnBottomBarTouch(bottomBarLayout, null, menuType, menuid);
 							};
-							bottomBar.AddView(ics);
+							bottomBar.AddView(bottomBarLayout);
 						}
 						else
 						{
@@ -1375,40 +1375,40 @@ namespace TalraFen
 							text.Text = menuJToken["name"].ToString();
 							text.SetTextColor(Resources.GetColor(Resource.Color.home_page_module_menu_text));
 
-							ics.AddView(image);
-							ics.AddView(text);
+							bottomBarLayout.AddView(image);
+							bottomBarLayout.AddView(text);
 
 							var menuType = menuJToken["type"].ToString();
 							var menuid = menuJToken["id"].ToString();
 
-							ics.Click += delegate
+							bottomBarLayout.Click += delegate
 							{
-								OnBottomBarTouch(ics, null, menuType, menuid);
+								OnBottomBarTouch(bottomBarLayout, null, menuType, menuid);
 							};
-							bottomBar.AddView(ics);
+							bottomBar.AddView(bottomBarLayout);
 						}
 					}
 					else if (menuJToken["type"].ToString().Equals("events") && (item <= 5))
 					{ //Event
 						if (menuJToken["id"].ToString().Equals(moduleId.ToString()))
 						{
-							ics.Selected = true;
+							bottomBarLayout.Selected = true;
 							image.SetImageResource(Resource.Drawable.menu_event_selected);
 
 							text.Text = menuJToken["name"].ToString();
 							text.SetTextColor(Resources.GetColor(Resource.Color.home_page_module_menu_text_selected));
 
-							ics.AddView(image);
-							ics.AddView(text);
+							bottomBarLayout.AddView(image);
+							bottomBarLayout.AddView(text);
 
 							var menuType = menuJToken["type"].ToString();
 							var menuid = menuJToken["id"].ToString();
 
-							ics.Click += delegate
+							bottomBarLayout.Click += delegate
 							{
-								OnBottomBarTouch(ics, null, menuType, menuid);
+								OnBottomBarTouch(bottomBarLayout, null, menuType, menuid);
 							};
-							bottomBar.AddView(ics);
+							bottomBar.AddView(bottomBarLayout);
 						}
 						else
 						{
@@ -1417,40 +1417,40 @@ namespace TalraFen
 							text.Text = menuJToken["name"].ToString();
 							text.SetTextColor(Resources.GetColor(Resource.Color.home_page_module_menu_text));
 
-							ics.AddView(image);
-							ics.AddView(text);
+							bottomBarLayout.AddView(image);
+							bottomBarLayout.AddView(text);
 
 							var menuType = menuJToken["type"].ToString();
 							var menuid = menuJToken["id"].ToString();
 
-							ics.Click += delegate
+							bottomBarLayout.Click += delegate
 							{
-								OnBottomBarTouch(ics, null, menuType, menuid);
+								OnBottomBarTouch(bottomBarLayout, null, menuType, menuid);
 							};
-							bottomBar.AddView(ics);
+							bottomBar.AddView(bottomBarLayout);
 						}
 					}
 					else if (menuJToken["type"].ToString().Equals("simple-catalog") && (item <= 5))
 					{ //Simple Catalog
 						if (menuJToken["id"].ToString().Equals(moduleId.ToString()))
 						{
-							ics.Selected = true;
+							bottomBarLayout.Selected = true;
 							image.SetImageResource(Resource.Drawable.menu_catalog_selected);
 
 							text.Text = menuJToken["name"].ToString();
 							text.SetTextColor(Resources.GetColor(Resource.Color.home_page_module_menu_text_selected));
 
-							ics.AddView(image);
-							ics.AddView(text);
+							bottomBarLayout.AddView(image);
+							bottomBarLayout.AddView(text);
 
 							var menuType = menuJToken["type"].ToString();
 							var menuid = menuJToken["id"].ToString();
 
-							ics.Click += delegate
+							bottomBarLayout.Click += delegate
 							{
-								OnBottomBarTouch(ics, null, menuType, menuid);
+								OnBottomBarTouch(bottomBarLayout, null, menuType, menuid);
 							};
-							bottomBar.AddView(ics);
+							bottomBar.AddView(bottomBarLayout);
 						}
 						else
 						{
@@ -1459,40 +1459,40 @@ namespace TalraFen
 							text.Text = menuJToken["name"].ToString();
 							text.SetTextColor(Resources.GetColor(Resource.Color.home_page_module_menu_text));
 
-							ics.AddView(image);
-							ics.AddView(text);
+							bottomBarLayout.AddView(image);
+							bottomBarLayout.AddView(text);
 
 							var menuType = menuJToken["type"].ToString();
 							var menuid = menuJToken["id"].ToString();
 
-							ics.Click += delegate
+							bottomBarLayout.Click += delegate
 							{
-								OnBottomBarTouch(ics, null, menuType, menuid);
+								OnBottomBarTouch(bottomBarLayout, null, menuType, menuid);
 							};
-							bottomBar.AddView(ics);
+							bottomBar.AddView(bottomBarLayout);
 						}
 					}
 					else if (menuJToken["type"].ToString().Equals("photos") && (item <= 5))
 					{ //Photo
 						if (menuJToken["id"].ToString().Equals(moduleId.ToString()))
 						{
-							ics.Selected = true;
+							bottomBarLayout.Selected = true;
 							image.SetImageResource(Resource.Drawable.menu_photo_selected);
 
 							text.Text = menuJToken["name"].ToString();
 							text.SetTextColor(Resources.GetColor(Resource.Color.home_page_module_menu_text_selected));
 
-							ics.AddView(image);
-							ics.AddView(text);
+							bottomBarLayout.AddView(image);
+							bottomBarLayout.AddView(text);
 
 							var menuType = menuJToken["type"].ToString();
 							var menuid = menuJToken["id"].ToString();
 
-							ics.Click += delegate
+							bottomBarLayout.Click += delegate
 							{
-								OnBottomBarTouch(ics, null, menuType, menuid);
+								OnBottomBarTouch(bottomBarLayout, null, menuType, menuid);
 							};
-							bottomBar.AddView(ics);
+							bottomBar.AddView(bottomBarLayout);
 						}
 						else
 						{
@@ -1501,40 +1501,40 @@ namespace TalraFen
 							text.Text = menuJToken["name"].ToString();
 							text.SetTextColor(Resources.GetColor(Resource.Color.home_page_module_menu_text));
 
-							ics.AddView(image);
-							ics.AddView(text);
+							bottomBarLayout.AddView(image);
+							bottomBarLayout.AddView(text);
 
 							var menuType = menuJToken["type"].ToString();
 							var menuid = menuJToken["id"].ToString();
 
-							ics.Click += delegate
+							bottomBarLayout.Click += delegate
 							{
-								OnBottomBarTouch(ics, null, menuType, menuid);
+								OnBottomBarTouch(bottomBarLayout, null, menuType, menuid);
 							};
-							bottomBar.AddView(ics);
+							bottomBar.AddView(bottomBarLayout);
 						}
 					}
 					else if (menuJToken["type"].ToString().Equals("order-catalog") && (item <= 5))
 					{ //Catalog Order
 						if (menuJToken["id"].ToString().Equals(moduleId.ToString()))
 						{
-							ics.Selected = true;
+							bottomBarLayout.Selected = true;
 							image.SetImageResource(Resource.Drawable.menu_order_catalog_selected);
 
 							text.Text = menuJToken["name"].ToString();
 							text.SetTextColor(Resources.GetColor(Resource.Color.home_page_module_menu_text_selected));
 
-							ics.AddView(image);
-							ics.AddView(text);
+							bottomBarLayout.AddView(image);
+							bottomBarLayout.AddView(text);
 
 							var menuType = menuJToken["type"].ToString();
 							var menuid = menuJToken["id"].ToString();
 
-							ics.Click += delegate
+							bottomBarLayout.Click += delegate
 							{
-								OnBottomBarTouch(ics, null, menuType, menuid);
+								OnBottomBarTouch(bottomBarLayout, null, menuType, menuid);
 							};
-							bottomBar.AddView(ics);
+							bottomBar.AddView(bottomBarLayout);
 						}
 						else
 						{
@@ -1543,40 +1543,40 @@ namespace TalraFen
 							text.Text = menuJToken["name"].ToString();
 							text.SetTextColor(Resources.GetColor(Resource.Color.home_page_module_menu_text));
 
-							ics.AddView(image);
-							ics.AddView(text);
+							bottomBarLayout.AddView(image);
+							bottomBarLayout.AddView(text);
 
 							var menuType = menuJToken["type"].ToString();
 							var menuid = menuJToken["id"].ToString();
 
-							ics.Click += delegate
+							bottomBarLayout.Click += delegate
 							{
-								OnBottomBarTouch(ics, null, menuType, menuid);
+								OnBottomBarTouch(bottomBarLayout, null, menuType, menuid);
 							};
-							bottomBar.AddView(ics);
+							bottomBar.AddView(bottomBarLayout);
 						}
 					}
 					else if (menuJToken["type"].ToString().Equals("request-report") && (item <= 5))
 					{ //Request
 						if (menuJToken["id"].ToString().Equals(moduleId.ToString()))
 						{
-							ics.Selected = true;
+							bottomBarLayout.Selected = true;
 							image.SetImageResource(Resource.Drawable.menu_request_report_selected);
 
 							text.Text = menuJToken["name"].ToString();
 							text.SetTextColor(Resources.GetColor(Resource.Color.home_page_module_menu_text_selected));
 
-							ics.AddView(image);
-							ics.AddView(text);
+							bottomBarLayout.AddView(image);
+							bottomBarLayout.AddView(text);
 
 							var menuType = menuJToken["type"].ToString();
 							var menuid = menuJToken["id"].ToString();
 
-							ics.Click += delegate
+							bottomBarLayout.Click += delegate
 							{
-								OnBottomBarTouch(ics, null, menuType, menuid);
+								OnBottomBarTouch(bottomBarLayout, null, menuType, menuid);
 							};
-							bottomBar.AddView(ics);
+							bottomBar.AddView(bottomBarLayout);
 						}
 						else
 						{
@@ -1585,17 +1585,17 @@ namespace TalraFen
 							text.Text = menuJToken["name"].ToString();
 							text.SetTextColor(Resources.GetColor(Resource.Color.home_page_module_menu_text));
 
-							ics.AddView(image);
-							ics.AddView(text);
+							bottomBarLayout.AddView(image);
+							bottomBarLayout.AddView(text);
 
 							var menuType = menuJToken["type"].ToString();
 							var menuid = menuJToken["id"].ToString();
 
-							ics.Click += delegate
+							bottomBarLayout.Click += delegate
 							{
-								OnBottomBarTouch(ics, null, menuType, menuid);
+								OnBottomBarTouch(bottomBarLayout, null, menuType, menuid);
 							};
-							bottomBar.AddView(ics);
+							bottomBar.AddView(bottomBarLayout);
 						}
 					}
 				}

@@ -77,7 +77,7 @@ namespace TalraFen
 		private DateTime eventEndDate;
 		private static readonly DateTime jan1970 = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 		private static string IMAGE_DATA_EXTRA = "resId"; //drawable res
-		private JustifiedTextView J; // custom justified text control
+		private JustifiedTextView justifiedTextView; // custom justified text control
 
 		//MAPS
 		private MarkerOptions marker;
@@ -538,9 +538,9 @@ namespace TalraFen
 						// line breaks are turned into HTML breaks because setText receives markup.
 						foreach (String arr in Utils.ListTextView(BodyText))
 						{
-							J = new JustifiedTextView(Activity, null);
-							J.setText(arr.Replace("\r\n", "<br />"));
-							linearTextBody.AddView(J);
+							justifiedTextView = new JustifiedTextView(Activity, null);
+							justifiedTextView.setText(arr.Replace("\r\n", "<br />"));
+							linearTextBody.AddView(justifiedTextView);
 						}
 					}
 					else

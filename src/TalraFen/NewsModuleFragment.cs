@@ -261,9 +261,9 @@ namespace TalraFen
                     // breaks become HTML breaks since setText appears to take markup.
                     foreach (var str in Utils.ListTextView(txt))
                     {
-                        J = new JustifiedTextView(Activity, null);
-                        J.setText(str.Replace("\r\n", "<br />"));
-                        txtContentPage.AddView(J);
+                        justifiedTextView = new JustifiedTextView(Activity, null);
+                        justifiedTextView.setText(str.Replace("\r\n", "<br />"));
+                        txtContentPage.AddView(justifiedTextView);
                     }
 
                     txtContentTitle.SetTypeface(TypeFaces.getTypeface(Activity, Consts.appCustomJustifiedTextFont), TypefaceStyle.Bold);
@@ -672,7 +672,7 @@ namespace TalraFen
         private LinearLayout layoutGradient;
         private LinearLayout layoutDetails;
         private List<string> imageName;
-        JustifiedTextView J;
+        JustifiedTextView justifiedTextView;
         private ImageView facebookShare;
         private ImageView googleShare;
         private ImageView twitterShare;

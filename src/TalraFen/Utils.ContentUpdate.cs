@@ -584,7 +584,7 @@ namespace TalraFen
                             {
                                 File.WriteAllText(Utils.PersonalFolder + "/updateId.txt", jsonData2["lastUpdate"].ToString());
                             }
-                            saveSliderImages(jsonData, progressReporter);
+                            downloadModuleImages(jsonData, progressReporter);
                         }
                     }
             }

@@ -26,7 +26,7 @@ namespace TalraFen
         /// and should not be the UI thread. Each copy goes to a ".part" file first, so a broken copy
         /// never counts as present, and a failed download is logged and skipped.
         /// </summary>
-        private static void saveSliderImages(string jsonString, IProgress<DownloadProgress> progressReporter)
+        private static void downloadModuleImages(string jsonString, IProgress<DownloadProgress> progressReporter)
 		{
 			try
 			{               
