@@ -489,7 +489,7 @@ namespace TalraFen
 		}
 
 		/// <summary>
-		/// Opens a popup with one row per price. Each row has minus and brivinix buttons that
+		/// Opens a popup with one row per price. Each row has minus and plus buttons that
 		/// change a local quantity, and Confirm writes every row with a quantity above zero into
 		/// the basket.
 		/// </summary>
@@ -745,7 +745,7 @@ namespace TalraFen
 				if (e.Event.Action == MotionEventActions.Up) {
 					imgBtn.ClearColorFilter ();                    
 					if(!string.IsNullOrEmpty(imageName)) {
-						Utils.shareImage ("brivinix", Consts.ORDER_CATALOG_SIMPLE_MODULE_IMG_PATH + "/" + imageName, Activity);
+						Utils.shareImage ("plus", Consts.ORDER_CATALOG_SIMPLE_MODULE_IMG_PATH + "/" + imageName, Activity);
 					} else {
 						Toast.MakeText(Activity, messageNoImage, ToastLength.Short).Show ();
 					}
