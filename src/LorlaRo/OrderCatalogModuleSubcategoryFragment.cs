@@ -829,9 +829,9 @@ namespace LorlaRo
 							
 							foreach(OrderBasketItem it in prodList)
 							{
-								// Rows left at 0 are not sent to the basket; only items with a
-								// positive quantity are added.
-								if(it.Quantity>0)
+								// Rows left at 0 are not sent to the basket, unless the item is
+								// already there; items with a positive quantity are added.
+								if(it.Quantity>0 || Utils.getCurrentProductQuantity(it.ProductId, it.PriceId) > 0)
 								{
 									Utils.addProductIntoBasket(it);
 								}

@@ -490,8 +490,8 @@ namespace TalraFen
 
 		/// <summary>
 		/// Opens a popup with one row per price. Each row has minus and plus buttons that
-		/// change a local quantity, and Confirm writes every row with a quantity above zero into
-		/// the basket.
+		/// change a local quantity, and Confirm writes every row with a quantity above zero, or
+		/// already in the basket, into the basket.
 		/// </summary>
 		public void BasketOrderClick(object sender, EventArgs e, List<OrderCatalogPriceEntry> pricesList, string currencyStr, string imageName, string itemName, int productId) {
 			try{
