@@ -351,7 +351,7 @@ namespace TalraFen
                 {
                     try
                     {
-                        Utils.getMoreRequestsFromWebService(Consts.REQUEST_AND_REPORT_GET_POSTS + Utils.CheckRequestReport(),6, lastIndex, Utils.RequestReportType.request);
+                        Utils.getMoreRequestsFromWebService(Consts.REQUEST_AND_REPORT_GET_POSTS + Utils.CheckRequestReport(),Consts.REQUESTS_API_LIMIT, lastIndex, Utils.RequestReportType.request);
                         System.Console.WriteLine(Utils.loadedMoreRequests.Count());
                         // The list is rebuilt on the worker thread while the adapter holds the
                         // same list instance; the UI refresh follows via RunOnUiThread.
