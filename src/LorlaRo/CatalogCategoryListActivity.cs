@@ -1106,8 +1106,7 @@ namespace TalraFen
 					ThreadPool.QueueUserWorkItem(o =>
 					{
 						Thread.Sleep(1000);
-						InviteFriend inviteFriend = new InviteFriend();
-						inviteFriend.InviteFriendAlert(this);
+						new InviteFriend().InviteFriendAlert(this);
 
 						RunOnUiThread(() => progressDialog.Dismiss());
 					});	
@@ -1432,7 +1431,7 @@ namespace TalraFen
 							// The PIN must pass checkPin and be exactly four characters long.
 							if (Utils.checkPin(this, pin.Text) && pin.Text.Length == 4)
 							{
-								String clientName = nameClient.Text.ToString();
+								String clientName = nameClient.Text;
 
 								// Single throws both when no client matches and when more than one
 								// does, so in either case a new client is added. Names are

@@ -250,7 +250,7 @@ namespace TalraFen
 
 				if (enableButtons && user != null) {
 
-					profileName = (string)user.Name;
+					profileName = user.Name;
 
 					string image64 = "http://graph.facebook.com/" +  ((IGraphObject)user).GetProperty("id") + "/picture?type=large" ;
 					Utils.SaveUrlProfilImage(image64);

@@ -863,8 +863,7 @@ namespace TalraFen
                             {
                                 System.Threading.Thread.Sleep(1000);
 
-                                InviteFriend inviteFriendsFunction = new InviteFriend();
-                                inviteFriendsFunction.InviteFriendAlert(this);
+                                new InviteFriend().InviteFriendAlert(this);
 
                                 RunOnUiThread(() =>
                                 {
@@ -1851,7 +1850,7 @@ namespace TalraFen
 						// A PIN must pass checkPin and be exactly 4 characters long.
 						if (Utils.checkPin(this, pin.Text) && pin.Text.Length == 4)
 						{
-							string clientName = nameClient.Text.ToString();
+							string clientName = nameClient.Text;
 
 							try
 							{

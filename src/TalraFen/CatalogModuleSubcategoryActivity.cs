@@ -84,7 +84,7 @@ namespace TalraFen
 				}
 
 
-				string productsArrayString = (string) Intent.GetStringExtra("productsArrayString");
+				string productsArrayString = Intent.GetStringExtra("productsArrayString");
 				// "productsArrayString" must be a JSON array of products. A missing extra makes
 				// JToken.Parse throw, and the outer catch then logs the error and the screen stays
 				// unbuilt.
@@ -579,7 +579,7 @@ namespace TalraFen
 				txtTitle.Text = pageTitle;
 
 				int imageIndex = intent.GetIntExtra ("productIndex", 0);	
-				string productsArrayString = (string) intent.GetStringExtra("productsArrayString");
+				string productsArrayString = intent.GetStringExtra("productsArrayString");
 				Newtonsoft.Json.Linq.JToken productsArrayJToken = JToken.Parse(productsArrayString);
 				if(productsArrayJToken != null)
 				{
@@ -1016,8 +1016,7 @@ namespace TalraFen
 					// wait text is empty.
 					ThreadPool.QueueUserWorkItem (state =>{
 						// Heavy work here
-						InviteFriend share = new InviteFriend ();
-						share.InviteFriendAlert (this);
+						new InviteFriend ().InviteFriendAlert (this);
 						RunOnUiThread (() => {
 							prog.Dismiss ();
 						});

@@ -1590,7 +1590,7 @@ namespace TalraFen
                                     {
                                         // The clicked position maps straight to phoneList, because
                                         // the adapter was built on that same list.
-                                        numberToCall = phoneList[(int)e3.Position].PhoneMail;
+                                        numberToCall = phoneList[e3.Position].PhoneMail;
                                         AlertDialog.Builder myDialog1 = new AlertDialog.Builder(this);
                                         if(Utils.selectedLanguage =="it")
                                         {
@@ -1916,7 +1916,7 @@ namespace TalraFen
                                 alert.Show();
                                 modeList.ItemClick += (sender3, e3) =>
                                     {
-                                        numberToCall = phoneList[(int)e3.Position].PhoneMail;
+                                        numberToCall = phoneList[e3.Position].PhoneMail;
 
                                         Intent smsIntent = new Intent (Intent.ActionSendto);
                                         smsIntent.AddCategory (Intent.CategoryDefault);
@@ -2044,7 +2044,7 @@ namespace TalraFen
                                 alert.Show();
                                 modeList.ItemClick += (sender3, e3) =>
                                     {
-                                        emailToSendTo = emailList[(int)e3.Position].PhoneMail;
+                                        emailToSendTo = emailList[e3.Position].PhoneMail;
 
                                         var emailIntent = new Intent (Intent.ActionSend);
                                         emailIntent.SetType ("plain/text");
@@ -2447,8 +2447,7 @@ namespace TalraFen
                     // dialog is dismissed back on the UI thread.
                     ThreadPool.QueueUserWorkItem (o => {
                         Thread.Sleep (1000);
-                        InviteFriend invFrd = new InviteFriend ();
-                        invFrd.InviteFriendAlert (this);
+                        new InviteFriend ().InviteFriendAlert (this);
                         RunOnUiThread (() => {
                             progressDialog.Dismiss ();
                         });
@@ -2774,7 +2773,7 @@ namespace TalraFen
                             // 4 characters. "1234" can pass, but "123" or "12345" always falls
                             // through to the wrong-PIN branch.
                             if (Utils.checkPin (this, pin.Text) && pin.Text.Length == 4) {
-                                string clientName = nameClient.Text.ToString();
+                                string clientName = nameClient.Text;
 
                                 try
                                 {

@@ -131,8 +131,7 @@ namespace TalraFen
                 txtTitle = FindViewById<TextView>(Resource.Id.txtTitleTopBar);
                 ImageView imageButtonMenu = FindViewById<ImageView>(Resource.Id.imgBtnOpenMenuTopBar);
 
-                Typeface tfChori = TypeFaces.getTypeface(this, Consts.fontTitle);
-                txtTitle.SetTypeface(tfChori, TypefaceStyle.Normal);
+                txtTitle.SetTypeface(TypeFaces.getTypeface(this, Consts.fontTitle), TypefaceStyle.Normal);
                 imageButtonMenu.Touch += OnTopBarMenuBtnTouch;
 
                 //CONTENT VIEW PAGER
@@ -241,8 +240,7 @@ namespace TalraFen
                     bottonMenuBtn.Orientation = Android.Widget.Orientation.Vertical;
                     // Width and height MatchParent with weight 1.0 give every tab an equal share
                     // of the bar.
-                    LinearLayout.LayoutParams ddd = new LinearLayout.LayoutParams(LinearLayout.LayoutParams.MatchParent, LinearLayout.LayoutParams.MatchParent, 1.0f);
-                    bottonMenuBtn.LayoutParameters = ddd;
+                    bottonMenuBtn.LayoutParameters = new LinearLayout.LayoutParams(LinearLayout.LayoutParams.MatchParent, LinearLayout.LayoutParams.MatchParent, 1.0f);
 
                     //add img and text to a layout
                     ImageView ButtonImg = new ImageView(this);
@@ -900,8 +898,7 @@ namespace TalraFen
                     {
                         Thread.Sleep(1000);
 
-                        InviteFriend inviteFriend = new InviteFriend();
-                        inviteFriend.InviteFriendAlert(this);
+                        new InviteFriend().InviteFriendAlert(this);
 
                         this.RunOnUiThread(() => progress.Dismiss());
                     });
@@ -1203,7 +1200,7 @@ namespace TalraFen
                             {
                                 //UPDATE
 
-                                string clientName = nameClient.Text.ToString();
+                                string clientName = nameClient.Text;
                                 try
                                 {
                                     // Single throws when no client matches, and the catch then

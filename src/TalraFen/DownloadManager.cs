@@ -625,7 +625,7 @@ namespace TalraFen
                                 {
                                     for (int i = 0; i < result.Count; i++)
                                     {
-                                        if ((result[i].Name ?? "").ToLower().Contains(editSearch.Text.ToString().ToLower()))
+                                        if ((result[i].Name ?? "").ToLower().Contains(editSearch.Text.ToLower()))
                                         {
                                             resultSearch.Add(new ContactsList { Id = result[i].Id, Name = result[i].Name, Phone = result[i].Phone ?? "", Mail = result[i].Mail ?? "" });
                                         }

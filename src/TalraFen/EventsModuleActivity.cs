@@ -1228,8 +1228,7 @@ namespace TalraFen
                         // appears before the invite alert is built.
                         Thread.Sleep(1000);
 
-                        InviteFriend invite = new InviteFriend();
-                        invite.InviteFriendAlert(this);
+                        new InviteFriend().InviteFriendAlert(this);
 
                         RunOnUiThread(() =>
                         {

@@ -814,13 +814,11 @@ namespace TalraFen
 									
 											if (Utils.selectedLanguage == "it")
 											{
-												Toast alertnatif = Toast.MakeText(Activity, "Questo evento è stato già aggiunto.", ToastLength.Long);
-												alertnatif.Show();
+												Toast.MakeText(Activity, "Questo evento è stato già aggiunto.", ToastLength.Long).Show();
 											}
 											else if (Utils.selectedLanguage == "en")
 											{
-												Toast alertnatif = Toast.MakeText(Activity, "This event has already been added.", ToastLength.Long);
-												alertnatif.Show();
+												Toast.MakeText(Activity, "This event has already been added.", ToastLength.Long).Show();
 											}
 											break;
 										}
@@ -850,13 +848,11 @@ namespace TalraFen
 								Android.Net.Uri url = Activity.ContentResolver.Insert(eventsUri, event1);
 								if (Utils.selectedLanguage == "it")
 								{
-									Toast alertnatif = Toast.MakeText(Activity, "Evento aggiunto", ToastLength.Long);
-									alertnatif.Show();
+									Toast.MakeText(Activity, "Evento aggiunto", ToastLength.Long).Show();
 								}
 								else if (Utils.selectedLanguage == "en")
 								{
-									Toast alertnatif = Toast.MakeText(Activity, "Event added", ToastLength.Long);
-									alertnatif.Show();
+									Toast.MakeText(Activity, "Event added", ToastLength.Long).Show();
 								}
 							}
 							// Finding calendar 1 ends the search whether the event was added or
@@ -880,8 +876,7 @@ namespace TalraFen
 					{
 						errorCalendar = "No calendar found to add the event";
 					}
-					Toast alertnatif = Toast.MakeText(Activity, errorCalendar, ToastLength.Short);
-					alertnatif.Show();
+					Toast.MakeText(Activity, errorCalendar, ToastLength.Short).Show();
 				}
 			}
 			catch (Exception ex)

@@ -187,8 +187,8 @@ namespace TalraFen
 
 					for (int i = 0; i < eventsArrayJToken.Count(); i++)
 					{
-						LayoutInflater test = (LayoutInflater)this.GetSystemService(Context.LayoutInflaterService);
-						entryLayout = test.Inflate(Resource.Layout.IndexbarImageLayout, idxSliderImgs, false);
+						LayoutInflater inflater = (LayoutInflater)this.GetSystemService(Context.LayoutInflaterService);
+						entryLayout = inflater.Inflate(Resource.Layout.IndexbarImageLayout, idxSliderImgs, false);
 
 						ImageView imgEntry = entryLayout.FindViewById<ImageView>(Resource.Id.imgIndex);
 
@@ -706,8 +706,8 @@ namespace TalraFen
 
 		        for (int i = 0; i < eventsArrayJToken.Count(); i++)
 		        {
-			        LayoutInflater test = (LayoutInflater) this.GetSystemService(Context.LayoutInflaterService);
-			        entryLayout = test.Inflate(Resource.Layout.IndexbarImageLayout, idxSliderImgs, false);
+			        LayoutInflater inflater = (LayoutInflater) this.GetSystemService(Context.LayoutInflaterService);
+			        entryLayout = inflater.Inflate(Resource.Layout.IndexbarImageLayout, idxSliderImgs, false);
 
 			        ImageView imgEntry = entryLayout.FindViewById<ImageView>(Resource.Id.imgIndex);
 
@@ -731,8 +731,8 @@ namespace TalraFen
 
 			        for (int i = 0; i < eventsArrayJToken.Count(); i++)
 			        {
-				        LayoutInflater test = (LayoutInflater) GetSystemService(Context.LayoutInflaterService);
-				        entryLayout = test.Inflate(Resource.Layout.IndexbarImageLayout, idxSliderImgs, false);
+				        LayoutInflater inflater = (LayoutInflater) GetSystemService(Context.LayoutInflaterService);
+				        entryLayout = inflater.Inflate(Resource.Layout.IndexbarImageLayout, idxSliderImgs, false);
 
 				        ImageView imgEntry = entryLayout.FindViewById<ImageView>(Resource.Id.imgIndex);
 
@@ -1134,7 +1134,7 @@ namespace TalraFen
 					popupWindow.OutsideTouchable = true;
 					float width = Resources.GetDimension(Resource.Dimension.TopMenuWidth);
 					popupWindow.Width = (int)width;
-					popupWindow.Height = (int)ViewGroup.LayoutParams.MatchParent;
+					popupWindow.Height = ViewGroup.LayoutParams.MatchParent;
 					// This overrides the true set a few lines above. Being focusable with a
 					// background drawable still lets a tap outside dismiss the window.
 					popupWindow.OutsideTouchable = false;
@@ -1212,8 +1212,7 @@ namespace TalraFen
                     ThreadPool.QueueUserWorkItem(new WaitCallback((state) =>
                     {
                         Thread.Sleep(1000);
-                        InviteFriend invite = new InviteFriend();
-                        invite.InviteFriendAlert(this);
+                        new InviteFriend().InviteFriendAlert(this);
                         RunOnUiThread(new Action(() =>
                         {
                             progressDialog.Dismiss();
@@ -1579,7 +1578,7 @@ namespace TalraFen
                         // cleared and the hint turns red.
                         if (Utils.checkPin(this, pin.Text) && pin.Text.Length == 4)
                         {
-                            string clientName = nameClient.Text.ToString();
+                            string clientName = nameClient.Text;
                             try
                             {
                                 // Single throws when no saved client matches this name,

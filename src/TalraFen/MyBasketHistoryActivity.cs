@@ -1122,8 +1122,7 @@ namespace TalraFen
 										ThreadPool.QueueUserWorkItem(o =>
 										{
 												System.Threading.Thread.Sleep(1000);
-												InviteFriend inviteFriend = new InviteFriend();
-												inviteFriend.InviteFriendAlert(this);
+												new InviteFriend().InviteFriendAlert(this);
 												// dismis dialog
 												RunOnUiThread(() => {
 													progressDialog.Dismiss();
@@ -1595,7 +1594,7 @@ namespace TalraFen
 														// client is saved.
 														if (Utils.checkPin(this, pin.Text)&& pin.Text.Length == 4)
 														{
-																var clientName = nameClient.Text.ToString();
+																var clientName = nameClient.Text;
 
 																try
 																{

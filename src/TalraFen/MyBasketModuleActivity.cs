@@ -1384,8 +1384,7 @@
             ThreadPool.QueueUserWorkItem(state =>
             {
               Thread.Sleep(1000);
-              InviteFriend inviteFriend = new InviteFriend();
-              inviteFriend.InviteFriendAlert(this);
+              new InviteFriend().InviteFriendAlert(this);
 
               RunOnUiThread(() =>
               {
@@ -3912,7 +3911,7 @@
                 i.SetFlags(ActivityFlags.ReorderToFront);
                 i.PutExtra("nameClient", clientName);
                 i.PutExtra("ClientIndex", index);
-                ((Context)this).StartActivity(i);
+                StartActivity(i);
 
                 popupWindowPin.Dismiss();
               }

@@ -664,8 +664,7 @@ namespace TalraFen
 					// InviteFriendAlert runs on a pool thread. The progress dialog is closed on
 					// the UI thread afterwards.
 					ThreadPool.QueueUserWorkItem (state => {
-						InviteFriend obj = new InviteFriend();
-						obj.InviteFriendAlert(this);
+						new InviteFriend().InviteFriendAlert(this);
 						this.RunOnUiThread (() => {
 							progressDialog.Dismiss();
 						});

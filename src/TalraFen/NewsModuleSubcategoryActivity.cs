@@ -1656,7 +1656,7 @@ namespace TalraFen
 						if (Utils.checkPin(this, pin.Text) && pin.Text.Length == 4)
 						{
 
-							string clientName = nameClient.Text.ToString();
+							string clientName = nameClient.Text;
 
 							// Single throws when no stored client matches the name
 							// case-insensitively, and that exception is the trigger for adding the

@@ -827,8 +827,7 @@ namespace TalraFen
                         // InviteFriendAlert is then called from a pool thread, not from the UI
                         // thread.
                         Thread.Sleep(1000);
-                        InviteFriend inviteFriend = new InviteFriend();
-                        inviteFriend.InviteFriendAlert(this);
+                        new InviteFriend().InviteFriendAlert(this);
                         RunOnUiThread(() => { progressDialog.Dismiss(); });
                     });
                 }
@@ -1884,7 +1883,7 @@ namespace TalraFen
                             if (Utils.checkPin(this, pin.Text) && pin.Text.Length == 4)
                             {
 
-                                string clientName = nameClient.Text.ToString();
+                                string clientName = nameClient.Text;
 
 
                                 try

@@ -1233,8 +1233,7 @@ namespace TalraFen {
 					// posted back.
 					System.Threading.ThreadPool.QueueUserWorkItem (state => {
 						System.Threading.Thread.Sleep (1000);
-						InviteFriend inviteFriend = new InviteFriend ();
-						inviteFriend.InviteFriendAlert (this);
+						new InviteFriend ().InviteFriendAlert (this);
 						RunOnUiThread (() => {  // this is absolutely necessary
 							progressDialog.Dismiss ();     // otherwise app will crash
 						});

@@ -132,7 +132,7 @@ namespace TalraFen
 					pars_img.SetMargins (0, Utils.fromDpToPx (5), 0, 0);
 					icon.LayoutParameters = pars_img;
 					t.LayoutParameters = pars_text;
-					t.SetTextSize ((ComplexUnitType)Android.Util.ComplexUnitType.Px, (float)Utils.fromDpToPx (12));
+					t.SetTextSize (ComplexUnitType.Px, (float)Utils.fromDpToPx (12));
 					t.SetTypeface (TypeFaces.getTypeface (this, Consts.appMainFont), TypefaceStyle.Normal);
 					t.Gravity = GravityFlags.CenterHorizontal;
 					counter++;
@@ -562,7 +562,7 @@ namespace TalraFen
 					pars_img.SetMargins (0, Utils.fromDpToPx (5), 0, 0);
 					icon.LayoutParameters = pars_img;
 					t.LayoutParameters = pars_text;
-					t.SetTextSize ((ComplexUnitType)Android.Util.ComplexUnitType.Px, (float)Utils.fromDpToPx (12));
+					t.SetTextSize (ComplexUnitType.Px, (float)Utils.fromDpToPx (12));
 					t.SetTypeface (TypeFaces.getTypeface (this, Consts.appMainFont), TypefaceStyle.Normal);
 					t.Gravity = GravityFlags.CenterHorizontal;
 					counter++;
@@ -853,8 +853,7 @@ namespace TalraFen
 					// then closes the progress dialog on the UI thread.
 					System.Threading.ThreadPool.QueueUserWorkItem (o => {
 						System.Threading.Thread.Sleep (1000);
-						InviteFriend inviteFriend = new InviteFriend();
-						inviteFriend.InviteFriendAlert(this);
+						new InviteFriend().InviteFriendAlert(this);
 						RunOnUiThread (() => {
 							progressDialog.Dismiss ();
 						});

@@ -1566,7 +1566,7 @@ namespace TalraFen
 					// failure clears the field and shows "Wrong PIN" in red.
 					if (Utils.checkPin(this, txtPin.Text) && txtPin.Text.Length == 4)
 					{
-						var clientName = txtNameClient.Text.ToString();
+						var clientName = txtNameClient.Text;
 
 						try
 						{
