@@ -1170,6 +1170,21 @@ namespace LorlaRo
 			}
 		}
 
+		/// <summary>
+		/// Starts a confirmed call. A device without a dialer is told so, and any other failure (such as
+		/// a missing call permission) is logged, since a dialog callback runs outside any caller's try.
+		/// </summary>
+		private void startCall (Intent callIntent)
+		{
+			try {
+				StartActivity (callIntent);
+			} catch (ActivityNotFoundException) {
+				Toast.MakeText(this, "No Application Available", ToastLength.Short).Show();
+			} catch (Exception ex) {
+				Utils.writeToDeviceLog (ex);
+			}
+		}
+
 		private void OnChimaTouch(object sender, View.TouchEventArgs e){
 			try{
 				if (e.Event.Action == MotionEventActions.Down) {
@@ -1260,16 +1275,10 @@ namespace LorlaRo
 								alert.SetPositiveButton (yesLanguage, (sender1, e1) => {
 									// ActionCall dials without opening the dialer and needs the
 									// CALL_PHONE permission. An exception raised inside this
-									// dialog callback is handled here.
+									// dialog callback is handled by startCall.
 									Intent callIntent = new Intent (Intent.ActionCall);
 									callIntent.SetData (Android.Net.Uri.Parse ("tel:" + numberToCall.Trim ()));
-									try {
-										StartActivity (callIntent);
-									} catch (ActivityNotFoundException) {
-										Toast.MakeText(this, "No Application Available", ToastLength.Short).Show();
-									} catch (Exception ex) {
-										Utils.writeToDeviceLog (ex);
-									}
+									startCall (callIntent);
 								});
 
 								alert.SetNegativeButton ("No", (sender1, e1) => {
@@ -1302,13 +1311,7 @@ namespace LorlaRo
 									alert.SetPositiveButton ("Yes", (sender1, e1) => {
 										Intent callIntent = new Intent (Intent.ActionCall);
 										callIntent.SetData (Android.Net.Uri.Parse ("tel:" + numberToCall.Trim ()));
-										try {
-											StartActivity (callIntent);
-										} catch (ActivityNotFoundException) {
-											Toast.MakeText(this, "No Application Available", ToastLength.Short).Show();
-										} catch (Exception ex) {
-											Utils.writeToDeviceLog (ex);
-										}
+										startCall (callIntent);
 									});
 
 									alert.SetNegativeButton ("No", (sender1, e1) => {

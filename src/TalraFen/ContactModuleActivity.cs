@@ -1454,6 +1454,21 @@ namespace TalraFen
         }
 
         /// <summary>
+        /// Starts a confirmed call. A device without a dialer is told so, and any other failure (such as
+        /// a missing call permission) is logged, since a dialog callback runs outside any caller's try.
+        /// </summary>
+        private void startCall(Intent callIntent)
+        {
+            try {
+                StartActivity (callIntent);
+            } catch (ActivityNotFoundException) {
+                Toast.MakeText (this, "No Application Available", ToastLength.Short).Show ();
+            } catch (Exception ex) {
+                Utils.writeToDeviceLog (ex);
+            }
+        }
+
+        /// <summary>
         /// Call action. Pressed state is shown by the gray background and restored on Up or Cancel.
         /// On Up the phones are read again from JSON. No phones shows an alert, one phone asks for
         /// confirmation, and several phones open a chooser list and then the confirmation.
@@ -1536,7 +1551,7 @@ namespace TalraFen
                         alertDialog.Show();
                     } else {
                         // This catch only covers code that runs right away. The StartActivity
-                        // calls inside the dialog callbacks run later and have their own try.
+                        // calls inside the dialog callbacks run later, through startCall and its own try.
                         try {
                             if (phoneList.Count == 1) {
                                 string yesString = "Yes";
@@ -1561,13 +1576,7 @@ namespace TalraFen
                                         var uri = Android.Net.Uri.Parse("tel:"+numberToCall.Trim());
                                         var intent = new Intent(Intent.ActionCall);
                                         intent.SetData(uri);
-                                        try {
-                                            StartActivity(intent);
-                                        } catch (ActivityNotFoundException) {
-                                            Toast.MakeText (this, "No Application Available", ToastLength.Short).Show ();
-                                        } catch (Exception ex) {
-                                            Utils.writeToDeviceLog (ex);
-                                        }
+                                        startCall (intent);
                                     });
                                 myDialog.SetNegativeButton("No", (sender1, e1) =>
                                     {
@@ -1606,13 +1615,7 @@ namespace TalraFen
                                                 var uri = Android.Net.Uri.Parse("tel:"+numberToCall.Trim());
                                                 var intent = new Intent(Intent.ActionCall);
                                                 intent.SetData(uri);
-                                                try {
-                                                    StartActivity(intent);
-                                                } catch (ActivityNotFoundException) {
-                                                    Toast.MakeText (this, "No Application Available", ToastLength.Short).Show ();
-                                                } catch (Exception ex) {
-                                                    Utils.writeToDeviceLog (ex);
-                                                }
+                                                startCall (intent);
                                             });
                                         myDialog1.SetNegativeButton("No", (sender1, e1) =>
                                             {
