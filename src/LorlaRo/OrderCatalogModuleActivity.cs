@@ -167,7 +167,7 @@ namespace LorlaRo
                             viewPager.Adapter = nmAdapter;
                         }
 
-						for (int o=0;o<categoriesJToken.Count();o++){ 
+						for (int o=0;categoriesJToken != null && o<categoriesJToken.Count();o++){ 
 							LayoutInflater inflater = (LayoutInflater) this.GetSystemService (Context.LayoutInflaterService);
 							entryLayout = inflater.Inflate (Resource.Layout.SliderImg, idxSliderImgs, false);
 
@@ -1141,7 +1141,7 @@ namespace LorlaRo
 						// Indicator dots are rebuilt for the new category count, with the first
 						// dot highlighted to match page 0.
 						idxSliderImgs.RemoveAllViews ();
-						for (int o=0;o<categoriesJToken.Count();o++){ 
+						for (int o=0;categoriesJToken != null && o<categoriesJToken.Count();o++){ 
 							LayoutInflater inflater = (LayoutInflater) this.GetSystemService (Context.LayoutInflaterService);
 							entryLayout = inflater.Inflate(Resource.Layout.SliderImg, idxSliderImgs, false);
 

@@ -1116,7 +1116,7 @@ namespace TalraFen
 
                                 idxSliderImgs.RemoveAllViews();
 
-                                for (int i = 0; i < categoriesJToken.Count(); i++)
+                                for (int i = 0; categoriesJToken != null && i < categoriesJToken.Count(); i++)
                                 {
                                     LayoutInflater inflater = (LayoutInflater)GetSystemService(Context.LayoutInflaterService);
 
