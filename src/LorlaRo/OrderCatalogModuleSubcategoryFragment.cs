@@ -688,8 +688,8 @@ namespace LorlaRo
 					}
 				}
 
-				priceColumnTitle.Text = oco_item;
-				itemColumnTitle.Text = oco_price;
+				priceColumnTitle.Text = oco_price;
+				itemColumnTitle.Text = oco_item;
 				quantityColumnTitle.Text = oco_quantity;
 
 				TextView nameOrderProduct = view.FindViewById<TextView>(Resource.Id.catalogBasketProdName);		
