@@ -84,6 +84,7 @@ namespace LorlaRo
                 linearShare.Touch += OnShareClick;
                 videoListView = FindViewById<ListView>(Resource.Id.videoListView);
                 videoGallerybg = FindViewById<LinearLayout>(Resource.Id.videoGallerybg);
+                bottomBar = FindViewById<LinearLayout>(Resource.Id.bottomBar);
                 TextView textViewTop = FindViewById<TextView>(Resource.Id.topBarTitle);
                 ImageView btnMenuTop = FindViewById<ImageView>(Resource.Id.topBarMenu);
                 textViewTop.SetTypeface(TypeFaces.getTypeface(this, "Verdana.ttf"),TypefaceStyle.Bold);
