@@ -353,24 +353,23 @@ namespace TalraFen
                     {
                         Utils.getMoreRequestsFromWebService(Consts.REQUEST_AND_REPORT_GET_POSTS + Utils.CheckRequestReport(),Consts.REQUESTS_API_LIMIT, lastIndex, Utils.RequestReportType.request);
                         System.Console.WriteLine(Utils.loadedMoreRequests.Count());
-                        // The list is rebuilt on the worker thread while the adapter holds the
-                        // same list instance; the UI refresh follows via RunOnUiThread.
-                        allRequestsAvailable.Clear();
-                        allRequestsAvailable.AddRange(requestListItem);
-                        allRequestsAvailable.AddRange(Utils.loadedMoreRequests);
+                        // The adapter holds the same list instance, so the list is rebuilt on
+                        // the UI thread, together with the refresh.
                         Activity.RunOnUiThread(() =>
                         {
+                            allRequestsAvailable.Clear();
+                            allRequestsAvailable.AddRange(requestListItem);
+                            allRequestsAvailable.AddRange(Utils.loadedMoreRequests);
                             accumulatedDeltaYRequests = 0;
                             adapterRequest.Items = allRequestsAvailable;
                             adapterRequest.NotifyDataSetChanged();
 
                             footerRequests.Visibility = ViewStates.Gone;
+                            // Cleared with the rebuilt list, so the next load starts from its
+                            // count. If an exception occurs first, the flag stays true and no
+                            // further loads start.
+                            downloadingDataRequest = false;
                         });
-
-                        // Cleared on the worker thread, possibly before the UI callback runs. If
-                        // an exception occurs first, the flag stays true and no further loads
-                        // start.
-                        downloadingDataRequest = false;
 
                     }
                     catch (Exception e)
@@ -398,19 +397,18 @@ namespace TalraFen
                     {
                         Utils.getMoreRequestsFromWebService(Consts.REQUEST_AND_REPORT_GET_POSTS + Utils.CheckRequestReport(),6, lastIndex, Utils.RequestReportType.report);
                         System.Console.WriteLine(Utils.loadedMoreReports.Count());
-                        allReportsAvailable.Clear();
-                        allReportsAvailable.AddRange(reportListItem);
-                        allReportsAvailable.AddRange(Utils.loadedMoreReports);
                         Activity.RunOnUiThread(() =>
                         {
+                            allReportsAvailable.Clear();
+                            allReportsAvailable.AddRange(reportListItem);
+                            allReportsAvailable.AddRange(Utils.loadedMoreReports);
                             accumulatedDeltaYReports = 0;
                             adapterReport.Items = allReportsAvailable;
                             adapterReport.NotifyDataSetChanged();
 
                             footerReports.Visibility = ViewStates.Gone;
+                            downloadingDataReport = false;
                         });
-
-                        downloadingDataReport = false;
                     }
                     catch (Exception e)
                     {
