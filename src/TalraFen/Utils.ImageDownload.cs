@@ -643,8 +643,8 @@ namespace TalraFen
 
 		/// <summary>
 		/// Tells the server which content update this device last received, then records it locally
-		/// in updateId.txt and UpdateID. Both are only set when the POST and the response parse both
-		/// succeed, so a failure leaves the old value.
+		/// in updateId.txt and UpdateID. Both are only set when the server answers success, so a
+		/// failure leaves the old value.
 		/// </summary>
 		private static void notifyUpdateSuccessfullyDone(string lastUpdateId)
 		{
@@ -684,12 +684,11 @@ namespace TalraFen
 						if (jsonDoc != null && jsonDoc["success"] != null && jsonDoc["success"].ToString().ToLower().Equals("true"))
 						{
 							var returnUserId = jsonDoc["userId"];
+							File.WriteAllText(Utils.PersonalFolder + "/updateId.txt", lastUpdateId);
+							UpdateID = lastUpdateId;
 						}
 					}
 				}
-
-				File.WriteAllText(Utils.PersonalFolder + "/updateId.txt", lastUpdateId);
-				UpdateID = lastUpdateId;
             }
 			catch (System.Exception ex)
 			{
