@@ -1402,11 +1402,15 @@ namespace LorlaRo
                     // yyyy-MM-dd HH:mm:ss form whatever the device locale is, for example
                     // "2020-03-04 15:06:07".
                     string date = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+                    // The request is sent on a pool thread, so a slow server does not hold the
+                    // screen. Any network or parse error is only logged.
+                    ThreadPool.QueueUserWorkItem(delegate
+                    {
+                        try
+                        {
                     HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(Consts.API_POST_NOTIFICATION_URL + notificationId);
                     httpWebRequest.ContentType = "application/json";
                     httpWebRequest.Method = "POST";
-                    // The request is sent synchronously on the calling thread. Any network or
-                    // parse error ends in the catch block below and is only logged.
                     using (var streamWriter = new StreamWriter(httpWebRequest.GetRequestStream()))
                     {
                         // The body is built by string concatenation. The date format contains no
@@ -1431,6 +1435,12 @@ namespace LorlaRo
 
                         }
                     }
+                        }
+                        catch (Exception ex)
+                        {
+                            Utils.writeToDeviceLog(ex);
+                        }
+                    });
                 }
             }
             catch (Exception ex)

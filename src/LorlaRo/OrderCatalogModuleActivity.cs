@@ -1533,6 +1533,12 @@ namespace LorlaRo
                     // The invariant culture keeps the timestamp in the fixed "yyyy-MM-dd HH:mm:ss"
                     // form, using device local time, whatever the device locale.
                     string dateTimeNow = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+                    // The request runs on a pool thread, so a slow server does not hold the
+                    // screen.
+                    ThreadPool.QueueUserWorkItem(o =>
+                    {
+                        try
+                        {
                     // The notification id is appended directly to the endpoint URL; a missing id
                     // leaves just the base URL.
                     HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create (Consts.API_POST_NOTIFICATION_URL + notificationId);
@@ -1553,7 +1559,7 @@ namespace LorlaRo
 
 
                             // Only a "success" field is logged; a reply that is not JSON makes
-                            // Parse throw, which the outer catch logs.
+                            // Parse throw, which the catch below logs.
                             JObject jobject = JObject.Parse(result);
 
                             if (jobject != null)
@@ -1565,6 +1571,12 @@ namespace LorlaRo
                             }
                         }
                     }                
+                        }
+                        catch (Exception ex)
+                        {
+                            Utils.writeToDeviceLog(ex);
+                        }
+                    });
                 }
             }
             catch(Exception e)
