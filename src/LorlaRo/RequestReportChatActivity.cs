@@ -1262,6 +1262,8 @@ namespace TalraFen
 
 				using (ICursor cursor = ManagedQuery (uri, proj, null, null, null)) {
 					if (cursor != null) {
+						// The using block closes the cursor, so the activity must not requery it.
+						StopManagingCursor (cursor);
 						int columnIndex = cursor.GetColumnIndexOrThrow (MediaStore.Images.Media.InterfaceConsts.Data);
 						cursor.MoveToFirst ();
 						path = cursor.GetString (columnIndex);
